@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
+
+namespace BravaRex
+{
+    internal unsafe partial class SparseRowList : System.Collections.Generic.IList<BravaRex.SparseRow>
+    {
+        private NativeInterop.NativeRecord16G* nativeArray;
+
+        public SparseRowList(NativeInterop.NativeRecord16G* nativeArray)
+        {
+            this.nativeArray = nativeArray;
+        }
+
+        public virtual bool IsReadOnly
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public virtual bool Contains(BravaRex.SparseRow value)
+        {
+            return IndexOf(value) != -1;
+        }
+
+        /// <summary>
+        /// Throws on null array, negative index, or too little room after index; an empty list
+        /// copies nothing.
+        /// </summary>
+        public virtual void CopyTo(BravaRex.SparseRow[] a, int index)
+        {
+            if (null == a)
+            {
+                throw new ArgumentNullException("a");
+            }
+            if (index < 0)
+            {
+                throw new ArgumentOutOfRangeException("Index cannot be less than 0.");
+            }
+            if (a.Length - index < Count)
+            {
+                throw new ArgumentException("The number of elements in the current IList<T> object is greater than the available space from arrayIndex to the end of the destination array a.");
+            }
+            var i = 0;
+            if (i < Count)
+            {
+                do
+                {
+                    // The first field of the native record points to a packed array of 8-byte
+                    // rows; element i sits at i * 8 bytes.
+                    BravaRex.SparseRow row = *(BravaRex.SparseRow*)(i * 8L + *(long*)nativeArray);
+
+                    a[i + index] = row;
+                    i = i + 1;
+                } while (i < Count);
+            }
+            GC.KeepAlive(this);
+        }
+
+        public virtual IEnumerator<BravaRex.SparseRow> GetEnumerator()
+        {
+            // The enumerator shares the native array and never owns it, so the list must outlive
+            // the enumeration.
+            return new SparseRowEnumerator(nativeArray);
+        }
+
+        /// <summary>
+        /// Returns false when the value is absent; only the first matching row is removed.
+        /// </summary>
+        public virtual bool Remove(BravaRex.SparseRow value)
+        {
+            var index = IndexOf(value);
+            if ((index >= 0) && (index < Count))
+            {
+                RemoveAt(index);
+                return true;
+            }
+            return false;
+        }
+
+        public virtual System.Collections.IEnumerator GetNonGenericEnumerator()
+        {
+            return new SparseRowEnumerator(nativeArray);
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return GetNonGenericEnumerator();
+        }
+
+        public NativeInterop.NativeRecord16G* NativeArray
+        {
+            get
+            {
+                return nativeArray;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using atl;
+
+namespace BravaRex;
+
+public abstract class NativeReaderBase : NativeObject
+{
+	/// <summary>
+	/// Internal, so only this assembly can wrap a native reader pointer.
+	/// </summary>
+	internal unsafe NativeReaderBase(BinaryReader* own)
+		: base(own)
+	{
+	}
+}

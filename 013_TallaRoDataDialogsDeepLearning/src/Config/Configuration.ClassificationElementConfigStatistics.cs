@@ -1,0 +1,12 @@
+using System.Xml.Serialization;
+using ZENLEVIO.Controls;
+
+namespace TallaRo.Data.Dialogs.DeepLearning.Config
+{
+	/// <summary>
+	/// Empty subclass that gives classification its own element statistics type.
+	/// </summary>
+	public class ClassificationElementConfigStatistics : ElementConfigStatistics
+	{
+	}
+}

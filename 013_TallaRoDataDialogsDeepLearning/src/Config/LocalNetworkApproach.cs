@@ -1,0 +1,10 @@
+namespace TallaRo.Data.Dialogs.DeepLearning.Config
+{
+    /// <summary>
+    /// Holds a single member, Denoising.
+    /// </summary>
+    public enum LocalNetworkApproach
+    {
+        Denoising
+    }
+}

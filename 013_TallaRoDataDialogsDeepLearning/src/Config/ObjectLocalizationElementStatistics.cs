@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using ZENLEVIO.Common.Controls.TallaRo;
+using BravaRex;
+
+namespace TallaRo.Data.Dialogs.DeepLearning.Config
+{
+    /// <summary>
+    /// Trained holds the rectangles collected for an element alongside the inherited detection
+    /// statistics.
+    /// </summary>
+    public class ObjectLocalizationElementStatistics : ObjectDetectionElementStatistics
+    {
+        public List<RectangleObject> Trained { get; set; } = new List<RectangleObject>();
+    }
+}

@@ -1,0 +1,5 @@
+namespace TallaRo.Data.Dialogs.DeepLearning.Config
+{
+    public class ObjectLocalzationElementConfigStatistics : ElementConfigStatistics
+    { }
+}

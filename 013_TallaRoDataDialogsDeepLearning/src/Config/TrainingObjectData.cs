@@ -1,0 +1,37 @@
+using BravaRex;
+using Common;
+using ZENLEVIO.Common.CommonObjects;
+using ZENLEVIO.Controls.CustomControls;
+using Google.Protobuf;
+using Locomotive.CommunicationProtocol.DeepLearningCommunication;
+using Locomotive.CommunicationProtocol.DeepLearningCommunication.Enums;
+using Locomotive.CommunicationProtocol.DeepLearningCommunication.V5;
+using NetMQ;
+using NetMQ.Sockets;
+using Newtonsoft.Json;
+using PostProcessing;
+using PostProcessing.List;
+using System;
+using System.Drawing.Design;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO.Compression;
+using System.Web;
+using System.Web.UI;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using DataSupport;
+
+namespace TallaRo.Data.Dialogs.DeepLearning.Config
+{
+  /// <summary>
+  /// Base for data used to fill a TrainingObject through InitFromTrainingObjectData. Dispose does
+  /// nothing by default.
+  /// </summary>
+  public abstract class TrainingObjectData : IDisposable
+  {
+    public virtual void Dispose()
+    {
+    }
+  }
+}

@@ -1,0 +1,13 @@
+namespace TallaRo.Data.Dialogs.DeepLearning
+{
+    /// <summary>
+    /// Determines which additional filter should be applied to elements collection.
+    /// </summary>
+    public enum FilterType
+    {
+        /// <summary>
+        /// Show only elements relevant to the specyfied object.
+        /// </summary>
+        Choice,
+    }
+}

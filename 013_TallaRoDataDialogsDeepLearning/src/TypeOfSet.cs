@@ -1,0 +1,13 @@
+namespace TallaRo.Data.Dialogs.DeepLearning
+{
+    /// <summary>
+    /// NotSet is Training + Validation + Test, which is 0 + 1 + 2 = 3.
+    /// </summary>
+    public enum TypeOfSet : int
+    {
+        Training = 0,
+        Validation = 1,
+        Test = 2,
+        NotSet = Training + Validation + Test
+    }
+}
