@@ -65,5 +65,14 @@ namespace ProgramTests
                 log.SetLevel(LogLevel.Trace);
             }
         }
+
+        [Fact]
+        public void NoLicenceIsFoundAndTheReasonIsGiven()
+        {
+            var result = new CLILicenser.VerificationResult();
+            Assert.Null(CLILicenser.FindApplicableLicense(CLILicenser.ProductType.Executor, null, ref result));
+            Assert.Equal(LicenseCode.MissingKey, result.errorCode);
+            Assert.NotEmpty(CLILicenser.LicenseCodeToString(result.errorCode));
+        }
     }
 }

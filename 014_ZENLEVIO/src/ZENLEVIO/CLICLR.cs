@@ -116,7 +116,8 @@ namespace ZENLEVIO
 		public enum DongleEventType : int
 		{
 			Connected,
-			Disconnected
+			Disconnected,
+			DongleRemoved = Disconnected
 		}
 
 		// This is a callback which used for requesting a check
@@ -411,6 +412,7 @@ namespace ZENLEVIO
 				Professional = 1,
 				Smart = 2,
 				HMIRuntime = 3,
+				HMI = HMIRuntime,
 				SELRIRENFilters = 4,
 				GigEFilters = 5,
 				Executor = 6,
