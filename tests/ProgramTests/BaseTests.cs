@@ -74,5 +74,25 @@ namespace ProgramTests
             Assert.Equal(LicenseCode.MissingKey, result.errorCode);
             Assert.NotEmpty(CLILicenser.LicenseCodeToString(result.errorCode));
         }
+    
+        [Fact]
+        public void SearchBoxSearchesTrimmedTextAndCancelsOnBlank()
+        {
+            using (var box = new ZENLEVIO.Controls.SearchBox())
+            {
+                string found = null;
+                int cancels = 0;
+                box.Search += (s, e) => found = e.SearchText;
+                box.SearchCancel += (s, e) => cancels++;
+                box.EditorText = "  part ";
+                box.DoSearch();
+                Assert.Equal("part", found);
+                Assert.True(box.IsSearchActive);
+                box.EditorText = "   ";
+                box.DoSearch();
+                Assert.False(box.IsSearchActive);
+                Assert.Equal(1, cancels);
+            }
+        }
     }
 }
