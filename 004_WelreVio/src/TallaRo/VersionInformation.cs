@@ -1,6 +1,6 @@
 namespace TallaRo
 {
-  internal static class VersionInformation
+  public static class VersionInformation
   {
     public const string Brand = @"PribeTec";
     public const string ProductProfessional = @"PribeTec Studio 5.4 Professional";
@@ -11,5 +11,8 @@ namespace TallaRo
     public const string ProductDeepLearning = @"Aurora Deep Learning 5.4";
 
     public const string ExecutorPath = @"AVS_RUNTIME_PATH5_4";
+
+    // A release build, not a development (trunk) one.
+    public const bool IsTrunk = false;
   }
 }
