@@ -359,7 +359,7 @@ namespace Locomotive.CommunicationProtocol {
             "eUluZm9ybWF0aW9uIpIBCg9HcHVzSW5mb3JtYXRpb24SPQoVbnZpZGlhX2Ry",
             "aXZlcl92ZXJzaW9uGAEgASgLMh4uQ29tbXVuaWNhdGlvblByb3RvY29sLlZl",
             "cnNpb24SQAoRYXZhaWxhYmxlX2RldmljZXMYAiADKAsyJS5Db21tdW5pY2F0",
-            "aW9uUHJvdG9jb2wuR3B1SW5mb3JtYXRpb24irAEKEERldmljZUluZm9ybWF0",
+            "aW9uUHJvdG9jb2wuR3B1SW5mb3JtYXRpb24irAEKEURldmljZUluZm9ybWF0",
             "aW9uEkAKD2NwdV9pbmZvcm1hdGlvbhgKIAEoCzIlLkNvbW11bmljYXRpb25Q",
             "cm90b2NvbC5DcHVJbmZvcm1hdGlvbkgAEkAKD2dwdV9pbmZvcm1hdGlvbhgL",
             "IAEoCzIlLkNvbW11bmljYXRpb25Qcm90b2NvbC5HcHVJbmZvcm1hdGlvbkgA",

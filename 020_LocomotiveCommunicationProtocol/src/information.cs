@@ -13,7 +13,7 @@ namespace Locomotive.CommunicationProtocol {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute]
   [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
-  public sealed class DevicesInformation : pb::IMessage<DevicesInformation> {
+  public sealed class DevicesInformation : pb::IMessage<DevicesInformation>, pb::IBufferMessage {
     /// <summary>
     /// The parser creates fresh instances through the parameterless constructor and is shared by
     /// all callers.
@@ -274,7 +274,7 @@ namespace Locomotive.CommunicationProtocol {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute]
   [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
-  public sealed class Information : pb::IMessage<Information> {
+  public sealed class Information : pb::IMessage<Information>, pb::IBufferMessage {
     /// <summary>
     /// The shared parser builds each Information from an empty instance.
     /// </summary>
@@ -559,7 +559,7 @@ namespace Locomotive.CommunicationProtocol {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute]
   [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
-  public sealed class CommandGetInformation : pb::IMessage<CommandGetInformation> {
+  public sealed class CommandGetInformation : pb::IMessage<CommandGetInformation>, pb::IBufferMessage {
     /// <summary>
     /// The shared parser builds each command from an empty instance, so Status starts false.
     /// </summary>
@@ -751,7 +751,7 @@ namespace Locomotive.CommunicationProtocol {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute]
   [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
-  public sealed class ResponseGetInformation : pb::IMessage<ResponseGetInformation> {
+  public sealed class ResponseGetInformation : pb::IMessage<ResponseGetInformation>, pb::IBufferMessage {
     /// <summary>
     /// The shared parser builds each response from an empty instance, so Information starts null.
     /// </summary>
