@@ -473,7 +473,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
             switch (messageType)
             {
-                case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainStarted:
+                case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainInitialized:
                 case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainIteration:
                 case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainBatch:
                 case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainFinalization:
@@ -542,7 +542,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
                 // A wrong reply type or a reply that fails to process returns false while keeping
                 // the socket; Communicate's DisconnectClient(UnableToConnect) releases it.
-                if (GetMessageType(bytes) != ServerMessage.ServerMessageOneofOneofCase.SupportedModelTypes)
+                if (GetMessageType(bytes) != ServerMessage.ServerMessageOneofOneofCase.GetSupportedModelTypes)
                 {
                     DebugMonitor.RecordEvent($"Got invalid message type.");
                     return false;

@@ -43,7 +43,7 @@ namespace Locomotive.CommunicationProtocol.Extensions
 
         public static string ToUri(this System.IO.FileInfo info)
         {
-            return new Uri(info.FullName).ToString();
+            return new System.Uri(info.FullName).ToString();
         }
 
         public static Annotation GetByName(this ResponseInferRaw message, string name)

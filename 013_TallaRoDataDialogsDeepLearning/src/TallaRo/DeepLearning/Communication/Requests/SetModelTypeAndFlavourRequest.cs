@@ -16,27 +16,31 @@ namespace TallaRo.DeepLearning.Communication.Requests
             // config above its base.
             if (config is SupervisedTrainingConfig)
             {
-                return ModelType.Segmentation;
+                return ModelType.FeatureDetection;
             }
             else if (config is ClassificationTrainingConfig)
             {
-                return ModelType.Classificationnocrop;
+                return ModelType.ObjectClassification;
             }
             else if (config is UnsupervisedTrainingConfig)
             {
-                return ModelType.Anomalydet;
+                return ModelType.AnomalyDetection;
             }
             else if (config is Unsupervised2TrainingConfig)
             {
-                return ModelType.Anomalydet;
+                return ModelType.AnomalyDetection;
             }
             else if (config is PointLocalizationTrainingConfig)
             {
-                return ModelType.Pointloc;
+                return ModelType.PointLocation;
             }
             else if (config is ObjectLocalizationTrainingConfig)
             {
-                return ModelType.Objloc;
+                return ModelType.ObjectLocation;
+            }
+            else if (config is InstanceSegmentationTrainingConfig)
+            {
+                return ModelType.InstanceSegmentation;
             }
 
             throw new ArgumentException("Invalid config type");
