@@ -1,4 +1,5 @@
 using System;
+using Microsoft.VisualStudio;
 using System.Linq;
 using System.Xml.Serialization;
 
