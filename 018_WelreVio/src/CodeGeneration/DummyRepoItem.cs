@@ -99,7 +99,7 @@ namespace WelreVio.CodeGeneration
 
         UserLevel IRepoItem.UserLevel
         {
-            get { return UserLevel.None; }
+            get { return UserLevel.Undefined; }
         }
 
         MacrofilterVariantSectionType? IRepoItem.DefaultSection

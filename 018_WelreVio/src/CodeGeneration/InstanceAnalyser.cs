@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WelreVio.Program;
 using WelreVio.Repository;
-using ZENLEVIO.Common.Translator;
+using static ZENLEVIO.Common.Translator;
 
 namespace WelreVio.CodeGeneration
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelreVio.Amr;
 using WelreVio.ProgramAnalysis;
 using WelreVio.Repository;
 using WelreVio.Expressions;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Amr;
+using Type = Amr.Type;
 using WelreVio.Repository;
 using WelreVio.ProgramAnalysis;
 

@@ -341,7 +341,7 @@ namespace WelreVio.Program
 
         UserLevel IRepoItem.UserLevel
         {
-            get { return Structure == MacroStructure.Task ? UserLevel.Beginner : UserLevel.Expert; }
+            get { return Structure == MacroStructure.Task ? UserLevel.Basic : UserLevel.Expert; }
         }
 
         MacrofilterVariantSectionType? IRepoItem.DefaultSection

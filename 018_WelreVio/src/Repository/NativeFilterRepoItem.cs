@@ -106,7 +106,7 @@ namespace WelreVio.Repository
 			result.codeGenInfo = GetAttribute(desc, "CodeGenInfo");
 			result.autoPreviewInfo = GetAttribute(desc, "AutoPreview");
 			result.filterType = GetEnumAttribute(desc, "FilterType", Repository.FilterType.PureFunction);
-			result.userLevel = GetEnumAttribute(desc, "UserLevel", UserLevel.Beginner);
+			result.userLevel = GetEnumAttribute(desc, "UserLevel", UserLevel.Basic);
 			result.defaultSection = GetEnumAttribute<MacrofilterVariantSectionType>(desc, "DefaultSection");
 			result.isGrabImage = !String.IsNullOrEmpty(GetAttribute(desc, "IsGrabImage"));
 			result.isReversible = !String.IsNullOrEmpty(GetAttribute(desc, "IsReversible"));
