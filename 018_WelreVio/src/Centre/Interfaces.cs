@@ -44,7 +44,7 @@ namespace WelreVio.Program
     /// </summary>
     public interface ILabelablePort
     {
-        string Label { get; }
+        string DataSourceLabel { get; }
         bool HasLabel { get; }
     }
 
@@ -64,8 +64,10 @@ namespace WelreVio.Program
         bool IsValid { get; }
     }
 
+    /// <summary>
+    /// An item the user moves up and down in its list.
+    /// </summary>
     public interface IMoveableItem
     {
-        int Index { get; }
     }
 }

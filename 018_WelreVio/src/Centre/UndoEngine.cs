@@ -186,13 +186,13 @@ namespace WelreVio.UndoEngine.Locator
         private readonly ProgramModel program;
         private readonly string name;
 
-        public UndoQueueLocator(WelreVio.Program.Queue queue)
+        public UndoQueueLocator(QueuePort queue)
         {
             program = queue.ParentProgram;
             name = queue.Name;
         }
 
-        public WelreVio.Program.Queue GetQueue() => program.AllQueues.FirstOrDefault(q => q.Name == name) ?? throw new InvalidOperationException($"Unable to locate queue \"{name}\".");
+        public QueuePort GetQueue() => program.AllQueues.FirstOrDefault(q => q.Name == name) ?? throw new InvalidOperationException($"Unable to locate queue \"{name}\".");
 
         public override bool Equals(object obj) => obj is UndoQueueLocator other && other.program == program && other.name == name;
 
