@@ -2383,7 +2383,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 	/// this index or a destination at or before it. An index of -1 means the other instance is not
 	/// counted.
 	/// </summary>
-	internal bool ValidateConnectionDirections(int thisIndex, Function<FilterInstance, int> otherIndexes)
+	internal bool ValidateConnectionDirections(int thisIndex, Func<FilterInstance, int> otherIndexes)
 	{
 		foreach (FilterInstanceInput input in inputs)
 		{
