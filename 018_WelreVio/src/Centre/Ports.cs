@@ -82,7 +82,7 @@ namespace WelreVio.Program
         {
             var output = this as OutputPort ?? other as OutputPort;
             var input = this as InputPort ?? other as InputPort;
-            if (output == null || input == null || output == input)
+            if (output == null || input == null || (Port)output == input)
             {
                 errorMessage = "An output can be connected only to an input.";
                 return false;
