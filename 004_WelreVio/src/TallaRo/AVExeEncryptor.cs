@@ -10,10 +10,10 @@ namespace TallaRo
 {
   internal static class AVExeEncryptor
   {
-    // a fully random password
-    private const string Password = @"<ENCRYPTED_PASSWORD_PLACEHOLDER>";
+    // a fully random password, encrypted with the RSA key of the asrinfo.ymlx resource (the project's own key material)
+    private const string Password = @"kvsf2i1M4oGUum6CUPdRYJyoeASulU3lYJuQOf4JWOVICp8jk3b6cV8L8rr2pcwu3JcYFYQQ/9stDCisNPQTm+Q+fEVgS3pvsAh03D8Mnmd3+lXbhs9WuxCnRkMt8W7/GaHkFNUGN68gZQN0a7FfLQZ/vSAt4Jp9lDEXJesd81l5m6nXicFdmh7TU5DWBx3OMWnavqMl+c8x5e+gLoaCvzQIraBW5kos/rC1d5HUoxb0NRVTk//Rv2Ui2ytEOOv9wAII92EmD6gVrJTZcwZHQTtJCrAigLdEDiGT1knSxKnRC0sX6buSScrwPEqHZJ/azCwRN8/Xgd3nOoKHYZaQeA==";
     // a fully random salt
-    private const string Salt = @"<ENCRYPTED_SALT_PLACEHOLDER>";
+    private const string Salt = @"aQJh+K9iwbSIcompK7EhpkvhMrWHtl9gnoxU+okvcMVY8rgwfqX1zkUtKdxsvPBSevJZk5XUuhwfDQ8ag7yU2IY2Kl0qfTx1mCSIN0l6syyKV7wJ01a7ECJ7k1YVjK3u3t1dSWDljvTQ7XG/8Ts88wRk8W6bghZZIZ9L/pvRDldx2MBzICx2psN0BhS49I+75FykHQit+m2SnwpO7SDf8Yd40a+IPYKcWrJjpijuTJZeBMtaEbnJEWHM4ImA6uxTRZCZRC2xBFIPvmC9p9Pc72npoIbTu5vXvCBpJfE0gwxJ+81LGHeSdScKphgebOBJp1PJqHA/8l53PPkpJpzsOQ==";
     // initial vector for cryption algoriths
     private static readonly byte[] InitVector = Encoding.ASCII.GetBytes("#q%HTY@FNrebfve=");
 
