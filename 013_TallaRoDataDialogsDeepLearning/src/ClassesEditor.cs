@@ -8,31 +8,6 @@ using System.Windows.Forms;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
-    public interface IClassesEditor : IDisposable
-    {
-        bool NeedsThumbnailRepaint { get; }
-
-        /// <summary>
-        /// Index of selected class.
-        /// </summary>
-        int SelectedClassIndex { get; }
-
-        /// <summary>
-        /// Shows the view.
-        /// </summary>
-        /// <param name="parent">The parent window.</param>
-        /// <returns>The dialog result.</returns>
-        DialogResult ShowDialog(IWin32Window parent);
-
-        event Action<TrainingClass> ClassRemoved;
-
-        event Action<TrainingClass, string> ClassRenamed;
-
-        event Action<TrainingClass> ClassAdded;
-
-        event Action<TrainingClass, Color> ClassModified;
-    }
-
     /// <summary>
     /// Wires the model, view and controller together and re-raises the model's class events to
     /// outside listeners.

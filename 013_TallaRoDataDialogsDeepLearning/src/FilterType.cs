@@ -9,5 +9,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         /// Show only elements relevant to the specyfied object.
         /// </summary>
         Choice,
+
+        /// <summary>
+        /// Show only elements whose value is one of the checked options.
+        /// </summary>
+        InclusiveList,
     }
 }

@@ -7,39 +7,6 @@ using System.Windows.Forms;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
-    interface IClassesEditorController
-    {
-        /// <summary>
-        /// Initialize the view.
-        /// </summary>
-        void Initialize();
-
-        /// <summary>
-        /// Create a new anomaly class
-        /// </summary>
-        void NewClass();
-
-        /// <summary>
-        /// Remove a class
-        /// </summary>
-        void RemoveClass();
-
-        /// <summary>
-        /// Change the color of a class
-        /// </summary>
-        void ChangeClassColor();
-
-        /// <summary>
-        /// Rename a class
-        /// </summary>
-        void RenameClass();
-
-        /// <summary>
-        /// Do processing related to selecting different class
-        /// </summary>
-        void SelectionChanged();
-    }
-
     /// <summary>
     /// Drives the class list: add, remove, rename and recolor classes, keeping the buttons
     /// consistent.

@@ -7,31 +7,6 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     /// <summary>
     /// The model does not change the config itself; it only raises events for the owner to apply.
     /// </summary>
-    public interface IClassesEditorModel
-    {
-        TrainingConfig Config { get; }
-
-        bool NeedsThumbnailRepaint { get; set; }
-
-        bool CanAddNewClass { get; }
-
-        event Action<TrainingClass> ClassRemoved;
-
-        event Action<TrainingClass, string> ClassRenamed;
-
-        event Action<TrainingClass> ClassAdded;
-
-        event Action<TrainingClass, Color> ClassModified;
-
-        void RemoveClass(TrainingClass classToRemove);
-
-        void RenameClass(TrainingClass toRename, string newName);
-
-        void AddClass(TrainingClass newClass);
-
-        void ModifyClass(TrainingClass configClass, Color color);
-    }
-
     public class ClassesEditorModel : IClassesEditorModel
     {
         public TrainingConfig Config { get; }

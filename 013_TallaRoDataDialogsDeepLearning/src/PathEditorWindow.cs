@@ -6,19 +6,6 @@ using System.Windows.Forms;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
-    interface IPathArrayEditorWindow
-    {
-        SafeList<Path> Paths { get; }
-
-        List<Path> InitialPaths { set; }
-
-        Image BackgroundImage { set; }
-
-        DialogResult ShowDialog(Control parent);
-
-        void Dispose();
-    }
-
     /// <summary>
     /// Opens the shared PathArray editor to draw heatmap regions; owns the returned paths.
     /// </summary>

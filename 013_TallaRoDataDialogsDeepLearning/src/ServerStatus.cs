@@ -8,6 +8,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         Offline,
         Online,
         Unknown,
-        InvalidProtocolVersion
+        InvalidProtocolVersion,
+        Initializing,
+        Disabled
     }
 }

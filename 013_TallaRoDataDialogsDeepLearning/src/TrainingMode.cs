@@ -12,6 +12,15 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         Unsupervised2 =  4,
         InstanceSegmentation = 5,
         PointLocalization = 6,
-        ObjectLocalization = 7
+        ObjectLocalization = 7,
+
+        // The names the editor's launcher gives the same modes; Unknown is no mode chosen.
+        Unknown = NotSet,
+        ObjectDetection = Supervised,
+        AnomalyDetection = Unsupervised2,
+        OCR = PointLocalization,
+        Extraction = Unsupervised,
+        Segmentation = InstanceSegmentation,
+        BarcodeReader = ObjectLocalization
     }
 }

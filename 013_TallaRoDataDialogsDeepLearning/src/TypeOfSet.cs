@@ -8,6 +8,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         Training = 0,
         Validation = 1,
         Test = 2,
-        NotSet = Training + Validation + Test
+        NotSet = Training + Validation + Test,
+        // The training set of an anomaly model holds the normal samples.
+        Normal = Training
     }
 }

@@ -6,6 +6,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
     public enum ExportSelectionType
     {
         All,
-        SelectedOnly
+        SelectedOnly,
+        AllClasses = All
     }
 }

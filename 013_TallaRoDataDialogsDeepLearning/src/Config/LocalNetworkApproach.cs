@@ -1,10 +1,11 @@
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {
     /// <summary>
-    /// Holds a single member, Denoising.
+    /// How the local network finds anomalies: by denoising or from a heatmap.
     /// </summary>
     public enum LocalNetworkApproach
     {
-        Denoising
+        Denoising,
+        HeatmapBased
     }
 }

@@ -6,6 +6,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
     public enum Unsupervised2NetworkType
     {
         SimilarityBased,
-        GoldenTemplate
+        GoldenTemplate,
+        ScoreAndReconstruction
     }
 }
