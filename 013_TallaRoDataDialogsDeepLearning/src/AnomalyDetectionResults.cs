@@ -1,11 +1,8 @@
-using TallaRoDataTypes.Regions;
 using System;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using System.Drawing;
 using System.Windows.Forms;
-using UnsupervisedDatasetViewer;
-using TallaRoDataTypes.DeepLearning.Dataset;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -1,7 +1,6 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using WelreVio.Controls;
 using BravaRex;
-using ZENLEVIO.Forms.MessageBox;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -4,10 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using TallaRo.Data.Dialogs.Tools;
-using TallaRo.Shapes;
 using WelreVio.Data;
 using BravaRex;
-using TallaRo.Colors;
 using ClassificationStatistics = TallaRo.Data.Dialogs.DeepLearning.Config.ClassificationGeneralStatistics;
 using TallaRo.Controls;
 

@@ -1,6 +1,4 @@
-using TallaRo.Studio.Controls.ImageBrowserManager;
 using BravaRex;
-using Common.DisplayHelpers;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -4,8 +4,6 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	using TallaRo.Controls.Data;
-	using TallaRo.Shapes;
 	using WelreVio.Data;
 
 	internal class DashedEllipse:EllipseRectangle, IDisposable

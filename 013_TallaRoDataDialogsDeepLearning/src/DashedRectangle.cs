@@ -1,4 +1,3 @@
-using TallaRo.Shapes;
 using TallaRo.Data;
 using WelreVio.Data;
 using System.Windows.Forms;

@@ -15,18 +15,11 @@ using TallaRo.Data.Dialogs.DeepLearning.Encryption.Forms;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.AutoControlWindow;
 using TallaRo.DeepLearning.Communication;
 using TallaRo.DeepLearning.Communication.Debug;
-using TallaRo.Gui.Planes;
-using TallaRo.Resources;
-using TallaRo.ThumbnailManager;
 using WelreVio;
 using WelreVio.Data;
-using WelreVio.Resources;
-using Selriren.AFC.LowLevel.CommunicationProtocol;
-using ZENLEVIO.Controls.CustomControls;
 using ZENLEVIO.Forms;
 using NetMQ;
 using Newtonsoft.Json;
-using PostProcessing;
 using BravaRex;
 using ZENLEVIO.Common;
 

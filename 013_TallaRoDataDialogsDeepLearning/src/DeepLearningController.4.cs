@@ -9,7 +9,6 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     using TallaRo.Data.Dialogs.DeepLearning.Config;
     using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
     using BravaRex;
-    using ThumbnailManager;
     using ColorHelper = TallaRo.Data.Dialogs.DeepLearning.ColorHelper;
     using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
     using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;

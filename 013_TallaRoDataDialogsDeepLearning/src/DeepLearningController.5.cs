@@ -16,7 +16,6 @@ using TallaRo.Data.Dialogs.DeepLearning.Controls.ObjectLocalizationHelpers;
 using TallaRo.Data.Dialogs.DeepLearning.Helpers;
 using TallaRo.Data.Dialogs.DeepLearning.Windows;
 using ZENLEVIO.Forms;
-using ZENLEVIO.Forms.MessageBox;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

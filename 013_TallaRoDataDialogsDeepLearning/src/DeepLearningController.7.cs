@@ -11,10 +11,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Views;
 using WelreVio;
 using BravaRex;
-using ZENLEVIO.Controls.CustomControls.FSIImageViewer;
 using ZENLEVIO.Forms;
-using ZENLEVIO.Forms.ExceptionForm;
-using ThumbnailManager;
 using Path = System.IO.Path;
 using Region = BravaRex.Region;
 

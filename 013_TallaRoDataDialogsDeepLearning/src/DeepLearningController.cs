@@ -1,7 +1,6 @@
 #region Using directives
 
 using BravaRex.Amr;
-using Microsoft.Win32;
 
 using System;
 using System.Collections.Generic;
@@ -15,27 +14,12 @@ using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 
-using TallaRo.Common;
-using TallaRo.Common.Sets;
-using TallaRo.Common.Shapes;
-using TallaRo.Communication;
 using TallaRo.DeepLearning.Communication;
 using TallaRo.DeepLearning.Communication.Debug;
-using TallaRo.DeepLearning.Communication.Debug.ObjectModel;
-using TallaRo.DeepLearning.Communication.Debug.Statistics;
-using TallaRo.DeepLearning.Communication.Events;
-using TallaRo.Logging;
-using TallaRo.Resource;
 
-using DeepLearning.Common;
 
-using ZENLEVIO.Common.CommonObjects;
 using ZENLEVIO.Forms;
-using ZENLEVIO.Forms.Dialogs.PropertyEditor;
-using FP.RenesisAdapter.UI;
-using FP.Tasks;
 
-using TallaRo.Data.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Trainings;
@@ -44,7 +28,6 @@ using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Windows;
-using FP.Communication;
 
 #endregion Using directives
 

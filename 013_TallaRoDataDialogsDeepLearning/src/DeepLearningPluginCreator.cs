@@ -1,6 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Service;
-using TallaRo.VisionHub.Data.Dialogs.Extensions;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

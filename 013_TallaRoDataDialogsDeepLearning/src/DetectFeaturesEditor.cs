@@ -10,11 +10,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Controls.SampleEditor;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.Tools;
 using BravaRex;
-using CommonObjects.MathHelpers;
 using ZENLEVIO.Controls;
-using PostProcessing;
-using PropertiesControl.MessageBox;
-using PropertiesControl.ToolTips;
 using DeepLearningResources = TallaRo.Data.Dialogs.DeepLearning.Properties.Resources;
 
 namespace TallaRo.Data.Dialogs.DeepLearning

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using TallaRo.Controls;
-using TallaRo.Studio;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using Label = ElementsPresenterControl.Label;
 using WelreVio.Controls;

@@ -4,9 +4,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	using TallaRo.Controls.Data;
 	using TallaRo.Data;
-	using TallaRo.Shapes;
 	using WelreVio.Data;
 
 	internal class FrameRectangle:Rectangle, IDisposable

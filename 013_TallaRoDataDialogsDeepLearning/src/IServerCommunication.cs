@@ -1,6 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Control.MessageHandler;
-using TallaRo.DeepLearning.Communication.Converters;
 using TallaRo.DeepLearning.Communication.Requests;
 using System;
 using System.Collections.Generic;

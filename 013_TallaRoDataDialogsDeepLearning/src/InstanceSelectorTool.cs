@@ -1,5 +1,4 @@
 using TallaRo.Data.Dialogs.Tools;
-using TallaRo.Studio;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using TallaRo.Data.Dialogs.Generic;
-using TallaRo.Studio;
 using BravaRex;
 using Common;
 using System;

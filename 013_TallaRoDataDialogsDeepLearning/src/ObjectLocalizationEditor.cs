@@ -6,15 +6,12 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using TallaRo.Colors;
 using TallaRo.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using TallaRo.Data.Dialogs.ShapesEditor.Tools;
-using TallaRo.Studio;
 using BravaRex;
 using BravaRexKit;
 using System.Globalization;
-using TallaRo.Shapes;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

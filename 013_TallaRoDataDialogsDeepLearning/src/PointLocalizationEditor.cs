@@ -8,16 +8,11 @@ using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using TallaRo.Controls;
-using TallaRo.Converters;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Parsers;
 using TallaRo.Data.Dialogs.Tools;
-using TallaRo.Shapes;
-using TallaRo.Utils;
 using BravaRex;
-using DataSupport;
-using ZENLEVIO.Forms.MessageBox;
 using Label=System.Windows.Forms.Label;
 
 namespace TallaRo.Data.Dialogs.DeepLearning

@@ -1,9 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using BravaRex;
-using Common.DisplayHelpers;
-using ImageManager.Kit;
-using PropertiesControl;
-using ResourceManager;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using ZENLEVIO.Controls.CustomControls;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

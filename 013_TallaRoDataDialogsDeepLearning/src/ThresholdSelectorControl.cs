@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using TallaRo.Controls;
-using TallaRo.Studio;
 using ZENLEVIO.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -1,9 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
-using TallaRo.Studio.Controls.DataViewer;
 using BravaRex;
-using Common.DisplayHelpers;
-using ImageManager.Kit;
-using PropertiesControl;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -11,7 +7,6 @@ using System.Drawing;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Xml;
-using ResourceManager;
 using System.Linq;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.Generic;

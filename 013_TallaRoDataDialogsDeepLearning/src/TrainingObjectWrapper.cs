@@ -1,7 +1,6 @@
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
 	using System.Drawing;
-	using TallaRo.Forms;
 	using TallaRo.Data.Dialogs.DeepLearning.Config;
 
 	internal class TrainingObjectWrapper : ListBoxWithColors.ColorTextPair

@@ -1,6 +1,4 @@
-using TallaRo.Core.Serialization;
 using TallaRo.Data.Dialogs;
-using TallaRo.Integration;
 using ZENLEVIO.Controls;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using TallaRo.Data.Dialogs.DeepLearning;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using WelreVio.Data;
 using ZENLEVIO.Common;
-using ZENLEVIO.Common.Languages;
 using ZENLEVIO.Controls;
 using ZENLEVIO.Forms;
 using Control = System.Windows.Forms.Control;

@@ -1,5 +1,4 @@
 using System;
-using TranslatorLib;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Communication
 {

@@ -9,7 +9,6 @@ using System.Web;
 using TallaRo.Data.Dialogs.DeepLearning.Communication.Requests;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.DeepLearning.Communication.Requests;
-using TallaRo.DeepLearning.Communication.Responses;
 using BravaRex;
 using BravaRexKit;
 

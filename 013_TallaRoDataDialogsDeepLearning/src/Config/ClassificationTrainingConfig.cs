@@ -15,7 +15,6 @@ using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
-using TallaRo.Input.WebServer.ServiceLayer.DataContracts;
 using Common;
 using ZENLEVIO.Forms;
 using Locomotive.CommunicationProtocol;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using ZENLEVIO.Controls;
-using ZENLEVIO.Controls.CustomControls;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
 using ZENLEVIO.Controls;
-using ZENLEVIO.Controls.CustomControls;
-using PropertiesControl;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -1,4 +1,3 @@
-using TallaRo.DataSupport;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using System.Collections.Generic;
 

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using TallaRo.CrossPreemption;
 using TallaRo.Data.Dialogs.DeepLearning.State;
 using TallaRo.Data.Dialogs.Evaluate;
-using TallaRo.RegionOfInterest;
 using BravaRex;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZENLEVIO.Common.Controls.TallaRo;
 using BravaRex;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Supervised;
 using TallaRo.GridSearch;
-using ZENLEVIO.Common.Controls.Designers;
 using ZENLEVIO.Controls;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

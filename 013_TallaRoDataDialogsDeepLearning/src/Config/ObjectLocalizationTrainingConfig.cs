@@ -12,7 +12,6 @@ using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using BravaRexKit;
-using ZENLEVIO.Common.Licensing;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using Image = System.Drawing.Image;
 using Region = BravaRex.Region;

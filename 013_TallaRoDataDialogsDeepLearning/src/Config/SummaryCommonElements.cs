@@ -1,6 +1,4 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using TallaRo.Forms.Controls;
-using TallaRo.Windows;
 using BravaRex;
 using BravaRexKit;
 using ZENLEVIO.Forms;

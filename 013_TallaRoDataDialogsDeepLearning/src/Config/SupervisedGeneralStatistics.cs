@@ -2,10 +2,6 @@ using TallaRo.Data.Dialogs.DeepLearning;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Models;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Helpers;
-using TallaRo.Forms;
-using TallaRo.Forms.Common;
-using TallaRo.Windows;
-using TallaRo.Windows.Forms;
 using BravaRex;
 using BravaRexKit;
 using Google.Protobuf;
@@ -15,7 +11,6 @@ using System.Xml.Serialization;
 using Locomotive.CommunicationProtocol;
 using ZENLEVIO.Common;
 using System.Windows.Forms;
-using ZENLEVIO.Common.Arguments;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

@@ -7,9 +7,7 @@ using System.Xml.Serialization;
 using BravaRex.DTO;
 using BravaRex.TS.CODE;
 using BravaRex.TS.DATASTORE;
-using ZENLEVIO.Controls.CustomControls;
 using ZENLEVIO.Forms;
-using ZENLEVIO.Forms.Communication.JsonMessages.DeepLearning;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

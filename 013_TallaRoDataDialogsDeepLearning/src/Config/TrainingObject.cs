@@ -1,7 +1,5 @@
 using BravaRex;
 using Common;
-using ZENLEVIO.Common.CommonObjects;
-using ZENLEVIO.Controls.CustomControls;
 using Google.Protobuf;
 using Locomotive.CommunicationProtocol.DeepLearningCommunication;
 using Locomotive.CommunicationProtocol.DeepLearningCommunication.Enums;
@@ -9,8 +7,6 @@ using Locomotive.CommunicationProtocol.DeepLearningCommunication.V5;
 using NetMQ;
 using NetMQ.Sockets;
 using Newtonsoft.Json;
-using PostProcessing;
-using PostProcessing.List;
 using System;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
@@ -21,7 +17,6 @@ using System.Web.UI;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using DataSupport;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

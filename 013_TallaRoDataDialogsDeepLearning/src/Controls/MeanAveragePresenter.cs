@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using TallaRo.Colors;
 using TallaRo.Controls;
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {

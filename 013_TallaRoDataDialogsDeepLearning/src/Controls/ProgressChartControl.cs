@@ -1,6 +1,4 @@
 using TallaRo.Controls;
-using TallaRo.Studio;
-using ZENLEVIO.Common.Designers;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,5 +1,4 @@
 using TallaRo.Controls;
-using TallaRo.Data.Core.Serialization;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Selriren.Locomotive.AnalysisResults.Classification;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config.Classification

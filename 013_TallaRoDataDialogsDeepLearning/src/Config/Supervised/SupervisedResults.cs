@@ -1,6 +1,5 @@
 using TallaRo.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Job;
-using TallaRo.Data.PostProcessing.TextSerializers;
 using BravaRex.Amr;
 using System.Collections.Generic;
 using System.ComponentModel;

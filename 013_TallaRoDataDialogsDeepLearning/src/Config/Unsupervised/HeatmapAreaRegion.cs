@@ -3,7 +3,6 @@ using System;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using BravaRexKit;
-using ZENLEVIO.Controls.CustomControls.Editors;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised
 {

@@ -18,7 +18,6 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised
     using System.Xml.Serialization;
     using System.Collections.Generic;
     using System.Xml;
-    using PropertiesControl;
     using System.Drawing.Design;
     using Locomotive.CommunicationProtocol;
     using BravaRex;
