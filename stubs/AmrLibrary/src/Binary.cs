@@ -52,6 +52,28 @@ namespace Amr
         public void Dispose() { }
     }
 
+    /// <summary>Reads from a managed array.</summary>
+    internal class ArrayReader : IBinaryReader
+    {
+        readonly byte[] data;
+        int position;
+
+        internal ArrayReader(byte[] data)
+        {
+            this.data = data;
+        }
+
+        public byte[] ReadBytes(int count)
+        {
+            if (count < 0 || count > data.Length - position)
+                throw new EndOfStreamException("Amr: read past the end of the data.");
+            var result = new byte[count];
+            System.Array.Copy(data, position, result, 0, count);
+            position += count;
+            return result;
+        }
+    }
+
     /// <summary>Collects written bytes; ExportData hands them out.</summary>
     public class Writer : IBinaryWriter, IDisposable
     {

@@ -14,11 +14,16 @@ namespace Amr
         internal const string Definitions = @"
 TypeDescription = <NamedType: String, BoolType: Null, IntegerType: Null, LongType: Null, RealType: Null,
     DoubleType: Null, StringType: Null, BlobType: Null, StructType: {Fields: TypeFieldArray},
-    UnionType: {Alternatives: TypeFieldArray}, EnumType: {Items: StringArray},
+    UnionType: {Alternatives: TypeFieldArray}, EnumType: {Items: EnumItemArray},
     ListType: TypeDescription, OptionalType: TypeDescription, ConditionalType: TypeDescription>;
 TypeField = {Name: String, Type: TypeDescription};
+EnumItem = {Name: String, Value: Integer};
 TypeDef = {Name: String, BaseType: TypeDescription};
 FileList = {Files: StringArray};
+RValue = {Type: String, Literal: RValueLiteral};
+RValueLiteral = <Null, Bool, Integer, Long, Real, Double, String, Identifier: String, ExternalData,
+    Array: RValueArray, Structure: RValueArray>;
+ExternalData = {Hash: String, Content: Blob};
 ";
 
         internal static IEnumerable<TypeDef> Parse(string text)
@@ -43,14 +48,17 @@ FileList = {Files: StringArray};
                 case "<": return new UnionType(ParseFields(tokens, ">"));
                 case "enum":
                     Expect(tokens, "(");
-                    return new EnumType(ParseFields(tokens, ")").Select(f => f.Key));
+                    var type = new EnumType();
+                    foreach (var item in ParseFields(tokens, ")"))
+                        type.AddItem(item.Name);
+                    return type;
                 default: return new TypeRef(token);
             }
         }
 
-        static List<KeyValuePair<string, Type>> ParseFields(Queue<string> tokens, string end)
+        static List<FieldType> ParseFields(Queue<string> tokens, string end)
         {
-            var fields = new List<KeyValuePair<string, Type>>();
+            var fields = new List<FieldType>();
             while (tokens.Peek() != end)
             {
                 string name = tokens.Dequeue();
@@ -60,7 +68,7 @@ FileList = {Files: StringArray};
                     tokens.Dequeue();
                     type = ParseType(tokens);
                 }
-                fields.Add(new KeyValuePair<string, Type>(name, type));
+                fields.Add(new FieldType(name, type));
                 if (tokens.Peek() == ",")
                     tokens.Dequeue();
             }
@@ -108,7 +116,11 @@ FileList = {Files: StringArray};
                 case "NamedType": return new TypeRef(value.asString().Value);
                 case "StructType": return new StructType(ReadFields(value.asStruct()["Fields"]));
                 case "UnionType": return new UnionType(ReadFields(value.asStruct()["Alternatives"]));
-                case "EnumType": return new EnumType(value.asStruct()["Items"].asList().Select(i => i.asString().Value));
+                case "EnumType":
+                    var type = new EnumType();
+                    foreach (Struct item in value.asStruct()["Items"].asList())
+                        type.AddItem(item["Name"].asString().Value, item["Value"].asInt().Value);
+                    return type;
                 case "ListType": return new ListType(Read(value));
                 case "OptionalType": return new OptionalType(Read(value));
                 case "ConditionalType": return new ConditionalType(Read(value));
@@ -116,8 +128,8 @@ FileList = {Files: StringArray};
             return Type.Env.GetType(PrimitiveNames[Array.IndexOf(PrimitiveAlternatives, union.TypeName)]);
         }
 
-        static IEnumerable<KeyValuePair<string, Type>> ReadFields(Data list) =>
-            list.asList().Select(f => new KeyValuePair<string, Type>(f.asStruct()["Name"].asString().Value, Read(f.asStruct()["Type"])));
+        static IEnumerable<FieldType> ReadFields(Data list) =>
+            list.asList().Select(f => new FieldType(f.asStruct()["Name"].asString().Value, Read(f.asStruct()["Type"])));
 
         /// <summary>Describes a type; a named type inside it is written as its name (top: a named type itself is expanded).</summary>
         internal static Union Write(Type type, bool top)
@@ -140,7 +152,11 @@ FileList = {Files: StringArray};
                 case EnumType e:
                     var items = union.Set("EnumType").asStruct()["Items"].asList();
                     foreach (var item in e.Items)
-                        items.Add(new String(item));
+                    {
+                        var entry = items.AddNew().asStruct();
+                        entry["Name"] = new String(item.Key);
+                        entry["Value"] = new Int(item.Value);
+                    }
                     break;
                 case WrapperType w:
                     union.Set(w.Kind == TypeKind.List ? "ListType" : w.Kind == TypeKind.Optional ? "OptionalType" : "ConditionalType", Write(w.ItemType, false));
@@ -155,13 +171,13 @@ FileList = {Files: StringArray};
             return union;
         }
 
-        static void WriteFields(List list, IEnumerable<KeyValuePair<string, Type>> fields)
+        static void WriteFields(List list, IEnumerable<FieldType> fields)
         {
             foreach (var field in fields)
             {
                 var item = list.AddNew().asStruct();
-                item["Name"] = new String(field.Key);
-                item["Type"] = Write(field.Value, false);
+                item["Name"] = new String(field.Name);
+                item["Type"] = Write(field.Type, false);
             }
         }
     }

@@ -18,6 +18,10 @@ namespace Amr
         public TypeKind TypeKind => Type.GetRootType().Kind;
         public virtual string TypeName => Type.Name;
         public virtual bool IsNil => false;
+        public Type GetRootType() => Type.GetRootType();
+
+        /// <summary>True when the type is marked as hidden from display.</summary>
+        public bool Hidden => Type.GetSetting(TypeSettings.Hidden);
 
         public Struct asStruct() => (Struct)this;
         public List asList() => (List)this;
@@ -54,8 +58,10 @@ namespace Amr
         protected virtual void CopyInner() { }
 
         /// <summary>Takes over the value (a deep copy of it) and the type of the source.</summary>
-        public void AssignFrom(Data source)
+        public virtual void AssignFrom(Data source)
         {
+            if (source is Nillable n && !(this is Nillable))
+                source = n.Value;
             if (source.GetType() != GetType())
                 throw new InvalidCastException($"Cannot assign {source.TypeName} to {TypeName}.");
             var copy = source.CloneDepth();
@@ -140,47 +146,45 @@ namespace Amr
     /// <summary>Raw bytes.</summary>
     public class Blob : Data
     {
-        public Blob(byte[] bytes)
+        public Blob(byte[] data)
         {
-            Bytes = bytes ?? new byte[0];
+            Data = data ?? new byte[0];
         }
 
-        public byte[] Bytes { get; set; }
-        public int Size => Bytes.Length;
+        /// <summary>The bytes; they are always held here, so Pointer is zero.</summary>
+        public byte[] Data { get; set; }
+        public IntPtr Pointer => IntPtr.Zero;
+        public long Size => Data.Length;
         protected override Type DefaultType => Type.Env.GetType("Blob");
-        protected override void CopyInner() => Bytes = (byte[])Bytes.Clone();
-        protected override void AssignInner(Data copy) => Bytes = ((Blob)copy).Bytes;
-        protected override bool SameValue(Data other) => Bytes.SequenceEqual(((Blob)other).Bytes);
+        protected override void CopyInner() => Data = (byte[])Data.Clone();
+        protected override void AssignInner(Data copy) => Data = ((Blob)copy).Data;
+        protected override bool SameValue(Data other) => Data.SequenceEqual(((Blob)other).Data);
         public override string ToString() => $"Blob[{Size}]";
     }
 
     /// <summary>One item of an enum type, kept as its index.</summary>
     public class Enum : Data
     {
-        public Enum(Type type, int index)
+        public Enum(Type type, int selected)
         {
             DeclaredType = type;
-            Index = index;
+            Selected = selected;
         }
 
-        public Enum(Type type, string name) : this(type, type.asEnumType().IndexOf(name))
+        public Enum(Type type, string ident) : this(type, type.asEnumType().IndexOf(ident))
         {
-            if (Index < 0)
-                throw new ArgumentException($"'{name}' is no item of {type.Name}.");
+            if (Selected < 0)
+                throw new ArgumentException($"'{ident}' is no item of {type.Name}.");
         }
 
-        public int Index { get; set; }
-
-        public string Value
-        {
-            get => Type.asEnumType().GetItemName(Index);
-            set => Index = Type.asEnumType().IndexOf(value);
-        }
-
+        /// <summary>The index of the chosen item.</summary>
+        public int Selected { get; set; }
+        public string SelectedIdent => Type.asEnumType().GetItemIdent(Selected);
+        public int SelectedValue => Type.asEnumType().GetItemValue(Selected);
         protected override Type DefaultType => DeclaredType;
-        protected override void AssignInner(Data copy) => Index = ((Enum)copy).Index;
-        protected override bool SameValue(Data other) => Index == ((Enum)other).Index;
-        public override string ToString() => Value;
+        protected override void AssignInner(Data copy) => Selected = ((Enum)copy).Selected;
+        protected override bool SameValue(Data other) => Selected == ((Enum)other).Selected;
+        public override string ToString() => SelectedIdent;
     }
 
     /// <summary>An optional or conditional value: a value of its item type, or nil.</summary>
@@ -202,6 +206,15 @@ namespace Amr
         }
 
         public override bool IsNil => value.IsNil;
+
+        /// <summary>A nillable value takes a plain value (or nil) as well as another nillable one.</summary>
+        public override void AssignFrom(Data source)
+        {
+            if (source is Nillable)
+                base.AssignFrom(source);
+            else
+                value = source.CloneDepth();
+        }
         public bool HasValue => !IsNil;
         public void SetNil() => value = new Null();
         protected override Type DefaultType => DeclaredType;
@@ -214,12 +227,18 @@ namespace Amr
 
     public class Optional : Nillable
     {
-        public Optional(Type type, Data value = null) : base(type, value) { }
+        internal Optional(Type type, Data value) : base(type, value) { }
+
+        /// <summary>A nil optional value of the named item type.</summary>
+        public Optional(string itemTypeName) : base(new OptionalType(itemTypeName), null) { }
     }
 
     public class Conditional : Nillable
     {
-        public Conditional(Type type, Data value = null) : base(type, value) { }
+        internal Conditional(Type type, Data value) : base(type, value) { }
+
+        /// <summary>A nil conditional value of the named item type.</summary>
+        public Conditional(string itemTypeName) : base(new ConditionalType(itemTypeName), null) { }
     }
 
     /// <summary>One alternative of a union type and its value.</summary>
@@ -236,7 +255,7 @@ namespace Amr
         public Data Value { get; private set; }
 
         /// <summary>The name of the chosen alternative.</summary>
-        public override string TypeName => Type.asUnionType().GetAlternativeName(Index);
+        public override string TypeName => Type.asUnionType().GetTypeName(Index);
 
         /// <summary>Chooses an alternative by name and gives it a value.</summary>
         public void Set(string alternative, Data value)
@@ -245,7 +264,7 @@ namespace Amr
             if (index < 0)
                 throw new ArgumentException($"'{alternative}' is no alternative of {Type.Name}.");
             Index = index;
-            Value = value ?? Type.asUnionType().GetAlternativeType(index).NewData();
+            Value = value ?? Type.asUnionType().GetType(index).NewData();
         }
 
         /// <summary>Chooses an alternative by name with its new (default) value, and returns it.</summary>
@@ -274,7 +293,7 @@ namespace Amr
     {
         Data[] fields;
 
-        public Struct(Type type) : this(type, type.asStructType().Fields.Select(f => f.Value.NewData())) { }
+        public Struct(Type type) : this(type, type.asStructType().Fields.Select(f => f.Type.NewData())) { }
 
         internal Struct(Type type, IEnumerable<Data> fields)
         {
@@ -297,6 +316,8 @@ namespace Amr
             get => fields[FieldIndex(name)];
             set => fields[FieldIndex(name)] = value;
         }
+
+        public void SetField(string name, Data value) => this[name] = value;
 
         int FieldIndex(string name)
         {
@@ -323,10 +344,14 @@ namespace Amr
     {
         List<Data> items = new List<Data>();
 
+        /// <summary>An empty list of the given list type, or of lists of the given item type.</summary>
         public List(Type type)
         {
-            DeclaredType = type;
+            DeclaredType = type.GetRootType() is ListType ? type : new ListType(type);
         }
+
+        /// <summary>An empty list of the named item type.</summary>
+        public List(string itemTypeName) : this(new ListType(itemTypeName)) { }
 
         protected override Type DefaultType => DeclaredType;
         public Type ItemType => Type.asListType().ItemType;
@@ -341,6 +366,7 @@ namespace Amr
         public void Add(Data item) => items.Add(item);
         public void Insert(int index, Data item) => items.Insert(index, item);
         public void RemoveAt(int index) => items.RemoveAt(index);
+        public void Remove(int index) => items.RemoveAt(index);
         public void Clear() => items.Clear();
 
         /// <summary>Adds a new (default) item of the item type and returns it.</summary>

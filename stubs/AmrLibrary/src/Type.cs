@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Amr
 {
-    public abstract class Type
+    public abstract partial class Type
     {
         public static TypeEnvironment Env { get; } = new TypeEnvironment();
 
@@ -35,12 +35,20 @@ namespace Amr
 
         public Data ReadDataFromBinary(IBinaryReader reader) => GetRootType().Read(this, reader);
 
+        /// <summary>Reads data of this type's layout that names the given type.</summary>
+        public Data ReadDataFromBinary(IBinaryReader reader, Type declared) => GetRootType().Read(declared, reader);
+
         public void WriteDataToBinary(IBinaryWriter writer, Data data) => GetRootType().Write(writer, data);
 
         /// <summary>The root type makes the value; declared is the type the value names.</summary>
         internal abstract Data Create(Type declared);
         internal abstract Data Read(Type declared, IBinaryReader reader);
         internal abstract void Write(IBinaryWriter writer, Data data);
+
+        /// <summary>The binary size of every value of the type, where it is fixed.</summary>
+        internal virtual int? Size => GetRootType() == this ? null : GetRootType().Size;
+        public bool HasConstBinarySize => Size.HasValue;
+        public int GetDataSize() => Size ?? throw new InvalidOperationException($"{Name} has no fixed binary size.");
 
         public StructType asStructType() => (StructType)GetRootType();
         public ListType asListType() => (ListType)GetRootType();
@@ -66,7 +74,7 @@ namespace Amr
         public static Type ReadTypeFromData(Data data) => TypeData.Read(data);
 
         /// <summary>Describes a type as data (a union naming its kind), so it can be stored and read back.</summary>
-        public static Union WriteTypeToData(Type type) => TypeData.Write(type, false);
+        public static Union WriteTypeToData(Type type) => TypeData.Write(type, true);
 
         public static Type ReadTypeFromBinary(IBinaryReader reader) => ReadTypeFromData(TypeData.DescriptionType.ReadDataFromBinary(reader));
 
@@ -90,6 +98,7 @@ namespace Amr
 
         public override TypeKind Kind => kind;
         public override string Name => name;
+        internal override int? Size => kind == TypeKind.Bool ? 1 : kind == TypeKind.Integer || kind == TypeKind.Real ? 4 : kind == TypeKind.Long || kind == TypeKind.Double ? 8 : kind == TypeKind.Nil ? 0 : (int?)null;
 
         internal override Data Create(Type declared)
         {
@@ -134,7 +143,7 @@ namespace Amr
                 case TypeKind.Real: BinaryIO.WriteF32(w, data.asFloat().Value); break;
                 case TypeKind.Double: BinaryIO.WriteF64(w, data.asDouble().Value); break;
                 case TypeKind.String: BinaryIO.WriteString(w, data.asString().Value); break;
-                case TypeKind.Blob: BinaryIO.WriteBlob(w, data.asBlob().Bytes); break;
+                case TypeKind.Blob: BinaryIO.WriteBlob(w, data.asBlob().Data); break;
             }
         }
     }
@@ -195,6 +204,7 @@ namespace Amr
     public class ListType : WrapperType
     {
         public ListType(Type itemType) : base(itemType) { }
+        public ListType(string itemTypeName) : base(new TypeRef(itemTypeName)) { }
 
         public override TypeKind Kind => TypeKind.List;
         public override string Name => ItemType.Name + "Array";
@@ -241,6 +251,7 @@ namespace Amr
     public class OptionalType : NillableType
     {
         public OptionalType(Type itemType) : base(itemType) { }
+        public OptionalType(string itemTypeName) : base(new TypeRef(itemTypeName)) { }
 
         public override TypeKind Kind => TypeKind.Optional;
         public override string Name => ItemType.Name + "*";
@@ -250,102 +261,118 @@ namespace Amr
     public class ConditionalType : NillableType
     {
         public ConditionalType(Type itemType) : base(itemType) { }
+        public ConditionalType(string itemTypeName) : base(new TypeRef(itemTypeName)) { }
 
         public override TypeKind Kind => TypeKind.Conditional;
         public override string Name => ItemType.Name + "?";
         internal override Nillable Make(Type declared, Data value) => new Conditional(declared, value);
     }
 
+    /// <summary>A field of a struct type, or an alternative of a union type.</summary>
+    public class FieldType
+    {
+        public FieldType(string name, Type type)
+        {
+            Name = name;
+            Type = type;
+        }
+
+        public string Name { get; }
+        public Type Type { get; }
+        public string Tip { get; set; } = "";
+
+        /// <summary>The default as an r-value; a nil literal where none is given.</summary>
+        public Struct Default { get; set; }
+    }
+
     /// <summary>Named fields of given types, in order.</summary>
     public class StructType : Type
     {
-        internal readonly List<KeyValuePair<string, Type>> Fields = new List<KeyValuePair<string, Type>>();
-
         public StructType() { }
 
-        public StructType(IEnumerable<KeyValuePair<string, Type>> fields)
+        public StructType(IEnumerable<FieldType> fields)
         {
             Fields.AddRange(fields);
         }
 
+        public List<FieldType> Fields { get; } = new List<FieldType>();
         public override TypeKind Kind => TypeKind.Struct;
         public override string Name => "Struct";
         public int FieldCount => Fields.Count;
-        public int Count => Fields.Count;
-        public void AddField(string name, Type type) => Fields.Add(new KeyValuePair<string, Type>(name, type));
-        public string GetFieldName(int index) => Fields[index].Key;
-        public Type GetFieldType(int index) => Fields[index].Value;
-        public Type GetFieldType(string name) => Fields[IndexOf(name)].Value;
-        public int IndexOf(string name) => Fields.FindIndex(f => f.Key == name);
-        public bool HasField(string name) => IndexOf(name) >= 0;
+        public void AddField(string name, Type type) => Fields.Add(new FieldType(name, type));
+        public string GetFieldName(int index) => Fields[index].Name;
+        public Type GetFieldType(int index) => Fields[index].Type;
+        public string GetFieldTip(int index) => Fields[index].Tip;
+        public Struct GetFieldDefault(int index) => Fields[index].Default ?? WriteDataToRValue(new Null());
+        public int IndexOf(string name) => Fields.FindIndex(f => f.Name == name);
 
-        internal override Data Create(Type declared) => new Struct(declared, Fields.Select(f => f.Value.NewData()));
-        internal override Data Read(Type declared, IBinaryReader r) => new Struct(declared, Fields.Select(f => f.Value.ReadDataFromBinary(r)).ToList());
+        internal override Data Create(Type declared) => new Struct(declared, Fields.Select(f => f.Type.NewData()));
+        internal override Data Read(Type declared, IBinaryReader r) => new Struct(declared, Fields.Select(f => f.Type.ReadDataFromBinary(r)).ToList());
 
         internal override void Write(IBinaryWriter w, Data data)
         {
             var str = data.asStruct();
             for (int i = 0; i < Fields.Count; i++)
-                Fields[i].Value.WriteDataToBinary(w, str[i]);
+                Fields[i].Type.WriteDataToBinary(w, str[i]);
         }
+
+        internal override int? Size => Fields.All(f => f.Type.GetRootType().Size.HasValue) ? Fields.Sum(f => f.Type.GetRootType().Size) : null;
     }
 
     /// <summary>One of several named alternatives, each of its own type.</summary>
     public class UnionType : Type
     {
-        internal readonly List<KeyValuePair<string, Type>> Alternatives = new List<KeyValuePair<string, Type>>();
-
         public UnionType() { }
 
-        public UnionType(IEnumerable<KeyValuePair<string, Type>> alternatives)
+        public UnionType(IEnumerable<FieldType> alternatives)
         {
             Alternatives.AddRange(alternatives);
         }
 
+        internal List<FieldType> Alternatives { get; } = new List<FieldType>();
         public override TypeKind Kind => TypeKind.Union;
         public override string Name => "Union";
-        public int Count => Alternatives.Count;
-        public void AddAlternative(string name, Type type) => Alternatives.Add(new KeyValuePair<string, Type>(name, type));
-        public string GetAlternativeName(int index) => Alternatives[index].Key;
-        public Type GetAlternativeType(int index) => Alternatives[index].Value;
-        public int IndexOf(string name) => Alternatives.FindIndex(f => f.Key == name);
+        public int TypeCount => Alternatives.Count;
+        public void AddType(string name, Type type) => Alternatives.Add(new FieldType(name, type));
+        public string GetTypeName(int index) => Alternatives[index].Name;
+        public Type GetType(int index) => Alternatives[index].Type;
+        public int IndexOf(string name) => Alternatives.FindIndex(f => f.Name == name);
 
-        internal override Data Create(Type declared) => new Union(declared, 0, Alternatives[0].Value.NewData());
+        internal override Data Create(Type declared) => new Union(declared, 0, Alternatives[0].Type.NewData());
 
         internal override Data Read(Type declared, IBinaryReader r)
         {
             int index = BinaryIO.ReadI32(r);
-            return new Union(declared, index, Alternatives[index].Value.ReadDataFromBinary(r));
+            return new Union(declared, index, Alternatives[index].Type.ReadDataFromBinary(r));
         }
 
         internal override void Write(IBinaryWriter w, Data data)
         {
             var union = data.asUnion();
             BinaryIO.WriteI32(w, union.Index);
-            Alternatives[union.Index].Value.WriteDataToBinary(w, union.Value);
+            Alternatives[union.Index].Type.WriteDataToBinary(w, union.Value);
         }
     }
 
-    /// <summary>A choice of named items, stored as the item's index.</summary>
+    /// <summary>A choice of named items, each with a number; a value is stored as the item's index.</summary>
     public class EnumType : Type
     {
-        internal readonly List<string> Items = new List<string>();
+        internal readonly List<KeyValuePair<string, int>> Items = new List<KeyValuePair<string, int>>();
 
         public EnumType() { }
-
-        public EnumType(IEnumerable<string> items)
-        {
-            Items.AddRange(items);
-        }
 
         public override TypeKind Kind => TypeKind.Enum;
         public override string Name => "Enum";
         public int ItemCount => Items.Count;
-        public void AddItem(string name) => Items.Add(name);
-        public string GetItemName(int index) => Items[index];
-        public int IndexOf(string name) => Items.IndexOf(name);
+        public void AddItem(string ident) => AddItem(ident, Items.Count == 0 ? 0 : Items[Items.Count - 1].Value + 1);
+        public void AddItem(string ident, int value) => Items.Add(new KeyValuePair<string, int>(ident, value));
+        public string GetItemIdent(int index) => Items[index].Key;
+        public int GetItemValue(int index) => Items[index].Value;
+        public int IndexOf(string ident) => Items.FindIndex(i => i.Key == ident);
+        public bool HasIdent(string ident) => IndexOf(ident) >= 0;
         internal override Data Create(Type declared) => new Enum(declared, 0);
         internal override Data Read(Type declared, IBinaryReader r) => new Enum(declared, BinaryIO.ReadI32(r));
-        internal override void Write(IBinaryWriter w, Data data) => BinaryIO.WriteI32(w, data.asEnum().Index);
+        internal override void Write(IBinaryWriter w, Data data) => BinaryIO.WriteI32(w, data.asEnum().Selected);
+        internal override int? Size => 4;
     }
 }

@@ -90,8 +90,8 @@ namespace Amr
             {
                 case TypeRef r: return new[] { r };
                 case WrapperType w: return References(w.ItemType);
-                case StructType s: return s.Fields.SelectMany(f => References(f.Value));
-                case UnionType u: return u.Alternatives.SelectMany(f => References(f.Value));
+                case StructType s: return s.Fields.SelectMany(f => References(f.Type));
+                case UnionType u: return u.Alternatives.SelectMany(f => References(f.Type));
                 default: return Enumerable.Empty<TypeRef>();
             }
         }

@@ -32,6 +32,6 @@ namespace Amr
     public enum TypeSettings
     {
         TypeDef, Global, Public, Primitive, ComplexType, Structured, RawData, ReferencingType, CControlTypeFlag,
-        AllowExpandedPorts, TypeCanUseArrays, TypeCanUseNestedReferences, TypeCanUseStructMemberNames,
+        AllowExpandedPorts, Hidden, TypeCanUseArrays, TypeCanUseNestedReferences, TypeCanUseStructMemberNames,
     }
 }
