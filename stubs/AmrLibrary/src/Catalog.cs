@@ -2,6 +2,8 @@
 // callers name, and types described as data. A definition reads "Name = T;" where T is a type
 // name, "{Field: T, ...}" a struct, "<Alt: T, ...>" a union (a bare "Alt" stands for "Alt: Alt")
 // or "enum(A, B, ...)". Names inside definitions are looked up when used, so they may recurse.
+// The system types below are the plainest form of what the callers read and write by name: the
+// fields they name, in the order they read them by position; their binary layout follows Binary.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +26,66 @@ RValue = {Type: String, Literal: RValueLiteral};
 RValueLiteral = <Null, Bool, Integer, Long, Real, Double, String, Identifier: String, ExternalData,
     Array: RValueArray, Structure: RValueArray>;
 ExternalData = {Hash: String, Content: Blob};
+
+InstanceStats = {Name: String, Count: Integer, First: Real, Last: Real, Min: Real, Max: Real, Avg: Real, Std: Real, Disabled: Bool};
+FiltersInfo = FilterInfoArray;
+FilterInfo = {Name: String};
+
+Program = {Modules: ModuleArray};
+Module = {Name: String, Types: TypeDefArray, Macrofilters: MacrofilterArray, GlobalParameters: GlobalParameterArray, Queues: QueueArray};
+Macrofilter = {Name: String, Access: String, Structure: <TaskStructure: Null, StepStructure: String, ForkStructure: String>,
+    Inputs: PortArray, Outputs: PortArray, Registers: PortArray, InputProperties: InputArgArray, InitializeSection: Section,
+    Variants: MacrofilterVariantArray, Attributes: AttributeArray};
+MacrofilterVariant = {Structure: <VariantBasicStructure: Null, VariantErrorHandlerStructure: Null>, Label: RValue,
+    AcquireSection: Section, ProcessSection: Section, FinalizeSection: Section, Mapping: AssignmentArray,
+    OutputProperties: InputArgArray, Attributes: AttributeArray};
+Section = {Instances: InstanceArray};
+Instance = {Kind: <BasicFilter, Expression, CommentBlock: Null, GlobalParameterAccess, QueueAccess, ChannelAccess>,
+    Comment: String, Disabled: Bool, Diagnostic: Bool, Inputs: InputArgArray, Outputs: OutputArgArray, Attributes: AttributeArray};
+BasicFilter = {Name: String, TypeParam: String};
+Expression = {Outputs: ExpressionOutputDefinitionArray};
+ExpressionOutputDefinition = {Name: String, Alias: String, Formula: String, Type: String, HasExplicitType: Bool};
+GlobalParameterAccess = {Name: String};
+QueueAccess = {Name: String};
+ChannelAccess = {Channel: {ChannelName: String, Type: String}};
+InputArg = {Name: String, Property: String, RValue: RValue};
+OutputArg = {Name: String, Property: String, LValue: String};
+Assignment = {LValue: String, RValue: RValue};
+Attribute = {Name: String, Parameter: String, Value: String};
+Port = {Name: String, Type: String, Default: RValue};
+GlobalParameter = {Access: String, Port: Port};
+Queue = {Access: String, Port: Port};
+
+Point2D = {X: Real, Y: Real};
+Location = {X: Integer, Y: Integer};
+Box = {X: Integer, Y: Integer, Width: Integer, Height: Integer};
+Circle2D = {Center: Point2D, Radius: Real};
+Ellipse2D = {Center: Point2D, Angle: Real, Width: Real, Height: Real};
+Ring2D = {Center: Point2D, InnerRadius: Real, OuterRadius: Real};
+Arc2D = {Center: Point2D, Radius: Real, StartAngle: Real, SweepAngle: Real};
+Rectangle2D = {Origin: Point2D, Angle: Real, Width: Real, Height: Real};
+CoordinateSystem2D = {Origin: Point2D, Angle: Real, Scale: Real};
+Segment2D = {Point1: Point2D, Point2: Point2D};
+Line2D = {A: Real, B: Real, C: Real};
+Stripe1D = {Point1: Point2D, Point2: Point2D, Width: Real};
+Gap1D = {Point1: Point2D, Point2: Point2D, Width: Real};
+Edge1D = {Point: Point2D, Magnitude: Real};
+Ridge1D = {Point: Point2D, Magnitude: Real};
+Path = {Points: Blob, Closed: Bool};
+PathFittingField = {Axis: Path, Width: Real};
+Region = {FrameWidth: Integer, FrameHeight: Integer, Data: Blob};
+ShapeRegionType = enum(Region, Rectangle, Circle, Polygon, Ring, Ellipse);
+ShapeRegionDeprecated = {Frame: Rectangle2D, Mask: ShapeRegionType};
+ShapeRegion = {Frame: Rectangle2D, Mask: ShapeRegionType, Region: Region};
+PlainType = enum(Int8, UInt8, Int16, UInt16, Int32, Real);
+Image = {Width: Integer, Height: Integer, Pitch: Integer, Type: PlainType, Depth: Integer, Data: Blob};
+Heatmap = {Image: Image, LowerThreshold: Integer, MiddleThreshold: Integer, UpperThreshold: Integer};
+Matrix = {RowCount: Integer, ColCount: Integer, Data: Blob};
+StringLabel = {Text: String, Position: Point2D};
+OcrResult = {Box: Rectangle2D, Value: String};
+ClassifiedRectangle = {Rectangle: Rectangle2D, ClassName: String, Score: Real};
+Object2D = {Match: Rectangle2D, Score: Real};
+AngleDifferenceTolerance = enum(Low, Standard, High);
 ";
 
         internal static IEnumerable<TypeDef> Parse(string text)

@@ -7,6 +7,7 @@ namespace Amr.Generic { internal static class Namespace { } }
 namespace Amr.Expression { internal static class Namespace { } }
 namespace Amr.Lexemes { internal static class Namespace { } }
 namespace Amr.AsLibrary { internal static class Namespace { } }
+namespace Amr.EDO { internal static class Namespace { } }
 namespace AmrLibrary { internal static class Namespace { } }
 namespace AmrLibrary.Base { internal static class Namespace { } }
 namespace AmrLibrary.Editors { internal static class Namespace { } }

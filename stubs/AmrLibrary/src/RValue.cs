@@ -10,19 +10,23 @@ namespace Amr
 {
     public abstract partial class Type
     {
-        public static Struct WriteDataToRValue(Data data)
+        public static Struct WriteDataToRValue(Data data) => WriteDataToRValue(data, null);
+
+        /// <summary>With an external value (the hash the program stores the value under), a value is written as external data.</summary>
+        public static Struct WriteDataToRValue(Data data, string externalValue)
         {
             var rValue = Env.NewData("RValue").asStruct();
             rValue["Type"].asString().Value = data is Null ? "" : data.Type.Name;
-            WriteLiteral(rValue["Literal"].asUnion(), data);
+            WriteLiteral(rValue["Literal"].asUnion(), data, externalValue);
             return rValue;
         }
 
-        static void WriteLiteral(Union literal, Data data)
+        static void WriteLiteral(Union literal, Data data, string externalValue = null)
         {
             switch (data)
             {
-                case Nillable n when !n.IsNil: WriteLiteral(literal, n.Value); break;
+                case Nillable n when !n.IsNil: WriteLiteral(literal, n.Value, externalValue); break;
+                case Data _ when !data.IsNil && !string.IsNullOrEmpty(externalValue): WriteExternal(literal, data, externalValue); break;
                 case Nillable _:
                 case Null _: literal.Set("Null", new Null()); break;
                 case Float f: literal.Set("Real", new Float(f.Value)); break;
@@ -34,16 +38,21 @@ namespace Amr
                 case Enum e: literal.Set("Identifier", new String(e.SelectedIdent)); break;
                 case List l when !CheckForBlobs(l): WriteItems(literal.Set("Array").asList(), l); break;
                 case Struct s when !CheckForBlobs(s): WriteItems(literal.Set("Structure").asList(), s); break;
-                default:
-                    var writer = new Writer();
-                    data.Type.WriteDataToBinary(writer, data);
-                    var bytes = writer.ExportData();
-                    var external = literal.Set("ExternalData").asStruct();
-                    using (var sha = SHA1.Create())
-                        external["Hash"] = new String(string.Concat(sha.ComputeHash(bytes).Select(b => b.ToString("x2"))));
-                    external["Content"] = new Blob(bytes);
-                    break;
+                default: WriteExternal(literal, data, null); break;
             }
+        }
+
+        static void WriteExternal(Union literal, Data data, string hash)
+        {
+            var writer = new Writer();
+            data.Type.WriteDataToBinary(writer, data);
+            var bytes = writer.ExportData();
+            var external = literal.Set("ExternalData").asStruct();
+            if (hash == null)
+                using (var sha = SHA1.Create())
+                    hash = string.Concat(sha.ComputeHash(bytes).Select(b => b.ToString("x2")));
+            external["Hash"] = new String(hash);
+            external["Content"] = new Blob(bytes);
         }
 
         static void WriteItems(List rValues, System.Collections.Generic.IEnumerable<Data> items)

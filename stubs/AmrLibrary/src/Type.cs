@@ -90,7 +90,7 @@ namespace Amr
         readonly TypeKind kind;
         readonly string name;
 
-        internal PrimitiveType(TypeKind kind, string name)
+        protected internal PrimitiveType(TypeKind kind, string name)
         {
             this.kind = kind;
             this.name = name;
@@ -146,6 +146,36 @@ namespace Amr
                 case TypeKind.Blob: BinaryIO.WriteBlob(w, data.asBlob().Data); break;
             }
         }
+    }
+
+    /// <summary>An Integer limited to a range; its new value is the nearest to zero in range.</summary>
+    public class IntType : PrimitiveType
+    {
+        public IntType(int min, int max) : base(TypeKind.Integer, "Integer")
+        {
+            Min = min;
+            Max = max;
+        }
+
+        public int Min { get; }
+        public int Max { get; }
+        internal override Data Create(Type declared) => new Int(Math.Min(Math.Max(0, Min), Max)) { DeclaredType = declared };
+    }
+
+    /// <summary>A Real limited to a range, with the step an editor moves it by.</summary>
+    public class FloatType : PrimitiveType
+    {
+        public FloatType(float min, float max, float step = 0) : base(TypeKind.Real, "Real")
+        {
+            Min = min;
+            Max = max;
+            Step = step;
+        }
+
+        public float Min { get; }
+        public float Max { get; }
+        public float Step { get; }
+        internal override Data Create(Type declared) => new Float(Math.Min(Math.Max(0, Min), Max)) { DeclaredType = declared };
     }
 
     /// <summary>A name given to a type (a system type or a user type).</summary>
@@ -371,6 +401,10 @@ namespace Amr
         public int IndexOf(string ident) => Items.FindIndex(i => i.Key == ident);
         public bool HasIdent(string ident) => IndexOf(ident) >= 0;
         internal override Data Create(Type declared) => new Enum(declared, 0);
+
+        /// <summary>A value of the given enum type with the item at index selected.</summary>
+        public Data NewData(Type type, int selected) => new Enum(type, selected);
+
         internal override Data Read(Type declared, IBinaryReader r) => new Enum(declared, BinaryIO.ReadI32(r));
         internal override void Write(IBinaryWriter w, Data data) => BinaryIO.WriteI32(w, data.asEnum().Selected);
         internal override int? Size => 4;
