@@ -62,8 +62,21 @@ namespace Amr
         public override string ToString() => Name;
 
         /// <summary>Two types are one when their names and shapes agree.</summary>
-        public override bool Equals(object obj) =>
-            obj is Type other && other.Name == Name && TypeData.Write(GetRootType(), true).Equals(TypeData.Write(other.GetRootType(), true));
+        public override bool Equals(object obj)
+        {
+            if (ReferenceEquals(this, obj))
+                return true;
+            if (!(obj is Type other) || other.Name != Name)
+                return false;
+            try
+            {
+                return TypeData.Write(GetRootType(), true).Equals(TypeData.Write(other.GetRootType(), true));
+            }
+            catch (KeyNotFoundException)
+            {
+                return false;
+            }
+        }
 
         public override int GetHashCode() => Name.GetHashCode();
 

@@ -52,12 +52,13 @@ namespace Amr
 
         public Data NewData(string name) => GetType(name).NewData();
 
-        /// <summary>Names a type; the name keeps the settings given to the type.</summary>
+        /// <summary>Names a user type; the name keeps the settings given to the type.</summary>
         public void AddTypeDef(string name, Type type)
         {
             var def = type is TypeDef existing && existing.Name == name ? existing : new TypeDef(name, type);
             if (def != type)
                 def.CopySettings(type);
+            def.SetSetting(TypeSettings.TypeDef, true);
             types[name] = def;
         }
 
