@@ -15,9 +15,8 @@ namespace Amr
     {
         internal const string Definitions = @"
 TypeDescription = <NamedType: String, BoolType: Null, IntegerType: Null, LongType: Null, RealType: Null,
-    DoubleType: Null, StringType: Null, BlobType: Null, StructType: {Fields: TypeFieldArray},
-    UnionType: {Alternatives: TypeFieldArray}, EnumType: {Items: EnumItemArray},
-    ListType: TypeDescription, OptionalType: TypeDescription, ConditionalType: TypeDescription>;
+    DoubleType: Null, StringType: Null, BlobType: Null, StructType: TypeFieldArray, UnionType: TypeFieldArray,
+    EnumType: EnumItemArray, ListType: TypeDescription, OptionalType: TypeDescription, ConditionalType: TypeDescription>;
 TypeField = {Name: String, Type: TypeDescription};
 EnumItem = {Name: String, Value: Integer};
 TypeDef = {Name: String, BaseType: TypeDescription};
@@ -176,11 +175,11 @@ AngleDifferenceTolerance = enum(Low, Standard, High);
             switch (union.TypeName)
             {
                 case "NamedType": return new TypeRef(value.asString().Value);
-                case "StructType": return new StructType(ReadFields(value.asStruct()["Fields"]));
-                case "UnionType": return new UnionType(ReadFields(value.asStruct()["Alternatives"]));
+                case "StructType": return new StructType(ReadFields(value));
+                case "UnionType": return new UnionType(ReadFields(value));
                 case "EnumType":
                     var type = new EnumType();
-                    foreach (Struct item in value.asStruct()["Items"].asList())
+                    foreach (Struct item in value.asList())
                         type.AddItem(item["Name"].asString().Value, item["Value"].asInt().Value);
                     return type;
                 case "ListType": return new ListType(Read(value));
@@ -193,12 +192,18 @@ AngleDifferenceTolerance = enum(Low, Standard, High);
         static IEnumerable<FieldType> ReadFields(Data list) =>
             list.asList().Select(f => new FieldType(f.asStruct()["Name"].asString().Value, Read(f.asStruct()["Type"])));
 
-        /// <summary>Describes a type; a named type inside it is written as its name (top: a named type itself is expanded).</summary>
+        /// <summary>Describes a type. Inside it, a type that Type.Env finds by its name ("Integer",
+        /// "Point2DArray", "Real*") is written as that name; at the top a named type is expanded.</summary>
         internal static Union Write(Type type, bool top)
         {
             var union = DescriptionType.NewData().asUnion();
             if (type is TypeDef def && top)
                 return Write(def.GetBaseType(), false);
+            if (!top && HasName(type))
+            {
+                union.Set("NamedType", new String(type.Name));
+                return union;
+            }
             switch (type)
             {
                 case TypeDef _:
@@ -206,13 +211,13 @@ AngleDifferenceTolerance = enum(Low, Standard, High);
                     union.Set("NamedType", new String(type.Name));
                     break;
                 case StructType s:
-                    WriteFields(union.Set("StructType").asStruct()["Fields"].asList(), s.Fields);
+                    WriteFields(union.Set("StructType").asList(), s.Fields);
                     break;
                 case UnionType u:
-                    WriteFields(union.Set("UnionType").asStruct()["Alternatives"].asList(), u.Alternatives);
+                    WriteFields(union.Set("UnionType").asList(), u.Alternatives);
                     break;
                 case EnumType e:
-                    var items = union.Set("EnumType").asStruct()["Items"].asList();
+                    var items = union.Set("EnumType").asList();
                     foreach (var item in e.Items)
                     {
                         var entry = items.AddNew().asStruct();
@@ -232,6 +237,10 @@ AngleDifferenceTolerance = enum(Low, Standard, High);
             }
             return union;
         }
+
+        static bool HasName(Type type) =>
+            type is TypeDef || type is TypeRef || type is WrapperType w && HasName(w.ItemType)
+            || type is PrimitiveType && Type.Env.HasType(type.Name) && ReferenceEquals(Type.Env.GetType(type.Name), type);
 
         static void WriteFields(List list, IEnumerable<FieldType> fields)
         {
