@@ -240,7 +240,7 @@ AngleDifferenceTolerance = enum(Low, Standard, High);
 
         static bool HasName(Type type) =>
             type is TypeDef || type is TypeRef || type is WrapperType w && HasName(w.ItemType)
-            || type is PrimitiveType && Type.Env.HasType(type.Name) && ReferenceEquals(Type.Env.GetType(type.Name), type);
+            || type is PrimitiveType && Type.Env.HasType(type.Name);
 
         static void WriteFields(List list, IEnumerable<FieldType> fields)
         {

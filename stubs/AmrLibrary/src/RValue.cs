@@ -29,12 +29,12 @@ namespace Amr
                 case Data _ when !data.IsNil && !string.IsNullOrEmpty(externalValue): WriteExternal(literal, data, externalValue); break;
                 case Nillable _:
                 case Null _: literal.Set("Null", new Null()); break;
+                case Bool b: literal.Set("Bool", new Bool(b.Value)); break;
+                case Int i: literal.Set("Integer", new Int(i.Value)); break;
+                case Long l: literal.Set("Long", new Long(l.Value)); break;
                 case Float f: literal.Set("Real", new Float(f.Value)); break;
-                case Bool _:
-                case Int _:
-                case Long _:
-                case Double _:
-                case String _: literal.Set(data.Type.GetRootType().Name, data.CloneDepth()); break;
+                case Double d: literal.Set("Double", new Double(d.Value)); break;
+                case String t: literal.Set("String", new String(t.Value)); break;
                 case Enum e: literal.Set("Identifier", new String(e.SelectedIdent)); break;
                 case List l when !CheckForBlobs(l): WriteItems(literal.Set("Array").asList(), l); break;
                 case Struct s when !CheckForBlobs(s): WriteItems(literal.Set("Structure").asList(), s); break;

@@ -111,6 +111,11 @@ namespace Amr
 
         public override TypeKind Kind => kind;
         public override string Name => name;
+        /// <summary>A range bound as type names write it.</summary>
+        protected static string Text(double bound) =>
+            double.IsPositiveInfinity(bound) || bound >= int.MaxValue ? "INF" : double.IsNegativeInfinity(bound) || bound <= int.MinValue ? "-INF"
+            : ((float)bound).ToString(System.Globalization.CultureInfo.InvariantCulture);
+
         internal override int? Size => kind == TypeKind.Bool ? 1 : kind == TypeKind.Integer || kind == TypeKind.Real ? 4 : kind == TypeKind.Long || kind == TypeKind.Double ? 8 : kind == TypeKind.Nil ? 0 : (int?)null;
 
         internal override Data Create(Type declared)
@@ -164,7 +169,7 @@ namespace Amr
     /// <summary>An Integer limited to a range; its new value is the nearest to zero in range.</summary>
     public class IntType : PrimitiveType
     {
-        public IntType(int min, int max) : base(TypeKind.Integer, "Integer")
+        public IntType(int min, int max) : base(TypeKind.Integer, "Integer<" + Text(min) + ", " + Text(max) + ">")
         {
             Min = min;
             Max = max;
@@ -178,7 +183,8 @@ namespace Amr
     /// <summary>A Real limited to a range, with the step an editor moves it by.</summary>
     public class FloatType : PrimitiveType
     {
-        public FloatType(float min, float max, float step = 0) : base(TypeKind.Real, "Real")
+        public FloatType(float min, float max, float step = 0)
+            : base(TypeKind.Real, "Real<" + Text(min) + ", " + Text(max) + (step != 0 ? ", " + Text(step) : "") + ">")
         {
             Min = min;
             Max = max;

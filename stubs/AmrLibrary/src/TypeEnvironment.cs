@@ -1,9 +1,12 @@
 // Stand-in for the maker's typed data library AmrLibrary.dll (see README): the named types.
-// Names: "T*" is an optional T, "T?" a conditional T, "TArray" a list of T; the system types
+// Names: "T*" is an optional T, "T?" a conditional T, "TArray" a list of T, "Integer<0, 12>" and
+// "Real<0, INF, 0.1>" a ranged number (the last bound its step); the system types
 // are read from Catalog.Definitions; user types are added with AddTypeDef.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Amr
 {
@@ -47,8 +50,20 @@ namespace Amr
                 return new ConditionalType(GetType(name.Substring(0, name.Length - 1)));
             if (name.EndsWith("Array") && name.Length > 5)
                 return new ListType(GetType(name.Substring(0, name.Length - 5)));
+            var range = Regex.Match(name, @"^(Integer|Real)<\s*([^,>]+?)\s*,\s*([^,>]+?)\s*(?:,\s*([^,>]+?)\s*)?>$");
+            if (range.Success)
+            {
+                double min = Bound(range.Groups[2].Value), max = Bound(range.Groups[3].Value);
+                if (range.Groups[1].Value == "Integer")
+                    return new IntType((int)Math.Max(min, int.MinValue), (int)Math.Min(max, int.MaxValue));
+                return new FloatType((float)min, (float)max, range.Groups[4].Success ? (float)Bound(range.Groups[4].Value) : 0);
+            }
             throw new KeyNotFoundException($"Unknown type '{name}'.");
         }
+
+        /// <summary>A range bound of a type name: a number, INF or -INF.</summary>
+        static double Bound(string text) =>
+            text == "INF" ? double.PositiveInfinity : text == "-INF" ? double.NegativeInfinity : double.Parse(text, CultureInfo.InvariantCulture);
 
         public Data NewData(string name) => GetType(name).NewData();
 
