@@ -94,5 +94,39 @@ namespace ProgramTests
                 Assert.Equal(1, cancels);
             }
         }
+    
+        [Fact]
+        public void RemoteMessagesReadBackAsWritten()
+        {
+            var time = new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+            byte[] message = ZENLEVIO.Common.Source.Serializer.Serialize(new System.Collections.Generic.List<object>
+            {
+                35, "dir", new System.Collections.Generic.List<string> { "a", null }, new ZENLEVIO.Common.Source.MyFileInfo("f.txt", 3, time), new byte[] { 7, 8, 9 }
+            });
+            var reader = new ZENLEVIO.Common.Source.Deserializer(message, 0);
+            Assert.Equal(35, reader.ReadInt32());
+            Assert.Equal("dir", reader.ReadString());
+            Assert.Equal(new[] { "a", null }, reader.ReadStringArray());
+            var file = reader.ReadFileInfo();
+            Assert.Equal(("f.txt", 3L, time), (file.Name, file.Size, file.LastWriteTime));
+            Assert.Equal(new byte[] { 7, 8, 9 }, reader.ReadRawData());
+            Assert.Throws<EndOfStreamException>(() => reader.ReadInt32());
+        }
+
+        [Fact]
+        public void CyclicValueSelectorStepsThroughItsValues()
+        {
+            var selector = new ZENLEVIO.Controls.CyclicValueSelector<int>();
+            int changes = 0;
+            selector.Add("one", null, 1);
+            selector.Add("two", null, 2);
+            selector.ValueChanged += () => changes++;
+            selector.PerformClick();
+            Assert.Equal((2, "two"), (selector.Value, selector.Text));
+            selector.PerformClick();
+            Assert.Equal(1, selector.Value);
+            selector.SetIndex(1);
+            Assert.Equal(2, changes);
+        }
     }
 }
