@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace ZENLEVIO.Controls
 {
     /// <summary>
-    /// A DataGridView drawn through a back buffer, so large grids do not flicker while scrolling.
+    /// A data grid that paints through a back buffer, so scrolling and updates do not flicker.
     /// </summary>
     public class DoubleBufferedDataGridView : DataGridView
     {
