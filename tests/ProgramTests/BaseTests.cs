@@ -128,5 +128,23 @@ namespace ProgramTests
             selector.SetIndex(1);
             Assert.Equal(2, changes);
         }
+    
+        [Fact]
+        public void ProjectFileGivesItsCodeFilesUserFiltersAndStartMacro()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "avproj-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "Main.avcode"), "");
+            string project = Path.Combine(dir, "P.avproj");
+            File.WriteAllText(project, "<TallaRoProject Version=\"5.4\" StartUpProgramName=\"Start\"><Files>" +
+                "<Lib Path=\"lib.avlib\"/><Program Path=\"Main.avcode\"/><UserFilters Path64=\"uf64.dll\"/></Files></TallaRoProject>");
+            string startUp = "Main";
+            CommonUtils.ExtractProjectPaths(project, out var hmi, out var preview, out var version, out var userFilters, out var libraries, ref startUp);
+            Assert.Equal(("5.4", "Start", 1), (version, startUp, userFilters.Count));
+            Assert.Equal(Path.Combine(dir, "uf64.dll"), userFilters[0].Path64);
+            Assert.Equal("", userFilters[0].Path32);
+            Assert.Null(hmi);
+            Assert.Equal(2, libraries["Files"].asList().Count);
+        }
     }
 }
