@@ -9,7 +9,6 @@ using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.DeepLearning.Communication.Debug;
 using TallaRo.DeepLearning.Communication.Requests;
-using BravaRex.Core;
 using Common;
 using Locomotive.CommunicationProtocol;
 using Locomotive.CommunicationProtocol.Extensions;
