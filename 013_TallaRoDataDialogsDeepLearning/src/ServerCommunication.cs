@@ -399,6 +399,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             // Disconnected to one notification per session.
             if (Status == ServerStatus.Online)
             {
+                DisconnectionOccured = true;
                 context.Post(Disconnected);
             }
 
@@ -774,7 +775,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             await infer.WaitForFinishAsync(cancellation);
         }
 
-        public async Task InferAndGrade(Uri fileUrl, SerializedSample sample, CancellationToken cancellation)
+        public async Task InferAndGrade(System.Uri fileUrl, SerializedSample sample, CancellationToken cancellation)
         {
             AssertNotInCommunicationThread();
             using var infer = new InferAndGradeRequest(fileUrl, sample);

@@ -528,9 +528,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
 
         private void ServerOnProgressReceived(ProgressReceivedEventArgs obj)
         {           
-            // This handler is also reached outside training. There LastProgressReceived may still
-            // be null until the first training starts.
-            LastProgressReceived.Restart();
+            // This handler is also reached outside training, and the first reports of a training
+            // may come before PerformTraining starts the timer.
+            LastProgressReceived?.Restart();
             ProgressReceived?.Invoke(obj);
         }
 

@@ -23,7 +23,7 @@ namespace TallaRo.DeepLearning.Communication.Requests
 
     class InferAndGradeRequest : BaseProtoRequest
     {
-        public InferAndGradeRequest(Uri uri, TallaRo.Data.Dialogs.DeepLearning.SerializedSample sample)
+        public InferAndGradeRequest(System.Uri uri, TallaRo.Data.Dialogs.DeepLearning.SerializedSample sample)
         {
             var inferAndGradeCommand = new CommandInferAndGrade();
             var assegnation = new AnnotatedSample();
@@ -233,7 +233,7 @@ namespace TallaRo.DeepLearning.Communication.Requests
             input = parameters;
             var AVElem = input.Element;
 
-            var uri = new Uri(AVElem.FullPath);
+            var uri = new System.Uri(AVElem.FullPath);
             var inferCmd = new CommandInferRaw();
             Message.InferRaw = inferCmd;
             // InferParams is filled in place on the command already attached to Message.
@@ -341,9 +341,9 @@ namespace TallaRo.DeepLearning.Communication.Requests
         {
             base.ProcessAnswer(message);
 
-            // Maps wire names to properties by their MapAs attribute; a later property with the
-            // same name replaces an earlier one.
-            var properties = dictionary.GetType().GetProperties();
+            // Maps wire names to the properties of a class's post-processing data by their MapAs
+            // attribute; a later property with the same name replaces an earlier one.
+            var properties = typeof(TallaRo.Data.Dialogs.DeepLearning.Config.Supervised.ClassPostProcessingData).GetProperties();
 
             Dictionary<string, System.Reflection.PropertyInfo> mapping = new Dictionary<string, System.Reflection.PropertyInfo>();
 
@@ -372,12 +372,12 @@ namespace TallaRo.DeepLearning.Communication.Requests
 
             foreach (var param in message.GetPostprocessingParams.Params)
             {
-                string name = param.Id.ParamName;
+                string name = param.Id.ClassName;
                 object classBasedPostProcessingData;
                 if (!dictionary.TryGetValue(name, out classBasedPostProcessingData))
                 {
-                    // Unknown parameter names fall back to the first dictionary entry as the
-                    // target object.
+                    // Unknown class names fall back to the first dictionary entry as the target
+                    // object.
                     classBasedPostProcessingData = dictionary.First();
                 }
 
@@ -401,7 +401,7 @@ namespace TallaRo.DeepLearning.Communication.Requests
 
                     // An unhandled oneof case sets the property to null, which throws for
                     // value-type properties.
-                    prop.SetValue(classBasedPostProcessingData, val);
+                    prop.SetValue(classBasedPostProcessingData, val == null ? null : Convert.ChangeType(val, prop.PropertyType));
                 }
             }
         }
