@@ -1,4 +1,5 @@
 using System;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Communication
 {
