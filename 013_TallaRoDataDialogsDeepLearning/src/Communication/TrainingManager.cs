@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Web;
-using TallaRo.Data.Dialogs.DeepLearning.Communication.Requests;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.DeepLearning.Communication.Requests;
 using BravaRex;
@@ -236,7 +235,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
                     // Progress is reported through the server so that it passes through
                     // ServerOnProgressReceived and restarts the timeout timer.
                     server.OnProgressReceived(new ProgressReceivedEventArgs(
-                           new ProgressInfo(TrainingStages.TrainingClassification, substep: 1, substeps: 1)
+                           new ProgressInfo(TrainingStages.TrainingClassification, currentPhase: 1, totalPhases: 1)
                            { Step = new Advancement { Current = i, Total = samples.Count } }, false));
                 }
 

@@ -61,7 +61,7 @@ namespace TallaRo.DeepLearning.Communication.Requests
                 {
                     // The region is disposed once converted, so the converted message must not
                     // depend on it afterwards.
-                    using (Region r = new Region())
+                    using (BravaRex.Region r = new BravaRex.Region())
                     {
                         sample.Roi.Render(sample.ImageWidth, sample.ImageHeight, r);
                         samplen.Sample.Roi.Region = r.ToLocomotive();
