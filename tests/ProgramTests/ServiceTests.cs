@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using Locomotive.CommunicationProtocol;
+using Locomotive.CommunicationProtocol.Extensions;
+using Microsoft.Win32;
+using NetMQ;
+using NetMQ.Sockets;
+using TallaRo;
+using TallaRo.Data.Dialogs.DeepLearning;
+using Xunit;
+
+namespace ProgramTests
+{
+    public class ServiceTests
+    {
+        /// <summary>The root of the build: the folder holding bin/, above the test's own folder.</summary>
+        private static string BuildRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln")))
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        [Fact]
+        public void MessagesSurviveTheWireAndDescribeThemselvesThroughTheDescriptor()
+        {
+            var message = new ClientMessage { AddSamples = new CommandAddSamples() };
+            message.AddSamples.Sample.Add(new AnnotatedSample
+            {
+                Sample = new Sample { Id = "a", Uri = "file:///a.png", Roi = new Roi { Rectangle2D = new Rectangle2D { Origin = new Point2D { X = 1 }, Width = 4, Height = 3 } } },
+                Annotations = { new Annotation { ClassName = new ClassName { Name = "good" } } },
+            });
+            var received = new ClientMessage();
+            received.DeserializeFromBytes(message.SerializeToBytes());
+            Assert.Equal(message, received);
+            Assert.Contains("\"addSamples\"", received.ToString());
+            Assert.Equal("ClientMessage", ClientMessage.Descriptor.Name);
+        }
+
+        [Fact]
+        public void ServiceHelperStartsTheServiceOfTheRegisteredInstallFolder()
+        {
+            string key = @"HKEY_CURRENT_USER\" + DeepLearningLocator.RegistryKey;
+            var previous = Registry.GetValue(key, DeepLearningLocator.RegistryValue, null);
+            Registry.SetValue(key, DeepLearningLocator.RegistryValue, Path.Combine(BuildRoot(), "bin"));
+            try
+            {
+                var helper = new ServiceHelper();
+                Assert.Equal(Path.Combine(BuildRoot(), "bin", "Service", "service.exe"), helper.ServicePath);
+                helper.StartService();
+                using (var socket = new DealerSocket(">tcp://127.0.0.1:31337"))
+                {
+                    socket.SendFrame(new ClientMessage { GetSupportedModelTypes = new CommandGetSupportedModelTypes() }.SerializeToBytes());
+                    Assert.True(socket.TryReceiveFrameBytes(TimeSpan.FromSeconds(20), out var answer));
+                    Assert.Contains(ModelType.ObjectClassification, ServerMessage.Parser.ParseFrom(answer).GetSupportedModelTypes.ModelTypes);
+                    socket.SendFrame(new ClientMessage { Close = new CommandClose() }.SerializeToBytes());
+                    Assert.True(socket.TryReceiveFrameBytes(TimeSpan.FromSeconds(5), out answer));
+                }
+            }
+            finally
+            {
+                Registry.SetValue(key, DeepLearningLocator.RegistryValue, previous ?? "");
+                NetMQConfig.Cleanup(false);
+            }
+        }
+    }
+}
