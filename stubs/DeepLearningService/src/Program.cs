@@ -59,6 +59,8 @@ namespace DeepLearningService
                 }
             }
             NetMQConfig.Cleanup(false);
+            // NetMQ may leave a worker thread behind; the process ends with the session all the same.
+            Environment.Exit(0);
             return 0;
         }
 
