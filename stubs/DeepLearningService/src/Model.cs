@@ -18,7 +18,6 @@ namespace DeepLearningService
         public double Count, Sum, SumSq, BgCount, BgSum, Objects, Width, Height, Samples;
         public double Mean => Count > 0 ? Sum / Count : 0;
         public double Std => Count > 0 ? Math.Sqrt(Math.Max(0, SumSq / Count - Mean * Mean)) : 0;
-        public double BgMean => BgCount > 0 ? BgSum / BgCount : 0;
 
         /// <summary>1 at the class mean, falling off with the distance in class deviations.</summary>
         public double Fit(double value) => Math.Exp(-(value - Mean) * (value - Mean) / (2 * Std * Std + 25));
@@ -178,10 +177,15 @@ namespace DeepLearningService
             if (stats.Count == 0)
                 stats = accumulated;
             progress.Add(new ServerMessage { ProgressTrainFinalization = new ProgressTrainFinalization { PercentDone = 0 } });
-            // Post-processing: a heatmap threshold halfway between a class and its background.
+            // Post-processing: a heatmap threshold halfway between the heat of a class's pixels and
+            // that of its background.
             Thresholds.Clear();
             foreach (var c in stats.Where(c => c.Value.BgCount > 0))
-                Thresholds[c.Key] = (int)Math.Round(255 * c.Value.Fit((c.Value.Mean + c.Value.BgMean) / 2));
+            {
+                var seen = trainIds.SelectMany(Observe).Where(o => o.Class == c.Key).ToList();
+                double inside = seen.SelectMany(o => o.Values).Average(v => c.Value.Fit(v)), outside = seen.SelectMany(o => o.Background).DefaultIfEmpty(0).Average(v => c.Value.Fit(v));
+                Thresholds[c.Key] = (int)Math.Round(255 * (inside + outside) / 2);
+            }
             progress.Add(new ServerMessage { ProgressTrainFinalization = new ProgressTrainFinalization { PercentDone = 100 } });
             progress.Add(new ServerMessage { ProgressTrainFinished = new ProgressTrainFinished { FinishReason = reason } });
             trainingTimeMs = clock.ElapsedMilliseconds;
