@@ -139,15 +139,14 @@ namespace WelreVio.Program
         protected object Remove()
         {
             var program = module.GetProgram();
-            var queue = program.FindQueue(name);
-            program.ChangeService.RemoveQueue(queue);
+            program.RemoveExternal(program.FindQueue(name));
             return module.GetModule();
         }
 
         protected object Create()
         {
             var queue = QueuePort.FromAmr(module.GetModule(), description);
-            module.GetProgram().ChangeService.AddQueue(queue);
+            module.GetProgram().AddExternal(queue);
             return queue;
         }
     }

@@ -58,6 +58,7 @@ namespace WelreVio.Repository
         bool IsMandatory { get; }
         bool IsExpandedByDefault { get; }
         bool AllowedSingleton { get; set; }
+        bool RequiresConditionalData { get; }
         AutoconnectHint AutoconnectHint { get; }
     }
 

@@ -41,6 +41,13 @@ namespace WelreVio.UndoEngine
 
         public event EventHandler Changed;
 
+        /// <summary>
+        /// Raised before and after an undo or redo replays its actions.
+        /// </summary>
+        public event EventHandler BeginUndo;
+
+        public event EventHandler EndUndo;
+
         public bool IsSuspended => suspendCount > 0 || UndoInProgress;
 
         public bool UndoInProgress { get; private set; }
@@ -57,9 +64,17 @@ namespace WelreVio.UndoEngine
 
         public void Resume() => suspendCount = Math.Max(0, suspendCount - 1);
 
-        public void BeginUndo() => UndoInProgress = true;
+        private void StartReplay()
+        {
+            UndoInProgress = true;
+            BeginUndo?.Invoke(this, EventArgs.Empty);
+        }
 
-        public void EndUndo() => UndoInProgress = false;
+        private void StopReplay()
+        {
+            UndoInProgress = false;
+            EndUndo?.Invoke(this, EventArgs.Empty);
+        }
 
         public void BeginTransaction(string name)
         {
@@ -114,13 +129,13 @@ namespace WelreVio.UndoEngine
                 return null;
             var transaction = undoStack.Pop();
             object result = null;
-            BeginUndo();
+            StartReplay();
             try
             {
                 for (int i = transaction.Actions.Count - 1; i >= 0; i--)
                     result = transaction.Actions[i].Undo() ?? result;
             }
-            finally { EndUndo(); }
+            finally { StopReplay(); }
             redoStack.Push(transaction);
             Changed?.Invoke(this, EventArgs.Empty);
             return result;
@@ -132,13 +147,13 @@ namespace WelreVio.UndoEngine
                 return null;
             var transaction = redoStack.Pop();
             object result = null;
-            BeginUndo();
+            StartReplay();
             try
             {
                 foreach (var action in transaction.Actions)
                     result = action.Redo() ?? result;
             }
-            finally { EndUndo(); }
+            finally { StopReplay(); }
             undoStack.Push(transaction);
             Changed?.Invoke(this, EventArgs.Empty);
             return result;
@@ -231,7 +246,7 @@ namespace WelreVio.Program
     public class UndoInstanceLocator
     {
         private readonly UndoMacroLocator macro;
-        private readonly VariantLabel variant;
+        private readonly VariantLabel? variant;
         private readonly int sectionIndex;
         private readonly int index;
 
@@ -247,7 +262,7 @@ namespace WelreVio.Program
         public FilterInstance GetInstance()
         {
             var macrofilter = macro.GetMacro();
-            var section = sectionIndex < 0 ? macrofilter.SectionInitialization : macrofilter.FindVariant(variant)?.Sections[sectionIndex];
+            var section = sectionIndex < 0 ? macrofilter.SectionInitialization : macrofilter.FindVariant(variant.Value)?.Sections[sectionIndex];
             if (section == null || index < 0 || index >= section.Instances.Count)
                 throw new InvalidOperationException($"Unable to locate filter instance {index} of macrofilter \"{macrofilter.Name}\".");
             return section.Instances[index];

@@ -121,6 +121,13 @@ namespace WelreVio.Program
     string[] IRepoOutput.PersistentProperties { get; }
     bool IRepoOutput.CanHideInResults { get => true; }
     public bool LabeledByDefault { get; set; }
+    public QueueRepoOutput(string name, string tip, PinDataType type)
+    {
+      Name = name;
+      Property = PortPropertyName.Empty;
+      Tip = tip;
+      Type = type;
+    }
     /// <summary>
     /// First throws if the other item has no output with this name.
     /// </summary>
