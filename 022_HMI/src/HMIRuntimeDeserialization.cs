@@ -11,6 +11,8 @@ using HMI;
 using HMI.Data;
 using ZENLEVIO.Common;
 using System.Reflection;
+using Type = System.Type;
+using String = System.String;
 
 namespace HMI
 {

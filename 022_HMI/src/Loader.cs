@@ -11,6 +11,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Xml.Serialization;
 using Amr;
+using String = System.String;
 using HMI.Properties;
 using System.Globalization;
 using TallaRo.Controls;
@@ -40,7 +41,7 @@ namespace HMI
 
 		public const string DefaultWindowTitle = "Inspection Studio - %projectpath%";
 
-		public static void LoadHMI(XmlDocument data, Control parentControl, HMIDeserializationBase deserializer, out HMIGlobalOptions options)
+		public static void LoadHMI(XmlDocument data, Control parentControl, HMIDeserializationBase deserializer, ref HMIGlobalOptions options)
 		{
 			options = default(HMIGlobalOptions);
 			XmlElement root = data.DocumentElement;
