@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using Amr;
 using Amr.Base;
-using Amr.Data;
 using AmrLibrary.Editors;
 using HMI.UI.Designers;
 using HMI.Serialization;

@@ -1,6 +1,5 @@
 using Amr;
 using Amr.Base;
-using Amr.Data;
 using AmrLibrary.Editors;
 using HMI.UI.Designers;
 using System;

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Amr.Base;
-using Amr.Data;
 using AmrLibrary.Editors;
 using HMI.UI.Designers;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Amr;
 using Amr.Base;
-using Amr.Data;
 using AmrLibrary.Editors;
 using HMI.UI.Designers;
 using System.Collections.Generic;

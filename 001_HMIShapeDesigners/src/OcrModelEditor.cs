@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Amr;
 using Amr.Base;
-using Amr.Data;
 using AmrLibrary.Editors;
 using HMI.UI.Designers;
 using System.Collections.Generic;

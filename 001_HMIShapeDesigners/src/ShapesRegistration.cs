@@ -198,6 +198,18 @@ namespace HMI.ShapeDesigners
             AmrValue = Amr.Type.Env.GetType(name).NewData();
         }
 
+        /// <summary>
+        /// Reads the value GetObjectData stored: its bytes under "AmrValue" in the type named
+        /// "TypeName".
+        /// </summary>
+        protected unsafe BasicAmrType(SerializationInfo info, StreamingContext context)
+        {
+            var type = Amr.Type.Env.GetType(info.GetString("TypeName"));
+            var bytes = (byte[])info.GetValue("AmrValue", typeof(byte[]));
+            fixed (byte* ptr = bytes)
+                AmrValue = DeserializeAmr(type, ptr);
+        }
+
         public void Reset()
         {
             // The value is replaced in place with a freshly created default of its own type, so

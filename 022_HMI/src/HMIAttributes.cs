@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using ZENLEVIO.Common;
 
 namespace HMI
 {
@@ -98,6 +99,11 @@ namespace HMI
 		public HMITranslatedDescriptionAttribute(string description)
 			: base(description)
 		{
+		}
+
+		public override string Description
+		{
+			get { return Translator.Tr(DescriptionValue); }
 		}
 	}
 
