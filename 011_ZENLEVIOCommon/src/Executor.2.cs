@@ -1,5 +1,6 @@
 using System;
 using Amr;
+using String = System.String;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;

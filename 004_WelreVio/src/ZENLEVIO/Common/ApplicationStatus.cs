@@ -55,5 +55,32 @@ namespace ZENLEVIO.Common
     /// so prior to starting it again.
     /// </summary>
     Rerunning,
+    /// <summary>
+    /// The program stopped on an error.
+    /// </summary>
+    Error,
+    /// <summary>
+    /// An exception was caught while running the program.
+    /// </summary>
+    ExceptionCaught,
+
+    // The names the runtime's ProgramRunner and TallaRoExecutor use for the same states.
+    None = NoProgramLoaded,
+    Unloaded = NoProgramLoaded,
+    ProgramLoaded = Idle,
+    Loaded = Idle,
+    LoadingProgram = Loading,
+    LoadingFilters = Opening,
+    RunningProgramInfinitely = Running,
+    Started = Running,
+    RunningProgramOneIteration = Iterating,
+    IterationStep = Iterating,
+    RunningProgramToNextBreak = SteppingInto,
+    RunningProgramToBreaking = SteppingOver,
+    StoppingProgram = Stopping,
+    Stopped = Stopping,
+    ProgramPaused = Paused,
+    InfiniteLoopPaused = Paused,
+    PausingProgram = Pausing,
   }
 }

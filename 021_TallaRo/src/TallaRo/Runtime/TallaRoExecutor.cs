@@ -471,7 +471,7 @@ namespace TallaRo.Runtime
                 }
                 switch (runner.ApplicationStatus)
                 {
-                    case ApplicationStatus.Idle:
+                    case ApplicationStatus.NoProgramLoaded:
                         this.Cursor = Cursors.Default;
                         statusToolStripLabel.Text = Translator.Tr("No program loaded");
                         openToolStripButton.Enabled = true;
@@ -1399,7 +1399,7 @@ namespace TallaRo.Runtime
                         // On failure the just-loaded user libraries are unloaded again and the
                         // state returns to Idle, so no half-loaded program remains.
                         FiltersLibraryLoader.UnloadLocalUserFiltersLibraries();
-                        runner.ApplicationStatus = ApplicationStatus.Idle;
+                        runner.ApplicationStatus = ApplicationStatus.NoProgramLoaded;
                         return false;
                     }
                     Executor.ValidateFiltersDefinitions();
@@ -1408,7 +1408,7 @@ namespace TallaRo.Runtime
                 {
                     if (!Executor.SetProgramData(code))
                     {
-                        runner.ApplicationStatus = ApplicationStatus.Idle;
+                        runner.ApplicationStatus = ApplicationStatus.NoProgramLoaded;
                         return false;
                     }
                     if (moduleFileNames != null)
@@ -1572,7 +1572,7 @@ namespace TallaRo.Runtime
             {
                 Log.Instance.WriteMessage(LogLevel.Error, Translator.Tr("Error occurred while loading program") + " " + ex.ToString());
                 ConsoleVisible = true;
-                runner.ApplicationStatus = ApplicationStatus.Idle;
+                runner.ApplicationStatus = ApplicationStatus.NoProgramLoaded;
                 if (remoteController != null && !remoteController.IsClientConnected)
                 {
                     AVEProgram.ShowMessage(ex.Message, LogLevel.Error, Translator.Tr("Error occurred while loading program"));
@@ -1589,7 +1589,7 @@ namespace TallaRo.Runtime
         {
             Log.Instance.WriteMessage(LogLevel.Error, header + " " + e.Message);
             ConsoleVisible = true;
-            runner.ApplicationStatus = ApplicationStatus.Idle;
+            runner.ApplicationStatus = ApplicationStatus.NoProgramLoaded;
             if (remoteController != null && !remoteController.IsClientConnected)
             {
                 AVEProgram.ShowMessage(e.Message, LogLevel.Error, header);
@@ -1895,7 +1895,7 @@ namespace TallaRo.Runtime
             bool enableSmartGrabber = SettingsManager.Settings.EnableSmartGrabber;
             // The grabber is switched only when no program is running. Otherwise the change
             // applies when the run ends.
-            if ((runner.ApplicationStatus == ApplicationStatus.ProgramLoaded) || (runner.ApplicationStatus == ApplicationStatus.Idle))
+            if ((runner.ApplicationStatus == ApplicationStatus.ProgramLoaded) || (runner.ApplicationStatus == ApplicationStatus.NoProgramLoaded))
             {
                 try
                 {
