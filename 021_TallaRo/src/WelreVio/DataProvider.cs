@@ -5,9 +5,6 @@ using System.Reflection;
 
 namespace WelreVio
 {
-    delegate void ProgramControl();
-    delegate void LoadProgram(string @programPath);
-
     internal abstract class DataProvider
     {
         #region Properties

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Sockets;
 using System.Drawing.Imaging;
-using AmrLibrary;
 
 namespace WelreVio.RemoteExecutor
 {
