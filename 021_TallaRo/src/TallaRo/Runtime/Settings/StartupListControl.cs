@@ -109,7 +109,7 @@ namespace TallaRo.Runtime.Settings
 
             var sortedList = selectedRowsIndices.ToList();
             sortedList.Sort();
-            foreach (var item in sortedList.ToArray().Reverse())
+            foreach (var item in Enumerable.Reverse(sortedList.ToArray()))
             {
                 // Grid indices that fall outside the list are skipped rather than throwing.
                 if (item >= 0 && item < copiedList.Count)
