@@ -8,6 +8,7 @@
  * System.Windows.Forms.XplatUI.PostMessage through Mono's embedding API (looked up in the running
  * process), so a posted message reaches the window's WndProc. Console handles are the process's
  * terminal: output handle 1 writes to stdout, input handle 2 reads key presses from stdin.
+ * LoadLibrary/GetProcAddress/FreeLibrary (filter libraries, ZENLEVIO.Common and mri) are dlopen/dlsym/dlclose.
  */
 #include <dlfcn.h>
 #include <poll.h>
@@ -295,3 +296,20 @@ EXPORT unsigned WaitForMultipleObjects(unsigned count, void **handles, int waitA
 	}
 }
 EXPORT unsigned WaitForSingleObject(void *handle, unsigned timeout) { return WaitForMultipleObjects(1, &handle, 0, timeout); }
+
+/* ---- kernel32: modules ---- */
+
+/* The file name comes as UTF-16 (CharSet.Unicode) or as ASCII; backslashes become slashes. */
+EXPORT void *LoadLibrary(const void *file)
+{
+	char path[4096];
+	readName(file, path, sizeof path);
+	for (char *c = path; *c; c++) if (*c == '\\') *c = '/';
+	return dlopen(path, RTLD_NOW | RTLD_LOCAL);
+}
+EXPORT void *LoadLibraryW(const void *file) { return LoadLibrary(file); }
+EXPORT void *GetProcAddress(void *module, const char *name) { return module ? dlsym(module, name) : NULL; }
+EXPORT int FreeLibrary(void *module) { return module && dlclose(module) == 0; }
+/* Modules are found by the path given; the extra search folder has no meaning for dlopen. */
+EXPORT int SetDllDirectory(const void *path) { (void)path; return 1; }
+EXPORT int SetDllDirectoryW(const void *path) { return SetDllDirectory(path); }
