@@ -25,6 +25,10 @@ namespace TallaRo.Runtime
     /// </summary>
     static class AVEProgram
     {
+        /// <summary>
+        /// The maker's product name that the runtime's messages and titles name, as in "{0} Studio" or "{0} Executor".
+        /// </summary>
+        public static string ProductName => @"PribeTec";
         public static string UserDirPath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"PribeTec", @"PribeTec Studio 5.4 Runtime");
         public static string LogDirPath => Path.Combine(UserDirPath, @"LOGS");
 
@@ -83,7 +87,7 @@ namespace TallaRo.Runtime
 
             ShellConsole console = null;
             var options = CmdOptions.TryCreate<AveOptions>(args);
-            ZENLEVIO.Common.Licenser.TranslatorProvider.OnTranslate += Translator.Tr;
+            ZENLEVIO.Common.Licenser.TranslatorProvider.OnTranslate += text => Translator.Tr(text);
 
             // A null options object means parsing failed. That case and help requests also go
             // through the console path, so the output can be shown.

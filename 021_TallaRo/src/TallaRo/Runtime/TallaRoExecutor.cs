@@ -1272,8 +1272,8 @@ namespace TallaRo.Runtime
                 switch (ext)
                 {
                     case ".avproj":
-                        CommonUtils.ExtractProjectPaths(fileName, ref hmiDocument, ref programAutoView, ref versionString,
-                            ref userDefinedLibraries, ref filtersData, ref mainWorkerMacrofilter);
+                        CommonUtils.ExtractProjectPaths(fileName, out hmiDocument, out programAutoView, out versionString,
+                            out userDefinedLibraries, out filtersData, ref mainWorkerMacrofilter);
                         loadedFromAvexe = false;
                         // Only major.minor are compared. For example, a project saved as 5.4.2
                         // matches runtime 5.4.0, but a 5.3 project triggers the prompt. A null
@@ -1966,7 +1966,7 @@ namespace TallaRo.Runtime
                         //Licence satisfied the second time - resume paused program
                         IsPausedByMissingLicense = false;
                         RunProgram();
-                        Log.Instance.WriteMessage(Amr.LogLevel.Warn,  Translator.Tr("Resumed paused program"));
+                        Log.Instance.WriteMessage(LogLevel.Warn,  Translator.Tr("Resumed paused program"));
                     }
                 }, null);
                 return true;
