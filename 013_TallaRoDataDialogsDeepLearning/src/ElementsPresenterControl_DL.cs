@@ -12,6 +12,7 @@ using WelreVio.Controls;
 using TallaRo.Data.Dialogs.Properties;
 using ContextMenuStrip = WelreVio.Controls.ContextMenuStrip;
 using LinkLabel = WelreVio.Controls.LinkLabel;
+using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
 using Cursors = TallaRo.Studio.Cursors;
 #endregion
 

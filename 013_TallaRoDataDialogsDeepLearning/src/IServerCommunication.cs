@@ -1,5 +1,4 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using TallaRo.Data.Dialogs.DeepLearning.Control.MessageHandler;
 using TallaRo.DeepLearning.Communication.Requests;
 using System;
 using System.Collections.Generic;

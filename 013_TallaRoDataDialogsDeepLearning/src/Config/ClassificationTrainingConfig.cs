@@ -20,7 +20,7 @@ using ZENLEVIO.Forms;
 using Locomotive.CommunicationProtocol;
 using Newtonsoft.Json;
 using static TallaRo.Data.Dialogs.DeepLearning.PropertyFacade;
-using static TallaRo.Data.Dialogs.DeepLearning.TrainingElement;
+using static TallaRo.Data.Dialogs.DeepLearning.Config.TrainingElement;
 using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

@@ -157,7 +157,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             TestSetConfusionTable = new ConfusionTableTextSerializer();
         }
     }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = false, Inherited = false)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
     public class SectionAttribute : Attribute
     {
         public Section Value { get; set; }
@@ -187,7 +187,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             Value = value;
         }
     }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = false, Inherited = false)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
     public class ComparisionMethodAttribute : Attribute
     {
         public ComparisionMethod Value { get; set; }
@@ -196,7 +196,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             Value = value;
         }
     }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = false, Inherited = false)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple = false, Inherited = false)]
     public class TooltipAttribute : Attribute
     {
         public string Value { get; set; }
