@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using ZENLEVIO.Controls.Properties;
 
 namespace ZENLEVIO.Controls
 {
     /// <summary>
-    /// Holds a file or folder path in an editable box listing recent paths, with a button beside it
-    /// that opens an open, save or folder dialog to fill that box.
+    /// Holds a file or folder name in an editable box that lists the recent names, with a button
+    /// beside it that opens an open, save or folder dialog, by <see cref="LoaderMode"/>, to fill it.
     /// </summary>
     public class LoadFile : UserControl
     {
@@ -19,14 +20,21 @@ namespace ZENLEVIO.Controls
             FolderBrowse
         }
 
-        private ComboBox nameBox;
-        private Button browseButton;
+        private readonly ComboBox nameBox = new ComboBox();
+        private readonly Button browseButton = new Button();
         private List<string> recentFiles = new List<string>();
 
         public LoadFile()
         {
-            nameBox = new ComboBox { Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right, Location = new Point(0, 0), Size = new Size(408, 21), Name = "nameBox" };
-            browseButton = new Button { Anchor = AnchorStyles.Top | AnchorStyles.Right, Text = "...", Location = new Point(408, -1), Size = new Size(31, 22), Name = "browseButton" };
+            nameBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            nameBox.Location = new Point(0, 0);
+            nameBox.Size = new Size(408, 21);
+            nameBox.KeyPress += (s, e) => e.Handled = ReadOnly;
+            browseButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            browseButton.Image = Resources.load;
+            browseButton.Location = new Point(408, -1);
+            browseButton.Size = new Size(31, 22);
+            browseButton.UseVisualStyleBackColor = true;
             browseButton.Click += BrowseButton_Click;
             Controls.Add(nameBox);
             Controls.Add(browseButton);
@@ -34,26 +42,11 @@ namespace ZENLEVIO.Controls
         }
 
         public Mode LoaderMode { get; set; }
-
         public string Filter { get; set; }
-
-        public string InitialDirectory { get; set; }
-
-        public string RootDirectory { get; set; }
-
         public string BrowseDialogDescription { get; set; }
-
-        public string FileName
-        {
-            get { return nameBox.Text; }
-            set { nameBox.Text = value; }
-        }
-
-        public bool ReadOnly
-        {
-            get { return nameBox.DropDownStyle == ComboBoxStyle.DropDownList; }
-            set { nameBox.DropDownStyle = value ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
-        }
+        public string InitialDirectory { get; set; }
+        public string RootDirectory { get; set; }
+        public bool ReadOnly { get; set; }
 
         public bool BrowseButtonEnabled
         {
@@ -61,8 +54,14 @@ namespace ZENLEVIO.Controls
             set { browseButton.Enabled = value; }
         }
 
+        public string FileName
+        {
+            get { return nameBox.Text; }
+            set { nameBox.Text = value ?? string.Empty; }
+        }
+
         /// <summary>
-        /// Paths offered in the drop-down; null clears it.
+        /// The names offered in the drop-down list.
         /// </summary>
         public List<string> RecentFiles
         {
@@ -70,49 +69,34 @@ namespace ZENLEVIO.Controls
             set
             {
                 recentFiles = value ?? new List<string>();
+                string text = nameBox.Text;
                 nameBox.Items.Clear();
                 nameBox.Items.AddRange(recentFiles.ToArray());
+                nameBox.Text = text;
             }
-        }
-
-        public event EventHandler FileNameChanged
-        {
-            add { nameBox.TextChanged += value; }
-            remove { nameBox.TextChanged -= value; }
         }
 
         private void BrowseButton_Click(object sender, EventArgs e)
         {
-            string start = string.IsNullOrEmpty(FileName) ? InitialDirectory : FileName;
+            string start = string.IsNullOrEmpty(FileName) ? (InitialDirectory ?? RootDirectory)
+                : LoaderMode == Mode.FolderBrowse ? FileName : Path.GetDirectoryName(FileName);
             if (LoaderMode == Mode.FolderBrowse)
             {
-                using (var dialog = new FolderBrowserDialog { Description = BrowseDialogDescription ?? "", SelectedPath = start ?? RootDirectory ?? "" })
-                {
+                using (var dialog = new FolderBrowserDialog { Description = BrowseDialogDescription ?? string.Empty, SelectedPath = start ?? string.Empty })
                     if (dialog.ShowDialog(this) == DialogResult.OK)
                         FileName = dialog.SelectedPath;
-                }
                 return;
             }
-
-            using (FileDialog dialog = LoaderMode == Mode.SaveFile ? (FileDialog)new SaveFileDialog() : new OpenFileDialog())
+            using (FileDialog dialog = LoaderMode == Mode.SaveFile ? new SaveFileDialog() : (FileDialog)new OpenFileDialog())
             {
-                dialog.Filter = Filter ?? "";
-                if (!string.IsNullOrEmpty(start))
-                    dialog.InitialDirectory = Directory.Exists(start) ? start : Path.GetDirectoryName(start);
+                dialog.Filter = Filter ?? string.Empty;
+                dialog.Title = BrowseDialogDescription ?? string.Empty;
+                dialog.InitialDirectory = start ?? string.Empty;
+                dialog.FileName = Path.GetFileName(FileName);
+                // A cancelled dialog leaves the name unchanged.
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     FileName = dialog.FileName;
             }
-        }
-    }
-
-    /// <summary>
-    /// A data grid that paints through a back buffer, so scrolling and updates do not flicker.
-    /// </summary>
-    public class DoubleBufferedDataGridView : DataGridView
-    {
-        public DoubleBufferedDataGridView()
-        {
-            DoubleBuffered = true;
         }
     }
 }
