@@ -1,4 +1,5 @@
 using TallaRo.Data.Dialogs;
+using ZENLEVIO.Common;
 using ZENLEVIO.Controls;
 using System;
 using System.Collections.Generic;
