@@ -20,7 +20,10 @@ namespace ProgramTests
         {
             if (Type.Env.HasType("Image"))
                 return;
-            Type.Env.AddTypeDef("PlainType", new EnumType(new[] { "Int8", "UInt8", "Int16", "UInt16", "Int32", "Real" }));
+            var plainType = new EnumType();
+            foreach (var item in new[] { "Int8", "UInt8", "Int16", "UInt16", "Int32", "Real" })
+                plainType.AddItem(item);
+            Type.Env.AddTypeDef("PlainType", plainType);
             var image = new StructType();
             foreach (var field in new[] { "Width", "Height", "Depth", "Type", "Pitch", "Data" })
                 image.AddField(field, new TypeRef(field == "Type" ? "PlainType" : field == "Data" ? "Blob" : "Integer"));
