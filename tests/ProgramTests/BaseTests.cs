@@ -146,5 +146,15 @@ namespace ProgramTests
             Assert.Null(hmi);
             Assert.Equal(2, libraries["Files"].asList().Count);
         }
+    
+        [Fact]
+        public void PathsTurnRelativeToAFolderAndBack()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "model");
+            string image = Path.Combine(Path.GetTempPath(), "images", "a b.png");
+            string relative = PathUtility.ToRelative(image, root);
+            Assert.Equal(Path.Combine("..", "images", "a b.png"), relative);
+            Assert.Equal(image, PathUtility.ToAbsolute(relative, root));
+        }
     }
 }
