@@ -156,5 +156,34 @@ namespace ProgramTests
             Assert.Equal(Path.Combine("..", "images", "a b.png"), relative);
             Assert.Equal(image, PathUtility.ToAbsolute(relative, root));
         }
+    
+        [Fact]
+        public void TemplatesSplitIntoPartsAndFillTheirFields()
+        {
+            var templates = WelreVio.TemplateManager.LoadFromString("<!-- PART Row -->\n<td>{{Name}}</td><td>{{Score}}</td>\n<!-- PART End -->\n</table>");
+            Assert.Equal("<td>model</td><td>0.9</td>", templates.Render("Row", new { Name = "model", Score = 0.9 }));
+            Assert.Equal("</table>", templates["End"].Render());
+            Assert.Throws<Exception>(() => WelreVio.TemplateManager.LoadFromString("text before any part"));
+        }
+
+        [Fact]
+        public void NaturalSortPutsNumbersInNumericOrder()
+        {
+            var names = new System.Collections.Generic.List<string> { "img10", "img2", "img1" };
+            names.Sort(new WelreVio.NaturalSortComparer());
+            Assert.Equal(new[] { "img1", "img2", "img10" }, names);
+        }
+
+        [Fact]
+        public void ConsoleShowsLogEntriesUntilTheLogIsCleared()
+        {
+            using (var console = new ZENLEVIO.Controls.Console())
+            {
+                Log.Instance.WriteMessage(LogLevel.Warning, "disk almost full");
+                Assert.Contains("warning: disk almost full", console.GetLogText());
+                Log.Instance.Clear();
+                Assert.Equal("", console.GetLogText());
+            }
+        }
     }
 }
