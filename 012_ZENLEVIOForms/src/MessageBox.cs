@@ -75,9 +75,8 @@ namespace ZENLEVIO.Forms
                 MinimizeBox = MaximizeBox = false;
                 ShowInTaskbar = p.Owner == null;
                 TopMost = p.TopMost;
-                AutoSize = true;
-                AutoSizeMode = AutoSizeMode.GrowAndShrink;
 
+                var layout = new TableLayoutPanel { AutoSize = true, ColumnCount = 1, RowCount = 2 };
                 var text = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false, Padding = new Padding(10) };
                 var size = new Size(480, 0);
                 if (!string.IsNullOrEmpty(p.Header))
@@ -107,7 +106,7 @@ namespace ZENLEVIO.Forms
                 var detailsBox = new TextBox { Text = details, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Size = new Size(480, 160), Visible = false };
                 text.Controls.Add(detailsBox);
 
-                var row = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom, Padding = new Padding(6) };
+                var row = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Anchor = AnchorStyles.Right, Padding = new Padding(6) };
                 DialogResult[] results = ButtonResults(p.Buttons);
                 DialogResult accept = p.AcceptingButton != DialogResult.None ? p.AcceptingButton : results[results.Length - 1];
                 DialogResult cancel = p.CancellingButton != DialogResult.None ? p.CancellingButton
@@ -125,17 +124,23 @@ namespace ZENLEVIO.Forms
                 if (details.Length > 0)
                 {
                     var toggle = new Button { Text = Translator.Tr("Details"), AutoSize = true };
-                    toggle.Click += (s, e) => detailsBox.Visible = !detailsBox.Visible;
+                    toggle.Click += (s, e) =>
+                    {
+                        detailsBox.Visible = !detailsBox.Visible;
+                        ClientSize = layout.GetPreferredSize(Size.Empty);
+                    };
                     row.Controls.Add(toggle);
                 }
 
-                var body = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Dock = DockStyle.Top };
+                var body = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
                 Icon icon = IconOf(p.Icon);
                 if (icon != null)
                     body.Controls.Add(new PictureBox { Image = icon.ToBitmap(), Size = icon.Size, Margin = new Padding(14) });
                 body.Controls.Add(text);
-                Controls.Add(row);
-                Controls.Add(body);
+                layout.Controls.Add(body, 0, 0);
+                layout.Controls.Add(row, 0, 1);
+                Controls.Add(layout);
+                ClientSize = layout.GetPreferredSize(Size.Empty);
             }
 
             private static DialogResult[] ButtonResults(MessageBoxButtons buttons)

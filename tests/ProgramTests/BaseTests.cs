@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using TallaRo;
 using Xunit;
 using ZENLEVIO.Common;
@@ -183,6 +184,38 @@ namespace ProgramTests
                 Assert.Contains("warning: disk almost full", console.GetLogText());
                 Log.Instance.Clear();
                 Assert.Equal("", console.GetLogText());
+            }
+        }
+    
+        [Fact]
+        public void MessageBoxAnswersWithTheButtonPressedAndHandsBackTheInput()
+        {
+            var parameters = new ZENLEVIO.Forms.MessageBoxParameters
+            {
+                Header = "Enter new threshold value", InputText = "0.5", Buttons = System.Windows.Forms.MessageBoxButtons.OKCancel
+            };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                var dialog = System.Windows.Forms.Application.OpenForms[System.Windows.Forms.Application.OpenForms.Count - 1];
+                var input = FindAll<System.Windows.Forms.TextBox>(dialog).First(t => t.Text == "0.5");
+                input.Text = "0.75";
+                ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
+            };
+            timer.Start();
+            Assert.Equal(System.Windows.Forms.DialogResult.OK, ZENLEVIO.Forms.MessageBox.ShowCustom(parameters));
+            Assert.Equal("0.75", parameters.InputText);
+        }
+
+        private static System.Collections.Generic.IEnumerable<T> FindAll<T>(System.Windows.Forms.Control control)
+        {
+            foreach (System.Windows.Forms.Control child in control.Controls)
+            {
+                if (child is T found)
+                    yield return found;
+                foreach (T inner in FindAll<T>(child))
+                    yield return inner;
             }
         }
     }
