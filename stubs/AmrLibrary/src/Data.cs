@@ -179,7 +179,12 @@ namespace Amr
 
         /// <summary>The index of the chosen item.</summary>
         public int Selected { get; set; }
-        public string SelectedIdent => Type.asEnumType().GetItemIdent(Selected);
+        public string SelectedIdent
+        {
+            get => Type.asEnumType().GetItemIdent(Selected);
+            set => Selected = Type.asEnumType().IndexOf(value) >= 0 ? Type.asEnumType().IndexOf(value) : throw new ArgumentException($"'{value}' is no item of {Type.Name}.");
+        }
+
         public int SelectedValue => Type.asEnumType().GetItemValue(Selected);
         protected override Type DefaultType => DeclaredType;
         protected override void AssignInner(Data copy) => Selected = ((Enum)copy).Selected;
