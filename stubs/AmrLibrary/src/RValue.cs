@@ -62,9 +62,9 @@ namespace Amr
         }
 
         /// <summary>The value of the given type that the r-value holds.</summary>
-        public static Data CreateDataFromRValue(Type type, Struct rValue)
+        public static Data CreateDataFromRValue(Type type, Data rValue)
         {
-            var literal = rValue["Literal"].asUnion();
+            var literal = rValue.asStruct()["Literal"].asUnion();
             var root = type.GetRootType();
             if (root is NillableType nillable)
                 return nillable.Make(type, literal.TypeName == "Null" ? null : CreateDataFromRValue(nillable.ItemType, rValue));

@@ -382,7 +382,7 @@ namespace Amr
         public override TypeKind Kind => TypeKind.Union;
         public override string Name => "Union";
         public int TypeCount => Alternatives.Count;
-        public void AddType(string name, Type type) => Alternatives.Add(new FieldType(name, type));
+        public void AddAlternative(string name, Type type) => Alternatives.Add(new FieldType(name, type));
         public string GetTypeName(int index) => Alternatives[index].Name;
         public Type GetType(int index) => Alternatives[index].Type;
         public int IndexOf(string name) => Alternatives.FindIndex(f => f.Name == name);
