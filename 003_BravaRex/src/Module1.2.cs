@@ -20,7 +20,7 @@ private const uint DLL_PROCESS_ATTACH = 1;
 /// </summary>
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig),
     SuppressUnmanagedCodeSecurity]
-internal static extern unsafe void delete(void* p0, ulong p1);
+internal static unsafe void delete(void* p0, ulong p1) => FreeNative(p0);
 
 /// <summary>
 /// Native operator delete without a size argument. The pointer must come from the matching native
@@ -28,7 +28,7 @@ internal static extern unsafe void delete(void* p0, ulong p1);
 /// </summary>
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig),
     SuppressUnmanagedCodeSecurity]
-internal static extern unsafe void delete(void* p0);
+internal static unsafe void delete(void* p0) => FreeNative(p0);
 
 /// <summary>
 /// Read* helpers build a new managed object from the native struct at the pointer. The bool
@@ -62,7 +62,7 @@ internal static unsafe selriren.LensDistortion* GetLensDistortionNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeLensDistortionHandle)value).GetNativeRef();
+    return ((BravaRex.NativeObjectBase4)value).GetNativeRef();
 }
 
 internal static unsafe BravaRex.LabeledPoint2D ReadLabeledPoint2D(selriren.LabeledPoint2D* value,

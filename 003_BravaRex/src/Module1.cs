@@ -1117,7 +1117,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTextThresholdingMethodHandle)value).GetNativeRef();
+        return ((BravaRex.NativeThresholdingHandle)value).GetNativeRef();
     }
 
     internal static unsafe selriren.TextSegmentationMethod* GetTextSegmentationMethodNative(BravaRex.TextSegmentationMethod value)
@@ -1126,7 +1126,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTextSegmentationMethodHandle)value).GetNativeRef();
+        return ((BravaRex.NativeSegmentationHandle)value).GetNativeRef();
     }
 
     internal static unsafe selriren.TextSegmentation* GetTextSegmentationNative(BravaRex.TextSegmentation value)
@@ -1153,7 +1153,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTensorFormatHandle)value).GetNativeRef();
+        return ((BravaRex.NativeTensorHandle)value).GetNativeRef();
     }
 
     internal static unsafe selriren.Tensor* GetTensorNative(BravaRex.Tensor value)
@@ -1162,7 +1162,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTensorHandle)value).GetNativeRef();
+        return ((BravaRex.NativeTensorHandle2)value).GetNativeRef();
     }
 
     internal static unsafe selriren.TelecentricCameraModel* GetTelecentricCameraModelNative(BravaRex.TelecentricCameraModel value)
@@ -1171,7 +1171,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTelecentricCameraHandle)value).GetNativeRef();
+        return ((BravaRex.NativeTelecentricModelBase)value).GetNativeRef();
     }
 
     internal static unsafe BravaRex.TelecentricCameraBasicParams WrapTelecentricCameraBasicParams(selriren.TelecentricCameraBasicParams* value, [MarshalAs(UnmanagedType.U1)] bool unusedFlag)
@@ -1196,7 +1196,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeSvmModelHandle)value).GetNativeRef();
+        return ((BravaRex.NativeModelHandle2)value).GetNativeRef();
     }
 
     internal static unsafe BravaRex.SurfaceStripe1D WrapSurfaceStripe1D(selriren.SurfaceStripe1D* value, [MarshalAs(UnmanagedType.U1)] bool unusedFlag)

@@ -208,7 +208,7 @@ using System.Runtime.Versioning;
     /// <summary>
     /// Wrapper for AnyCameraModel union.
     /// </summary>
-    public class AnyCameraModel : AnyCameraModelBase {
+    public partial class AnyCameraModel : AnyCameraModelBase {
         /// <summary>
         /// Per-variant wrappers over the union data; the union keeps them and disposes them after
         /// its own memory is released.

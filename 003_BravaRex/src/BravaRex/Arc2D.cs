@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
     /// Arc shape in the plane.
     /// </summary>
     [DebuggerDisplay("Radius={Radius}, StartAngle={StartAngle}, SweepAngle={SweepAngle}, X={X}, Y={Y}")]
-    public struct Arc2D {
+    public partial struct Arc2D {
         private Point2D m_center;
         private Single m_radius;
         private Single m_startAngle;

@@ -10,7 +10,7 @@ using System.Windows;
     /// Definition of fitting field for arc fitting.
     /// </summary>
     [DebuggerDisplay("Width={Width}")]
-    public class ArcFittingField {
+    public partial class ArcFittingField {
         /// <summary>
         /// Held by value, so later changes to the arc a caller passed in do not reach this field.
         /// </summary>

@@ -344,7 +344,8 @@ namespace BravaRex
     {
         Box,
         Ellipse,
-        Cross
+        Cross,
+        Square3x3
     }
 
     /// <summary>
@@ -715,7 +716,9 @@ namespace BravaRex
         Int16,
         UInt16,
         Int32,
-        Real
+        Real,
+        Uint8 = UInt8,
+        Float = Real
     }
 
     public enum PlanarTransformationType
@@ -887,7 +890,10 @@ namespace BravaRex
     public enum RegionContourMode
     {
         PixelCenters,
-        PixelEdges
+        PixelEdges,
+        Exterior,
+        ContourPixels,
+        PeripheryAndHoles
     }
 
     /// <summary>
@@ -955,7 +961,8 @@ namespace BravaRex
     {
         NearestNeighbour,
         Bilinear,
-        Area
+        Area,
+        Linear = Bilinear
     }
 
     public enum ResizeProfileInterpolation

@@ -1435,6 +1435,7 @@ namespace BravaRex
         /// Google's Turbo colormap palette (https://ai.googleblog.com/2019/08/turbo-improved-rainbow-colormap-for.html)
         /// </summary>
         Turbo,
+        MultiGradient,
     };
     /// <summary>
     /// Enumeration of pattern matching measurements.
@@ -1518,6 +1519,7 @@ namespace BravaRex
         /// Perform a center crop ignoring the input image size.
         /// </summary>
         AlignedScale,
+        CropOnly,
     };
     /// <summary>
     /// Designs a mechanical drawing or electronic frame to be rendered on the display.

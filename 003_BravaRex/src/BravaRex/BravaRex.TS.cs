@@ -159,7 +159,7 @@ namespace BravaRex
 	}
 
 	[DebuggerDisplay("ContrastThreshold={ContrastThreshold}, ContrastPerturbations={ContrastPerturbations}, FinderTradeoff={FinderTradeoff}, UseSuperRes={UseSuperRes}")]
-	public class DataMatrixDetectionParams
+	public partial class DataMatrixDetectionParams
 	{
 		private int m_contrastThreshold;
 		private int m_contrastPerturbations;
@@ -504,7 +504,7 @@ namespace BravaRex
 	}
 
 	[DebuggerDisplay("ModelDirectory={ModelDirectory}, DeviceType={DeviceType}, DeviceIndex={DeviceIndex}")]
-	public class DetectAnomalies1ModelId
+	public partial class DetectAnomalies1ModelId
 	{
 		private string m_modelDirectory;
 		private DeviceKind? m_deviceType;
@@ -622,7 +622,7 @@ namespace BravaRex
 	}
 
 	[DebuggerDisplay("ModelDirectory={ModelDirectory}, DeviceType={DeviceType}, DeviceIndex={DeviceIndex}")]
-	public class DetectAnomalies2ModelId
+	public partial class DetectAnomalies2ModelId
 	{
 		private string m_modelDirectory;
 		private DeviceKind? m_deviceType;
@@ -734,7 +734,7 @@ namespace BravaRex
 	}
 
 	[DebuggerDisplay("ModelDirectory={ModelDirectory}, DeviceType={DeviceType}, DeviceIndex={DeviceIndex}")]
-	public class DetectFeaturesModelId
+	public partial class DetectFeaturesModelId
 	{
 		private string m_modelDirectory;
 		private DeviceKind? m_deviceType;
@@ -846,7 +846,7 @@ namespace BravaRex
 	}
 
 	[DebuggerDisplay("Opacity={Opacity}, Thickness={Thickness}, Filled={Filled}, PointShape={PointShape}, PointSize={PointSize}")]
-	public class DrawingStyle
+	public partial class DrawingStyle
 	{
 		private DrawingMode m_drawingMode;
 		private float m_opacity;
@@ -963,6 +963,10 @@ namespace BravaRex
 
 		public bool Filled
 		{
+			get
+			{
+				return m_filled;
+			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
@@ -972,6 +976,10 @@ namespace BravaRex
 
 		public float Opacity
 		{
+			get
+			{
+				return m_opacity;
+			}
 			set
 			{
 				m_opacity = value;
@@ -996,6 +1004,10 @@ namespace BravaRex
 
 		public float Thickness
 		{
+			get
+			{
+				return m_thickness;
+			}
 			set
 			{
 				m_thickness = value;
@@ -1017,7 +1029,7 @@ namespace BravaRex
 	}
 
 	[DebuggerDisplay("Radius={Radius}, Threshold={Threshold}, Hysteresis={Hysteresis}")]
-	public class DynamicThresholdParams
+	public partial class DynamicThresholdParams
 	{
 		private Polarity m_polarity;
 		private BlobThresholdReferenceMethod m_method;

@@ -188,7 +188,7 @@ namespace BravaRex
 
     [DebuggerTypeProxy(typeof(ByteBufferDebugView))]
     [DebuggerDisplay("Size = {Size}")]
-    public class ByteBuffer:ByteBufferObjectBase
+    public partial class ByteBuffer:ByteBufferObjectBase
     {
          
         public unsafe void Resize(int newSize)

@@ -7,7 +7,7 @@ namespace BravaRex
 	/// <summary>
 	/// Managed face of a native COMModel.
 	/// </summary>
-	public class COMModel : NativeModelEquatable
+	public partial class COMModel : NativeModelEquatable
 	{
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool Equals(COMModel lhs, COMModel rhs)

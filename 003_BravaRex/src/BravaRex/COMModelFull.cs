@@ -7,7 +7,7 @@ namespace BravaRex
 	/// <summary>
 	/// Managed face of a native COMModelFull.
 	/// </summary>
-	public class COMModelFull : NativeFullModelEquatable
+	public partial class COMModelFull : NativeFullModelEquatable
 	{
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool Equals(COMModelFull lhs, COMModelFull rhs)

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace BravaRex
 {
-    public class CharacterFeatures 
+    public partial class CharacterFeatures 
     {
         private bool[] states;
         public CharacterFeatures()

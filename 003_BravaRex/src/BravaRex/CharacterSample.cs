@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;   // Marshal
 /// object has not been disposed.
 /// </summary>
 [DebuggerDisplay("Character={Character}, Valid={Valid}")]
-public class CharacterSample : SampleBase
+public partial class CharacterSample : SampleBase
 {
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool Equals(CharacterSample lhs, CharacterSample rhs)

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
     /// Circle shape in the plane.
     /// </summary>
     [DebuggerDisplay("Radius={Radius}, X={X}, Y={Y}")]
-    public struct Circle2D {
+    public partial struct Circle2D {
         private Point2D m_center;
         private Single m_radius;
 

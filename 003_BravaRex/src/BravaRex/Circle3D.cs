@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;   // Marshal
 /// back.
 /// </summary>
 [DebuggerDisplay("Radius={Radius}, X={X}, Y={Y}, Z={Z}")]
-public class Circle3D
+public partial class Circle3D
 {
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool Equals(Circle3D lhs, Circle3D rhs)

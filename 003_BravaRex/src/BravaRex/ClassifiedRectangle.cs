@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;   // SpecialName
 using System.Runtime.InteropServices;   // Marshal
 
 [DebuggerDisplay("ClassName={ClassName}, Score={Score}")]
-public class ClassifiedRectangle
+public partial class ClassifiedRectangle
 {
     public ClassifiedRectangle(Rectangle2D rectangle, string className, float score)
     {

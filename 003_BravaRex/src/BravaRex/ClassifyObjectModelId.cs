@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;   // SpecialName
 using System.Runtime.InteropServices;   // Marshal
 
 [DebuggerDisplay("ModelDirectory={ModelDirectory}, DeviceType={DeviceType}, DeviceIndex={DeviceIndex}")]
-public class ClassifyObjectModelId
+public partial class ClassifyObjectModelId
 {
     public ClassifyObjectModelId(string modelDirectory, DeviceKind? deviceType, int deviceIndex)
     {

@@ -7,7 +7,7 @@ namespace BravaRex
 /// This structure describes the parameters that control barcode detection for Codabar barcodes.
 /// </summary>
 [System.Diagnostics.DebuggerDisplay("Length={Length}, Mod16CheckDigitVerification={Mod16CheckDigitVerification}, " + "TransmitCodabarCheckDigit={TransmitCodabarCheckDigit}")]
-public class CodabarParameters
+public partial class CodabarParameters
 {
 
 	

@@ -7,7 +7,7 @@ namespace BravaRex
 /// This structure describes the parameters that control code detection.
 /// </summary>
 [System.Diagnostics.DebuggerDisplay("AllowRectangularCodes={AllowRectangularCodes}, ContrastThreshold={ContrastThreshold}, " + "MinModuleSize={MinModuleSize}, MaxModuleSize={MaxModuleSize}")]
-public class CodeDetectionParameters
+public partial class CodeDetectionParameters
 {
 
 	

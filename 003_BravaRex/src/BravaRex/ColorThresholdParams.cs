@@ -10,7 +10,7 @@ namespace BravaRex
 	/// field after use as a dictionary key loses that key.
 	/// </summary>
 	[DebuggerDisplay("ChromaAmount={ChromaAmount}, MaxDifference={MaxDifference}, Hysteresis={Hysteresis}")]
-	public class ColorThresholdParams
+	public partial class ColorThresholdParams
 	{
 		/// <summary>
 		/// Values are stored as given, with no range checks.

@@ -9,7 +9,7 @@ namespace BravaRex
 	/// Managed face of a native confusion table.
 	/// </summary>
 	[DebuggerDisplay("TruePositive={TruePositive}, FalsePositive={FalsePositive}, FalseNegative={FalseNegative}, TrueNegative={TrueNegative}, ConditionPositive={ConditionPositive}")]
-	public class ConfusionTable : NativeTableEquatable
+	public partial class ConfusionTable : NativeTableEquatable
 	{
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool Equals(ConfusionTable lhs, ConfusionTable rhs)
@@ -64,6 +64,11 @@ namespace BravaRex
 		/// </summary>
 		public unsafe long TruePositive
 		{
+			get
+			{
+				this.AssertDisposed();
+				return *(long*)this.GetNativePtr();
+			}
 			set
 			{
 				this.AssertDisposed();

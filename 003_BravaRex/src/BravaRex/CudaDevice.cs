@@ -9,7 +9,7 @@ namespace BravaRex
 	/// Snapshot of one GPU's details. Nothing here refreshes the values.
 	/// </summary>
 	[DebuggerDisplay("Name={Name}, TotalMemory={TotalMemory}, FreeMemory={FreeMemory}, ComputeCapability={ComputeCapability}, Index={Index}")]
-	public class CudaDevice
+	public partial class CudaDevice
 	{
 		/// <summary>
 		/// Strings are stored as given, with no null checks.

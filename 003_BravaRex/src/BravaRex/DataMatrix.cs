@@ -3,7 +3,7 @@ using System.Diagnostics;
 namespace BravaRex
 {
     [DebuggerDisplay("Text={Text}")]
-    public class DataMatrix
+    public partial class DataMatrix
     {
         /// <summary>
         /// A null text is stored as given; Equals and GetHashCode then throw NullReferenceException

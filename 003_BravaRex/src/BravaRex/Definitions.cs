@@ -118,6 +118,10 @@ public partial struct Rectangle2D
     /// </summary>
     public float Angle
     {
+        get
+        {
+            return m_angle;
+        }
         set
         {
             m_angle = value;
@@ -129,6 +133,10 @@ public partial struct Rectangle2D
     /// </summary>
     public float Height
     {
+        get
+        {
+            return m_height;
+        }
         set
         {
             m_height = value;
@@ -155,6 +163,10 @@ public partial struct Rectangle2D
     /// </summary>
     public Point2D Origin
     {
+        get
+        {
+            return m_origin;
+        }
         set
         {
             m_origin = value;
@@ -166,6 +178,10 @@ public partial struct Rectangle2D
     /// </summary>
     public float Width
     {
+        get
+        {
+            return m_width;
+        }
         set
         {
             m_width = value;
@@ -233,7 +249,7 @@ public partial struct Rectangle2D
 /// it as the specified parameter.
 /// </remarks>
 [DebuggerDisplay("Text={Text}")]
-public class Barcode
+public partial class Barcode
 {
     // data members
 
@@ -1257,7 +1273,7 @@ internal class NullableString : INullable<string>
     public virtual bool HasValue
     {
         [return: MarshalAs(UnmanagedType.U1)]
-        get;
+        get; private set;
     }
 
     /// <summary>
@@ -1286,6 +1302,18 @@ internal class NullableString : INullable<string>
         {
             return optional;
         }
+    }
+
+    public virtual void Reset()
+    {
+    	obj = null;
+    	HasValue = false;
+    }
+
+    public virtual void Reset(string newValue)
+    {
+    	obj = newValue;
+    	HasValue = true;
     }
 }
 }

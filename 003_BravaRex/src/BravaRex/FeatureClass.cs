@@ -7,7 +7,7 @@ namespace BravaRex {
 	/// Normal class
 	/// </summary>
 	[DebuggerDisplay("Name={Name}, R={R}, G={G}, B={B}")] 
-	public class FeatureClass {
+	public partial class FeatureClass {
 		/// <summary>
 		/// Name and colour are the only state; both equality and hashing read them.
 		/// </summary>

@@ -534,7 +534,7 @@ namespace BravaRex {
 
   [StructLayout( LayoutKind.Sequential )]
   [DebuggerDisplay( "MinValue={MinValue}, MaxValue={MaxValue}, IsEmptyInterval={IsEmptyInterval}" )]
-  public struct ValueLimits {
+  public partial struct ValueLimits {
     /// <summary>
     /// Either bound may be null, and the two bounds are stored independently with no ordering check
     /// between them.
@@ -608,7 +608,7 @@ namespace BravaRex {
   /// <summary>
   /// Holds three independent bounds pairs. Each one is a struct, so it is copied on assignment.
   /// </summary>
-  public class RotationLimits3D {
+  public partial class RotationLimits3D {
     ValueLimits m_roll;
     ValueLimits m_pitch;
     ValueLimits m_yaw;

@@ -58,11 +58,15 @@ namespace BravaRex {
 		}
 		
 		/// <summary>
-		/// These properties are write-only; each setter passes the value straight to the native
-		/// plot.
+		/// Each setter passes the value straight to the native plot.
 		/// </summary>
 		public unsafe float XOffset 
 		{
+			get
+			{
+				this.AssertDisposed();
+				return Module1.GoPointPlot_GetXOffset(this.GetNativePtr());
+			}
 			set 
 			{
 				this.AssertDisposed();
@@ -73,6 +77,11 @@ namespace BravaRex {
 		
 		public unsafe float XScale 
 		{
+			get
+			{
+				this.AssertDisposed();
+				return Module1.GoPointPlot_GetXScale(this.GetNativePtr());
+			}
 			set 
 			{
 				this.AssertDisposed();
@@ -83,6 +92,11 @@ namespace BravaRex {
 		
 		public unsafe float YOffset 
 		{
+			get
+			{
+				this.AssertDisposed();
+				return Module1.GoPointPlot_GetYOffset(this.GetNativePtr());
+			}
 			set 
 			{
 				this.AssertDisposed();
@@ -93,6 +107,11 @@ namespace BravaRex {
 		
 		public unsafe float YScale 
 		{
+			get
+			{
+				this.AssertDisposed();
+				return Module1.GoPointPlot_GetYScale(this.GetNativePtr());
+			}
 			set 
 			{
 				this.AssertDisposed();

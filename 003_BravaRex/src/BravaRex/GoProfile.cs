@@ -52,10 +52,15 @@ namespace BravaRex {
 		}
 		
 		/// <summary>
-		/// Write-only setters that pass the value straight to the native profile.
+		/// Setters that pass the value straight to the native profile.
 		/// </summary>
 		public unsafe float YOffset 
 		{
+			get
+			{
+				this.AssertDisposed();
+				return Module1.GoProfile_GetYOffset(this.GetNativePtr());
+			}
 			set 
 			{
 				this.AssertDisposed();
@@ -66,6 +71,11 @@ namespace BravaRex {
 		
 		public unsafe float YScale 
 		{
+			get
+			{
+				this.AssertDisposed();
+				return Module1.GoProfile_GetYScale(this.GetNativePtr());
+			}
 			set 
 			{
 				this.AssertDisposed();

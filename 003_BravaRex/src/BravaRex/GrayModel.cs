@@ -8,7 +8,7 @@ namespace BravaRex
     /// <summary>
     /// This class represents the grayscale ramp of an image.
     /// </summary>
-    public class GrayModel : GrayModelBase
+    public partial class GrayModel : GrayModelBase
     {
         /// <summary>
         /// Compare the specified <paramref name="lhs"/> and <paramref name="rhs"/> instances of <see cref="GrayModel"/> for equality.

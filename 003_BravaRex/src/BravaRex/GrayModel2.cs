@@ -8,7 +8,7 @@ namespace BravaRex
     /// <summary>
     /// This class represents the grayscale ramp of an image.
     /// </summary>
-    public class GrayModel2 : NativeComparableObject
+    public partial class GrayModel2 : NativeComparableObject
     {
         /// <summary>
         /// Compare the specified <paramref name="lhs"/> and <paramref name="rhs"/> instances of <see cref="GrayModel2"/> for equality.

@@ -9,7 +9,7 @@ namespace BravaRex
     /// Heatmap class holds the heatmap ramp and its thresholds of an image and provides access to this data to change their values.
     /// </summary>
     [DebuggerDisplay("LowerThreshold={LowerThreshold}, MiddleThreshold={MiddleThreshold}, UpperThreshold={UpperThreshold}")]
-    public class Heatmap : NativeHeatmapComparableObject
+    public partial class Heatmap : NativeHeatmapComparableObject
     {
         /// <summary>
         /// Compare the specified <paramref name="lhs"/> and <paramref name="rhs"/> instances of <see cref="Heatmap"/> for equality.

@@ -28,6 +28,11 @@ return (lhs == null ? rhs == null : lhs.Equals(rhs));
 
 public unsafe int BinCount 
 {
+get 
+{
+AssertDisposed();
+return NativeApi.HistogramBinCount((NativeInterop.NativeRecord16H*)GetNativePtr());
+}
 set 
 {
 AssertDisposed();
@@ -658,7 +663,7 @@ return string.Format("{0}, {1}, {2}, {3}", Index, Point, Value, Type);
 
 /// <summary>Parameters for Hough circle transform.</summary> 
 [DebuggerDisplayAttribute("Score={Score}")]
-public class HoughCircle
+public partial class HoughCircle
 {
 
 /// <summary>Detected circle.</summary> 

@@ -33,7 +33,7 @@ namespace BravaRex
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		private bool GetImageDetails(BitmapData bitmapData, ColorPalette palette, out PlainType type, out int depth, out int pitch, out byte[] data, out IntPtr dataPtr)
+		private bool GetImageDetails(BitmapData bitmapData, System.Drawing.Imaging.ColorPalette palette, out PlainType type, out int depth, out int pitch, out byte[] data, out IntPtr dataPtr)
 		{
 			data = null;
 			dataPtr = IntPtr.Zero;
@@ -151,6 +151,110 @@ namespace BravaRex
 			selriren.Image* nativeRef = other.GetNativeRef();
 			Module1.CopyImage(base.GetNativeRef(), nativeRef);
 			GC.KeepAlive(this);
+		}
+
+		public unsafe Image() : base(Module1.NewImage())
+		{
+		}
+
+		public Image(int width, int height, PlainType type, int depth) : this()
+		{
+			this.Reset(width, height, type, depth);
+		}
+
+		public Image(int width, int height, int pitch, PlainType type, int depth, byte[] data) : this()
+		{
+			this.Reset(width, height, pitch, type, depth, data);
+		}
+
+		public Image(Image other) : this()
+		{
+			this.op_Assign(other);
+		}
+
+		/// <summary>
+		/// A copy of the bitmap's pixels, red first.
+		/// </summary>
+		public unsafe Image(System.Drawing.Bitmap bitmap) : this()
+		{
+			BitmapData bitmapData = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, bitmap.PixelFormat);
+			try
+			{
+				if (!this.GetImageDetails(bitmapData, bitmap.PixelFormat.ToString().Contains("Indexed") ? bitmap.Palette : null, out PlainType type, out int depth, out int pitch, out byte[] data, out IntPtr dataPtr))
+				{
+					throw new NotSupportedException("Unsupported pixel format: " + bitmap.PixelFormat);
+				}
+				this.Reset(bitmap.Width, bitmap.Height, pitch, type, depth, data, dataPtr);
+				if (data == null)
+				{
+					Module1.SwapRedBlue(base.GetNativeRef());
+				}
+			}
+			finally
+			{
+				bitmap.UnlockBits(bitmapData);
+			}
+		}
+
+		private unsafe void Reset(int width, int height, int pitch, PlainType type, int depth, byte[] data, IntPtr dataPointer)
+		{
+			this.AssertDisposed();
+			fixed (byte* bytes = data)
+			{
+				Module1.ResetImage(base.GetNativeRef(), width, height, pitch, type, depth, data != null ? bytes : (byte*)dataPointer);
+			}
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Gives the image a new format with zeroed pixels.
+		/// </summary>
+		public void Reset(int width, int height, PlainType type, int depth)
+		{
+			this.AssertDisposed();
+			if (width < 0 || height < 0 || depth < 1 || depth > 4)
+			{
+				throw new ArgumentException("Invalid image format.");
+			}
+			this.Reset(width, height, 0, type, depth, null, IntPtr.Zero);
+		}
+
+		public unsafe int Height { get { this.AssertDisposed(); return base.GetNativePtr()->Height; } }
+
+		public unsafe int Pitch { get { this.AssertDisposed(); return base.GetNativePtr()->Pitch; } }
+
+		public unsafe int Depth { get { this.AssertDisposed(); return base.GetNativePtr()->Depth; } }
+
+		public unsafe PlainType Type { get { this.AssertDisposed(); return base.GetNativePtr()->Type; } }
+
+		public int PixelSize { get { return this.Depth * this.SizeOf(this.Type); } }
+
+		public unsafe IntPtr Data { get { this.AssertDisposed(); return (IntPtr)base.GetNativePtr()->Data; } }
+
+		public ImageFormat Format { get { return new ImageFormat(this.Width, this.Height, this.Type, this.Depth, 1); } }
+
+		/// <summary>
+		/// Whether the image holds any pixels.
+		/// </summary>
+		public unsafe bool Valid { [return: MarshalAs(UnmanagedType.U1)] get { this.AssertDisposed(); return base.GetNativePtr()->Data != null && this.Width > 0 && this.Height > 0; } }
+
+		/// <summary>
+		/// A new bitmap of the image: 8-bit gray, RGB or ARGB.
+		/// </summary>
+		public unsafe System.Drawing.Bitmap CreateBitmap()
+		{
+			this.AssertDisposed();
+			System.Drawing.Bitmap result = Module1.CreateBitmap(base.GetNativeRef());
+			GC.KeepAlive(this);
+			return result;
+		}
+
+		/// <summary>
+		/// Saves the image to a file; the extension chooses the format.
+		/// </summary>
+		public void Save(string fileName)
+		{
+			BravaRexKit.SELRIREN.SaveImage(this, fileName);
 		}
 	}
 }

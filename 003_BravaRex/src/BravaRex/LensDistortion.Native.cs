@@ -229,7 +229,7 @@ namespace BravaRex
     #region LensDistortion -----------------------------------
 
     [System.Diagnostics.DebuggerDisplay("K1={K1}, K2={K2}, P1={P1}, P2={P2}, K3={K3}")]
-    public unsafe class LensDistortion
+    public unsafe partial class LensDistortion
         : NativeValueObjectBase  
     {
         public static bool Equals(LensDistortion lhs, LensDistortion rhs)

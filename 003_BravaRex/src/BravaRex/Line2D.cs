@@ -11,7 +11,7 @@ namespace BravaRex
    /// A line held as coefficients A and B and an offset C. Equality and hashing use all three.
    /// </summary>
    [DebuggerDisplay("A={CoefficientA}, B={CoefficientB}, C={Offset}, Orientation={Orientation}")]
-   public struct Line2D
+   public partial struct Line2D
    {
 
 #region Methods

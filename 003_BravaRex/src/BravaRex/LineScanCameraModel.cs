@@ -200,7 +200,7 @@ using System.Windows;
     /// <summary>
     /// LineScan camera model
     /// </summary>
-    public class LineScanCameraModel : LineScanModelBase {
+    public partial class LineScanCameraModel : LineScanModelBase {
         private readonly LensDistortion m_distortion;
 
         /// <category>Equality</category> <summary>Compares two objects for equality</summary>

@@ -96,5 +96,17 @@ internal class NativeIntEnumerator : System.Collections.Generic.IEnumerator<int>
 		GC.SuppressFinalize(this);
 		GC.KeepAlive(this);
 	}
+
+	unsafe public virtual bool MoveNext() {
+		if(isDisposed) {
+			throw new System.ObjectDisposedException("Enumerator");
+		}
+		if(index + 1 >= Module1.VectorCount(nativeArray, sizeof(int))) {
+			return false;
+		}
+		index++;
+		current = *(int*)Module1.VectorAt(nativeArray, index, sizeof(int));
+		return true;
+	}
 }
 }

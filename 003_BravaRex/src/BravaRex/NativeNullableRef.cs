@@ -14,7 +14,7 @@ namespace BravaRex
       public virtual bool HasValue
       {
          [return: MarshalAs(UnmanagedType.U1)]
-         get;
+         get; private set;
       }
 
       public virtual string Value
@@ -50,5 +50,17 @@ namespace BravaRex
       private string obj;
 
 #endregion
+
+      public virtual void Reset()
+      {
+         obj = null;
+         HasValue = false;
+      }
+
+      public virtual void Reset(string newValue)
+      {
+         obj = newValue;
+         HasValue = true;
+      }
    }
 }

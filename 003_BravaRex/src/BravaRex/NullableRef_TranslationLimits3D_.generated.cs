@@ -16,7 +16,7 @@ namespace BravaRex
         public virtual bool HasValue
         {
             [return:MarshalAs( UnmanagedType.I1 )]
-            get;
+            get; private set;
         }
 
         public virtual TranslationLimits3D Value
@@ -36,6 +36,18 @@ namespace BravaRex
         public unsafe NativeInterop.NativeRecord104B* NativeNullable
         {
             get { return optional; }
+        }
+
+        public virtual void Reset()
+        {
+            obj = null;
+            HasValue = false;
+        }
+
+        public virtual void Reset(TranslationLimits3D newValue)
+        {
+            obj = newValue;
+            HasValue = true;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace BravaRex
         public virtual Boolean HasValue
         {
             [return: MarshalAs(UnmanagedType.U1)]
-            get;
+            get; private set;
         }
 
         /// <summary>
@@ -57,5 +57,17 @@ namespace BravaRex
         }
         unsafe NativeInterop.NativeRecord40A* m_nullableRef;
         ImageValueCoordinateTransform obj;
+
+        public virtual void Reset()
+        {
+            obj = null;
+            HasValue = false;
+        }
+
+        public virtual void Reset(ImageValueCoordinateTransform newValue)
+        {
+            obj = newValue;
+            HasValue = true;
+        }
     }
 }

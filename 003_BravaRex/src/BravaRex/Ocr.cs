@@ -11,7 +11,7 @@ namespace BravaRex {
     ///
     /// <remarks> <span class='tag'>Classes</span> </remarks>
     ///
-    public class OcrMlpModel : OcrMlpModelBase {
+    public partial class OcrMlpModel : OcrMlpModelBase {
 
         /// <summary> Returns true if the contents of left and right are equal.</summary>
         ///
@@ -259,7 +259,7 @@ namespace BravaRex {
     ///
     /// <remarks> <span class='tag'>Structs</span> </remarks>
     [DebuggerDisplay("IsTrained={IsTrained}")]
-    public class OcrModel : OcrModelBase {
+    public partial class OcrModel : OcrModelBase {
         /// <summary> Returns true if the contents of left and right are equal.</summary>
         ///
         /// <param name="lhs"> Left.</param>

@@ -10,7 +10,7 @@ namespace BravaRex {
     ///
     /// <remarks> <span class='tag'>Classes</span> </remarks>
     ///
-    public class OcrSvmModel : OcrSvmModelBase {
+    public partial class OcrSvmModel : OcrSvmModelBase {
 
         /// <summary> Returns true if the contents of left and right are equal.</summary>
         ///

@@ -177,7 +177,7 @@ namespace BravaRex {
     /// <remarks> <span class='tag'>Classes</span> </remarks>
     ///
     [DebuggerDisplay("Width={Width}")]
-    public class PathFittingField : PathFittingBase {
+    public partial class PathFittingField : PathFittingBase {
 
         private readonly Path m_axis;
 

@@ -9,7 +9,7 @@ using System.Windows;
     /// Base for pinhole models; identity rests on the native handle it owns, and it leaves release
     /// to the handle it derives from.
     /// </summary>
-    public abstract class PinholeCameraModelBase : NativeHandleBase {
+    public abstract class PinholeCameraModelBase : NativePinholeOwnedBase {
         /// <category>Equality</category> <summary>Compares two objects for equality</summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public override Boolean Equals(Object other) {
@@ -20,7 +20,7 @@ using System.Windows;
                     return false;
                 }
 
-                PinholeCameraHandle otherHandle = other as PinholeCameraHandle;
+                NativePinholeModelBase otherHandle = other as NativePinholeModelBase;
                 if (otherHandle == null) {
                     return false;
                 }
@@ -72,7 +72,7 @@ using System.Windows;
     /// <summary>
     /// Pinhole camera model
     /// </summary>
-    public class PinholeCameraModel : PinholeCameraModelBase {
+    public partial class PinholeCameraModel : PinholeCameraModelBase {
         /// <summary>
         /// Owned separately from the native model; it is disposed after the base releases the
         /// native memory.

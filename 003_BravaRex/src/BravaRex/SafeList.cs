@@ -11,6 +11,9 @@ namespace BravaRex
 	[DebuggerDisplay("Count = {Count}")]
 	public partial class SafeList<T> : IList<T>, IDisposable where T : class, IDisposable
 	{
+		private List<T> innerList;
+		private bool disposed;
+
 		public bool IsDisposed
 		{
 			[return: MarshalAs(UnmanagedType.U1)]

@@ -427,7 +427,7 @@ namespace BravaRex
     /// Representation of a 3D box in space.
     /// </summary>
     [DebuggerDisplay("X={X}, Y={Y}, Z={Z}, XLength={XLength}, YLength={YLength}")]
-    public class Box3D
+    public partial class Box3D
     {
             /// <summary>
             /// Construct a Box3D.

@@ -50,7 +50,7 @@ namespace BravaRex
             set
             {
                 AssertDisposed();
-                Module1.SetShapeRegionType(GetNativePtr(), (selriren.ShapeRegionType.Type)value);
+                Module1.SetShapeRegionType((selriren.ShapeRegion*)GetNativePtr(), (selriren.ShapeRegionType.Type)value);
                 GC.KeepAlive(this);
             }
         }

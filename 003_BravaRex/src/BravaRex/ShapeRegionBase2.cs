@@ -10,7 +10,7 @@ namespace BravaRex
     public abstract class ShapeRegionBase2 : ShapeRegionBase
     {
         internal unsafe ShapeRegionBase2(selriren.ShapeRegion* native)
-            : base(native)
+            : base((NativeApi.ShapeRegion*)native)
         {
         }
 

@@ -7,7 +7,7 @@ namespace BravaRex
     /// One stored pixel of a sparse image: its column and its 8-bit value.
     /// </summary>
     [DebuggerDisplay("X={X}, Value={Value}")]
-    public struct SparsePixel
+    public partial struct SparsePixel
     {
         private ushort m_x;
         private byte m_value;

@@ -7,7 +7,7 @@ namespace BravaRex
     /// One run of a sparse image: a start offset, a row coordinate and a run length.
     /// </summary>
     [DebuggerDisplay("Start={Start}, Y={Y}, Length={Length}")]
-    public struct SparseRow
+    public partial struct SparseRow
     {
         private int m_start;
         private ushort m_y;

@@ -131,7 +131,7 @@ namespace BravaRex
     /// so values are read back through Equals, GetHashCode or the debugger display.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("Magnification={Magnification}, PrincipalPointX={PrincipalPointX}, PrincipalPointY={PrincipalPointY}")]
-    public class TelecentricCameraBasicParams
+    public partial class TelecentricCameraBasicParams
     {
         private double m_magnification;
         private double m_principalPointX;

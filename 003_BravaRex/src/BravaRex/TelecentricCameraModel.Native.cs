@@ -219,7 +219,7 @@ namespace BravaRex
 
     #region TelecentricCameraModel ---------------------------
 
-    public unsafe class TelecentricCameraModel
+    public unsafe partial class TelecentricCameraModel
         : NativeTelecentricValueBase  
     {
         public static bool Equals(TelecentricCameraModel lhs, TelecentricCameraModel rhs)

@@ -12,7 +12,7 @@ namespace BravaRex {
 /// <summary>
 /// Concrete tensor; equality requires the exact same runtime type.
 /// </summary>
-public class Tensor : TensorValue {
+public partial class Tensor : TensorValue {
 	private readonly TensorFormat m_format;
 
 	[return: MarshalAs(UnmanagedType.U1)]

@@ -12,7 +12,7 @@ namespace BravaRex {
 /// <summary>
 /// Concrete texture model; its object equality requires the exact same runtime type.
 /// </summary>
-public class TexemModel : TexemModelValue {
+public partial class TexemModel : TexemModelValue {
 	[return: MarshalAs(UnmanagedType.U1)]
 	unsafe public static bool Equals(TexemModel lhs, TexemModel rhs) {
 		// Null equals only null.

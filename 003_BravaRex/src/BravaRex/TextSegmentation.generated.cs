@@ -186,7 +186,7 @@ namespace BravaRex
     }
 
 
-    public class TextSegmentation:SegmentationObjectBase
+    public partial class TextSegmentation:SegmentationObjectBase
     {
         private readonly TextSegmentationMethod m_segmentation;
         private readonly TextThresholdingMethod m_extraction;

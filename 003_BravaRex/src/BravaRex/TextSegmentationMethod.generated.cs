@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 
 namespace BravaRex
 {
-    public abstract class NativeMethodBase : NativeObject
+    public abstract class NativeMethodBase : NativeSegmentationHandle
     {
         [EditorBrowsable(EditorBrowsableState.Never)]
         public NativeMethodBase(IntPtr ptr, [MarshalAs( UnmanagedType.I1 )] bool ownData)
@@ -73,7 +73,7 @@ namespace BravaRex
 
 
     [DebuggerDisplay("MinBlobSize={MinBlobSize}, MaxBlobSize={MaxBlobSize}, CharacterSize={CharacterSize}, SmoothProjection={SmoothProjection}, MaxDistance={MaxDistance}")]
-    public class TextSegmentationMethod:NativeSegmentationMethodBase
+    public partial class TextSegmentationMethod:NativeSegmentationMethodBase
     {
         [return:MarshalAs( UnmanagedType.I1 )]
         public static bool Equals(TextSegmentationMethod lhs, TextSegmentationMethod rhs)

@@ -8,7 +8,7 @@ namespace BravaRex {
 /// <para>This class represents text thresholding method.</para>
 /// </summary>
 [System.Diagnostics.DebuggerDisplay("MinValue={MinValue}, MaxValue={MaxValue}, Hysteresis={Hysteresis}, HysteresisDynamic={HysteresisDynamic}, HysteresisAutomatic={HysteresisAutomatic}")]
-public unsafe class TextThresholdingMethod : TextThresholdingMethodValue
+public unsafe partial class TextThresholdingMethod : TextThresholdingMethodValue
 {
 	[return: MarshalAs(UnmanagedType.U1)]
 	static public bool Equals(TextThresholdingMethod lhs, TextThresholdingMethod rhs)

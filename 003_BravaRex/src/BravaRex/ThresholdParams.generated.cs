@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 namespace BravaRex
 {
     [DebuggerDisplay("Radius={Radius}, Threshold={Threshold}, Hysteresis={Hysteresis}")]
-    public class ThresholdParams
+    public partial class ThresholdParams
     {
         private Polarity m_polarity;
         private BlobThresholdReferenceMethod m_method;

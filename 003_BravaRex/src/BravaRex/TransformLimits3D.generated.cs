@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace BravaRex
 {
-    public class TransformLimits3D
+    public partial class TransformLimits3D
     {
         private readonly NullableRef<RotationLimits3D> m_rotationLimit;
         private readonly NullableRef<TranslationLimits3D> m_translationLimit;

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace BravaRex
 {
-    public class TranslationLimits3D
+    public partial class TranslationLimits3D
     {
         private ValueLimits m_translateX;
         private ValueLimits m_translateY;

@@ -11,7 +11,7 @@ namespace BravaRex
     /// If min or max is null, no limit on that side
     /// </summary>
     [DebuggerDisplay("MinValue={MinValue}, MaxValue={MaxValue}, IsEmptyInterval={IsEmptyInterval}")]
-    public struct ValueLimits_f64
+    public partial struct ValueLimits_f64
     {
         /// <summary>
         /// Constructs a new instance from the given limits

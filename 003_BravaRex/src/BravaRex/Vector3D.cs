@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;   // Marshal
 /// DebuggerDisplay lists Length and Length2, but no such members are declared in this file.
 /// </summary>
 [DebuggerDisplay("DeltaX={DeltaX}, DeltaY={DeltaY}, DeltaZ={DeltaZ}, Length={Length}, Length2={Length2}")]
-public struct Vector3D
+public partial struct Vector3D
 {
     /// <summary>
     /// The ints are widened to float, and precision is lost beyond 2^24.

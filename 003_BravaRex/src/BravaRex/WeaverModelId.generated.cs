@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 namespace BravaRex
 {
     [DebuggerDisplay("ModelFile={ModelFile}, DeviceType={DeviceType}, DeviceIndex={DeviceIndex}")]
-    public class WeaverModelId
+    public partial class WeaverModelId
     {
         private string m_modelFile;
         private DeviceKind? m_deviceType;

@@ -395,7 +395,7 @@ namespace BravaRex
     /// shared by reference.
     /// </summary>
     [DebuggerDisplay("Width={Width}, Magnitude={Magnitude}")]
-    public class SurfaceStripe1D 
+    public partial class SurfaceStripe1D 
 	{
 		private Point3D m_point1;
 		private Point3D m_point2;

@@ -248,7 +248,7 @@ namespace BravaRex
    /// Golden template handle that also holds two regions, which it disposes along with the native
    /// template.
    /// </summary>
-   public class EdgeGoldenTemplate : NativeGoldenTemplateBase
+   public partial class EdgeGoldenTemplate : NativeGoldenTemplateBase
    {
       private readonly Region m_goldenImageMask;
 

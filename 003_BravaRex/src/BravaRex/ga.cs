@@ -237,7 +237,7 @@ namespace BravaRex
    /// <summary>
    /// Edge model handle with value equality on the native model and copy or borrow assignment.
    /// </summary>
-   public class EdgeModel : NativeEdgeModelBase
+   public partial class EdgeModel : NativeEdgeModelBase
    {
       [return: MarshalAs(UnmanagedType.U1)]
       public static bool Equals(EdgeModel lhs, EdgeModel rhs)

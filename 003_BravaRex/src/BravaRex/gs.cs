@@ -238,7 +238,7 @@ namespace BravaRex
    /// <summary>
    /// Elastic edge model handle with value equality and copy or borrow assignment.
    /// </summary>
-   public class EdgeModel_Elastic : NativeElasticModelBase
+   public partial class EdgeModel_Elastic : NativeElasticModelBase
    {
       [return: MarshalAs(UnmanagedType.U1)]
       public static bool Equals(EdgeModel_Elastic lhs, EdgeModel_Elastic rhs)

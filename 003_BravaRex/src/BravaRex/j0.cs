@@ -12,7 +12,7 @@ namespace BravaRex;
 * @brief Parametrizes linear transformation from image values into image coordinates.
 */
 [DebuggerDisplay("ChannelIndex={ChannelIndex}, Scale={Scale}")]
-public class ImageValueCoordinateTransform : TransformBase
+public partial class ImageValueCoordinateTransform : TransformBase
 {
     /**
     * @brief List of image values, which must be treated as invalid.
@@ -467,7 +467,7 @@ public partial struct IntensityThresholdParams
 * @brief Contains x interval.
 */
 [DebuggerDisplay("Begin={Begin}, End={End}, Center={Center}, Width={Width}")]
-public struct Interval
+public partial struct Interval
 {
     private float m_begin;
     private float m_end;
@@ -811,7 +811,7 @@ public abstract class KNNModelBase : NativeModelBase2
 /**
 * @brief KNN algorithm model.
 */
-public class KNNModel : KNNModelBase
+public partial class KNNModel : KNNModelBase
 {
     public static bool Equals(KNNModel lhs, KNNModel rhs)
     {

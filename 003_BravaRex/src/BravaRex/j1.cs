@@ -203,7 +203,7 @@ public abstract class NativeLicenseBase : NativeLicenseHandle
 * @brief Contains license properties of an application or project.
 */
 [DebuggerDisplay("Name={Name}, Organization={Organization}, Version={Version}, ValidUntil={ValidUntil}, ProjectID={ProjectID}")]
-public class License : NativeLicenseBase
+public partial class License : NativeLicenseBase
 {
     /**
     * @brief License type list.

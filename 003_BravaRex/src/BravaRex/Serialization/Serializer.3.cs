@@ -10,12 +10,12 @@ namespace BravaRex.Serialization {
     /// buffer or a native reader; every overload hands its work to Module1, so the format rules
     /// live there, not here.
     /// </summary>
-    public class Serializer {
+    public partial class Serializer {
         /// <summary>
-        /// Private and not referenced by any member of this class as shown.
+        /// How ReadInternal lays out a value: simple, a collection or an optional.
         /// </summary>
         private enum TypeKind {
-            Root, Array, Optional
+            Simple, Array, Optional
         }
 
         /// <summary>

@@ -1,0 +1,85 @@
+using System.Drawing;
+using System.IO;
+using BravaRex;
+using BravaRex.Serialization;
+using BravaRexKit;
+using Xunit;
+using Image = BravaRex.Image;
+using Region = BravaRex.Region;
+
+namespace ProgramTests
+{
+    public class VisionTests
+    {
+        private static string TempFile(string name)
+        {
+            return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vision-" + System.Guid.NewGuid().ToString("N") + name);
+        }
+
+        /// <summary>
+        /// A 6x4 PNG, black but for a white 2x3 block at (1, 1).
+        /// </summary>
+        private static string MakePng()
+        {
+            string path = TempFile(".png");
+            using (var bitmap = new Bitmap(6, 4))
+            {
+                for (int y = 0; y < 4; y++)
+                    for (int x = 0; x < 6; x++)
+                        bitmap.SetPixel(x, y, x >= 1 && x < 3 && y >= 1 && y < 4 ? Color.White : Color.Black);
+                bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void PngLoadsThresholdsAndSavesBack()
+        {
+            string png = MakePng(), copy = TempFile(".png");
+            using (var image = new Image())
+            using (var region = new Region())
+            using (var loaded = new Image())
+            {
+                SELRIREN.LoadImage(png, false, image);
+                Assert.Equal(6, image.Width);
+                Assert.Equal(4, image.Height);
+                Assert.Equal(3, image.Depth);
+
+                SELRIREN.ThresholdToRegion(image, 128f, null, 0f, region);
+                Assert.Equal(3, region.Size);
+                Assert.Equal(6, region.Area);
+                Assert.Equal(new PointRun(1, 1, 2), region[0]);
+
+                image.Save(copy);
+                SELRIREN.LoadImage(copy, false, loaded);
+                Assert.Equal(image, loaded);
+            }
+        }
+
+        [Fact]
+        public void ImageAndRegionReadBackEqualThroughSerializer()
+        {
+            using (var image = new Image(3, 2, PlainType.UInt8, 1))
+            using (var region = new Region(3, 2))
+            using (var image2 = new Image())
+            using (var region2 = new Region())
+            {
+                SELRIREN.EmptyImage(3, 2, new Pixel(7f, 0f, 0f, 0f), 1, PlainType.UInt8, image);
+                SELRIREN.CreateRectangleRegion(new Rectangle2D(0f, 0f, 0f, 2f, 1f), 3, 2, region);
+                var stream = new MemoryStream();
+                Serializer.Write(stream, image);
+                Serializer.Write(stream, region);
+                stream.Position = 0;
+                Serializer.Read(stream, image2);
+                Serializer.Read(stream, region2);
+                Assert.Equal(image, image2);
+                Assert.Equal(region, region2);
+                Assert.NotEqual(region, new Region(3, 2));
+
+                string file = TempFile(".bin");
+                Serializer.Save(file, region);
+                Assert.Equal(region, Serializer.Load<Region>(file));
+            }
+        }
+    }
+}
