@@ -71,7 +71,7 @@ namespace selriren
 	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct GrayModel { private IntPtr data; }
 	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct GrayModel2 { private IntPtr data; }
 	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct Hash { private IntPtr data; }
-	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct Heatmap { private IntPtr data; }
+	[StructLayout(LayoutKind.Sequential, Size = 72)] [NativeCppClass] public struct Heatmap { private IntPtr data; }
 	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct HistogramExtremum { private IntPtr data; }
 	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct HoughCircle { private IntPtr data; }
 	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct ImageFormat { private IntPtr data; }

@@ -195,7 +195,7 @@ namespace BravaRex
         /// <summary>
         /// A new, empty Heatmap.
         /// </summary>
-        public unsafe Heatmap() : base((selriren.Heatmap*)Module1.@new(64UL))
+        public unsafe Heatmap() : base((selriren.Heatmap*)Module1.@new(72UL))
         {
         }
     }

@@ -223,4 +223,52 @@ namespace BravaRex
             return denominator == 0 ? 0f : (float)numerator / denominator;
         }
     }
+
+    /// <summary>
+    /// A heatmap: an image of values and the minimum, medium and maximum that colour them.
+    /// </summary>
+    public partial class Heatmap
+    {
+        public unsafe Heatmap(Image image, int minimum, int medium, int maximum) : this()
+        {
+            Module1.CopyImage((selriren.Image*)GetNativeRef(), (selriren.Image*)image.Handle);
+            int* thresholds = (int*)((byte*)GetNativeRef() + 56);
+            thresholds[0] = minimum;
+            thresholds[1] = medium;
+            thresholds[2] = maximum;
+        }
+
+        internal struct HeatmapValues
+        {
+            public Image Image;
+            public int Minimum;
+            public int Medium;
+            public int Maximum;
+        }
+
+        /// <summary>
+        /// The values of a heatmap; the image shares the heatmap's pixels.
+        /// </summary>
+        internal static unsafe HeatmapValues Values(Heatmap heatmap)
+        {
+            int* thresholds = (int*)((byte*)heatmap.GetNativeRef() + 56);
+            return new HeatmapValues { Image = new Image((IntPtr)heatmap.GetNativeRef(), false), Minimum = thresholds[0], Medium = thresholds[1], Maximum = thresholds[2] };
+        }
+    }
+
+    public partial class Image
+    {
+        public unsafe Image(IntPtr ptr, [MarshalAs(UnmanagedType.U1)] bool ownData) : base((selriren.Image*)ptr.ToPointer())
+        {
+            SetPtr((selriren.Image*)ptr.ToPointer(), ownData);
+        }
+
+        /// <summary>
+        /// Makes this image a copy of another.
+        /// </summary>
+        public void Reset(Image other)
+        {
+            op_Assign(other);
+        }
+    }
 }

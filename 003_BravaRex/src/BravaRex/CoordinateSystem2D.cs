@@ -79,6 +79,10 @@ namespace BravaRex
 
 		public float Angle
 		{
+			get
+			{
+				return m_angle;
+			}
 			set
 			{
 				this.m_angle = value;
@@ -92,6 +96,10 @@ namespace BravaRex
 
 		public Point2D Origin
 		{
+			get
+			{
+				return m_origin;
+			}
 			set
 			{
 				this.m_origin = value;
@@ -100,6 +108,10 @@ namespace BravaRex
 
 		public float Scale
 		{
+			get
+			{
+				return m_scale;
+			}
 			set
 			{
 				this.m_scale = value;

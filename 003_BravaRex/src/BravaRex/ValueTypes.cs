@@ -342,10 +342,15 @@ namespace BravaRex
 
     public partial struct CoordinateSystem2D
     {
-        public CoordinateSystem2D(Point2D origin) : this()
+        public CoordinateSystem2D(Point2D origin) : this(origin, 0f, 1f)
+        {
+        }
+
+        public CoordinateSystem2D(Point2D origin, float angle, float scale)
         {
             m_origin = origin;
-            m_scale = 1f;
+            m_angle = angle;
+            m_scale = scale;
         }
 
         internal unsafe CoordinateSystem2D(selriren.CoordinateSystem2D* native)
