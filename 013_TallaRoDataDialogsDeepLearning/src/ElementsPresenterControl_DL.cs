@@ -6,13 +6,13 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using TallaRo.Controls;
-using TallaRo.Studio;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using Label = ElementsPresenterControl.Label;
 using WelreVio.Controls;
 using TallaRo.Data.Dialogs.Properties;
 using ContextMenuStrip = WelreVio.Controls.ContextMenuStrip;
 using LinkLabel = WelreVio.Controls.LinkLabel;
+using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
 using Cursors = TallaRo.Studio.Cursors;
 #endregion
 

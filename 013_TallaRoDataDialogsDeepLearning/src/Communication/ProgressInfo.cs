@@ -1,5 +1,5 @@
 using System;
-using TranslatorLib;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Communication
 {

@@ -15,13 +15,12 @@ using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
-using TallaRo.Input.WebServer.ServiceLayer.DataContracts;
 using Common;
 using ZENLEVIO.Forms;
 using Locomotive.CommunicationProtocol;
 using Newtonsoft.Json;
 using static TallaRo.Data.Dialogs.DeepLearning.PropertyFacade;
-using static TallaRo.Data.Dialogs.DeepLearning.TrainingElement;
+using static TallaRo.Data.Dialogs.DeepLearning.Config.TrainingElement;
 using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
