@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System;
 using System.Linq;
 
 namespace WelreVio.Program
@@ -22,7 +23,41 @@ namespace WelreVio.Program
 
         public string Value { get; set; }
 
-        public Attribute Clone() => new Attribute(Type, Parameter, Value);
+        /// <summary>
+        /// Extra data of the attribute (e.g. an editor plug-in's configuration); null where there is none.
+        /// </summary>
+        public Amr.Data Data { get; set; }
+
+        public Attribute Clone() => new Attribute(Type, Parameter, Value) { Data = Data?.CloneDepth() };
+
+        internal const string AmrTypeName = "Attribute";
+
+        /// <summary>
+        /// The stored form: "Attribute {Type, Parameter, Value, Data}".
+        /// </summary>
+        public static Amr.Struct MakeStruct(AttributeType type, string parameter, string value, Amr.Data data = null)
+        {
+            var result = Amr.Type.Env.NewData(AmrTypeName).asStruct();
+            result["Type"].asString().Value = type.ToString();
+            result["Parameter"].asString().Value = parameter ?? string.Empty;
+            result["Value"].asString().Value = value ?? string.Empty;
+            if (data != null)
+                result["Data"].AssignFrom(data);
+            return result;
+        }
+
+        public Amr.Struct ToStruct() => MakeStruct(Type, Parameter, Value, Data);
+
+        /// <summary>
+        /// The attribute of a stored struct; null for a kind this version does not know.
+        /// </summary>
+        public static Attribute FromStruct(Amr.Struct data)
+        {
+            if (!System.Enum.TryParse(data["Type"].asString().Value, out AttributeType type))
+                return null;
+            var data2 = data["Data"];
+            return new Attribute(type, data["Parameter"].asString().Value, data["Value"].asString().Value) { Data = data2.IsNil ? null : data2.CloneDepth() };
+        }
     }
 
     /// <summary>
@@ -34,7 +69,25 @@ namespace WelreVio.Program
 
         public AttributeCollection(string ownerName) { OwnerName = ownerName; }
 
-        public string OwnerName { get; }
+        public string OwnerName { get; set; }
+
+        public static AttributeCollection FromAmr(Amr.List attributes, string ownerName)
+        {
+            var result = new AttributeCollection(ownerName);
+            foreach (var item in attributes)
+            {
+                var attribute = Attribute.FromStruct(item.asStruct());
+                if (attribute != null && attribute.Parameter == ownerName)
+                    result.Add(attribute);
+            }
+            return result;
+        }
+
+        public void ToAmr(Amr.List attributes)
+        {
+            foreach (var attribute in this.attributes)
+                attributes.Add(new Attribute(attribute.Type, OwnerName, attribute.Value) { Data = attribute.Data }.ToStruct());
+        }
 
         public int Count => attributes.Count;
 
@@ -90,8 +143,146 @@ namespace WelreVio.Program
             set => Set(AttributeType.LimitedPortArrayElement, value);
         }
 
+        public string Channel
+        {
+            get => Get(AttributeType.Channel);
+            set => Set(AttributeType.Channel, value);
+        }
+
         public IEnumerator<Attribute> GetEnumerator() => attributes.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
+
+namespace WelreVio.Program
+{
+    /// <summary>
+    /// What the ports that keep attributes (filter inputs and outputs, macrofilter ports, port children) share:
+    /// the editor plug-in's configuration, a background image and a coordinate system, each under the port's name.
+    /// </summary>
+    public static class PortAttributesContainer
+    {
+        /// <summary>
+        /// Prefix of the names under which a macrofilter input's attributes are kept.
+        /// </summary>
+        public const string MacroInputPreffix = "MacroInput_";
+
+        /// <summary>
+        /// Every attribute container of the program: the ports of all filter instances and their children.
+        /// </summary>
+        public static IEnumerable<IPortAttributesContainer> AllContainers(ProgramModel program) =>
+            program.AllMacrofilters.SelectMany(m => m.EnumerateInstances(false))
+                .SelectMany(i => i.Inputs.Cast<IPortAttributesContainer>().Concat(i.Outputs))
+                .SelectMany(c => new[] { c }.Concat(c.ChildrenAttributes ?? Enumerable.Empty<PortChildrenData>()))
+                .ToList();
+
+        public static void InitAttributes(IPortAttributesContainer container)
+        {
+            ClearAttributes(container);
+            container.ChildrenAttributes = new List<PortChildrenData>();
+        }
+
+        public static void ClearAttributes(IPortAttributesContainer container)
+        {
+            container.BackgroundImage = null;
+            container.CoordinateSystem = null;
+            container.PluginConfig = null;
+        }
+
+        public static void CopyAttributesFrom(IPortAttributesContainer target, IPortAttributesContainer source)
+        {
+            if (source == null) return;
+            target.BackgroundImage = source.BackgroundImage;
+            target.CoordinateSystem = source.CoordinateSystem;
+            target.PluginConfig = source.PluginConfig?.Clone();
+        }
+
+        /// <summary>
+        /// Whether the container refers to <paramref name="identifier"/> (a data source it is bound to).
+        /// </summary>
+        public static bool ContainsIdentifier(IPortAttributesContainer container, string identifier) =>
+            container.BackgroundImage == identifier || container.CoordinateSystem == identifier || container.PluginConfig?.Value == identifier;
+
+        /// <summary>
+        /// Drops the container's references to <paramref name="identifier"/>.
+        /// </summary>
+        public static void RemoveIdentifier(IPortAttributesContainer container, string identifier)
+        {
+            if (container.BackgroundImage == identifier) container.BackgroundImage = null;
+            if (container.CoordinateSystem == identifier) container.CoordinateSystem = null;
+            if (container.PluginConfig?.Value == identifier) container.PluginConfig = null;
+        }
+
+        /// <summary>
+        /// The attribute kinds a container does not handle itself: the plug-in configuration.
+        /// </summary>
+        public static void ParseAttribute(IPortAttributesContainer container, Attribute attribute) => container.PluginConfig = attribute;
+
+        public static void ReadAttributes(IPortAttributesContainer container, string name, Amr.List attributes) =>
+            ReadAttributes(container, name, attributes, container.ParseAttribute, null);
+
+        /// <summary>
+        /// Hands each stored attribute about <paramref name="name"/> to <paramref name="parse"/>; <paramref name="other"/> gets the rest.
+        /// </summary>
+        public static void ReadAttributes(IPortAttributesContainer container, string name, Amr.List attributes, Action<Attribute> parse, Action<Attribute> other)
+        {
+            foreach (var item in attributes)
+            {
+                var attribute = Attribute.FromStruct(item.asStruct());
+                if (attribute == null) continue;
+                if (attribute.Parameter == name) parse(attribute);
+                else other?.Invoke(attribute);
+            }
+        }
+
+        public static void WriteAttributes(IPortAttributesContainer container, string name, Amr.List attributes)
+        {
+            if (container.PluginConfig != null)
+                attributes.Add(new Attribute(container.PluginConfig.Type, name, container.PluginConfig.Value) { Data = container.PluginConfig.Data }.ToStruct());
+        }
+
+        /// <summary>
+        /// The port's data type changed: its editor configuration no longer fits.
+        /// </summary>
+        public static void AttributeTypeChanged(IPortAttributesContainer container) => ClearAttributes(container);
+
+        /// <summary>
+        /// A pasted port gets its own copy of the attribute references.
+        /// </summary>
+        public static void RecreateUniqueNames(IPortAttributesContainer container)
+        {
+            if (container.PluginConfig != null)
+                container.PluginConfig = container.PluginConfig.Clone();
+        }
+
+        /// <summary>
+        /// Makes the image and coordinate system files that the port names relative to the program folder <paramref name="path"/> absolute.
+        /// </summary>
+        public static void LoadAttributeData(IPortAttributesContainer container, string path)
+        {
+            container.BackgroundImage = Absolute(container.BackgroundImage, path);
+            container.CoordinateSystem = Absolute(container.CoordinateSystem, path);
+        }
+
+        /// <summary>
+        /// Makes the files that lie in the program folder <paramref name="path"/> relative to it, so the program can be moved.
+        /// </summary>
+        public static void SaveAttributeData(IPortAttributesContainer container, string path, string moduleName)
+        {
+            container.BackgroundImage = Relative(container.BackgroundImage, path);
+            container.CoordinateSystem = Relative(container.CoordinateSystem, path);
+        }
+
+        private static string Absolute(string file, string path) =>
+            string.IsNullOrEmpty(file) || string.IsNullOrEmpty(path) || System.IO.Path.IsPathRooted(file) ? file : System.IO.Path.Combine(path, file);
+
+        private static string Relative(string file, string path)
+        {
+            if (string.IsNullOrEmpty(file) || string.IsNullOrEmpty(path)) return file;
+            var folder = System.IO.Path.GetFullPath(path).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            var full = System.IO.Path.GetFullPath(file);
+            return full.StartsWith(folder) ? full.Substring(folder.Length) : file;
+        }
     }
 }

@@ -9,8 +9,6 @@ namespace WelreVio.Repository
 
     public enum MacroAccess { Public, Private }
 
-    public enum MacrofilterVariantSectionType { Initialize, Acquire, Process, Finalize }
-
     public enum PortDefaultHiddenState { None, Visible, HiddenInMinimal, HiddenInCompact, Hidden }
 
     public enum PortVisibilityLevel { Any, Minimal, Compact, Full }
@@ -18,12 +16,15 @@ namespace WelreVio.Repository
     [Flags]
     public enum AutoconnectHint { None = 0, Default = 1, RequireArray = 2, DisallowArray = 4, RequireOptional = 8, RequireConditional = 16, DisallowNil = 32 }
 
-    [Flags]
-    public enum InterfaceChanges { AddInputs = 1, RemoveInputs = 2, ModifyInputs = 4, ModifyOutputs = 8, All = 15 }
 }
 
 namespace WelreVio.Program
 {
+    public enum MacrofilterVariantSectionType { Initialize, Acquire, Process, Finalize }
+
+    [Flags]
+    public enum InterfaceChanges { AddInputs = 1, RemoveInputs = 2, ModifyInputs = 4, ModifyOutputs = 8, All = 15 }
+
     public enum ProgramProblemLevel { Info, Question, Warning, Error }
 
     public enum MacroUseType { Normal, WorkerTask, EventHandler }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using WelreVio.Repository;
 
@@ -57,6 +58,12 @@ namespace WelreVio.Program
         string CoordinateSystem { get; set; }
         Attribute PluginConfig { get; set; }
         List<PortChildrenData> ChildrenAttributes { get; set; }
+        void ReadAttributes(Amr.List attributes);
+        void WriteAttributes(Amr.List attributes);
+        void ParseAttribute(Attribute attribute);
+        void CopyAttributesFrom(IPortAttributesContainer container);
+        bool ContainsIdentifier(string identifier);
+        void InitAttributes();
     }
 
     public interface IValidatableItem
