@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Amr;
+using WelreVio.ProgramAnalysis;
 using WelreVio.Repository;
 
 namespace WelreVio.Program
@@ -179,7 +180,7 @@ namespace WelreVio.Program
         public enum StartPortSourceType { Input, Register }
 
         public MacrofilterStartPortProperty(VariantableStartPort basePort, PinDataType type, PortPropertyName property)
-            : base(basePort.ParentMacro, basePort.Name + "." + property, type)
+            : base(basePort.ParentMacro, basePort.Name + "." + property.ToString(), type)
         {
             BasePort = basePort;
             Property = property;
@@ -222,8 +223,8 @@ namespace WelreVio.Program
             var baseName = data["Name"].asString().Value;
             VariantableStartPort basePort = (VariantableStartPort)parent.FindInput(baseName) ?? parent.FindRegister(baseName)?.StartPort;
             if (basePort == null) throw new ArgumentException($"Port {baseName} not found.");
-            var property = new PortPropertyName(data["Property"].asString().Value);
-            var type = basePort.DataType.GetProperty(property) ?? throw new ArgumentException($"Port {baseName} has no property {property}.");
+            var property = (PortPropertyName)data["Property"].asString().Value;
+            var type = basePort.DataType.GetProperty(property)?.Type ?? throw new ArgumentException($"Port {baseName} has no property {property}.");
             return new MacrofilterStartPortProperty(basePort, type, property);
         }
 
@@ -302,10 +303,26 @@ namespace WelreVio.Program
 
         public bool IsConnected => variants.Any(v => v.IsConnected);
 
+        protected readonly List<MacrofilterEndPortProperty> portProperties = new List<MacrofilterEndPortProperty>();
+
         /// <summary>
-        /// The end port properties that the variants expanded.
+        /// The properties of the port (e.g. "outPoint.X") that a variant sets separately when it expands its end port.
         /// </summary>
-        public IEnumerable<VariantableEndPort> PortProperties => Enumerable.Empty<VariantableEndPort>();
+        public IList<MacrofilterEndPortProperty> PortProperties
+        {
+            get
+            {
+                if (portProperties.Count == 0 && IsExpandable)
+                    foreach (var property in DataType.GetProperties())
+                        portProperties.Add(new MacrofilterEndPortProperty(this, property.Type, (PortPropertyName)property.Name));
+                return portProperties;
+            }
+        }
+
+        /// <summary>
+        /// Whether the port's type is a structure whose fields can be set one by one.
+        /// </summary>
+        public bool IsExpandable => DataType != null && DataType.IsValid && !DataType.IsGeneric && DataType.GetProperties().Any();
 
         protected abstract VariantEndPort CreateVariantPort(MacrofilterVariant variant);
 
@@ -490,6 +507,48 @@ namespace WelreVio.Program
             var rvalue = data["Default"];
             value = rvalue.IsNil || !type.IsValid ? null : Amr.Type.CreateDataFromRValue(type.ToAmrType(), rvalue);
             externalValue = null;
+        }
+    }
+}
+
+namespace WelreVio.Program
+{
+    /// <summary>
+    /// A field of an output or register that the variants which expanded its end port set on their own.
+    /// </summary>
+    public class MacrofilterEndPortProperty : VariantableEndPort
+    {
+        public MacrofilterEndPortProperty(VariantableEndPort basePort, PinDataType type, PortPropertyName property)
+            : base(basePort.ParentMacro, basePort.Name + "." + property.ToString(), type, string.Empty, null, null)
+        {
+            BasePort = basePort;
+            Property = property;
+        }
+
+        public VariantableEndPort BasePort { get; }
+
+        public PortPropertyName Property { get; }
+
+        protected override VariantEndPort CreateVariantPort(MacrofilterVariant variant) => new MacrofilterVariantEndPortProperty(this, variant);
+
+        /// <summary>
+        /// Gives <paramref name="variant"/> its end port of this property, listed with the variant's base end port.
+        /// </summary>
+        public void AddToVariant(MacrofilterVariant variant)
+        {
+            AddVariant(variant);
+            var port = (MacrofilterVariantEndPortProperty)GetVariantPort(variant);
+            var basePort = BasePort.GetVariantPort(variant);
+            if (!basePort.VariantProperties.Contains(port))
+                basePort.VariantProperties.Add(port);
+        }
+
+        public new void RemoveVariant(MacrofilterVariant variant)
+        {
+            var port = GetVariantPort(variant) as MacrofilterVariantEndPortProperty;
+            if (port != null)
+                BasePort.GetVariantPort(variant)?.VariantProperties.Remove(port);
+            base.RemoveVariant(variant);
         }
     }
 }

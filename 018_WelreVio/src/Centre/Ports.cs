@@ -108,7 +108,7 @@ namespace WelreVio.Program
 
         protected virtual void OnBeforePortRemoved() { }
 
-        internal void NotifyBeforePortRemoved()
+        public void BeforePortRemoved()
         {
             ChangeService?.OnBeforePortRemoved(this);
             OnBeforePortRemoved();
