@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Amr;
+using String = System.String;
 using Amr.Sdk;
 using WelreVio.Expressions;
 using WelreVio.Program;

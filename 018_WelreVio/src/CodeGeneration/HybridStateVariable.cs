@@ -3,6 +3,7 @@ using WelreVio;
 using WelreVio.Program;
 using WelreVio.Repository;
 using Amr;
+using String = System.String;
 
 namespace WelreVio.CodeGeneration
 {

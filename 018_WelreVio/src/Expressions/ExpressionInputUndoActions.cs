@@ -1,4 +1,5 @@
 using Amr;
+using String = System.String;
 using WelreVio.UndoEngine;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -1,5 +1,6 @@
 using System;
 using Amr;
+using String = System.String;
 using WelreVio.UndoEngine;
 using WelreVio.Program;
 using WelreVio.Expressions;

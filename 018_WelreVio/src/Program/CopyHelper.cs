@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Amr;
+using String = System.String;
 using ZENLEVIO.Common;
 using ZENLEVIO.Common.Win32;
 using WelreVio.Repository;

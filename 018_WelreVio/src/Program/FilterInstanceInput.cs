@@ -7,6 +7,7 @@ using WelreVio.ProgramAnalysis;
 using WelreVio.Program.Problems;
 using WelreVio.Repository;
 using Amr;
+using String = System.String;
 using ZENLEVIO.Common;
 using Type = Amr.Type;
 using static ZENLEVIO.Common.Translator;

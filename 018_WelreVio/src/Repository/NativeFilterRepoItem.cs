@@ -7,6 +7,7 @@ namespace WelreVio.Repository
 	using System.Linq;
 	using System.Text.RegularExpressions;
 	using Amr;
+	using String = System.String;
 	using WelreVio.ProgramAnalysis.Repo;
 	using Program;
 	using Program.Autoconnect;
