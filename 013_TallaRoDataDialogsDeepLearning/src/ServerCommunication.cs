@@ -9,7 +9,6 @@ using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.DeepLearning.Communication.Debug;
 using TallaRo.DeepLearning.Communication.Requests;
-using BravaRex.Core;
 using Common;
 using Locomotive.CommunicationProtocol;
 using Locomotive.CommunicationProtocol.Extensions;
@@ -400,6 +399,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             // Disconnected to one notification per session.
             if (Status == ServerStatus.Online)
             {
+                DisconnectionOccured = true;
                 context.Post(Disconnected);
             }
 
@@ -473,7 +473,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
             switch (messageType)
             {
-                case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainStarted:
+                case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainInitialized:
                 case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainIteration:
                 case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainBatch:
                 case ServerMessage.ServerMessageOneofOneofCase.ProgressTrainFinalization:
@@ -542,7 +542,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
                 // A wrong reply type or a reply that fails to process returns false while keeping
                 // the socket; Communicate's DisconnectClient(UnableToConnect) releases it.
-                if (GetMessageType(bytes) != ServerMessage.ServerMessageOneofOneofCase.SupportedModelTypes)
+                if (GetMessageType(bytes) != ServerMessage.ServerMessageOneofOneofCase.GetSupportedModelTypes)
                 {
                     DebugMonitor.RecordEvent($"Got invalid message type.");
                     return false;
@@ -775,7 +775,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             await infer.WaitForFinishAsync(cancellation);
         }
 
-        public async Task InferAndGrade(Uri fileUrl, SerializedSample sample, CancellationToken cancellation)
+        public async Task InferAndGrade(System.Uri fileUrl, SerializedSample sample, CancellationToken cancellation)
         {
             AssertNotInCommunicationThread();
             using var infer = new InferAndGradeRequest(fileUrl, sample);

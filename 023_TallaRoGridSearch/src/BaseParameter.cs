@@ -1,6 +1,5 @@
-using TallaRo.Core.Serialization;
 using TallaRo.Data.Dialogs;
-using TallaRo.Integration;
+using ZENLEVIO.Common;
 using ZENLEVIO.Controls;
 using System;
 using System.Collections.Generic;
