@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using Path = System.IO.Path;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -12,6 +13,7 @@ using Amr;
 using ZENLEVIO.Common;
 using static TallaRo.MRI.AmrExtensions.AmrExtender;
 using WelreVio.CodeGeneration;
+using WelreVio.ProjectSettings;
 
 using System.Text.RegularExpressions;
 
