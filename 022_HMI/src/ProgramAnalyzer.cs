@@ -77,8 +77,8 @@ namespace HMI
 			if (!Amr.Type.Env.HasType("MacrofilterDescription"))
 			{
 				UnionType structure = new UnionType();
-				structure.AddAlternative("TaskStructure", Amr.Type.Env.GetType("Null"));
-				structure.AddAlternative("WorkerStructure", Amr.Type.Env.GetType("Null"));
+				structure.AddType("TaskStructure", Amr.Type.Env.GetType("Null"));
+				structure.AddType("WorkerStructure", Amr.Type.Env.GetType("Null"));
 				StructType description = new StructType();
 				description.AddField("Name", Amr.Type.Env.GetType("String"));
 				description.AddField("Structure", structure);

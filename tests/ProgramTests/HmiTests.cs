@@ -16,17 +16,6 @@ namespace ProgramTests
         // identifiers text, pass and image on its outputs.
         const string Program = "macrofilter Main\n  Delay 1\n  Inspect outText=text outPass=pass outImage=image\n";
 
-        static void DefineImage()
-        {
-            if (Type.Env.HasType("Image"))
-                return;
-            Type.Env.AddTypeDef("PlainType", new EnumType(new[] { "Int8", "UInt8", "Int16", "UInt16", "Int32", "Real" }));
-            var image = new StructType();
-            foreach (var field in new[] { "Width", "Height", "Depth", "Type", "Pitch", "Data" })
-                image.AddField(field, new TypeRef(field == "Type" ? "PlainType" : field == "Data" ? "Blob" : "Integer"));
-            Type.Env.AddTypeDef("Image", image);
-        }
-
         const string Hmi = @"<HMI>
   <ClientSize>400, 300</ClientSize>
   <WindowMode>FullScreen</WindowMode>
@@ -71,8 +60,43 @@ namespace ProgramTests
                 Assert.Equal(1, Binder(binding, "outPass").FilterInstanceIndex);
                 Binder(binding, "outText").SetData(new String("Hello"));
                 Binder(binding, "outPass").SetData(new Bool(true));
+                var image = Type.Env.NewData("Image").asStruct();
+                image["Width"] = new Int(2);
+                image["Height"] = new Int(1);
+                image["Depth"] = new Int(1);
+                image["Pitch"] = new Int(2);
+                image["Data"] = new Blob(new byte[] { 0, 255 });
+                Binder(binding, "outImage").SetData(image);
                 Assert.Equal("Hello", panel.Controls["label1"].Text);
                 Assert.True(((CheckBox)panel.Controls["checkBox1"]).Checked);
+                Assert.Equal(2, ((HMI.Controls.View2DBox)panel.Controls["view1"]).ImageWidth);
+            }
+        }
+
+        [Fact]
+        public void PassFailOverlayMatchesStatusesByListPositionAcrossNilItems()
+        {
+            using (var box = new HMI.Controls.View2DBox())
+            {
+                var layer = new HMI.Controls.View2DBoxPassFailPrimitive(box, 1) { Statuses = new[] { true, true, false } };
+                System.Func<int, List> points = nilAt =>
+                {
+                    var list = (List)Type.Env.NewData("Point2D?Array");
+                    for (int i = 0; i < 3; ++i)
+                    {
+                        var item = new Conditional("Point2D");
+                        if (i != nilAt)
+                            item.Value = Type.Env.NewData("Point2D");
+                        list.Add(item);
+                    }
+                    return list;
+                };
+                var converter = AmrConverters.FindFrom(layer.GetType(), points(1).Type);
+                object target = layer;
+                converter.ConvertFromAmr(points(1), ref target); // the failed third item is drawn
+                Assert.Equal(layer.FailColor, layer.Color);
+                converter.ConvertFromAmr(points(2), ref target); // the failed item is nil
+                Assert.Equal(layer.PassColor, layer.Color);
             }
         }
 
