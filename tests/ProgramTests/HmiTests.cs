@@ -120,6 +120,41 @@ namespace ProgramTests
             }
         }
 
+        class Host : IHMIProgramControlProvider
+        {
+            public void StartProgram() { }
+            public void IterateProgram() { }
+            public void StopProgram() { }
+        }
+
+        [Fact]
+        public void ChangeLoggerWritesTheEditsOfItsControlsToItsFile()
+        {
+            string log = Path.GetTempFileName();
+            var document = new XmlDocument();
+            document.LoadXml($@"<HMI><Controls>
+  <Control Type='HMI.Controls.ChangeLogger' Name='changeLogger1'><LogFile>{log}</LogFile></Control>
+  <Control Type='HMI.Controls.CheckBox' Name='checkBox1'><LogChanges Provider='changeLogger1'>True</LogChanges></Control>
+</Controls></HMI>");
+            using (var panel = new RuntimePanel())
+            {
+                var services = new HMIServiceContainer();
+                var controller = new ProgramControllersManager(new Host());
+                var state = new HMIStateManager(null, panel);
+                services.AddService(typeof(IProgramControlService), controller);
+                services.AddService(typeof(IStateManager), state);
+                var options = new HMIGlobalOptions();
+                Loader.LoadHMI(document, panel, new HMIRuntimeDeserialization(panel, services, new ProgramAnalyzer(Program)), ref options);
+                controller.OnApplicationLoaded();
+                ((CheckBox)panel.Controls["checkBox1"]).Checked = true;
+                state.SaveState(Path.GetTempFileName(), panel); // writes the pending edit first
+                string[] lines = File.ReadAllLines(log);
+                Assert.Contains("checkBox1: Yes", lines[0]);
+                Assert.Contains("HMI state saved", lines[1]);
+            }
+            File.Delete(log);
+        }
+
         [Fact]
         public void UserControlsLoaderOffersTheControlsOfTheHmiLibraries()
         {
