@@ -156,6 +156,32 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void ProgramControllerReportsStartAndStopOnlyWhenExecutionChanges()
+        {
+            var controller = new ProgramControllersManager(new Host());
+            var events = new List<ProgramEventType>();
+            controller.ProgramEvent += (s, e) => events.Add(e.EventType);
+            controller.OnApplicationLoaded();
+            controller.OnProgramStateChanged(true, false, false, true);
+            controller.OnProgramStateChanged(true, false, false, true);
+            controller.OnProgramStateChanged(false, true, true, false);
+            Assert.Equal(new[] { ProgramEventType.ApplicationLoaded, ProgramEventType.ProgramStarted, ProgramEventType.ProgramStopped }, events.ToArray());
+        }
+
+        [Fact]
+        public void AutoViewShowsTheFirstIdentifierAsImageAndTheOthersAsOverlays()
+        {
+            using (var parent = new Panel())
+            {
+                var binding = Loader.CreateAutoViewHMI(parent, "image; pass", new ProgramAnalyzer(Program));
+                var view = (HMI.Controls.View2DBox)parent.Controls[0];
+                Binder(binding, "outImage").SetData(Type.Env.NewData("Image"));
+                Assert.Equal(new[] { "outImage", "outPass" }, binding.InputBinders.Select(b => b.FilterPortName));
+                Assert.Throws<System.InvalidOperationException>(() => Binder(binding, "outPass").SetData(new Bool(true))); // no overlay of a Bool
+            }
+        }
+
+        [Fact]
         public void UserControlsLoaderOffersTheControlsOfTheHmiLibraries()
         {
             UserControlsLoader.AddSourceDir(Path.GetDirectoryName(new System.Uri(typeof(HmiTests).Assembly.CodeBase).LocalPath), false);
