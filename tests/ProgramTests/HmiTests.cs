@@ -16,20 +16,6 @@ namespace ProgramTests
         // identifiers text, pass and image on its outputs.
         const string Program = "macrofilter Main\n  Delay 1\n  Inspect outText=text outPass=pass outImage=image\n";
 
-        static void DefineImage()
-        {
-            if (Type.Env.HasType("Image"))
-                return;
-            var plainType = new EnumType();
-            foreach (var item in new[] { "Int8", "UInt8", "Int16", "UInt16", "Int32", "Real" })
-                plainType.AddItem(item);
-            Type.Env.AddTypeDef("PlainType", plainType);
-            var image = new StructType();
-            foreach (var field in new[] { "Width", "Height", "Depth", "Type", "Pitch", "Data" })
-                image.AddField(field, new TypeRef(field == "Type" ? "PlainType" : field == "Data" ? "Blob" : "Integer"));
-            Type.Env.AddTypeDef("Image", image);
-        }
-
         const string Hmi = @"<HMI>
   <ClientSize>400, 300</ClientSize>
   <WindowMode>FullScreen</WindowMode>
@@ -74,8 +60,43 @@ namespace ProgramTests
                 Assert.Equal(1, Binder(binding, "outPass").FilterInstanceIndex);
                 Binder(binding, "outText").SetData(new String("Hello"));
                 Binder(binding, "outPass").SetData(new Bool(true));
+                var image = Type.Env.NewData("Image").asStruct();
+                image["Width"] = new Int(2);
+                image["Height"] = new Int(1);
+                image["Depth"] = new Int(1);
+                image["Pitch"] = new Int(2);
+                image["Data"] = new Blob(new byte[] { 0, 255 });
+                Binder(binding, "outImage").SetData(image);
                 Assert.Equal("Hello", panel.Controls["label1"].Text);
                 Assert.True(((CheckBox)panel.Controls["checkBox1"]).Checked);
+                Assert.Equal(2, ((HMI.Controls.View2DBox)panel.Controls["view1"]).ImageWidth);
+            }
+        }
+
+        [Fact]
+        public void PassFailOverlayMatchesStatusesByListPositionAcrossNilItems()
+        {
+            using (var box = new HMI.Controls.View2DBox())
+            {
+                var layer = new HMI.Controls.View2DBoxPassFailPrimitive(box, 1) { Statuses = new[] { true, true, false } };
+                System.Func<int, List> points = nilAt =>
+                {
+                    var list = (List)Type.Env.NewData("Point2D?Array");
+                    for (int i = 0; i < 3; ++i)
+                    {
+                        var item = new Conditional("Point2D");
+                        if (i != nilAt)
+                            item.Value = Type.Env.NewData("Point2D");
+                        list.Add(item);
+                    }
+                    return list;
+                };
+                var converter = AmrConverters.FindFrom(layer.GetType(), points(1).Type);
+                object target = layer;
+                converter.ConvertFromAmr(points(1), ref target); // the failed third item is drawn
+                Assert.Equal(layer.FailColor, layer.Color);
+                converter.ConvertFromAmr(points(2), ref target); // the failed item is nil
+                Assert.Equal(layer.PassColor, layer.Color);
             }
         }
 
@@ -96,6 +117,67 @@ namespace ProgramTests
                 Assert.True(check.Checked);
                 Assert.Equal("changed", panel.Controls["textBox1"].Text); // not a state port
                 File.Delete(file);
+            }
+        }
+
+        class Host : IHMIProgramControlProvider
+        {
+            public void StartProgram() { }
+            public void IterateProgram() { }
+            public void StopProgram() { }
+        }
+
+        [Fact]
+        public void ChangeLoggerWritesTheEditsOfItsControlsToItsFile()
+        {
+            string log = Path.GetTempFileName();
+            var document = new XmlDocument();
+            document.LoadXml($@"<HMI><Controls>
+  <Control Type='HMI.Controls.ChangeLogger' Name='changeLogger1'><LogFile>{log}</LogFile></Control>
+  <Control Type='HMI.Controls.CheckBox' Name='checkBox1'><LogChanges Provider='changeLogger1'>True</LogChanges></Control>
+</Controls></HMI>");
+            using (var panel = new RuntimePanel())
+            {
+                var services = new HMIServiceContainer();
+                var controller = new ProgramControllersManager(new Host());
+                var state = new HMIStateManager(null, panel);
+                services.AddService(typeof(IProgramControlService), controller);
+                services.AddService(typeof(IStateManager), state);
+                var options = new HMIGlobalOptions();
+                Loader.LoadHMI(document, panel, new HMIRuntimeDeserialization(panel, services, new ProgramAnalyzer(Program)), ref options);
+                controller.OnApplicationLoaded();
+                ((CheckBox)panel.Controls["checkBox1"]).Checked = true;
+                state.SaveState(Path.GetTempFileName(), panel); // writes the pending edit first
+                string[] lines = File.ReadAllLines(log);
+                Assert.Contains("checkBox1: Yes", lines[0]);
+                Assert.Contains("HMI state saved", lines[1]);
+            }
+            File.Delete(log);
+        }
+
+        [Fact]
+        public void ProgramControllerReportsStartAndStopOnlyWhenExecutionChanges()
+        {
+            var controller = new ProgramControllersManager(new Host());
+            var events = new List<ProgramEventType>();
+            controller.ProgramEvent += (s, e) => events.Add(e.EventType);
+            controller.OnApplicationLoaded();
+            controller.OnProgramStateChanged(true, false, false, true);
+            controller.OnProgramStateChanged(true, false, false, true);
+            controller.OnProgramStateChanged(false, true, true, false);
+            Assert.Equal(new[] { ProgramEventType.ApplicationLoaded, ProgramEventType.ProgramStarted, ProgramEventType.ProgramStopped }, events.ToArray());
+        }
+
+        [Fact]
+        public void AutoViewShowsTheFirstIdentifierAsImageAndTheOthersAsOverlays()
+        {
+            using (var parent = new Panel())
+            {
+                var binding = Loader.CreateAutoViewHMI(parent, "image; pass", new ProgramAnalyzer(Program));
+                var view = (HMI.Controls.View2DBox)parent.Controls[0];
+                Binder(binding, "outImage").SetData(Type.Env.NewData("Image"));
+                Assert.Equal(new[] { "outImage", "outPass" }, binding.InputBinders.Select(b => b.FilterPortName));
+                Assert.Throws<System.InvalidOperationException>(() => Binder(binding, "outPass").SetData(new Bool(true))); // no overlay of a Bool
             }
         }
 
