@@ -20,12 +20,13 @@ namespace TallaRo
       ref string startUpMacro, ref uint? projectId)
     {
       var package = new XmlDocument();
+      byte[] data = File.ReadAllBytes(fileName);
       try
       {
-        using (var stream = new MemoryStream(AVExeEncryptor.Decrypt(File.ReadAllBytes(fileName))))
+        using (var stream = new MemoryStream(AVExeEncryptor.Decrypt(data)))
           package.Load(stream);
       }
-      catch (Exception ex) when (ex is System.Security.Cryptography.CryptographicException || ex is XmlException)
+      catch (Exception ex)
       {
         throw new InvalidDataException(string.Format("\"{0}\" is not a valid executable program file.", fileName), ex);
       }

@@ -3,7 +3,7 @@ using System.Text;
 using HMI;
 using ZENLEVIO.Common;
 
-namespace TallaRo.Runtime
+namespace ZENLEVIO.Common.ProgramExecutor
 {
     internal static class ProgramStatistics
     {

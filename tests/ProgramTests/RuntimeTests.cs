@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using HMI;
+using TallaRo;
+using TallaRo.CommandLine;
+using TallaRo.Runtime;
+using WelreVio;
+using Xunit;
+using ZENLEVIO.Common;
+
+namespace ProgramTests
+{
+    // The runtime (021) behind its licence check, on the engine stand-in (stubs/Executor).
+    [Collection("Engine")]
+    public class RuntimeTests
+    {
+        [System.Runtime.InteropServices.DllImport("libdl.so.2")]
+        static extern IntPtr dlopen(string file, int mode);
+
+        // The test runner loads the assemblies from shadow copies, away from the engine library; loaded here by its
+        // path, it is found by its name.
+        static RuntimeTests()
+        {
+            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libExecutor.so"), 2);
+        }
+
+        [Fact]
+        public void AnAvexeWrittenWithTheEncryptorOpensAgain()
+        {
+            byte[] program = Encoding.UTF8.GetBytes("macrofilter Inspection\n Delay 1\n");
+            program = BitConverter.GetBytes(program.Length).Concat(program).ToArray();
+            string xml = "<AVExe Version='5.4.1' StartUpProgramName='Inspection' ProjectId='7'><Program>" + Convert.ToBase64String(program) + "</Program><AutoPreview>outImage</AutoPreview></AVExe>";
+            var encrypt = typeof(AVExeExtractor).Assembly.GetType("TallaRo.AVExeEncryptor").GetMethod("Encrypt");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".avexe");
+            File.WriteAllBytes(file, (byte[])encrypt.Invoke(null, new object[] { Encoding.UTF8.GetBytes(xml) }));
+
+            byte[] code = null; XmlDocument hmi = null; string autoView = null, version = null, macro = "Main";
+            List<UserFiltersLibraryDescription> libraries = null; List<string> modules = null; uint? projectId = null;
+            AVExeExtractor.ExtractExeFile(file, ref code, ref hmi, ref autoView, ref libraries, ref modules, ref version, ref macro, ref projectId);
+            Assert.Equal(program, code);
+            Assert.Equal(("5.4.1", "Inspection", "outImage", 7u), (version, macro, autoView, projectId.Value));
+            Assert.True(Executor.SetProgramData(code));
+            Assert.True(Executor.CreateExecutionUnit("Inspection") >= 0);
+
+            File.WriteAllBytes(file, Encoding.UTF8.GetBytes(xml));
+            Assert.Throws<InvalidDataException>(() => AVExeExtractor.ExtractExeFile(file, ref code, ref hmi, ref autoView, ref libraries, ref modules, ref version, ref macro, ref projectId));
+        }
+
+        [Fact]
+        public void ATypedLicenceKeyIsRefused()
+        {
+            using (var form = new RegistrationForm(CLILicenser.ProductType.Executor, false, true) { Key = "AAAA-BBBB-CCCC-DDDD" })
+            {
+                form.Register();
+                Assert.NotEqual(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                Assert.StartsWith("The license key was refused", form.Status);
+            }
+            Assert.False(File.Exists(Path.Combine(CLILicenser.KeyPath, CLILicenser.ProductType.Executor + ".avkey")));
+        }
+
+        [Fact]
+        public void OptionsReadTheCommandLine()
+        {
+            var options = CmdOptions.TryCreate<AveOptions>(new[] { "-c", "--auto-close", "--log-level", "debug", "--log-pipe", "p1" });
+            Assert.True(options.ConsoleMode && options.AutoClose && options.CreateLogPipe && !options.HasProgram);
+            Assert.Equal(TallaRo.LogLevel.Debug, options.LogLevel);
+            Assert.Null(CmdOptions.TryCreate<AveOptions>(new[] { "--program", "/no/such/project.avproj" }));
+        }
+
+        static byte[] Message(params object[] values)
+        {
+            byte[] body = ZENLEVIO.Common.Source.Serializer.Serialize(values.ToList());
+            return BitConverter.GetBytes(body.Length).Concat(body).ToArray();
+        }
+
+        static byte[] Receive(NetworkStream stream)
+        {
+            byte[] ReadExactly(int n)
+            {
+                var data = new byte[n];
+                for (int read = 0; read < n;)
+                    read += stream.Read(data, read, n - read);
+                return data;
+            }
+            return ReadExactly(BitConverter.ToInt32(ReadExactly(4), 0));
+        }
+
+        [Fact]
+        public void ARemoteClientOnLoopbackFindsTheRuntimeLogsInReadsTheStatusAndRunsTheProgram()
+        {
+            int runs = 0;
+            var remote = new RemoteControl(() => runs++, () => { }, () => { }, (out string text) => text = "", file => { })
+            {
+                Password = "secret",
+                ApplicationStatus = ApplicationStatus.Loaded,
+                CurrentProgram = "p.avproj",
+            };
+            remote.StartRemoteControl();
+            try
+            {
+                using (var discovery = new UdpClient(new IPEndPoint(IPAddress.Loopback, 6342)))
+                {
+                    discovery.Client.ReceiveTimeout = 5000;
+                    byte[] probe = ZENLEVIO.Common.Source.Serializer.Serialize(new List<object> { ZENLEVIO.Common.Source.RemoteControlConsts.BroadcastMagicNumber, 1 });
+                    for (int i = 0; i < 50 && discovery.Available == 0; i++)
+                    {
+                        discovery.Send(probe, probe.Length, new IPEndPoint(IPAddress.Loopback, 6343));
+                        Thread.Sleep(100);
+                    }
+                    IPEndPoint from = null;
+                    Assert.Equal(2, BitConverter.ToInt32(discovery.Receive(ref from), 4));
+                }
+
+                using (var client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, 6342);
+                    var stream = client.GetStream();
+                    stream.ReadTimeout = 5000;
+                    stream.Write(Message(21, "secret"), 0, Message(21, "secret").Length);
+                    Assert.Equal(new byte[] { 22, 0, 0, 0, 1 }, Receive(stream));
+                    byte[] status = Receive(stream);
+                    Assert.Equal((7, (byte)ApplicationStatus.Loaded), (BitConverter.ToInt32(status, 0), status[4]));
+                    Assert.Equal("p.avproj", new ZENLEVIO.Common.Source.Deserializer(status, 5).ReadString());
+                    stream.Write(Message(3), 0, 8);
+                    for (int i = 0; i < 100 && runs == 0; i++)
+                        Thread.Sleep(20);
+                    Assert.Equal(1, runs);
+                }
+            }
+            finally
+            {
+                remote.StopRemoteControl();
+            }
+        }
+    }
+}
