@@ -193,9 +193,34 @@ EXPORT int EnableMenuItem(void *menu, unsigned item, unsigned enable)
 #define STD_INPUT ((void *)2)
 #define STD_OUTPUT ((void *)1)
 
-EXPORT int AllocConsole(void) { return 1; }
-EXPORT int AttachConsole(int pid) { (void)pid; return 1; }
-EXPORT int FreeConsole(void) { return 1; }
+/* A console reports each key press at once, Ctrl+C included: the terminal leaves line mode, echo and signals
+   until FreeConsole or the end of the process. */
+static struct termios savedTerminal;
+static int terminalSaved, exitHook;
+
+static void restoreTerminal(void)
+{
+	if (terminalSaved) tcsetattr(0, TCSANOW, &savedTerminal);
+	terminalSaved = 0;
+}
+
+static int openConsole(void)
+{
+	struct termios raw;
+	if (!terminalSaved && isatty(0) && tcgetattr(0, &savedTerminal) == 0) {
+		raw = savedTerminal;
+		raw.c_lflag &= ~(ICANON | ECHO | ISIG);
+		raw.c_cc[VMIN] = 1;
+		raw.c_cc[VTIME] = 0;
+		terminalSaved = tcsetattr(0, TCSANOW, &raw) == 0;
+		if (!exitHook) exitHook = atexit(restoreTerminal) == 0;
+	}
+	return 1;
+}
+
+EXPORT int AllocConsole(void) { return openConsole(); }
+EXPORT int AttachConsole(int pid) { (void)pid; return openConsole(); }
+EXPORT int FreeConsole(void) { restoreTerminal(); return 1; }
 EXPORT void *GetStdHandle(int which) { return which == -10 ? STD_INPUT : which == -11 || which == -12 ? STD_OUTPUT : NULL; }
 EXPORT int SetStdHandle(int which, void *handle) { (void)which; return handle != NULL; }
 EXPORT int CloseHandle(void *handle) { return handle != NULL; }
