@@ -1268,7 +1268,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             this.splitButton = new System.Windows.Forms.Button();
             this.optionsLabel = new System.Windows.Forms.Label();
             this.label = new System.Windows.Forms.Label();
-            this.objectsListBox = new WelreVio.Controls.ListBoxWithColors();
+            this.objectsListBox = new TallaRo.Data.Dialogs.DeepLearning.ListBoxWithColors();
             this.addInstanceButton = new System.Windows.Forms.Button();
             this.removeInstanceButton = new System.Windows.Forms.Button();
             this.changeInstanceClassButton = new System.Windows.Forms.Button();
