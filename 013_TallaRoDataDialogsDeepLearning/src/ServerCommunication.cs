@@ -9,7 +9,6 @@ using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.DeepLearning.Communication.Debug;
 using TallaRo.DeepLearning.Communication.Requests;
-using BravaRex.Core;
 using Common;
 using Locomotive.CommunicationProtocol;
 using Locomotive.CommunicationProtocol.Extensions;
@@ -400,6 +399,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             // Disconnected to one notification per session.
             if (Status == ServerStatus.Online)
             {
+                DisconnectionOccured = true;
                 context.Post(Disconnected);
             }
 
@@ -775,7 +775,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             await infer.WaitForFinishAsync(cancellation);
         }
 
-        public async Task InferAndGrade(Uri fileUrl, SerializedSample sample, CancellationToken cancellation)
+        public async Task InferAndGrade(System.Uri fileUrl, SerializedSample sample, CancellationToken cancellation)
         {
             AssertNotInCommunicationThread();
             using var infer = new InferAndGradeRequest(fileUrl, sample);

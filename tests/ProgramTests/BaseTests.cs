@@ -94,5 +94,57 @@ namespace ProgramTests
                 Assert.Equal(1, cancels);
             }
         }
+    
+        [Fact]
+        public void RemoteMessagesReadBackAsWritten()
+        {
+            var time = new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+            byte[] message = ZENLEVIO.Common.Source.Serializer.Serialize(new System.Collections.Generic.List<object>
+            {
+                35, "dir", new System.Collections.Generic.List<string> { "a", null }, new ZENLEVIO.Common.Source.MyFileInfo("f.txt", 3, time), new byte[] { 7, 8, 9 }
+            });
+            var reader = new ZENLEVIO.Common.Source.Deserializer(message, 0);
+            Assert.Equal(35, reader.ReadInt32());
+            Assert.Equal("dir", reader.ReadString());
+            Assert.Equal(new[] { "a", null }, reader.ReadStringArray());
+            var file = reader.ReadFileInfo();
+            Assert.Equal(("f.txt", 3L, time), (file.Name, file.Size, file.LastWriteTime));
+            Assert.Equal(new byte[] { 7, 8, 9 }, reader.ReadRawData());
+            Assert.Throws<EndOfStreamException>(() => reader.ReadInt32());
+        }
+
+        [Fact]
+        public void CyclicValueSelectorStepsThroughItsValues()
+        {
+            var selector = new ZENLEVIO.Controls.CyclicValueSelector<int>();
+            int changes = 0;
+            selector.Add("one", null, 1);
+            selector.Add("two", null, 2);
+            selector.ValueChanged += () => changes++;
+            selector.PerformClick();
+            Assert.Equal((2, "two"), (selector.Value, selector.Text));
+            selector.PerformClick();
+            Assert.Equal(1, selector.Value);
+            selector.SetIndex(1);
+            Assert.Equal(2, changes);
+        }
+    
+        [Fact]
+        public void ProjectFileGivesItsCodeFilesUserFiltersAndStartMacro()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "avproj-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "Main.avcode"), "");
+            string project = Path.Combine(dir, "P.avproj");
+            File.WriteAllText(project, "<TallaRoProject Version=\"5.4\" StartUpProgramName=\"Start\"><Files>" +
+                "<Lib Path=\"lib.avlib\"/><Program Path=\"Main.avcode\"/><UserFilters Path64=\"uf64.dll\"/></Files></TallaRoProject>");
+            string startUp = "Main";
+            CommonUtils.ExtractProjectPaths(project, out var hmi, out var preview, out var version, out var userFilters, out var libraries, ref startUp);
+            Assert.Equal(("5.4", "Start", 1), (version, startUp, userFilters.Count));
+            Assert.Equal(Path.Combine(dir, "uf64.dll"), userFilters[0].Path64);
+            Assert.Equal("", userFilters[0].Path32);
+            Assert.Null(hmi);
+            Assert.Equal(2, libraries["Files"].asList().Count);
+        }
     }
 }
