@@ -10,7 +10,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
-using Translator = ZENLEVIO.Forms.MessageBox.Translator;
+using Translator = ZENLEVIO.Common.Translator;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -1,5 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
-using TallaRo.Data.Dialogs.DeepLearning.Communication.TrainingManager;
+using static TallaRo.Data.Dialogs.DeepLearning.Communication.TrainingManager;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;

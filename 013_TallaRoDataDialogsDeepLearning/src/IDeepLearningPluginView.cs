@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
+using Rectangle2D = BravaRex.Rectangle2D;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -3,6 +3,7 @@ using BravaRex;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Rectangle2D = BravaRex.Rectangle2D;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -183,8 +183,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             return reference_score;
         }
 
-        [InferenceOutputContract(name: "heatmap", type: "Tensor", required: false)]
-        [InferenceOutputContract(name: "score", type: "DoubleArray", required: false)]
+        [InferenceOutputContract(expectedId: "heatmap", expectedType: "Tensor", optional: true)]
+        [InferenceOutputContract(expectedId: "score", expectedType: "DoubleArray", optional: true)]
         internal override void ParseSolvingResults(TrainingElement element, List<Image> heatmaps, Locomotive.CommunicationProtocol.ResponseInferRaw answer)
         {
             base.ParseSolvingResults(element, heatmaps, answer);

@@ -33,6 +33,7 @@ using Image = BravaRex.Image;
 using Region = BravaRex.Region;
 using Size = System.Drawing.Size;
 using Path = System.IO.Path;
+using Rectangle2D = BravaRex.Rectangle2D;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config {
     [XmlRoot("Configuration")]

@@ -9,7 +9,7 @@ using TallaRo.Data.Dialogs.Properties;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Controls;
 using System.Collections.Generic;
-using Translator = TallaRo.Data.Dialogs.Translator;
+using Translator = ZENLEVIO.Common.Translator;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {

@@ -21,6 +21,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised
     using System.Drawing.Design;
     using Locomotive.CommunicationProtocol;
     using BravaRex;
+    using Region = BravaRex.Region;
 
 
     /// <summary>
