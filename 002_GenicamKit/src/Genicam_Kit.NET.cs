@@ -163,7 +163,7 @@ namespace GenicamKit
             GC.KeepAlive(this);
         }
     }
-    public class GenFileAccess
+    public partial class GenFileAccess
     {
         private GenNodeSet m_Parent;
 
@@ -313,7 +313,7 @@ namespace GenicamKit
             return (int)(nint)m_BaseNode;
         }
     }
-    public sealed class CategoryNode : Node
+    public sealed partial class CategoryNode : Node
     {
         private IList<string> m_Elements;
 
@@ -387,7 +387,7 @@ namespace GenicamKit
             return GetStringValue();
         }
 
-        public class Entry
+        public partial class Entry
         {
             private string m_Name;
 
@@ -455,7 +455,7 @@ namespace GenicamKit
             GC.KeepAlive(this);
         }
     }
-    public sealed class GenTLDevice : IGenTLModule, IDisposable
+    public sealed partial class GenTLDevice : IGenTLModule, IDisposable
     {
         private readonly DeviceModuleHandle m_Device;
 
@@ -557,7 +557,7 @@ namespace GenicamKit
             GC.KeepAlive(this);
         }
     }
-    public sealed class GenTLInterface : IGenTLModule, IDisposable
+    public sealed partial class GenTLInterface : IGenTLModule, IDisposable
     {
         private readonly InterfaceModuleHandle m_Interface;
 
@@ -688,7 +688,7 @@ namespace GenicamKit
             GC.KeepAlive(this);
         }
     }
-    public class GenService : IDisposable
+    public partial class GenService : IDisposable
     {
         private unsafe IGenService* m_Service;
 
@@ -787,7 +787,7 @@ namespace GenicamKit
             GC.KeepAlive(this);
         }
     }
-    public sealed class GevDevice : IDisposable
+    public sealed partial class GevDevice : IDisposable
     {
         private readonly GevDeviceHandle m_Device;
 
@@ -946,7 +946,7 @@ namespace GenicamKit
             GC.KeepAlive(this);
         }
     }
-    public sealed class GevEnumerator : IDisposable
+    public sealed partial class GevEnumerator : IDisposable
     {
         private readonly GevEnumeratorHandle m_Enumerator;
 
@@ -984,7 +984,7 @@ namespace GenicamKit
             GC.KeepAlive(this);
         }
     }
-    public class GevService : IDisposable
+    public partial class GevService : IDisposable
     {
         private unsafe IGevService* m_Service;
 
