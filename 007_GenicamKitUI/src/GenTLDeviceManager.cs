@@ -1464,7 +1464,7 @@ namespace GenicamKit.UI
 			this.Controls.Add(this.groupDetails);
 			this.Controls.Add(this.btRefresh);
 			this.Controls.Add(this.treeModules);
-			this.Icon = GenicamKit.UI.Properties.Resources.AvsIcon;
+			this.Icon = GenicamKit.UI.Properties.Resources.DramevanIcon;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.HelpButton = true;

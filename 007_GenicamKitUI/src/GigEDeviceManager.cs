@@ -3,7 +3,7 @@ using System;
 using WelreVio;
 using ZENLEVIO.Common;
 
-using GenApi;
+
 
 using GenicamKit.UI.Properties;
 using GenicamKit.UI.Tools;
@@ -1614,7 +1614,7 @@ namespace GenicamKit.UI
             this.Controls.Add(this.listDevices);
             this.Controls.Add(this.groupFirewallIssueWarning);
             this.Controls.Add(this.waitSpinner);
-            this.Icon = Resources.AvsIcon;
+            this.Icon = Resources.DramevanIcon;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.MinimumSize = new Size(460, 360);

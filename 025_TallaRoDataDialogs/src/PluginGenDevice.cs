@@ -81,31 +81,31 @@ namespace TallaRo.Data.Dialogs
         {
           InitGevManager();
           gevManager.CurrentAddress = newData.asString().Value;
-          gevManager.SetPluginMode(GigEDeviceManager.PluginMode.DeviceMode);
+          gevManager.SetPluginMode(GigEDeviceManager.PluginMode.DeviceSelect);
         }
         else if (newData.TypeName == "GevPixelFormat")
         {
           InitGevManager();
           gevManager.CurrentPixelFormat = newData.asString().Value;
-          gevManager.SetPluginMode(GigEDeviceManager.PluginMode.PixelFormatMode);
+          gevManager.SetPluginMode(GigEDeviceManager.PluginMode.PixelFormatPick);
         }
         else if (newData.TypeName == "GevParameterName")
         {
           InitGevManager();
           gevManager.CurrentParameterName = newData.asString().Value;
-          gevManager.SetPluginMode(GigEDeviceManager.PluginMode.ParameterNameMode);
+          gevManager.SetPluginMode(GigEDeviceManager.PluginMode.ParameterNamePick);
         }
         else if (newData.TypeName == "GenPixelFormat")
         {
           InitGenManager();
           genManager.SelectedPixelFormat = newData.asString().Value;
-          genManager.SetSelectionMode(GenTLDeviceManager.BrowserMode.PixelFormatViewMode);
+          genManager.SetSelectionMode(GenTLDeviceManager.BrowserMode.SelectPixelFormat);
         }
         else if (newData.TypeName == "GenParameterName")
         {
           InitGenManager();
           genManager.SelectedParameterName = newData.asString().Value;
-          genManager.SetSelectionMode(GenTLDeviceManager.BrowserMode.ParameterNameViewMode);
+          genManager.SetSelectionMode(GenTLDeviceManager.BrowserMode.SelectParameterName);
         }
       }
       else if (newData.TypeKind == TypeKind.Struct)
@@ -114,7 +114,7 @@ namespace TallaRo.Data.Dialogs
         {
           InitGenManager();
           genManager.SelectedDevice = ReadGenAddress(newData.asStruct());
-          genManager.SetSelectionMode(GenTLDeviceManager.BrowserMode.DeviceViewMode);
+          genManager.SetSelectionMode(GenTLDeviceManager.BrowserMode.SelectDevice);
         }
       }
     }
@@ -206,7 +206,7 @@ namespace TallaRo.Data.Dialogs
       }
     }
 
-    String[] IDataDialog.DataTypes
+    string[] IDataDialog.DataTypes
     {
       get
       {
@@ -233,7 +233,7 @@ namespace TallaRo.Data.Dialogs
               if (resourceData.TypeKind == TypeKind.String
                   && resourceData.TypeName == "GevAddress"
                   && gevManager != null
-                  && (gevManager.Mode == GigEDeviceManager.PluginMode.PixelFormatMode || gevManager.Mode == GigEDeviceManager.PluginMode.ParameterNameMode)
+                  && (gevManager.Mode == GigEDeviceManager.PluginMode.PixelFormatPick || gevManager.Mode == GigEDeviceManager.PluginMode.ParameterNamePick)
                  )
               {
                 var addressText = resourceData.asString().Value;
@@ -246,7 +246,7 @@ namespace TallaRo.Data.Dialogs
               if (resourceData.TypeKind == TypeKind.Struct
                   && resourceData.TypeName == "GenAddress"
                   && genManager != null
-                  && (genManager.Mode == GenTLDeviceManager.BrowserMode.PixelFormatViewMode || genManager.Mode == GenTLDeviceManager.BrowserMode.ParameterNameViewMode)
+                  && (genManager.Mode == GenTLDeviceManager.BrowserMode.SelectPixelFormat || genManager.Mode == GenTLDeviceManager.BrowserMode.SelectParameterName)
                  )
               {
                 // The GenTL address is taken only when all three fields are non-blank, so a partly
@@ -265,7 +265,7 @@ namespace TallaRo.Data.Dialogs
               if (resourceData.TypeKind == TypeKind.Enum
                   && resourceData.TypeName == "GenICamParameterScope"
                   && genManager != null
-                  && genManager.Mode == GenTLDeviceManager.BrowserMode.ParameterNameViewMode
+                  && genManager.Mode == GenTLDeviceManager.BrowserMode.SelectParameterName
                  )
               {
                 // The scope input matters only when browsing parameter names, because pixel
@@ -284,18 +284,18 @@ namespace TallaRo.Data.Dialogs
       switch (value)
       {
         case "DeviceModule":
-          return GenTLDeviceManager.SettingsScope.DEVICE_MODULE;
+          return GenTLDeviceManager.SettingsScope.DeviceModule;
         case "DeviceStreamModule":
-          return GenTLDeviceManager.SettingsScope.DEVICE_STREAM_MODULE;
+          return GenTLDeviceManager.SettingsScope.DeviceStreamModule;
         case "InterfaceModule":
-          return GenTLDeviceManager.SettingsScope.INTERFACE_MODULE;
+          return GenTLDeviceManager.SettingsScope.InterfaceModule;
         case "SystemModule":
-          return GenTLDeviceManager.SettingsScope.SYSTEM_MODULE;
+          return GenTLDeviceManager.SettingsScope.SystemModule;
 
         // Any identifier not matched above, including null, widens the browse to all modules and
         // does not fail.
         default:
-          return GenTLDeviceManager.SettingsScope.ALL_MODULES;
+          return GenTLDeviceManager.SettingsScope.Device;
       }
     }
 

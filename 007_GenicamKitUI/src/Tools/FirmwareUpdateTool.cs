@@ -451,7 +451,7 @@ namespace GenicamKit.UI.Tools
             // Already up-to-date?
             if (!string.IsNullOrEmpty(deviceFirmwareVersion)
                 && !string.IsNullOrEmpty(selectedUpdate.Version)
-                && selectedUpdate.VersionStyle != GenVersionComparisonStyle.None
+                && selectedUpdate.VersionStyle != GenUpdate.GenVersionStyle.Unknown
                 && GenFirmwareVersionComparer.Compare(deviceFirmwareVersion, selectedUpdate.Version, selectedUpdate.VersionStyle) >= 0)
             {
                 // The default button is No, so pressing Enter does not reinstall the same or an

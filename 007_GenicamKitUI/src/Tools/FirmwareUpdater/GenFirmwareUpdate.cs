@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Schema;
-using ZENLEVIO.Common.Translator;
+using static ZENLEVIO.Common.Translator;
 
 namespace GenicamKit.UI.Tools.FirmwareUpdater
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Genicam;
-using Common;
 
 namespace GenicamKit.UI.Tools.GenApiEditors
 {
