@@ -44,7 +44,7 @@ if ( i < collection.Count )
 var value = collection[i];
 // Read takes the item by ref and the result is stored back, so the slot holds whatever Read leaves
 // in value, whether that is the refilled item or a new one.
-Serializer.Read( reader.NativeReader.ToPointer(), ref value );
+Serializer.Read( reader.NativeReader.ToPointer(), out value );
 collection[i] = value;
 }
 else

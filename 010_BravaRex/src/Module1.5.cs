@@ -439,7 +439,7 @@ internal partial class Module1 {
                     IntPtr nativeReader = reader.NativeReader;
                     // The slot's value is passed by ref, and the result is written back because a
                     // copy taken from the list does not update the list.
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else
@@ -728,7 +728,7 @@ internal partial class Module1 {
                 {
                     ClassConfidence existing = collection[c];
                     IntPtr nativeReader = reader.NativeReader;
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else
@@ -793,7 +793,7 @@ internal partial class Module1 {
                 {
                     CircleFittingField existing = collection[c];
                     IntPtr nativeReader = reader.NativeReader;
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else
@@ -931,7 +931,7 @@ internal partial class Module1 {
                 {
                     Circle2D existing = collection[c];
                     IntPtr nativeReader = reader.NativeReader;
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else
@@ -1292,7 +1292,7 @@ internal partial class Module1 {
                 {
                     Box existing = collection[c];
                     IntPtr nativeReader = reader.NativeReader;
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else
@@ -1357,7 +1357,7 @@ internal partial class Module1 {
                 {
                     BlobSplittingParams existing = collection[c];
                     IntPtr nativeReader = reader.NativeReader;
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else
@@ -1422,7 +1422,7 @@ internal partial class Module1 {
                 {
                     BarcodeParams existing = collection[c];
                     IntPtr nativeReader = reader.NativeReader;
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else
@@ -1488,7 +1488,7 @@ internal partial class Module1 {
                 {
                     BarcodeLength existing = collection[c];
                     IntPtr nativeReader = reader.NativeReader;
-                    Serializer.Read(nativeReader.ToPointer(), ref existing);
+                    Serializer.Read(nativeReader.ToPointer(), out existing);
                     collection[c] = existing;
                 }
                 else

@@ -59,7 +59,7 @@ internal partial class Module1
         BravaRex.BarcodeGradingDiagnostic item = collection[i];
         // This Read takes the item by ref and may replace it, so the result is stored back into
         // the slot below.
-        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref item);
+        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out item);
         // This write-back is what makes the read visible in the list. Without it, the list would
         // keep its old value whenever the Read replaced the item or worked on a copy.
         collection[i] = item;
@@ -174,7 +174,7 @@ internal partial class Module1
       if (i < collection.Count)
       {
         BravaRex.BarcodeDetectionParams item = collection[i];
-        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref item);
+        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out item);
         collection[i] = item;
         continue;
       }
@@ -337,7 +337,7 @@ internal partial class Module1
       if (i < collection.Count)
       {
         BravaRex.Arc2D item = collection[i];
-        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref item);
+        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out item);
         collection[i] = item;
         continue;
       }
@@ -445,7 +445,7 @@ internal partial class Module1
       if (i < collection.Count)
       {
         BravaRex.AnnotatedPoint2D item = collection[i];
-        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref item);
+        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out item);
         collection[i] = item;
         continue;
       }
@@ -498,7 +498,7 @@ internal partial class Module1
       if (i < collection.Count)
       {
         BravaRex.Anchor3D item = collection[i];
-        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref item);
+        BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out item);
         collection[i] = item;
         continue;
       }
@@ -529,14 +529,14 @@ internal partial class Module1
   internal static unsafe global::BravaRex.Anchor3D bie(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.Anchor3D val = new BravaRex.Anchor3D();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
   internal static unsafe global::BravaRex.AnnotatedPoint2D bif(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.AnnotatedPoint2D val = new BravaRex.AnnotatedPoint2D();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
@@ -554,7 +554,7 @@ internal partial class Module1
   internal static unsafe global::BravaRex.Arc2D bih(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.Arc2D val = new BravaRex.Arc2D();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
@@ -575,7 +575,7 @@ internal partial class Module1
   internal static unsafe global::BravaRex.BarcodeDetectionParams bik(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.BarcodeDetectionParams val = new BravaRex.BarcodeDetectionParams();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
@@ -593,35 +593,35 @@ internal partial class Module1
   internal static unsafe global::BravaRex.BarcodeGradingDiagnostic bim(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.BarcodeGradingDiagnostic val = new BravaRex.BarcodeGradingDiagnostic();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
   internal static unsafe global::BravaRex.BarcodeLength bin(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.BarcodeLength val = new BravaRex.BarcodeLength();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
   internal static unsafe global::BravaRex.BarcodeParams bio(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.BarcodeParams val = new BravaRex.BarcodeParams();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
   internal static unsafe global::BravaRex.BlobSplittingParams bip(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.BlobSplittingParams val = new BravaRex.BlobSplittingParams();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
   internal static unsafe global::BravaRex.Box biq(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.Box val = new BravaRex.Box();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
@@ -661,7 +661,7 @@ internal partial class Module1
   internal static unsafe global::BravaRex.Circle2D biv(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.Circle2D val = new BravaRex.Circle2D();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
@@ -675,14 +675,14 @@ internal partial class Module1
   internal static unsafe global::BravaRex.CircleFittingField bix(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.CircleFittingField val = new BravaRex.CircleFittingField();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
   internal static unsafe global::BravaRex.ClassConfidence biy(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.ClassConfidence val = new BravaRex.ClassConfidence();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
@@ -710,7 +710,7 @@ internal partial class Module1
   internal static unsafe global::BravaRex.Code128Parameters bjc(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.Code128Parameters val = new BravaRex.Code128Parameters();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 
@@ -752,7 +752,7 @@ internal partial class Module1
   internal static unsafe global::BravaRex.CoordinateSystem2D bji(global::BravaRex.Amr.BinaryReader reader)
   {
     BravaRex.CoordinateSystem2D val = new BravaRex.CoordinateSystem2D();
-    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), ref val);
+    BravaRex.Serialization.Serializer.Read(reader.NativeReader.ToPointer(), out val);
     return val;
   }
 

@@ -1,6 +1,8 @@
 // Stand-in for the native vision library: its binary serializer. A native writer or reader holds a
 // System.IO writer or reader; values are written field by field in declaration order, images,
 // regions and histograms as their pixels, runs and bins, so that what is written reads back equal.
+// The layout is the Amr library's binary layout: 32-bit counts and enums, strings and blobs as a
+// count and bytes, optionals behind a one-byte flag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +12,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
+using System.Text;
 using BravaRex;
 
 namespace NativeInterop
@@ -133,7 +136,10 @@ internal static unsafe class NativeBinary
 	/// </summary>
 	private static void* NativeOf(object value)
 	{
-		return ((IntPtr)value.GetType().GetProperty("Handle").GetValue(value, null)).ToPointer();
+		var handle = value.GetType().GetProperty("Handle");
+		if (handle != null && handle.PropertyType == typeof(IntPtr))
+			return ((IntPtr)handle.GetValue(value, null)).ToPointer();
+		return Pointer.Unbox(NativeField(value.GetType()).GetValue(value));
 	}
 
 	private static bool IsHandle(Type type)
@@ -154,15 +160,19 @@ internal static unsafe class NativeBinary
 
 	internal static void Write(System.IO.BinaryWriter w, object value, Type type)
 	{
-		if (System.Nullable.GetUnderlyingType(type) != null || (!type.IsValueType && type != typeof(string) && !typeof(IList).IsAssignableFrom(type) && !IsHandle(type)))
+		Type optional = OptionalItem(type);
+		if (optional != null)
 		{
-			w.Write(value != null);
-			if (value == null)
-				return;
-			type = System.Nullable.GetUnderlyingType(type) ?? value.GetType();
+			bool hasValue = value != null && (type.IsValueType || (bool)type.GetProperty("HasValue").GetValue(value, null));
+			w.Write(hasValue);
+			if (hasValue)
+				Write(w, type.IsValueType ? value : type.GetProperty("Value").GetValue(value, null), optional);
+			return;
 		}
-		if (type == typeof(string)) { w.Write(value != null); if (value != null) w.Write((string)value); }
-		else if (type.IsEnum) w.Write(Convert.ToInt64(value));
+		if (value == null && !type.IsValueType && type != typeof(string) && !typeof(IList).IsAssignableFrom(type))
+			value = FormatterServices.GetUninitializedObject(type);
+		if (type == typeof(string)) WriteBlob(w, Encoding.UTF8.GetBytes((string)value ?? ""));
+		else if (type.IsEnum) w.Write(Convert.ToInt32(value));
 		else if (type == typeof(bool)) w.Write((bool)value);
 		else if (type == typeof(byte)) w.Write((byte)value);
 		else if (type == typeof(sbyte)) w.Write((sbyte)value);
@@ -197,14 +207,21 @@ internal static unsafe class NativeBinary
 
 	internal static object Read(System.IO.BinaryReader r, Type type, object target)
 	{
-		if (System.Nullable.GetUnderlyingType(type) != null || (!type.IsValueType && type != typeof(string) && !typeof(IList).IsAssignableFrom(type) && !IsHandle(type)))
+		Type optional = OptionalItem(type);
+		if (optional != null)
 		{
-			if (!r.ReadBoolean())
-				return null;
-			type = System.Nullable.GetUnderlyingType(type) ?? (target != null ? target.GetType() : type);
+			object item = r.ReadBoolean() ? Read(r, optional, null) : null;
+			if (type.IsValueType)
+				return item;
+			object nullable = target ?? Activator.CreateInstance(type);
+			if (item != null)
+				type.GetMethod("Reset", new[] { optional }).Invoke(nullable, new[] { item });
+			else
+				type.GetMethod("Reset", Type.EmptyTypes).Invoke(nullable, null);
+			return nullable;
 		}
-		if (type == typeof(string)) return r.ReadBoolean() ? r.ReadString() : null;
-		if (type.IsEnum) return Enum.ToObject(type, r.ReadInt64());
+		if (type == typeof(string)) return Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32()));
+		if (type.IsEnum) return Enum.ToObject(type, r.ReadInt32());
 		if (type == typeof(bool)) return r.ReadBoolean();
 		if (type == typeof(byte)) return r.ReadByte();
 		if (type == typeof(sbyte)) return r.ReadSByte();
@@ -248,6 +265,23 @@ internal static unsafe class NativeBinary
 		return result;
 	}
 
+	/// <summary>
+	/// The item type of an optional (Nullable or INullable), else null.
+	/// </summary>
+	private static Type OptionalItem(Type type)
+	{
+		if (System.Nullable.GetUnderlyingType(type) != null)
+			return System.Nullable.GetUnderlyingType(type);
+		var nullable = type.GetInterfaces().Concat(new[] { type }).FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(INullable<>));
+		return nullable != null ? nullable.GetGenericArguments()[0] : null;
+	}
+
+	private static void WriteBlob(System.IO.BinaryWriter w, byte[] bytes)
+	{
+		w.Write(bytes.Length);
+		w.Write(bytes);
+	}
+
 	private static Type ElementType(Type type)
 	{
 		if (type.IsArray)
@@ -261,11 +295,13 @@ internal static unsafe class NativeBinary
 		if (nativeType == typeof(selriren.Image))
 		{
 			var image = (selriren.Image*)native;
+			int rowBytes = image->Width * image->Depth * Module1.PlainTypeSize(image->Type);
 			w.Write(image->Width);
 			w.Write(image->Height);
+			w.Write(rowBytes);
 			w.Write((int)image->Type);
 			w.Write(image->Depth);
-			int rowBytes = image->Width * image->Depth * Module1.PlainTypeSize(image->Type);
+			w.Write(rowBytes * image->Height);
 			for (int y = 0; y < image->Height; y++)
 			{
 				for (int i = 0; i < rowBytes; i++)
@@ -277,13 +313,43 @@ internal static unsafe class NativeBinary
 			var region = (selriren.RegionData*)native;
 			w.Write(region->FrameWidth);
 			w.Write(region->FrameHeight);
-			w.Write(region->Count);
+			w.Write(region->Count * 12);
 			for (int i = 0; i < region->Count; i++)
 			{
 				w.Write(region->Runs[i].X);
 				w.Write(region->Runs[i].Y);
 				w.Write(region->Runs[i].Length);
 			}
+		}
+		else if (nativeType == typeof(selriren.Path))
+		{
+			int count = Module1.VectorCount(native, 8);
+			w.Write(count * 8);
+			for (int i = 0; i < count; i++)
+			{
+				w.Write(((float*)Module1.VectorAt(native, i, 8))[0]);
+				w.Write(((float*)Module1.VectorAt(native, i, 8))[1]);
+			}
+			w.Write(((byte*)native)[16] != 0);
+		}
+		else if (nativeType == typeof(selriren.Heatmap))
+		{
+			WriteNative(w, native, typeof(selriren.Image));
+			for (int i = 0; i < 3; i++)
+				w.Write(((int*)((byte*)native + 56))[i]);
+		}
+		else if (nativeType == typeof(selriren.ByteBuffer))
+		{
+			var buffer = (selriren.ByteBuffer*)native;
+			w.Write(buffer->Size);
+			for (int i = 0; i < buffer->Size; i++)
+				w.Write(buffer->Data[i]);
+		}
+		else if (nativeType == typeof(selriren.ConfusionTable) || nativeType == typeof(selriren.TextSegmentationMethod) || nativeType == typeof(selriren.TextThresholdingMethod))
+		{
+			int size = nativeType == typeof(selriren.ConfusionTable) ? 32 : 4;
+			for (int i = 0; i < size; i++)
+				w.Write(((byte*)native)[i]);
 		}
 		else if (nativeType == typeof(selriren.Histogram))
 		{
@@ -298,7 +364,7 @@ internal static unsafe class NativeBinary
 		else
 		{
 			object value = Module1.GetObject<object>(native);
-			w.Write(value != null ? value.GetType().AssemblyQualifiedName : "");
+			WriteBlob(w, Encoding.UTF8.GetBytes(value != null ? value.GetType().AssemblyQualifiedName : ""));
 			if (value != null)
 				Write(w, value, value.GetType());
 		}
@@ -308,22 +374,51 @@ internal static unsafe class NativeBinary
 	{
 		if (nativeType == typeof(selriren.Image))
 		{
-			int width = r.ReadInt32(), height = r.ReadInt32();
+			int width = r.ReadInt32(), height = r.ReadInt32(), pitch = r.ReadInt32();
 			var type = (PlainType)r.ReadInt32();
 			int depth = r.ReadInt32();
-			byte[] data = r.ReadBytes(width * height * depth * Module1.PlainTypeSize(type));
+			byte[] data = r.ReadBytes(r.ReadInt32());
 			fixed (byte* bytes = data)
-				Module1.ResetImage((selriren.Image*)native, width, height, width * depth * Module1.PlainTypeSize(type), type, depth, bytes);
+				Module1.ResetImage((selriren.Image*)native, width, height, pitch, type, depth, bytes);
 		}
 		else if (nativeType == typeof(selriren.Region))
 		{
-			int frameWidth = r.ReadInt32(), frameHeight = r.ReadInt32(), count = r.ReadInt32();
+			int frameWidth = r.ReadInt32(), frameHeight = r.ReadInt32(), count = r.ReadInt32() / 12;
 			var runs = new PointRun[count];
 			for (int i = 0; i < count; i++)
 				runs[i] = new PointRun(r.ReadInt32(), r.ReadInt32(), r.ReadInt32());
 			Module1.SetRegionRuns((selriren.Region*)native, runs, count);
 			((selriren.RegionData*)native)->FrameWidth = frameWidth;
 			((selriren.RegionData*)native)->FrameHeight = frameHeight;
+		}
+		else if (nativeType == typeof(selriren.Path))
+		{
+			int count = r.ReadInt32() / 8;
+			Module1.VectorResize(native, count, 8);
+			for (int i = 0; i < count; i++)
+			{
+				((float*)Module1.VectorAt(native, i, 8))[0] = r.ReadSingle();
+				((float*)Module1.VectorAt(native, i, 8))[1] = r.ReadSingle();
+			}
+			((byte*)native)[16] = (byte)(r.ReadBoolean() ? 1 : 0);
+		}
+		else if (nativeType == typeof(selriren.Heatmap))
+		{
+			ReadNative(r, native, typeof(selriren.Image));
+			for (int i = 0; i < 3; i++)
+				((int*)((byte*)native + 56))[i] = r.ReadInt32();
+		}
+		else if (nativeType == typeof(selriren.ByteBuffer))
+		{
+			byte[] data = r.ReadBytes(r.ReadInt32());
+			fixed (byte* bytes = data)
+				Module1.avi((selriren.ByteBuffer*)native, bytes, data.Length);
+		}
+		else if (nativeType == typeof(selriren.ConfusionTable) || nativeType == typeof(selriren.TextSegmentationMethod) || nativeType == typeof(selriren.TextThresholdingMethod))
+		{
+			int size = nativeType == typeof(selriren.ConfusionTable) ? 32 : 4;
+			for (int i = 0; i < size; i++)
+				((byte*)native)[i] = r.ReadByte();
 		}
 		else if (nativeType == typeof(selriren.Histogram))
 		{
@@ -337,7 +432,7 @@ internal static unsafe class NativeBinary
 		}
 		else
 		{
-			string typeName = r.ReadString();
+			string typeName = Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32()));
 			Module1.SetObject(native, typeName.Length == 0 ? null : Read(r, Type.GetType(typeName), null));
 		}
 	}

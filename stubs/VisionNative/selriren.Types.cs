@@ -100,4 +100,8 @@ namespace selriren
 	public struct PlainType { public enum Type { } }
 	public struct ShapeRegionType { public enum Type { } }
 	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct SpatialMap { private IntPtr data; }
+	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct PCAModel { private IntPtr data; }
+	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct PDF417Code { private IntPtr data; }
+	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct PDF417CodeParams { private IntPtr data; }
+	[StructLayout(LayoutKind.Sequential, Size = 64)] [NativeCppClass] public struct PDF417DetectionParams { private IntPtr data; }
 }

@@ -81,5 +81,27 @@ namespace ProgramTests
                 Assert.Equal(region, Serializer.Load<Region>(file));
             }
         }
+    
+        [Fact]
+        public void ValuesConvertToAmrDataAndBytesAndBack()
+        {
+            var rectangle = new Rectangle2D(1f, 2f, 30f, 4f, 5f);
+            Assert.Equal(rectangle, BravaRex.Amr.Convert.ToRectangle2D(BravaRex.Amr.Convert.ToAmr(rectangle, true), true));
+            Assert.Equal(rectangle, BravaRex.Amr.Convert.ToRectangle2D(BravaRex.Amr.Convert.ToBytes(rectangle, true), true));
+            using (var region = new Region(4, 3))
+            using (var image = new Image(3, 2, PlainType.UInt8, 3))
+            {
+                SELRIREN.CreateRectangleRegion(new Rectangle2D(1f, 0f, 0f, 2f, 2f), 4, 3, region);
+                SELRIREN.EmptyImage(3, 2, new Pixel(1f, 2f, 3f, 0f), 3, PlainType.UInt8, image);
+                var regionData = BravaRex.Amr.Convert.ToAmr(region, true);
+                Assert.Equal("Region", regionData.TypeName);
+                Assert.Equal(region, BravaRex.Amr.Convert.ToRegion(regionData, true));
+                Assert.Equal(region, BravaRex.Amr.Convert.ToRegion(BravaRex.Amr.Convert.ToBytes(region, true), true));
+                var imageData = BravaRex.Amr.Convert.ToAmr(image, true);
+                Assert.Equal(3, imageData.asStruct()["Width"].asInt().Value);
+                Assert.Equal(image, BravaRex.Amr.Convert.ToImage(imageData));
+                Assert.Equal(image, BravaRex.Amr.Convert.ToImage(BravaRex.Amr.Convert.ToBytes(image, true), true));
+            }
+        }
     }
 }

@@ -264,6 +264,32 @@ namespace BravaRex
         }
 
         /// <summary>
+        /// An image of the given format with a copy of the pixels, taken from data or, when it is
+        /// null, from dataPointer.
+        /// </summary>
+        public Image(int width, int height, int pitch, PlainType type, int depth, byte[] data, IntPtr dataPointer) : this()
+        {
+            Reset(width, height, pitch, type, depth, data, dataPointer);
+        }
+
+        /// <summary>
+        /// A bitmap of the image scaled to the given size.
+        /// </summary>
+        public System.Drawing.Bitmap CreateBitmap(int width, int height, [MarshalAs(UnmanagedType.U1)] bool highScalingQuality)
+        {
+            using (var full = CreateBitmap())
+            {
+                var result = new System.Drawing.Bitmap(width, height);
+                using (var graphics = System.Drawing.Graphics.FromImage(result))
+                {
+                    graphics.InterpolationMode = highScalingQuality ? System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic : System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+                    graphics.DrawImage(full, 0, 0, width, height);
+                }
+                return result;
+            }
+        }
+
+        /// <summary>
         /// Makes this image a copy of another.
         /// </summary>
         public void Reset(Image other)

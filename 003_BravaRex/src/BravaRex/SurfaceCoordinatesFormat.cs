@@ -10,7 +10,7 @@ namespace BravaRex
 
     /// <exclude />
     [DebuggerDisplay("XOffset={XOffset}, XScale={XScale}, YOffset={YOffset}, YScale={YScale}")]
-    public class SurfaceCoordinatesFormat
+    public partial class SurfaceCoordinatesFormat
     {
         double m_xOffset;
         double m_xScale;

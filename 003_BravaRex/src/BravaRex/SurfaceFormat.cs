@@ -13,7 +13,7 @@ namespace BravaRex
     /// axes; nothing here checks that the size is non-negative or that the scales are non-zero.
     /// </summary>
     [DebuggerDisplay("Width={Width}, Height={Height}, XOffset={XOffset}, XScale={XScale}, YOffset={YOffset}")]
-    public class SurfaceFormat
+    public partial class SurfaceFormat
     {
         int m_width;
         int m_height;

@@ -38,6 +38,10 @@ namespace BravaRex
 
     public partial class ArcFittingField
     {
+        public ArcFittingField()
+        {
+        }
+
         internal unsafe ArcFittingField(selriren.ArcFittingField* native)
         {
             Module1.LoadFields(this, native);
@@ -53,6 +57,10 @@ namespace BravaRex
 
     public partial class Barcode
     {
+        public Barcode()
+        {
+        }
+
         internal unsafe Barcode(selriren.Barcode* native)
         {
             Module1.LoadFields(this, native);
@@ -163,6 +171,10 @@ namespace BravaRex
 
     public partial class Box3D
     {
+        public Box3D()
+        {
+        }
+
         internal unsafe Box3D(selriren.Box3D* native)
         {
             Module1.LoadFields(this, native);
@@ -201,6 +213,10 @@ namespace BravaRex
 
     public partial class Circle3D
     {
+        public Circle3D()
+        {
+        }
+
         internal unsafe Circle3D(selriren.Circle3D* native)
         {
             Module1.LoadFields(this, native);
@@ -250,6 +266,10 @@ namespace BravaRex
 
     public partial class ClassifiedRectangle
     {
+        public ClassifiedRectangle()
+        {
+        }
+
         internal unsafe ClassifiedRectangle(selriren.ClassifiedRectangle* native)
         {
             Module1.LoadFields(this, native);
@@ -265,6 +285,10 @@ namespace BravaRex
 
     public partial class ClassifyObjectModelId
     {
+        public ClassifyObjectModelId()
+        {
+        }
+
         internal unsafe ClassifyObjectModelId(selriren.ClassifyObjectModelId* native)
         {
             Module1.LoadFields(this, native);
@@ -280,6 +304,10 @@ namespace BravaRex
 
     public partial class CodabarParameters
     {
+        public CodabarParameters()
+        {
+        }
+
         internal unsafe CodabarParameters(selriren.CodabarParameters* native)
         {
             Module1.LoadFields(this, native);
@@ -312,6 +340,10 @@ namespace BravaRex
 
     public partial class CodeDetectionParameters
     {
+        public CodeDetectionParameters()
+        {
+        }
+
         internal unsafe CodeDetectionParameters(selriren.CodeDetectionParameters* native)
         {
             Module1.LoadFields(this, native);
@@ -327,6 +359,10 @@ namespace BravaRex
 
     public partial class ColorThresholdParams
     {
+        public ColorThresholdParams()
+        {
+        }
+
         internal unsafe ColorThresholdParams(selriren.ColorThresholdParams* native)
         {
             Module1.LoadFields(this, native);
@@ -370,6 +406,10 @@ namespace BravaRex
 
     public partial class CudaDevice
     {
+        public CudaDevice()
+        {
+        }
+
         internal unsafe CudaDevice(selriren.CudaDevice* native)
         {
             Module1.LoadFields(this, native);
@@ -385,6 +425,10 @@ namespace BravaRex
 
     public partial class DataMatrix
     {
+        public DataMatrix()
+        {
+        }
+
         internal unsafe DataMatrix(selriren.DataMatrix* native)
         {
             Module1.LoadFields(this, native);
@@ -400,6 +444,10 @@ namespace BravaRex
 
     public partial class DataMatrixDetectionParams
     {
+        public DataMatrixDetectionParams()
+        {
+        }
+
         internal unsafe DataMatrixDetectionParams(selriren.DataMatrixDetectionParams* native)
         {
             Module1.LoadFields(this, native);
@@ -432,6 +480,10 @@ namespace BravaRex
 
     public partial class DetectAnomalies1ModelId
     {
+        public DetectAnomalies1ModelId()
+        {
+        }
+
         internal unsafe DetectAnomalies1ModelId(selriren.DetectAnomalies1ModelId* native)
         {
             Module1.LoadFields(this, native);
@@ -447,6 +499,10 @@ namespace BravaRex
 
     public partial class DetectAnomalies2ModelId
     {
+        public DetectAnomalies2ModelId()
+        {
+        }
+
         internal unsafe DetectAnomalies2ModelId(selriren.DetectAnomalies2ModelId* native)
         {
             Module1.LoadFields(this, native);
@@ -462,6 +518,10 @@ namespace BravaRex
 
     public partial class DetectFeaturesModelId
     {
+        public DetectFeaturesModelId()
+        {
+        }
+
         internal unsafe DetectFeaturesModelId(selriren.DetectFeaturesModelId* native)
         {
             Module1.LoadFields(this, native);
@@ -496,6 +556,10 @@ namespace BravaRex
 
     public partial class DynamicThresholdParams
     {
+        public DynamicThresholdParams()
+        {
+        }
+
         internal unsafe DynamicThresholdParams(selriren.DynamicThresholdParams* native)
         {
             Module1.LoadFields(this, native);
@@ -961,6 +1025,10 @@ namespace BravaRex
 
     public partial class SurfaceStripe1D
     {
+        public SurfaceStripe1D()
+        {
+        }
+
         internal unsafe SurfaceStripe1D(selriren.SurfaceStripe1D* native)
         {
             Module1.LoadFields(this, native);
@@ -976,6 +1044,10 @@ namespace BravaRex
 
     public partial class TelecentricCameraBasicParams
     {
+        public TelecentricCameraBasicParams()
+        {
+        }
+
         internal unsafe TelecentricCameraBasicParams(selriren.TelecentricCameraBasicParams* native)
         {
             Module1.LoadFields(this, native);
@@ -991,6 +1063,10 @@ namespace BravaRex
 
     public partial class ThresholdParams
     {
+        public ThresholdParams()
+        {
+        }
+
         internal unsafe ThresholdParams(selriren.ThresholdParams* native)
         {
             Module1.LoadFields(this, native);
@@ -1006,6 +1082,10 @@ namespace BravaRex
 
     public partial class TransformLimits3D
     {
+        public TransformLimits3D()
+        {
+        }
+
         internal unsafe TransformLimits3D(selriren.TransformLimits3D* native)
         {
             Module1.LoadFields(this, native);
@@ -1021,6 +1101,10 @@ namespace BravaRex
 
     public partial class TranslationLimits3D
     {
+        public TranslationLimits3D()
+        {
+        }
+
         internal unsafe TranslationLimits3D(selriren.TranslationLimits3D* native)
         {
             Module1.LoadFields(this, native);
@@ -1099,6 +1183,18 @@ namespace BravaRex
         internal unsafe ImageValueCoordinateTransform(selriren.ImageValueCoordinateTransform* native, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isDataOwner) : base(native)
         {
             SetPtr(native, isDataOwner);
+        }
+    }
+    public partial class SurfaceCoordinatesFormat
+    {
+        public SurfaceCoordinatesFormat()
+        {
+        }
+    }
+    public partial class SurfaceFormat
+    {
+        public SurfaceFormat()
+        {
         }
     }
 }

@@ -2,7 +2,7 @@ using atl;
 
 namespace BravaRex;
 
-public abstract class NativeReaderBase : NativeObject
+public abstract class NativeReaderBase : NativeReaderHandle
 {
 	/// <summary>
 	/// Internal, so only this assembly can wrap a native reader pointer.

@@ -5,11 +5,11 @@ namespace BravaRex.Amr;
 
 public partial class BinaryReader : NativeReaderBase, IBinaryReader
 {
-	public unsafe nint NativeReader
+	public unsafe IntPtr NativeReader
 	{
 		get
 		{
-			nint nativeReader = (nint)GetNativePtr();
+			IntPtr nativeReader = (IntPtr)GetNativePtr();
 			// Keeps this wrapper reachable until the native pointer has been fetched.
 			GC.KeepAlive(this);
 			return nativeReader;

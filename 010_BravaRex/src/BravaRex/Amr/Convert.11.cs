@@ -5,7 +5,6 @@ namespace BravaRex.Amr
     using global::System.Collections;
     using global::System.Runtime.InteropServices;
     using global::System.Text;
-    using global::Ts;
     using global::Amr;
     using global::Amr.EDO;
 

@@ -29,7 +29,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PathFittingField) to copy to.</param>
-		public static void ToPathFittingFieldList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PathFittingField> collection) => Serialization.FromNativePathFittingFieldList(data, deepCopy, collection);
+		public static void ToPathFittingFieldList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PathFittingField> collection) => Serialization.FromNativePathFittingFieldList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(PathFittingField) from given buffer.
@@ -37,7 +37,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PathFittingField) to copy to.</param>
-		public static void ToPathFittingFieldList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PathFittingField> collection)
+		public static void ToPathFittingFieldList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PathFittingField> collection)
 		{
 			// A raw pointer carries no length, so the reader is bounded only by int.MaxValue and
 			// not by the real buffer size. The caller must therefore pass a pointer to a complete
@@ -54,7 +54,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PathFittingField) to copy to.</param>
-		public static void ToPathFittingFieldList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PathFittingField> collection) => Serialization.FromNativePathFittingFieldList(data, deepCopy, collection);
+		public static void ToPathFittingFieldList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PathFittingField> collection) => Serialization.FromNativePathFittingFieldList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to PCAModel from given buffer.
@@ -92,7 +92,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PCAModel) to copy to.</param>
-		public static void ToPCAModelList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PCAModel> collection) => Serialization.FromNativePCAModelList(data, deepCopy, collection);
+		public static void ToPCAModelList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PCAModel> collection) => Serialization.FromNativePCAModelList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(PCAModel) from given buffer.
@@ -100,7 +100,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PCAModel) to copy to.</param>
-		public static void ToPCAModelList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PCAModel> collection)
+		public static void ToPCAModelList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PCAModel> collection)
 		{
 			// The reader's bound is int.MaxValue, not the size of the buffer behind data. How many
 			// PCAModel items get read is decided by Serialization from the buffer contents, not by
@@ -115,7 +115,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PCAModel) to copy to.</param>
-		public static void ToPCAModelList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PCAModel> collection) => Serialization.FromNativePCAModelList(data, deepCopy, collection);
+		public static void ToPCAModelList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PCAModel> collection) => Serialization.FromNativePCAModelList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to PDF417Code from given buffer.
@@ -152,7 +152,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417Code) to copy to.</param>
-		public static void ToPDF417CodeList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417Code> collection) => Serialization.FromNativePDF417CodeList(data, deepCopy, collection);
+		public static void ToPDF417CodeList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417Code> collection) => Serialization.FromNativePDF417CodeList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(PDF417Code) from given buffer.
@@ -160,7 +160,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417Code) to copy to.</param>
-		public static void ToPDF417CodeList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417Code> collection)
+		public static void ToPDF417CodeList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417Code> collection)
 		{
 			// The list is filled through the reader opened here, which lives only for this
 			// statement. The caller supplies collection, and this method never creates or replaces
@@ -175,7 +175,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417Code) to copy to.</param>
-		public static void ToPDF417CodeList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417Code> collection) => Serialization.FromNativePDF417CodeList(data, deepCopy, collection);
+		public static void ToPDF417CodeList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417Code> collection) => Serialization.FromNativePDF417CodeList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to PDF417CodeParams from given buffer.
@@ -213,7 +213,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417CodeParams) to copy to.</param>
-		public static void ToPDF417CodeParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417CodeParams> collection) => Serialization.FromNativePDF417CodeParamsList(data, deepCopy, collection);
+		public static void ToPDF417CodeParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417CodeParams> collection) => Serialization.FromNativePDF417CodeParamsList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(PDF417CodeParams) from given buffer.
@@ -221,7 +221,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417CodeParams) to copy to.</param>
-		public static void ToPDF417CodeParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417CodeParams> collection)
+		public static void ToPDF417CodeParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417CodeParams> collection)
 		{
 			// data gives no length, so the bound passed is int.MaxValue. The buffer must hold a
 			// complete serialized PDF417CodeParams list. Disposal happens when this statement
@@ -236,7 +236,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417CodeParams) to copy to.</param>
-		public static void ToPDF417CodeParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417CodeParams> collection) => Serialization.FromNativePDF417CodeParamsList(data, deepCopy, collection);
+		public static void ToPDF417CodeParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417CodeParams> collection) => Serialization.FromNativePDF417CodeParamsList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to PDF417DetectionParams from given buffer.
@@ -273,7 +273,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417DetectionParams) to copy to.</param>
-		public static void ToPDF417DetectionParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417DetectionParams> collection) => Serialization.FromNativePDF417DetectionParamsList(data, deepCopy, collection);
+		public static void ToPDF417DetectionParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417DetectionParams> collection) => Serialization.FromNativePDF417DetectionParamsList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(PDF417DetectionParams) from given buffer.
@@ -281,7 +281,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417DetectionParams) to copy to.</param>
-		public static void ToPDF417DetectionParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417DetectionParams> collection)
+		public static void ToPDF417DetectionParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417DetectionParams> collection)
 		{
 			// The reader's bound is int.MaxValue, not the real buffer length. Items go into the
 			// caller's collection, and the reader is disposed when the call returns or throws.
@@ -295,7 +295,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PDF417DetectionParams) to copy to.</param>
-		public static void ToPDF417DetectionParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PDF417DetectionParams> collection) => Serialization.FromNativePDF417DetectionParamsList(data, deepCopy, collection);
+		public static void ToPDF417DetectionParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PDF417DetectionParams> collection) => Serialization.FromNativePDF417DetectionParamsList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to PinholeCameraBasicParams from given buffer.
@@ -332,7 +332,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PinholeCameraBasicParams) to copy to.</param>
-		public static void ToPinholeCameraBasicParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PinholeCameraBasicParams> collection) => Serialization.FromNativePinholeCameraBasicParamsList(data, deepCopy, collection);
+		public static void ToPinholeCameraBasicParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PinholeCameraBasicParams> collection) => Serialization.FromNativePinholeCameraBasicParamsList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(PinholeCameraBasicParams) from given buffer.
@@ -340,7 +340,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PinholeCameraBasicParams) to copy to.</param>
-		public static void ToPinholeCameraBasicParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PinholeCameraBasicParams> collection)
+		public static void ToPinholeCameraBasicParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PinholeCameraBasicParams> collection)
 		{
 			// This fills the caller's collection with PinholeCameraBasicParams values. Disposing
 			// at the end of the statement releases the reader before control returns.
@@ -354,7 +354,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PinholeCameraBasicParams) to copy to.</param>
-		public static void ToPinholeCameraBasicParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PinholeCameraBasicParams> collection) => Serialization.FromNativePinholeCameraBasicParamsList(data, deepCopy, collection);
+		public static void ToPinholeCameraBasicParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PinholeCameraBasicParams> collection) => Serialization.FromNativePinholeCameraBasicParamsList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to PinholeCameraModel from given buffer.
@@ -391,7 +391,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PinholeCameraModel) to copy to.</param>
-		public static void ToPinholeCameraModelList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PinholeCameraModel> collection) => Serialization.FromNativePinholeCameraModelList(data, deepCopy, collection);
+		public static void ToPinholeCameraModelList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PinholeCameraModel> collection) => Serialization.FromNativePinholeCameraModelList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(PinholeCameraModel) from given buffer.
@@ -399,7 +399,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PinholeCameraModel) to copy to.</param>
-		public static void ToPinholeCameraModelList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PinholeCameraModel> collection)
+		public static void ToPinholeCameraModelList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PinholeCameraModel> collection)
 		{
 			// The reader is disposed even if FromNativePinholeCameraModelList throws. Its bound is
 			// int.MaxValue, because the pointer carries no size.
@@ -413,7 +413,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(PinholeCameraModel) to copy to.</param>
-		public static void ToPinholeCameraModelList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.PinholeCameraModel> collection) => Serialization.FromNativePinholeCameraModelList(data, deepCopy, collection);
+		public static void ToPinholeCameraModelList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.PinholeCameraModel> collection) => Serialization.FromNativePinholeCameraModelList(data, deepCopy, collection);
 		/// <summary>
 		/// Copy to Pixel from given buffer.
 		/// </summary>
@@ -449,7 +449,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Pixel) to copy to.</param>
-		public static void ToPixelList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Pixel> collection) => Serialization.FromNativePixelList(data, deepCopy, collection);
+		public static void ToPixelList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Pixel> collection) => Serialization.FromNativePixelList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(Pixel) from given buffer.
@@ -457,7 +457,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Pixel) to copy to.</param>
-		public static void ToPixelList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Pixel> collection)
+		public static void ToPixelList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Pixel> collection)
 		{
 			// collection is supplied by the caller and filled through this reader. The reader's
 			// only bound is int.MaxValue, so data must point to a complete serialized list.
@@ -471,7 +471,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Pixel) to copy to.</param>
-		public static void ToPixelList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Pixel> collection) => Serialization.FromNativePixelList(data, deepCopy, collection);
+		public static void ToPixelList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Pixel> collection) => Serialization.FromNativePixelList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to Plane3D from given buffer.
@@ -507,7 +507,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Plane3D) to copy to.</param>
-		public static void ToPlane3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Plane3D> collection) => Serialization.FromNativePlane3DList(data, deepCopy, collection);
+		public static void ToPlane3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Plane3D> collection) => Serialization.FromNativePlane3DList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(Plane3D) from given buffer.
@@ -515,7 +515,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Plane3D) to copy to.</param>
-		public static void ToPlane3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Plane3D> collection)
+		public static void ToPlane3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Plane3D> collection)
 		{
 			// The Plane3D list is read through a reader that lives only for this statement.
 			// Disposal runs whether the read succeeds or throws.
@@ -529,7 +529,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Plane3D) to copy to.</param>
-		public static void ToPlane3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Plane3D> collection) => Serialization.FromNativePlane3DList(data, deepCopy, collection);
+		public static void ToPlane3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Plane3D> collection) => Serialization.FromNativePlane3DList(data, deepCopy, collection);
 		/// <summary>
 		/// Copy to Point2D from given buffer.
 		/// </summary>
@@ -565,7 +565,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point2D) to copy to.</param>
-		public static void ToPoint2DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point2D> collection) => Serialization.FromNativePoint2DList(data, deepCopy, collection);
+		public static void ToPoint2DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point2D> collection) => Serialization.FromNativePoint2DList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(Point2D) from given buffer.
@@ -573,7 +573,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point2D) to copy to.</param>
-		public static void ToPoint2DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point2D> collection)
+		public static void ToPoint2DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point2D> collection)
 		{
 			// The caller's collection is filled from the pointer. The bound is int.MaxValue,
 			// because a raw pointer gives no length.
@@ -587,7 +587,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point2D) to copy to.</param>
-		public static void ToPoint2DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point2D> collection) => Serialization.FromNativePoint2DList(data, deepCopy, collection);
+		public static void ToPoint2DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point2D> collection) => Serialization.FromNativePoint2DList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to Point3D from given buffer.
@@ -623,7 +623,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point3D) to copy to.</param>
-		public static void ToPoint3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point3D> collection) => Serialization.FromNativePoint3DList(data, deepCopy, collection);
+		public static void ToPoint3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point3D> collection) => Serialization.FromNativePoint3DList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(Point3D) from given buffer.
@@ -631,7 +631,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point3D) to copy to.</param>
-		public static void ToPoint3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point3D> collection)
+		public static void ToPoint3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point3D> collection)
 		{
 			// The reader's only bound is int.MaxValue. It is disposed once the Point3D list has
 			// been read or the read has thrown.
@@ -645,7 +645,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point3D) to copy to.</param>
-		public static void ToPoint3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point3D> collection) => Serialization.FromNativePoint3DList(data, deepCopy, collection);
+		public static void ToPoint3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point3D> collection) => Serialization.FromNativePoint3DList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to Point3DGrid from given buffer.
@@ -681,7 +681,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Amr.Data instance that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point3DGrid) to copy to.</param>
-		public static void ToPoint3DGridList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point3DGrid> collection) => Serialization.FromNativePoint3DGridList(data, deepCopy, collection);
+		public static void ToPoint3DGridList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point3DGrid> collection) => Serialization.FromNativePoint3DGridList(data, deepCopy, collection);
 		
 		/// <summary>
 		/// Copy to IList(Point3DGrid) from given buffer.
@@ -689,7 +689,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Pointer of data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point3DGrid) to copy to.</param>
-		public static void ToPoint3DGridList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point3DGrid> collection)
+		public static void ToPoint3DGridList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point3DGrid> collection)
 		{
 			// The caller's collection is filled with Point3DGrid items. The reader is disposed at
 			// the end of the statement, including on an exception.
@@ -703,7 +703,7 @@ namespace BravaRex.Amr
 		/// <param name="data">Byte list that wrapper a serialized data buffer.</param>
 		/// <param name="deepCopy">true if deep copy.</param>
 		/// <param name="collection">IList(Point3DGrid) to copy to.</param>
-		public static void ToPoint3DGridList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Amr.Point3DGrid> collection) => Serialization.FromNativePoint3DGridList(data, deepCopy, collection);
+		public static void ToPoint3DGridList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<BravaRex.Point3DGrid> collection) => Serialization.FromNativePoint3DGridList(data, deepCopy, collection);
 
 		/// <summary>
 		/// Copy to PointCloudCoordinateTransform from given buffer.

@@ -16,8 +16,8 @@ namespace BravaRex.Amr {
         /// rather than the four-byte default for bool. Every deepCopy parameter in this class uses
         /// the same marshalling, so new overloads should keep it.
         /// </summary>
-        public static BravaRex.Amr.Segment3D ToSegment3D(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.Segment3D ToSegment3D(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             // The reader is created before the try block. If ToBinaryReader throws, the finally
             // block never runs against a null reader. With deepCopy false the data may be
             // referenced in place rather than copied, so the memory behind the pointer must stay
@@ -38,7 +38,7 @@ namespace BravaRex.Amr {
         /// ConverterExt.ToData converts the bytes, and the overload whose parameter type matches
         /// its result receives them. The deepCopy flag is passed on unchanged.
         /// </summary>
-        public static BravaRex.Amr.Segment3D ToSegment3D(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.Segment3D ToSegment3D(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSegment3D(ConverterExt.ToData(data), deepCopy);
         }
         
@@ -46,7 +46,7 @@ namespace BravaRex.Amr {
         /// Data input is handed to DataExt, so no BinaryReader is created in this class on this
         /// path.
         /// </summary>
-        public static BravaRex.Amr.Segment3D ToSegment3D(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.Segment3D ToSegment3D(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSegment3D(data, deepCopy);
         }
         
@@ -55,7 +55,7 @@ namespace BravaRex.Amr {
         /// chooses the list type and keeps ownership. DataExt.Fill decides what happens to items
         /// already in the collection.
         /// </summary>
-        public static void ToSegment3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.Segment3D> collection) {
+        public static void ToSegment3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Segment3D> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
@@ -63,8 +63,8 @@ namespace BravaRex.Amr {
         /// Uses the same reader lifetime as ToSegment3D(IntPtr, bool). Fill returns before the
         /// reader is disposed, so every item is read while the reader is still open.
         /// </summary>
-        public static void ToSegment3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.Segment3D> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSegment3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Segment3D> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -78,7 +78,7 @@ namespace BravaRex.Amr {
         /// Byte input goes through ConverterExt.ToData and then to the list overload that matches
         /// its type.
         /// </summary>
-        public static void ToSegment3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.Segment3D> collection) {
+        public static void ToSegment3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Segment3D> collection) {
             ToSegment3DList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
@@ -86,8 +86,8 @@ namespace BravaRex.Amr {
         /// Same create, read and dispose pattern as ToSegment3D(IntPtr, bool), reading a
         /// SegmentFittingField.
         /// </summary>
-        public static BravaRex.Amr.SegmentFittingField ToSegmentFittingField(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.SegmentFittingField ToSegmentFittingField(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSegmentFittingField(reader);
@@ -97,18 +97,18 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.SegmentFittingField ToSegmentFittingField(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SegmentFittingField ToSegmentFittingField(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSegmentFittingField(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.SegmentFittingField ToSegmentFittingField(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SegmentFittingField ToSegmentFittingField(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSegmentFittingField(data, deepCopy);
         }
         
         /// <summary>
         /// Same pattern as ToSegment3DList(Data, bool, IList), for SegmentFittingField items.
         /// </summary>
-        public static void ToSegmentFittingFieldList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentFittingField> collection) {
+        public static void ToSegmentFittingFieldList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentFittingField> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
@@ -116,8 +116,8 @@ namespace BravaRex.Amr {
         /// Fills the caller's collection while the reader is open, then disposes the reader in the
         /// finally block.
         /// </summary>
-        public static void ToSegmentFittingFieldList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentFittingField> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSegmentFittingFieldList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentFittingField> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -127,15 +127,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToSegmentFittingFieldList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentFittingField> collection) {
+        public static void ToSegmentFittingFieldList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentFittingField> collection) {
             ToSegmentFittingFieldList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
         /// <summary>
         /// Same create, read and dispose pattern, reading a SegmentInstancesModelId.
         /// </summary>
-        public static BravaRex.Amr.SegmentInstancesModelId ToSegmentInstancesModelId(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.SegmentInstancesModelId ToSegmentInstancesModelId(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSegmentInstancesModelId(reader);
@@ -145,15 +145,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.SegmentInstancesModelId ToSegmentInstancesModelId(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SegmentInstancesModelId ToSegmentInstancesModelId(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSegmentInstancesModelId(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.SegmentInstancesModelId ToSegmentInstancesModelId(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SegmentInstancesModelId ToSegmentInstancesModelId(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSegmentInstancesModelId(data, deepCopy);
         }
         
-        public static void ToSegmentInstancesModelIdList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentInstancesModelId> collection) {
+        public static void ToSegmentInstancesModelIdList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentInstancesModelId> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
@@ -161,8 +161,8 @@ namespace BravaRex.Amr {
         /// Fills the caller's collection with SegmentInstancesModelId items before the reader is
         /// disposed.
         /// </summary>
-        public static void ToSegmentInstancesModelIdList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentInstancesModelId> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSegmentInstancesModelIdList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentInstancesModelId> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -172,15 +172,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToSegmentInstancesModelIdList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentInstancesModelId> collection) {
+        public static void ToSegmentInstancesModelIdList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentInstancesModelId> collection) {
             ToSegmentInstancesModelIdList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
         /// <summary>
         /// Same create, read and dispose pattern, reading a SegmentScanField.
         /// </summary>
-        public static BravaRex.Amr.SegmentScanField ToSegmentScanField(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.SegmentScanField ToSegmentScanField(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSegmentScanField(reader);
@@ -190,23 +190,23 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.SegmentScanField ToSegmentScanField(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SegmentScanField ToSegmentScanField(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSegmentScanField(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.SegmentScanField ToSegmentScanField(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SegmentScanField ToSegmentScanField(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSegmentScanField(data, deepCopy);
         }
         
-        public static void ToSegmentScanFieldList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentScanField> collection) {
+        public static void ToSegmentScanFieldList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentScanField> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
         /// <summary>
         /// Fills the caller's collection with SegmentScanField items before the reader is disposed.
         /// </summary>
-        public static void ToSegmentScanFieldList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentScanField> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSegmentScanFieldList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentScanField> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -216,15 +216,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToSegmentScanFieldList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SegmentScanField> collection) {
+        public static void ToSegmentScanFieldList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SegmentScanField> collection) {
             ToSegmentScanFieldList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
         /// <summary>
         /// Same create, read and dispose pattern, reading a ShapeRegion.
         /// </summary>
-        public static BravaRex.Amr.ShapeRegion ToShapeRegion(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.ShapeRegion ToShapeRegion(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadShapeRegion(reader);
@@ -234,23 +234,23 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.ShapeRegion ToShapeRegion(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.ShapeRegion ToShapeRegion(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToShapeRegion(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.ShapeRegion ToShapeRegion(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.ShapeRegion ToShapeRegion(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToShapeRegion(data, deepCopy);
         }
         
-        public static void ToShapeRegionList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.ShapeRegion> collection) {
+        public static void ToShapeRegionList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ShapeRegion> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
         /// <summary>
         /// Fills the caller's collection with ShapeRegion items before the reader is disposed.
         /// </summary>
-        public static void ToShapeRegionList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.ShapeRegion> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToShapeRegionList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ShapeRegion> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -260,7 +260,7 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToShapeRegionList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.ShapeRegion> collection) {
+        public static void ToShapeRegionList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ShapeRegion> collection) {
             ToShapeRegionList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
@@ -268,8 +268,8 @@ namespace BravaRex.Amr {
         /// Same create, read and dispose pattern, reading a ShapeRegionDeprecated. It is a distinct
         /// type from ShapeRegion, so the reader and list overloads stay separate.
         /// </summary>
-        public static BravaRex.Amr.ShapeRegionDeprecated ToShapeRegionDeprecated(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.ShapeRegionDeprecated ToShapeRegionDeprecated(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadShapeRegionDeprecated(reader);
@@ -279,15 +279,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.ShapeRegionDeprecated ToShapeRegionDeprecated(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.ShapeRegionDeprecated ToShapeRegionDeprecated(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToShapeRegionDeprecated(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.ShapeRegionDeprecated ToShapeRegionDeprecated(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.ShapeRegionDeprecated ToShapeRegionDeprecated(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToShapeRegionDeprecated(data, deepCopy);
         }
         
-        public static void ToShapeRegionDeprecatedList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.ShapeRegionDeprecated> collection) {
+        public static void ToShapeRegionDeprecatedList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ShapeRegionDeprecated> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
@@ -295,8 +295,8 @@ namespace BravaRex.Amr {
         /// Fills the caller's collection with ShapeRegionDeprecated items before the reader is
         /// disposed.
         /// </summary>
-        public static void ToShapeRegionDeprecatedList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.ShapeRegionDeprecated> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToShapeRegionDeprecatedList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ShapeRegionDeprecated> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -306,7 +306,7 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToShapeRegionDeprecatedList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.ShapeRegionDeprecated> collection) {
+        public static void ToShapeRegionDeprecatedList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ShapeRegionDeprecated> collection) {
             ToShapeRegionDeprecatedList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
@@ -315,7 +315,7 @@ namespace BravaRex.Amr {
         /// reader is disposed and does not refer to the reader afterwards.
         /// </summary>
         public static System.Drawing.Size ToSize(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSize(reader);
@@ -344,7 +344,7 @@ namespace BravaRex.Amr {
         /// Fills the caller's collection with Size values before the reader is disposed.
         /// </summary>
         public static void ToSizeList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<System.Drawing.Size> collection) {
-            BravaRex.BinaryReader reader = null;
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -361,8 +361,8 @@ namespace BravaRex.Amr {
         /// <summary>
         /// Same create, read and dispose pattern, reading a SparseImage.
         /// </summary>
-        public static BravaRex.Amr.SparseImage ToSparseImage(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.SparseImage ToSparseImage(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSparseImage(reader);
@@ -372,23 +372,23 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.SparseImage ToSparseImage(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SparseImage ToSparseImage(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSparseImage(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.SparseImage ToSparseImage(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SparseImage ToSparseImage(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSparseImage(data, deepCopy);
         }
         
-        public static void ToSparseImageList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SparseImage> collection) {
+        public static void ToSparseImageList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SparseImage> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
         /// <summary>
         /// Fills the caller's collection with SparseImage items before the reader is disposed.
         /// </summary>
-        public static void ToSparseImageList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SparseImage> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSparseImageList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SparseImage> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -398,15 +398,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToSparseImageList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SparseImage> collection) {
+        public static void ToSparseImageList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SparseImage> collection) {
             ToSparseImageList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
         /// <summary>
         /// Same create, read and dispose pattern, reading a SpatialMap.
         /// </summary>
-        public static BravaRex.Amr.SpatialMap ToSpatialMap(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.SpatialMap ToSpatialMap(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSpatialMap(reader);
@@ -416,23 +416,23 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.SpatialMap ToSpatialMap(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SpatialMap ToSpatialMap(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSpatialMap(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.SpatialMap ToSpatialMap(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SpatialMap ToSpatialMap(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSpatialMap(data, deepCopy);
         }
         
-        public static void ToSpatialMapList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SpatialMap> collection) {
+        public static void ToSpatialMapList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SpatialMap> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
         /// <summary>
         /// Fills the caller's collection with SpatialMap items before the reader is disposed.
         /// </summary>
-        public static void ToSpatialMapList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SpatialMap> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSpatialMapList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SpatialMap> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -442,15 +442,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToSpatialMapList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SpatialMap> collection) {
+        public static void ToSpatialMapList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SpatialMap> collection) {
             ToSpatialMapList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
         /// <summary>
         /// Same create, read and dispose pattern, reading a Sphere3D.
         /// </summary>
-        public static BravaRex.Amr.Sphere3D ToSphere3D(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.Sphere3D ToSphere3D(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSphere3D(reader);
@@ -460,23 +460,23 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.Sphere3D ToSphere3D(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.Sphere3D ToSphere3D(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSphere3D(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.Sphere3D ToSphere3D(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.Sphere3D ToSphere3D(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSphere3D(data, deepCopy);
         }
         
-        public static void ToSphere3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.Sphere3D> collection) {
+        public static void ToSphere3DList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Sphere3D> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
         /// <summary>
         /// Fills the caller's collection with Sphere3D items before the reader is disposed.
         /// </summary>
-        public static void ToSphere3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.Sphere3D> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSphere3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Sphere3D> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -486,15 +486,15 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToSphere3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.Sphere3D> collection) {
+        public static void ToSphere3DList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Sphere3D> collection) {
             ToSphere3DList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
         /// <summary>
         /// Same create, read and dispose pattern, reading a SplittingParams.
         /// </summary>
-        public static BravaRex.Amr.SplittingParams ToSplittingParams(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.SplittingParams ToSplittingParams(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadSplittingParams(reader);
@@ -504,23 +504,23 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static BravaRex.Amr.SplittingParams ToSplittingParams(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SplittingParams ToSplittingParams(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToSplittingParams(ConverterExt.ToData(data), deepCopy);
         }
         
-        public static BravaRex.Amr.SplittingParams ToSplittingParams(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.SplittingParams ToSplittingParams(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return BravaRex.Amr.DataExt.ToSplittingParams(data, deepCopy);
         }
         
-        public static void ToSplittingParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SplittingParams> collection) {
+        public static void ToSplittingParamsList(global::Amr.Data data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SplittingParams> collection) {
             BravaRex.Amr.DataExt.Fill(collection, data, deepCopy);
         }
         
         /// <summary>
         /// Fills the caller's collection with SplittingParams items before the reader is disposed.
         /// </summary>
-        public static void ToSplittingParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SplittingParams> collection) {
-            BravaRex.BinaryReader reader = null;
+        public static void ToSplittingParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SplittingParams> collection) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -530,7 +530,7 @@ namespace BravaRex.Amr {
             }
         }
         
-        public static void ToSplittingParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Amr.SplittingParams> collection) {
+        public static void ToSplittingParamsList(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.SplittingParams> collection) {
             ToSplittingParamsList(ConverterExt.ToData(data), deepCopy, collection);
         }
         
@@ -573,7 +573,7 @@ namespace BravaRex.Amr {
         /// ToString(IntPtr, bool). It disposes the reader in the finally block after Fill returns.
         /// </summary>
         public static void ToStringList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<string> collection) {
-            BravaRex.BinaryReader reader = null;
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 BravaRex.Amr.BinaryReaderExt.Fill(collection, reader);
@@ -595,8 +595,8 @@ namespace BravaRex.Amr {
         /// Same create, read and dispose pattern as ToSegment3D(IntPtr, bool), reading one
         /// StringLabel.
         /// </summary>
-        public static BravaRex.Amr.StringLabel ToStringLabel(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
-            BravaRex.BinaryReader reader = null;
+        public static BravaRex.StringLabel ToStringLabel(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+            BravaRex.Amr.BinaryReader reader = null;
             reader = ToBinaryReader(data, deepCopy);
             try {
                 return BravaRex.Amr.BinaryReaderExt.ReadStringLabel(reader);
@@ -610,7 +610,7 @@ namespace BravaRex.Amr {
         /// ConverterExt.ToData converts the bytes, and the ToStringLabel overload that matches its
         /// result type receives them.
         /// </summary>
-        public static BravaRex.Amr.StringLabel ToStringLabel(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
+        public static BravaRex.StringLabel ToStringLabel(byte[] data, [MarshalAs(UnmanagedType.U1)] bool deepCopy) {
             return ToStringLabel(ConverterExt.ToData(data), deepCopy);
         }
     }

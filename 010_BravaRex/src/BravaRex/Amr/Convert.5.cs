@@ -16,7 +16,7 @@ namespace BravaRex.Amr
     /// suffix, for example "Image" and "ImageArray". When you add a type, keep that pairing and
     /// give each overload its own helper, as the existing ones do.
     /// </summary>
-    public class Convert
+    public partial class Convert
     {
         /// <summary>
         /// deepCopy is marshalled as a one-byte value (UnmanagedType.U1) and not as the default
