@@ -721,7 +721,7 @@ namespace BravaRexKit
 			var template = new Image();
 			CropImageToRectangle(image, new Rectangle2D(box.X, box.Y, 0f, Math.Max(1, box.Width), Math.Max(1, box.Height)), CropScaleMode.InputScale, InterpolationMethod.NearestNeighbour, 0f, new Pixel(), template);
 			Module1.SetObject(model.ToPointer(), new TemplateModel { Template = template });
-			float area;
+			int area;
 			RegionMassCenter(roi, out center, out area);
 			if (pyramid != null)
 			{
@@ -783,20 +783,20 @@ namespace BravaRexKit
 			return center;
 		}
 
-		private static int ModelSize(IntPtr model)
+		private static long ModelSize(IntPtr model)
 		{
 			var template = Module1.GetObject<TemplateModel>(model.ToPointer());
 			return template == null ? 0 : template.Template.Width * template.Template.Height * template.Template.Depth;
 		}
 
-		public static void GrayModelByteSize(GrayModel model, ref int outSize) { outSize = ModelSize(model.Handle); }
+		public static void GrayModelByteSize(GrayModel model, ref long outSize) { outSize = ModelSize(model.Handle); }
 
-		public static void GrayModel2ByteSize(GrayModel2 model, ref int outSize) { outSize = ModelSize(model.Handle); }
+		public static void GrayModel2ByteSize(GrayModel2 model, ref long outSize) { outSize = ModelSize(model.Handle); }
 
-		public static void EdgeModelByteSize(EdgeModel model, ref int outSize) { outSize = ModelSize(model.Handle); }
+		public static void EdgeModelByteSize(EdgeModel model, ref long outSize) { outSize = ModelSize(model.Handle); }
 
-		public static void EdgeModel2ByteSize(EdgeModel2 model, ref int outSize) { outSize = ModelSize(model.Handle); }
+		public static void EdgeModel2ByteSize(EdgeModel2 model, ref long outSize) { outSize = ModelSize(model.Handle); }
 
-		public static void EdgeModel_ElasticByteSize(EdgeModel_Elastic model, ref int outSize) { outSize = ModelSize(model.Handle); }
+		public static void EdgeModel_ElasticByteSize(EdgeModel_Elastic model, ref long outSize) { outSize = ModelSize(model.Handle); }
 	}
 }

@@ -83,13 +83,13 @@ namespace BravaRexKit
 			}
 		}
 
-		public static void SaveImageToArray(Image image, ImageFileFormat format, ByteBuffer outBuffer)
+		public static void SaveImageToArray(Image image, ImageFileFormat format, IList<byte> outBuffer)
 		{
 			var stream = new MemoryStream();
 			SaveImage(image, format, stream);
-			byte[] bytes = stream.ToArray();
-			fixed (byte* data = bytes)
-				outBuffer.Set((IntPtr)data, bytes.Length);
+			outBuffer.Clear();
+			foreach (byte b in stream.ToArray())
+				outBuffer.Add(b);
 		}
 
 		private static void SaveImage(Image image, ImageFileFormat format, Stream stream)
@@ -566,7 +566,7 @@ namespace BravaRexKit
 			outBox = new Box(left, top, right - left, bottom - top);
 		}
 
-		public static void RegionMassCenter(Region region, out Point2D outCenter, out float outArea)
+		public static void RegionMassCenter(Region region, out Point2D outCenter, out int outArea)
 		{
 			double sx = 0, sy = 0, area = 0;
 			foreach (var run in region.ToArray())
@@ -576,7 +576,7 @@ namespace BravaRexKit
 				sy += run.Length * (run.Y + 0.5);
 			}
 			outCenter = area > 0 ? new Point2D((float)(sx / area), (float)(sy / area)) : new Point2D();
-			outArea = (float)area;
+			outArea = (int)area;
 		}
 
 		public static void TestPointInRegion(Point2D point, Region region, out bool outIsContained)

@@ -100,6 +100,24 @@ public partial class Convert
 		return image;
 	}
 
+	/// <summary>
+	/// The forms without deepCopy copy deeply.
+	/// </summary>
+	public static Rectangle2D ToRectangle2D(global::Amr.Data data)
+	{
+		return ToRectangle2D(data, true);
+	}
+
+	public static global::Amr.Data ToAmr(Image value)
+	{
+		return ToAmr(value, true);
+	}
+
+	public static global::Amr.Data ToAmr(IList<Path> value)
+	{
+		return ToAmr(value, true);
+	}
+
 	private static void AddManyCodeSettingsFromBinaryList(byte[] data, bool deepCopy, IList<ManyCodeSettings> collection) { Module1.BytesToList(data, deepCopy, collection); }
 	private static void AddManyCodeSettingsFromBinaryList(global::Amr.Data data, bool deepCopy, IList<ManyCodeSettings> collection) { Module1.DataToList(data, deepCopy, collection); }
 	private static void AddManyCodeSettingsFromNativeBinaryList(BinaryReader reader, IList<ManyCodeSettings> collection) { Module1.ReadList(reader, collection); }
