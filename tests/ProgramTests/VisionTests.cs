@@ -79,6 +79,7 @@ namespace ProgramTests
                 string file = TempFile(".bin");
                 Serializer.Save(file, region);
                 Assert.Equal(region, Serializer.Load<Region>(file));
+                Assert.Throws<FileNotFoundException>(() => Serializer.Load<Region>(file + ".missing"));
             }
         }
     
