@@ -81,6 +81,28 @@ namespace BravaRex
 
         public static int MaxSize { get { return int.MaxValue / 8; } }
 
+        /// <summary>
+        /// Paths are equal when they hold the same points and are both closed or both open.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Equals(Path other)
+        {
+            AssertDisposed();
+            if (other == null || Closed != other.Closed || Size != other.Size)
+                return false;
+            for (int i = 0; i < Size; i++)
+            {
+                if (!this[i].Equals(other[i]))
+                    return false;
+            }
+            return true;
+        }
+
+        public override int GetHashCode()
+        {
+            return GetType().GetHashCode();
+        }
+
         private unsafe selriren.Path* Native { get { AssertDisposed(); return GetNativePtr(); } }
 
         public unsafe int Size { get { return Module1.VectorCount(Native, 8); } }
