@@ -36,6 +36,17 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Write<T>(BravaRex.Amr.BinaryWriter writer, T value)
 	{
+		if (typeof(T) == typeof(string))
+		{
+			Amr.BinaryIO.WriteString(writer, (string)(object)value);
+			return;
+		}
+		if (typeof(T) == typeof(System.Drawing.Size))
+		{
+			var size = (System.Drawing.Size)(object)value;
+			Write(writer, new BravaRex.Size(size.Width, size.Height));
+			return;
+		}
 		MethodInfo write = SerializerMethod("Write", typeof(T), false);
 		if (write == null)
 			throw new NotSupportedException(typeof(T).Name + " cannot be serialized.");
@@ -47,6 +58,13 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe T Read<T>(BravaRex.Amr.BinaryReader reader)
 	{
+		if (typeof(T) == typeof(string))
+			return (T)(object)Amr.BinaryIO.ReadString(reader);
+		if (typeof(T) == typeof(System.Drawing.Size))
+		{
+			var size = Read<BravaRex.Size>(reader);
+			return (T)(object)new System.Drawing.Size(size.Width, size.Height);
+		}
 		MethodInfo read = SerializerMethod("Read", typeof(T), true) ?? SerializerMethod("Read", typeof(T), false);
 		if (read == null)
 			throw new NotSupportedException(typeof(T).Name + " cannot be deserialized.");
@@ -90,15 +108,27 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The bytes read as data of the named Amr type; a type the Amr library does not know is kept
-	/// as a blob of the bytes.
+	/// The bytes read as data of the named Amr type; bytes that a type the Amr library knows does
+	/// not describe whole, or a type it does not know, are kept as a blob of the bytes.
 	/// </summary>
 	internal static Amr.Data BytesToData(byte[] bytes, bool deepCopy, string typeName)
 	{
-		if (typeName == null || !Amr.Type.Env.HasType(typeName))
-			return new Amr.Blob(bytes);
-		using (var reader = new BravaRex.Amr.BinaryReader(bytes, Mode(deepCopy)))
-			return Amr.Type.Env.GetType(typeName).ReadDataFromBinary(reader);
+		if (typeName != null && Amr.Type.Env.HasType(typeName))
+		{
+			using (var reader = new BravaRex.Amr.BinaryReader(bytes, Mode(deepCopy)))
+			{
+				try
+				{
+					Amr.Data data = Amr.Type.Env.GetType(typeName).ReadDataFromBinary(reader);
+					if (reader.Buffer.Length == 0)
+						return data;
+				}
+				catch (System.IO.EndOfStreamException)
+				{
+				}
+			}
+		}
+		return new Amr.Blob(bytes);
 	}
 
 	internal static byte[] DataToBytes(Amr.Data data, bool deepCopy)

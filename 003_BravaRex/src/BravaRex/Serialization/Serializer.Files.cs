@@ -736,5 +736,10 @@ namespace BravaRex.Serialization
         public static unsafe void Read(void* reader, ref Surface value) { value = NativeBinary.Read(reader, value); }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public static unsafe void Read(void* reader, Surface value) { NativeBinary.Read(reader, value); }
+    
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public static unsafe void Write(void* writer, BravaRex.Size value) { NativeBinary.Write(writer, value); }
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public static unsafe void Read(void* reader, ref BravaRex.Size value) { value = NativeBinary.Read(reader, value); }
     }
 }
