@@ -196,6 +196,14 @@ internal static unsafe class NativeBinary
 					Write(w, item, element);
 			}
 		}
+		else if (value is ShapeRegion)
+		{
+			var shape = (ShapeRegion)value;
+			int tag = *(int*)NativeOf(shape);
+			Write(w, shape.Rectangle, typeof(Rectangle2D));
+			w.Write(tag);
+			Write(w, shape.Region, typeof(Region));
+		}
 		else if (IsHandle(type))
 			WriteNative(w, NativeOf(value), NativeField(type).FieldType.GetElementType());
 		else
@@ -252,6 +260,17 @@ internal static unsafe class NativeBinary
 			foreach (var item in items)
 				list.Add(item);
 			return list;
+		}
+		if (type == typeof(ShapeRegion))
+		{
+			var shape = (ShapeRegion)(target ?? new ShapeRegion());
+			var frame = (Rectangle2D)Read(r, typeof(Rectangle2D), null);
+			var tag = (ShapeRegionType)r.ReadInt32();
+			using (var region = (Region)Read(r, typeof(Region), null))
+				shape.SetRegion(region);
+			shape.Tag = tag;
+			Module1.SetObject((byte*)NativeOf(shape) + 8, frame);
+			return shape;
 		}
 		if (IsHandle(type))
 		{

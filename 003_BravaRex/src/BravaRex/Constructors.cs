@@ -264,6 +264,8 @@ namespace BravaRex
     {
         public unsafe ShapeRegion() : base((selriren.ShapeRegion*)Module1.@new(64UL))
         {
+            m_region = new Region();
+            m_polygon = new Path();
         }
     }
 

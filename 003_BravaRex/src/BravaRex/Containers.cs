@@ -319,4 +319,56 @@ namespace BravaRex
             op_Assign(other);
         }
     }
+
+    /// <summary>
+    /// A region given by its kind: a pixel region, or a shape such as a rectangle kept in the
+    /// native object.
+    /// </summary>
+    public partial class ShapeRegion
+    {
+        public ShapeRegion(Region region) : this()
+        {
+            SetRegion(region);
+        }
+
+        public ShapeRegion(Rectangle2D rectangle) : this()
+        {
+            Rectangle = rectangle;
+        }
+
+        public Region Region { get { AssertDisposed(); return m_region; } }
+
+        public void SetRegion(Region region)
+        {
+            Tag = ShapeRegionType.Region;
+            m_region.Reset(region);
+        }
+
+        public unsafe Rectangle2D Rectangle
+        {
+            get
+            {
+                AssertDisposed();
+                object value = Module1.GetObject<object>((byte*)GetNativePtr() + 8);
+                return value is Rectangle2D ? (Rectangle2D)value : new Rectangle2D();
+            }
+            set
+            {
+                Tag = ShapeRegionType.Rectangle;
+                Module1.SetObject((byte*)GetNativePtr() + 8, value);
+            }
+        }
+    }
+
+    public partial class Region
+    {
+        /// <summary>
+        /// Makes this region a copy of another.
+        /// </summary>
+        public unsafe void Reset(Region other)
+        {
+            AssertDisposed();
+            Module1.adc(GetNativeRef(), other.GetNativeRef());
+        }
+    }
 }
