@@ -13,7 +13,7 @@ namespace GenicamKit.UI.Tools
     internal class GenicamTree : Form
     {
         private readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
-        private readonly Panel editorPanel = new Panel { Dock = DockStyle.Bottom, Height = 70, Padding = new Padding(4) };
+        private readonly Panel editorPanel = new Panel { Dock = DockStyle.Bottom, Height = 118, Padding = new Padding(4) };
         private readonly Label lbDescription = new Label { Dock = DockStyle.Top, Height = 20 };
         private readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
         private readonly Button btOk = new Button { DialogResult = DialogResult.OK };
@@ -24,7 +24,7 @@ namespace GenicamKit.UI.Tools
         public GenicamTree()
         {
             Text = Translator.Tr("GenICam settings");
-            ClientSize = new Size(480, 520);
+            ClientSize = new Size(440, 420);
             MinimizeBox = false;
             btOk.Text = Translator.Tr("Select");
             btClose.Text = Translator.Tr("Close");
@@ -87,7 +87,7 @@ namespace GenicamKit.UI.Tools
         private static string NodeText(Node node)
         {
             if (node is CategoryNode || node is CommandNode || !node.IsReadable())
-                return node.GetString();
+                return string.IsNullOrEmpty(node.DisplayName) ? node.Name : node.DisplayName;
             return string.Format("{0}: {1}", node.DisplayName, node.GetString());
         }
 
