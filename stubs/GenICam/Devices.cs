@@ -334,6 +334,7 @@ namespace GenicamLib
         /// <summary>Writes a device's description and current values into a zip file.</summary>
         public static void SaveDiagnostic(string path, SimDevice device)
         {
+            File.Delete(path);
             using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
             {
                 using (var writer = new StreamWriter(zip.CreateEntry("description.xml").Open()))
