@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using TallaRo;
 using Xunit;
 using ZENLEVIO.Common;
@@ -145,6 +146,77 @@ namespace ProgramTests
             Assert.Equal("", userFilters[0].Path32);
             Assert.Null(hmi);
             Assert.Equal(2, libraries["Files"].asList().Count);
+        }
+    
+        [Fact]
+        public void PathsTurnRelativeToAFolderAndBack()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "model");
+            string image = Path.Combine(Path.GetTempPath(), "images", "a b.png");
+            string relative = PathUtility.ToRelative(image, root);
+            Assert.Equal(Path.Combine("..", "images", "a b.png"), relative);
+            Assert.Equal(image, PathUtility.ToAbsolute(relative, root));
+        }
+    
+        [Fact]
+        public void TemplatesSplitIntoPartsAndFillTheirFields()
+        {
+            var templates = WelreVio.TemplateManager.LoadFromString("<!-- PART Row -->\n<td>{{Name}}</td><td>{{Score}}</td>\n<!-- PART End -->\n</table>");
+            Assert.Equal("<td>model</td><td>0.9</td>", templates.Render("Row", new { Name = "model", Score = 0.9 }));
+            Assert.Equal("</table>", templates["End"].Render());
+            Assert.Throws<Exception>(() => WelreVio.TemplateManager.LoadFromString("text before any part"));
+        }
+
+        [Fact]
+        public void NaturalSortPutsNumbersInNumericOrder()
+        {
+            var names = new System.Collections.Generic.List<string> { "img10", "img2", "img1" };
+            names.Sort(new WelreVio.NaturalSortComparer());
+            Assert.Equal(new[] { "img1", "img2", "img10" }, names);
+        }
+
+        [Fact]
+        public void ConsoleShowsLogEntriesUntilTheLogIsCleared()
+        {
+            using (var console = new ZENLEVIO.Controls.Console())
+            {
+                Log.Instance.WriteMessage(LogLevel.Warning, "disk almost full");
+                Assert.Contains("warning: disk almost full", console.GetLogText());
+                Log.Instance.Clear();
+                Assert.Equal("", console.GetLogText());
+            }
+        }
+    
+        [Fact]
+        public void MessageBoxAnswersWithTheButtonPressedAndHandsBackTheInput()
+        {
+            var parameters = new ZENLEVIO.Forms.MessageBoxParameters
+            {
+                Header = "Enter new threshold value", InputText = "0.5", Buttons = System.Windows.Forms.MessageBoxButtons.OKCancel
+            };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                var dialog = System.Windows.Forms.Application.OpenForms[System.Windows.Forms.Application.OpenForms.Count - 1];
+                var input = FindAll<System.Windows.Forms.TextBox>(dialog).First(t => t.Text == "0.5");
+                input.Text = "0.75";
+                ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
+            };
+            timer.Start();
+            Assert.Equal(System.Windows.Forms.DialogResult.OK, ZENLEVIO.Forms.MessageBox.ShowCustom(parameters));
+            Assert.Equal("0.75", parameters.InputText);
+        }
+
+        private static System.Collections.Generic.IEnumerable<T> FindAll<T>(System.Windows.Forms.Control control)
+        {
+            foreach (System.Windows.Forms.Control child in control.Controls)
+            {
+                if (child is T found)
+                    yield return found;
+                foreach (T inner in FindAll<T>(child))
+                    yield return inner;
+            }
         }
     }
 }
