@@ -18,7 +18,6 @@ namespace GenicamKit
     {
         public string Id;
         public string DisplayName;
-        public string Vendor;
         public string Model;
         public GenTLInterface ParentInterface;
     }
@@ -96,8 +95,6 @@ namespace GenicamKit
 
         public string GetLibraryPath() => Sim.Path;
 
-        public string GetTLType() => Sim.TLType;
-
         /// <summary>The IDs of the producer's interfaces; the stand-in's list is always current, so
         /// neither the update flag nor the timeout changes it.</summary>
         public string[] EnumInterfaces(bool updateList, int timeout) => Sim.Interfaces.Select(i => i.Id).ToArray();
@@ -130,7 +127,7 @@ namespace GenicamKit
 
         public string GetTLType() => Sim.TLType;
 
-        public GenTLDeviceInfo[] EnumDevices(bool updateList, int timeout) => Sim.Devices.Select(d => new GenTLDeviceInfo { Id = d.Id, DisplayName = d.DisplayName, Vendor = d.Vendor, Model = d.Model, ParentInterface = this }).ToArray();
+        public GenTLDeviceInfo[] EnumDevices(bool updateList, int timeout) => Sim.Devices.Select(d => new GenTLDeviceInfo { Id = d.Id, DisplayName = d.DisplayName, Model = d.Model, ParentInterface = this }).ToArray();
 
         public unsafe GenTLDevice OpenDevice(string id)
         {
