@@ -477,6 +477,11 @@ namespace DeepLearningService
                 file.Map["class:" + c.Key] = new ConfigValue { ConfigString = string.Join(" ", c.Value.Values.Select(v => v.ToString("R", System.Globalization.CultureInfo.InvariantCulture))) };
             foreach (var t in Thresholds)
                 file.Map["threshold:" + t.Key] = new ConfigValue { ConfigInt = t.Value };
+            file.Map["training_time_ms"] = new ConfigValue { ConfigInt = trainingTimeMs };
+            if (trainingEnd.HasValue)
+                file.Map["training_end"] = new ConfigValue { ConfigInt = trainingEnd.Value.Ticks };
+            if (lastIteration != null)
+                file.Map["last_iteration"] = new ConfigValue { ConfigString = lastIteration.ToByteString().ToBase64() };
             return file.ToByteArray();
         }
 
@@ -491,6 +496,11 @@ namespace DeepLearningService
                 stats[e.Key.Substring(6)] = new ClassStats { Values = e.Value.ConfigString.Split(' ').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray() };
             foreach (var e in file.Map.Where(e => e.Key.StartsWith("threshold:")))
                 Thresholds[e.Key.Substring(10)] = (int)e.Value.ConfigInt;
+            trainingTimeMs = file.Map.TryGetValue("training_time_ms", out var time) ? time.ConfigInt : 0;
+            if (file.Map.TryGetValue("training_end", out var end))
+                trainingEnd = new DateTime(end.ConfigInt, DateTimeKind.Utc);
+            if (file.Map.TryGetValue("last_iteration", out var last))
+                lastIteration = ProgressTrainIteration.Parser.ParseFrom(ByteString.FromBase64(last.ConfigString));
             return metadata;
         }
 

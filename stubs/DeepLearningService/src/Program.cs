@@ -95,7 +95,8 @@ namespace DeepLearningService
                     a.GetConfigSchema.ConfigSchema.Add(Model.Schema());
                     break;
                 case ClientMessage.ClientMessageOneofOneofCase.Configure:
-                    model.Config.Add(m.Configure.Config.Map);
+                    foreach (var entry in m.Configure.Config.Map)
+                        model.Config[entry.Key] = entry.Value;
                     a.Configure = new ResponseConfigure { Status = true };
                     break;
                 case ClientMessage.ClientMessageOneofOneofCase.GetConfig:
