@@ -306,7 +306,7 @@ namespace WelreVio
             return (labelable != null);
         }
            
-        public static ILabelablePort GetLabelSource(Port sourcePort)
+        public static ILabelablePort GetLabelSource(this Port sourcePort)
         {
             ILabelablePort labelable;
             if (TryGetLabelSource(sourcePort, out labelable))

@@ -166,7 +166,8 @@ namespace WelreVio.ProgramAnalysis
             var data = input.DefaultData;
             if (data == null || data.IsNil)
                 throw new InvalidOperationException($"Input {input.Name} has no value to split.");
-            var fieldType = input.DataType.ToAmrType().asStructType().GetFieldType(property);
+            var structType = input.DataType.ToAmrType().asStructType();
+            var fieldType = structType.GetFieldType(structType.IndexOf(property));
             return GetDataProperty(data, property, fieldType);
         }
 

@@ -65,7 +65,7 @@ namespace WelreVio.Program
             var port = data["Port"].asStruct();
             var type = new PinDataType(port["Type"].asString().Value);
             System.Enum.TryParse(data["Access"].asString().Value, true, out GlobalParameterAccess access);
-            return new GlobalParameterPort(module, port["Name"].asString().Value, type, type.IsValid ? Amr.Type.CreateDataFromRValue(type.ToAmrType(), port["Default"]) : null, access);
+            return new GlobalParameterPort(module, port["Name"].asString().Value, type, type.IsValid ? Amr.Type.CreateDataFromRValue(type.ToAmrType(), port["Default"].asStruct()) : null, access);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace WelreVio.Program
             var type = new PinDataType(port["Type"].asString().Value);
             System.Enum.TryParse(data["Access"].asString().Value, true, out GlobalParameterAccess access);
             var size = data.HasField("MaxQueueSize") ? data["MaxQueueSize"].asInt().Value : 0;
-            return new QueuePort(module, port["Name"].asString().Value, type, type.IsValid ? Amr.Type.CreateDataFromRValue(type.MakeArrayType().ToAmrType(), port["Default"]) : null, size, access);
+            return new QueuePort(module, port["Name"].asString().Value, type, type.IsValid ? Amr.Type.CreateDataFromRValue(type.MakeArrayType().ToAmrType(), port["Default"].asStruct()) : null, size, access);
         }
 
         public static QueuePort DeserializeFromClipboard(Struct data, ProgramModule module)

@@ -505,7 +505,7 @@ namespace WelreVio.Program
             name = data["Name"].asString().Value;
             type = new PinDataType(data["Type"].asString().Value);
             var rvalue = data["Default"];
-            value = rvalue.IsNil || !type.IsValid ? null : Amr.Type.CreateDataFromRValue(type.ToAmrType(), rvalue);
+            value = rvalue.IsNil || !type.IsValid ? null : Amr.Type.CreateDataFromRValue(type.ToAmrType(), rvalue.asStruct());
             externalValue = null;
         }
     }

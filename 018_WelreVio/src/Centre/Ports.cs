@@ -57,7 +57,21 @@ namespace WelreVio.Program
 
         public bool IsConnected => connections.Count > 0;
 
+        /// <summary>
+        /// The kind of section the port's block stands in; null for ports outside sections (global parameters, macrofilter ports).
+        /// </summary>
+        public MacrofilterVariantSectionType? ParentSectionType => ParentMacroSection?.SectionType;
+
         public virtual string GetDisplayableName() => Name;
+
+        /// <summary>
+        /// Removes all connections of the port.
+        /// </summary>
+        public void DisconnectAll()
+        {
+            foreach (var connection in connections.ToList())
+                connection.Remove();
+        }
 
         public virtual IProgramProblem GetProblemDescription() => new InvalidPortDescription(this);
 
@@ -199,6 +213,12 @@ namespace WelreVio.Program
             return true;
         }
 
+        public void DisconnectConnections(IEnumerable<Connection> toRemove)
+        {
+            foreach (var connection in toRemove.ToList())
+                connection.Remove();
+        }
+
         internal void NotifyConsumers(Action<InputPort> notify)
         {
             foreach (var input in Destinations.ToList())
@@ -245,6 +265,32 @@ namespace WelreVio.Program
         public ConnectionMode Mode => DestinationPort.ConnectionMode;
 
         public string FullLocationDescription => SourcePort.FullLocationDescription + " -> " + DestinationPort.FullLocationDescription;
+
+        public string ShortLocationDescription => SourcePort.ShortLocationDescription + " -> " + DestinationPort.ShortLocationDescription;
+
+        /// <summary>
+        /// The same connection in a deep copy of the program.
+        /// </summary>
+        public Connection FindSibling(ProgramModel clonedModel) =>
+            (DestinationPort.FindSibling(clonedModel) as InputPort)?.Connection;
+
+        /// <summary>
+        /// The start port that <paramref name="input"/> takes the value of <paramref name="variant"/> from: the fork without its
+        /// nillability in the variants that drop it.
+        /// </summary>
+        public static VariantStartPort FindOutputVariant(VariantStartPort variant, InputPort input) =>
+            variant.Parent.IsFork && input.ParentMacroVariant != null && input.ParentMacroVariant.CanDropForkNillability ? variant.Parent.PortWithDroppedNullability : variant;
+
+        /// <summary>
+        /// Removes the connection without recording it for undo (the caller records the whole change).
+        /// </summary>
+        public void InternalRemove()
+        {
+            if (!IsPartOfProgram) return;
+            IsPartOfProgram = false;
+            SourcePort.DetachConnection(this);
+            DestinationPort.DetachConnection(this);
+        }
 
         /// <summary>
         /// Connects the ports, replacing the input's former connection; records the change for undo.

@@ -93,6 +93,21 @@ namespace WelreVio.Program
 
         public QueuePort FindQueue(string name) => AllQueues.FirstOrDefault(q => q.Name == name);
 
+        public GlobalParameterPort FindGlobalParameter(string name) => AllGlobalParameters.FirstOrDefault(p => p.Name == name);
+
+        public bool IsMacroNameUnique(string name) => FindMacrofilter(name) == null;
+
+        /// <summary>
+        /// <paramref name="name"/> with the first number from 2 on that makes it unique ("Name2", "Name3", ...).
+        /// </summary>
+        public string GetNewUniqueMacroName(string name)
+        {
+            if (IsMacroNameUnique(name)) return name;
+            int counter = 2;
+            while (!IsMacroNameUnique(name + counter)) counter++;
+            return name + counter;
+        }
+
         public void AddModule(ProgramModule module)
         {
             if (modules.Contains(module)) return;

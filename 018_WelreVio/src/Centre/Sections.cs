@@ -326,14 +326,13 @@ namespace WelreVio.Program
             var data = type.NewData();
             switch (data)
             {
-                case Amr.Bool b: b.Value = bool.Parse(text); break;
-                case Amr.Int i: i.Value = int.Parse(text); break;
-                case Amr.Long l: l.Value = long.Parse(text); break;
-                case Amr.String s: s.Value = text; break;
-                case Amr.Enum e: e.Value = text; break;
+                case Amr.Bool b: b.Value = bool.Parse(text); return data;
+                case Amr.Int i: i.Value = int.Parse(text); return data;
+                case Amr.Long l: l.Value = long.Parse(text); return data;
+                case Amr.String s: s.Value = text; return data;
+                case Amr.Enum _: return new Amr.Enum(type, text);
                 default: throw new FormatException($"Value '{text}' is not a label of type {type.Name}.");
             }
-            return data;
         }
 
         public bool IsValidForType(PinDataType forkType) => isDefault || (IsNil ? forkType.IsNillable : TryGetAmrValue(forkType, out _, out _));

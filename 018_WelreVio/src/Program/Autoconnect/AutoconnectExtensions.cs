@@ -198,7 +198,7 @@ namespace WelreVio.Program.Autoconnect
                     {
                         // A non-unique candidate from an output that is not global and more than
                         // 10 steps away is too remote to guess.
-                        if (set.Candidates.Any(c => !c.IsUnique && (c.Output.ParentSectionType != SectionDescriptions.SectionNames.Global) && (c.Distance > 10)))
+                        if (set.Candidates.Any(c => !c.IsUnique && (c.Output.ParentSectionType != null) && (c.Distance > 10)))
                         {
                             return true;
                         }
