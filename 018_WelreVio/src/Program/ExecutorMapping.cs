@@ -26,7 +26,7 @@ namespace WelreVio.Program
             var noAcquires = (variant.Structure == VariantStructure.ErrorHandler);
 
             outputsIndex += 1; // register instance
-            if (variant.ParentMacro.Structure == MacrofilterStructure.Normal && !noAcquires)
+            if (variant.ParentMacro.Structure == MacroStructure.Task && !noAcquires)
             {
                 outputsIndex += 1; // acquire register instance
                 outputsIndex += 1; // processing register instance
@@ -40,7 +40,7 @@ namespace WelreVio.Program
         /// </summary>
         public static int GetAcquireRegisterIndex(MacrofilterVariant variant)
         {
-            if (variant.ParentMacro.Structure != MacrofilterStructure.Normal)
+            if (variant.ParentMacro.Structure != MacroStructure.Task)
                 return NoRegisterIndex; // we don't need that one
             if (variant.Structure == VariantStructure.ErrorHandler)
                 return NoRegisterIndex; // we don't need that one
@@ -53,7 +53,7 @@ namespace WelreVio.Program
         /// </summary>
         public static int GetProcessingRegisterIndex(MacrofilterVariant variant)
         {
-            if (variant.ParentMacro.Structure != MacrofilterStructure.Normal)
+            if (variant.ParentMacro.Structure != MacroStructure.Task)
                 return NoRegisterIndex; // we don't need that one
             if (variant.Structure == VariantStructure.ErrorHandler)
                 return NoRegisterIndex; // we don't need that one
@@ -90,7 +90,7 @@ namespace WelreVio.Program
             // Skips the initialization instances and the register step that follows them.
             int resultIndex = 1 + parentMacro.SectionInitialization.Instances.Count;
 
-            if (parentMacro.Structure == MacrofilterStructure.Normal)
+            if (parentMacro.Structure == MacroStructure.Task)
             {
                 // Non-acquisition sections in a Normal non-error-handler variant come after the
                 // acquire-register step; finalization also comes after the processing-register
@@ -163,7 +163,7 @@ namespace WelreVio.Program
                 currInstIndex -= acquireInstCount;
                 // The acquire-register step exists only under the same condition as in
                 // GetAcquireRegisterIndex; keep both rules in sync.
-                if (variant.ParentMacro.Structure == MacrofilterStructure.Normal && !noAcquires)
+                if (variant.ParentMacro.Structure == MacroStructure.Task && !noAcquires)
                     --currInstIndex; // register acquire instance
 
                 // processing instance index
@@ -175,7 +175,7 @@ namespace WelreVio.Program
                 var finalInstCount = variant.SectionFinalization.Instances.Count;
 
                 currInstIndex -= processInstCount;
-                if (variant.ParentMacro.Structure == MacrofilterStructure.Normal && !noAcquires)
+                if (variant.ParentMacro.Structure == MacroStructure.Task && !noAcquires)
                     --currInstIndex; // register procesing instance
 
                 // finalization instance index
