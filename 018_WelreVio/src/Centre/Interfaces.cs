@@ -45,7 +45,7 @@ namespace WelreVio.Program
     /// </summary>
     public interface ILabelablePort
     {
-        string DataSourceLabel { get; }
+        string DataSourceLabel { get; set; }
         bool HasLabel { get; }
     }
 
