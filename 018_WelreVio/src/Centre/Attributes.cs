@@ -131,16 +131,16 @@ namespace WelreVio.Program
             set => Set(AttributeType.LabelDataSource, value);
         }
 
-        public string Limit
+        public Attribute Limit
         {
-            get => Get(AttributeType.LimitedPort);
-            set => Set(AttributeType.LimitedPort, value);
+            get => this[AttributeType.LimitedPort];
+            set => this[AttributeType.LimitedPort] = value;
         }
 
-        public string ElementLimit
+        public Attribute ElementLimit
         {
-            get => Get(AttributeType.LimitedPortArrayElement);
-            set => Set(AttributeType.LimitedPortArrayElement, value);
+            get => this[AttributeType.LimitedPortArrayElement];
+            set => this[AttributeType.LimitedPortArrayElement] = value;
         }
 
         public string Channel

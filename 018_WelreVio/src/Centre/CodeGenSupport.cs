@@ -94,7 +94,7 @@ namespace WelreVio
         /// <summary>
         /// The number of one-character edits that turn one text into the other.
         /// </summary>
-        public static int LevenshteinDistance(string a, string b)
+        public static int LevenshteinDistance(this string a, string b)
         {
             a = a ?? string.Empty;
             b = b ?? string.Empty;

@@ -54,6 +54,7 @@ namespace WelreVio.Program
     /// </summary>
     public interface IPortAttributesContainer
     {
+        string Name { get; }
         string BackgroundImage { get; set; }
         string CoordinateSystem { get; set; }
         Attribute PluginConfig { get; set; }

@@ -68,6 +68,28 @@ namespace WelreVio.Program
 
         public string DataSourceLabel { get; set; }
 
+        public virtual string Tip => string.Empty;
+
+        public PinDataType Type => DataType;
+
+        /// <summary>
+        /// The port a property port is a field of; null for other ports.
+        /// </summary>
+        public virtual VariantableStartPort BasePort => null;
+
+        public MacrofilterStartPortProperty.StartPortSourceType BasePortType =>
+            (BasePort ?? this) is RegisterVariantableStartPort ? MacrofilterStartPortProperty.StartPortSourceType.Register : MacrofilterStartPortProperty.StartPortSourceType.Input;
+
+        /// <summary>
+        /// Gives the port another name, type, help and default value, and updates the macrofilter's instances.
+        /// </summary>
+        public virtual void SetProperties(string newName, PinDataType newType, string newTip, Data newDefaultData)
+        {
+            name = newName;
+            dataType = newType;
+            ParentMacro?.ParentProgram?.SyncToMacroModification(ParentMacro);
+        }
+
         protected abstract VariantStartPort CreatePort();
 
         public virtual IEnumerable<IProgramProblem> GetIssues(ProgramProblemLevelCollection levels) => Port.GetIssues(levels);
@@ -105,13 +127,13 @@ namespace WelreVio.Program
             this.defaultData = defaultData;
         }
 
-        public string Tip => tip;
+        public override string Tip => tip;
 
         public Data DefaultData => defaultData;
 
         public string ExternalValue { get; set; }
 
-        public PinDataType Type => DataType;
+        public new PinDataType Type => DataType;
 
         public PortPropertyName Property => PortPropertyName.Empty;
 
@@ -134,7 +156,7 @@ namespace WelreVio.Program
 
         public IRepoPort GetCounterpartInOtherRepoItem(IRepoItem repoItem) => repoItem.Inputs.FirstOrDefault(i => i.Name == Name);
 
-        public void SetProperties(string newName, PinDataType newType, string newTip, Data newDefaultData)
+        public override void SetProperties(string newName, PinDataType newType, string newTip, Data newDefaultData)
         {
             name = newName;
             dataType = newType;
@@ -182,15 +204,15 @@ namespace WelreVio.Program
         public MacrofilterStartPortProperty(VariantableStartPort basePort, PinDataType type, PortPropertyName property)
             : base(basePort.ParentMacro, basePort.Name + "." + property.ToString(), type)
         {
-            BasePort = basePort;
+            this.basePort = basePort;
             Property = property;
         }
 
-        public VariantableStartPort BasePort { get; }
+        private readonly VariantableStartPort basePort;
+
+        public override VariantableStartPort BasePort => basePort;
 
         public PortPropertyName Property { get; }
-
-        public StartPortSourceType BasePortType => BasePort is RegisterVariantableStartPort ? StartPortSourceType.Register : StartPortSourceType.Input;
 
         public override bool IsFork => false;
 
@@ -241,6 +263,8 @@ namespace WelreVio.Program
         public RegisterVariantableStartPort(MacrofilterRegister register) : base(register.ParentMacro, register.Name, register.DataType) { Register = register; }
 
         public MacrofilterRegister Register { get; }
+
+        public MacrofilterRegister Parent => Register;
 
         public override string Name => Register.Name;
 
@@ -388,6 +412,15 @@ namespace WelreVio.Program
                 attributes.Add(Attribute.MakeStruct(this is MacrofilterOutput ? AttributeType.OutputHelp : AttributeType.RegisterHelp, Name, tip));
         }
 
+        /// <summary>
+        /// The same port in a deep copy of the program.
+        /// </summary>
+        public VariantableEndPort FindSibling(ProgramModel clonedModel)
+        {
+            var macro = ParentMacro.FindSibling(clonedModel);
+            return (VariantableEndPort)macro.Outputs.FirstOrDefault(o => o.Name == Name) ?? macro.Registers.FirstOrDefault(r => r.Name == Name);
+        }
+
         public override string ToString() => FullLocationDescription;
     }
 
@@ -448,6 +481,8 @@ namespace WelreVio.Program
 
         public bool IsFork => ReferenceEquals(ParentMacro?.Fork, this);
 
+        public string DataSourceLabel { get => StartPort.DataSourceLabel; set => StartPort.DataSourceLabel = value; }
+
         /// <summary>
         /// The variants that set the register; the others keep its value.
         /// </summary>
@@ -471,7 +506,7 @@ namespace WelreVio.Program
 
         public IEnumerable<IProgramProblem> GetIssues(ProgramProblemLevelCollection levels, bool includeStartPort) => base.GetIssues(levels);
 
-        public MacrofilterRegister FindSibling(ProgramModel clonedModel) => ParentMacro.FindSibling(clonedModel).FindRegister(Name);
+        public new MacrofilterRegister FindSibling(ProgramModel clonedModel) => ParentMacro.FindSibling(clonedModel).FindRegister(Name);
 
         public MacrofilterRegister CloneDeep(Macrofilter parent) =>
             new MacrofilterRegister(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), DefaultSourceInput == null ? null : parent.FindInput(DefaultSourceInput.Name)) { ExternalValue = ExternalValue };
@@ -525,7 +560,7 @@ namespace WelreVio.Program
             Property = property;
         }
 
-        public VariantableEndPort BasePort { get; }
+        public new VariantableEndPort BasePort { get; }
 
         public PortPropertyName Property { get; }
 

@@ -140,12 +140,17 @@ namespace WelreVio.Program
         public PortPropertyName Property { get; }
         public PortDefaultHiddenState DefaultHiddenState => PortDefaultHiddenState.Visible;
         public bool IsValid => BaseRepo.IsValid && Type.IsValid;
-        public Data DefaultData => null;
+        public Data DefaultData { get; private set; }
         public bool IsMandatory => false;
         public bool IsExpandedByDefault => false;
         public bool AllowedSingleton { get; set; }
         public bool RequiresConditionalData => false;
         public AutoconnectHint AutoconnectHint => AutoconnectHint.None;
+
+        /// <summary>
+        /// The field's value taken from the base input's value.
+        /// </summary>
+        public void SetDefaultData(Data data) => DefaultData = data;
 
         public IRepoPort GetCounterpartInOtherRepoItem(IRepoItem repoItem)
         {

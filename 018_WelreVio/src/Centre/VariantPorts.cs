@@ -64,7 +64,11 @@ namespace WelreVio.Program
     {
         public MacrofilterVariantStartPortProperty(MacrofilterStartPortProperty property) : base(property) { }
 
-        public override PortPropertyName Property => ((MacrofilterStartPortProperty)Parent).Property;
+        public new MacrofilterStartPortProperty Parent => (MacrofilterStartPortProperty)base.Parent;
+
+        public VariantableStartPort BasePort => Parent.BasePort;
+
+        public override PortPropertyName Property => Parent.Property;
     }
 
     /// <summary>
