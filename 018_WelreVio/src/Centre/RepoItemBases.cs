@@ -27,7 +27,32 @@ namespace WelreVio.Program
 
         public virtual void UpdateStartingInstance(Macrofilter newStartingInstance) => StartingMacrofilter = newStartingInstance;
 
-        public virtual void ResetExecutionState() { }
+        public virtual void ResetExecutionState() => ExecutionResults = InstanceExecutionResult.Empty;
+
+        /// <summary>
+        /// What the engine reported for this item in its last run.
+        /// </summary>
+        public InstanceExecutionResult ExecutionResults { get; set; } = InstanceExecutionResult.Empty;
+
+        public bool Executed => ExecutionResults.Executed;
+
+        public FilterInstance GetCorrespondingFilterInstance() => FilterInstance;
+
+        /// <summary>
+        /// Stores the engine's result; true when it differs from the one stored.
+        /// </summary>
+        public bool SetExecutionStatus(InstanceExecutionResult result)
+        {
+            if (ExecutionResults.Equals(result)) return false;
+            ExecutionResults = result;
+            return true;
+        }
+
+        /// <summary>
+        /// The label of the variant of the parent macrofilter instance that holds this item; null for INITIALIZE items.
+        /// </summary>
+        public VariantLabel? ParentVariantLabel =>
+            ParentInstance?.Variants.Where(v => v.Value.Contains(this)).Select(v => (VariantLabel?)v.Key).FirstOrDefault();
     }
 
     /// <summary>
@@ -149,5 +174,72 @@ namespace WelreVio.Program
             module.GetProgram().AddExternal(queue);
             return queue;
         }
+    }
+}
+
+namespace WelreVio.Program
+{
+    /// <summary>
+    /// A macrofilter made for a while (e.g. while extracting instances into a new macrofilter, or for pasting), not added to the program.
+    /// </summary>
+    public class TempMacrofilter : Macrofilter
+    {
+        public TempMacrofilter(string name, ProgramModule module, MacroStructure structure, Repository.MacroAccess access)
+            : base(name, module, structure, access) { }
+    }
+
+    /// <summary>
+    /// What extracting instances into a new macrofilter would give: the macrofilter, which outputs feed its inputs, and the connection modes of its inputs.
+    /// </summary>
+    public class MacroExtractDescriptor
+    {
+        public MacroExtractDescriptor(TempMacrofilter macro, System.Collections.Generic.Dictionary<OutputPort, MacrofilterInput> inputMap,
+            ConnectionMode.ModeFlags inputMode, ConnectionMode.ModeFlags arrayInputMode)
+        {
+            Macro = macro;
+            InputMap = inputMap;
+            InputMode = inputMode;
+            ArrayInputMode = arrayInputMode;
+        }
+
+        public TempMacrofilter Macro { get; }
+        public System.Collections.Generic.Dictionary<OutputPort, MacrofilterInput> InputMap { get; }
+        public ConnectionMode.ModeFlags InputMode { get; }
+        public ConnectionMode.ModeFlags ArrayInputMode { get; }
+    }
+
+    /// <summary>
+    /// The fork of a variant step macrofilter to be made by an extraction: its port's name and type.
+    /// </summary>
+    public class VariantMacroExtractDescriptor
+    {
+        public VariantMacroExtractDescriptor(string forkName, PinDataType forkDataType)
+        {
+            ForkName = forkName;
+            ForkDataType = forkDataType;
+        }
+
+        public string ForkName { get; }
+        public PinDataType ForkDataType { get; }
+    }
+
+    /// <summary>
+    /// A port as one instance of its macrofilter sees it (e.g. a data preview of one call).
+    /// </summary>
+    public class InstancedPort
+    {
+        public InstancedPort(Port originalPort, MacrofilterInstance parentInstance)
+        {
+            OriginalPort = originalPort;
+            ParentInstance = parentInstance;
+        }
+
+        public Port OriginalPort { get; }
+
+        public MacrofilterInstance ParentInstance { get; }
+
+        public string FullLocationDescription => OriginalPort.FullLocationDescription + (ParentInstance == null ? string.Empty : " #" + ParentInstance.InstanceId);
+
+        public override string ToString() => FullLocationDescription;
     }
 }

@@ -1440,7 +1440,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			return;
 		}
 		Executor.ItemType itemType = Executor.GetItemType(ParentMacro.Name, variantId, itemIndex);
-		if (itemType != Executor.ItemType.FilterInstance && itemType != Executor.ItemType.Unknown)
+		if (itemType != Executor.ItemType.FILTER && itemType != Executor.ItemType.UNKNOWN)
 		{
 			throw new InvalidFilterInstanceException(this, "Invalid index of filter pointer in " + FullLocationDescription);
 		}
@@ -1527,9 +1527,9 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			if (macrofilterInstance != null)
 			{
 				StaticRepoItem filterStaticItem = macrofilterInstance.GetFilterStaticItem(this, createIfNotFound: false);
-				if (filterStaticItem != null && filterStaticItem.ExecutionResults.Status == ItemStatus.Executed)
+				if (filterStaticItem != null && filterStaticItem.ExecutionResults.Status == Executor.ItemStatus.ACTIVE)
 				{
-					filterStaticItem.ExecutionResults = new InstanceExecutionResult(ItemStatus.ExecutedDesynchronized);
+					filterStaticItem.ExecutionResults = new InstanceExecutionResult(Executor.ItemStatus.ACTIVE_DESYNCHRONIZED, filterStaticItem.ExecutionResults.ArrayExecutionCount, filterStaticItem.ExecutionResults.Passed);
 					return true;
 				}
 			}

@@ -33,7 +33,7 @@ namespace WelreVio.Program
         {
             // Only the Done status counts as executed. Every other status, including Neutral in
             // Empty, reports false.
-            get { return Status == ItemStatus.Done; }
+            get { return Status == ItemStatus.ACTIVE; }
         }
         public InstanceExecutionResult(ItemStatus status, int arrayExecutionCount, bool? passed)
         {
@@ -44,7 +44,7 @@ namespace WelreVio.Program
         /// <summary>
         /// Empty instance execution result.
         /// </summary>
-        public static readonly InstanceExecutionResult Empty = new InstanceExecutionResult(ItemStatus.Neutral, -1, null);
+        public static readonly InstanceExecutionResult Empty = new InstanceExecutionResult(ItemStatus.UNKNOWN_STATUS, -1, null);
         /// <summary>
         /// Constructs instance execution result from raw executor pointer.
         /// </summary>

@@ -4375,7 +4375,7 @@ namespace WelreVio.Program
             if (macroInstance.MacrofilterClass.Outputs.Count == 0)
                 return;
 
-            if (macroInstance.ExecutionResults.Status != Executor.ItemStatus.Stopped)
+            if (macroInstance.ExecutionResults.Status != Executor.ItemStatus.INACTIVE)
                 return;
 
             var variantLabel = macroInstance.ParentVariantLabel;
