@@ -112,6 +112,8 @@ namespace WelreVio.Program
         {
             var clone = new AttributeCollection(OwnerName);
             clone.attributes.AddRange(attributes.Select(a => a.Clone()));
+            clone.BackgroundImage = BackgroundImage;
+            clone.CoordinateSystem = CoordinateSystem;
             return clone;
         }
 
@@ -121,9 +123,20 @@ namespace WelreVio.Program
 
         public bool IsHidden
         {
-            get => Get(AttributeType.Hidden) == "true";
-            set => Set(AttributeType.Hidden, value ? "true" : null);
+            get => string.Equals(Get(AttributeType.HiddenPort), "TRUE", StringComparison.OrdinalIgnoreCase);
+            set => Set(AttributeType.HiddenPort, value ? "TRUE" : null);
         }
+
+        /// <summary>
+        /// Records the user's choice to show or hide the port, also when it is the default (it then survives later changes of the visibility level).
+        /// </summary>
+        public void SetExplicitHidden(bool hidden) => this[AttributeType.HiddenPort] = new Attribute(AttributeType.HiddenPort, OwnerName, hidden ? "TRUE" : "FALSE");
+
+        public bool HasValue(AttributeType type) => this[type] != null;
+
+        public string BackgroundImage { get; set; }
+
+        public string CoordinateSystem { get; set; }
 
         public string LabelDataSource
         {

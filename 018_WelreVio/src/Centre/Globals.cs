@@ -377,3 +377,65 @@ namespace WelreVio.Program
         public QueueAccessOutput_Timeout(QueueAccessRepoItem item) : base(item) { Type = item.Queue.DataType.MakeConditionalType(); }
     }
 }
+
+namespace WelreVio.Program
+{
+    /// <summary>
+    /// A value linked from a data file (.avdata): a global parameter whose value is the file's content.
+    /// </summary>
+    public class LinkParameterPort : GlobalParameterBase
+    {
+        private readonly PinDataType dataType;
+
+        public LinkParameterPort(ProgramModule parentModule, string path, PinDataType dataType) : base(parentModule)
+        {
+            Path = path;
+            this.dataType = dataType;
+        }
+
+        private LinkParameterPort(LinkParameterPort stencil, ProgramModule parentModule) : base(stencil, parentModule)
+        {
+            Path = stencil.Path;
+            dataType = stencil.dataType;
+        }
+
+        /// <summary>
+        /// The data file, as the program names it.
+        /// </summary>
+        public string Path { get; }
+
+        public override string Name => System.IO.Path.GetFileName(Path);
+
+        public override PinDataType DataType => dataType;
+
+        /// <summary>
+        /// The file's value; Nil where it cannot be read here.
+        /// </summary>
+        public override Data DefaultData
+        {
+            get
+            {
+                try
+                {
+                    return DataHelper.LoadFromFile(Path, dataType.ToAmrType());
+                }
+                catch (Exception)
+                {
+                    return new Amr.Null();
+                }
+            }
+        }
+
+        public override GlobalParameterAccess Access => GlobalParameterAccess.Public;
+
+        public override string TooltipTitle => Path;
+
+        public override string ItemType => "Data file";
+
+        public override string FullLocationDescription => Path;
+
+        internal void SetModule(ProgramModule module) => parentModule = module;
+
+        public override GlobalParameterBase CloneDeep(ProgramModule clonedParentModule) => new LinkParameterPort(this, clonedParentModule);
+    }
+}

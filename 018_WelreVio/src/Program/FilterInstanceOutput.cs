@@ -1334,7 +1334,7 @@ namespace WelreVio.Program
 
 		public bool ContainsIdentifier(string identifier)
 		{
-			return Attributes.Any(a => string.Equals(a.Type.Name, identifier, StringComparison.InvariantCultureIgnoreCase));
+			return Attributes.Any(a => string.Equals(a.Value, identifier, StringComparison.InvariantCultureIgnoreCase));
 		}
 
 		public void InitAttributes()
