@@ -10,6 +10,7 @@ using Xunit;
 
 namespace ProgramTests
 {
+    [Collection("Engine")]
     public class HmiTests
     {
         // A program as the engine hands it out: macrofilter Main, whose second item defines the
@@ -153,6 +154,20 @@ namespace ProgramTests
                 Assert.Contains("HMI state saved", lines[1]);
             }
             File.Delete(log);
+        }
+
+        [Fact]
+        public void AnalyzerReadsTheProgramLoadedInTheEngine()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(RuntimeTests).TypeHandle); // loads the engine
+            byte[] text = System.Text.Encoding.UTF8.GetBytes(Program + "worker Camera\n  Grab outFrame=frame\n");
+            lock (typeof(RuntimeTests))
+                Assert.True(ZENLEVIO.Common.Executor.SetProgramData(System.BitConverter.GetBytes(text.Length).Concat(text).ToArray()));
+            var analyzer = ProgramAnalyzer.FromExecutor();
+            Assert.Equal(new[] { "Camera" }, analyzer.GetWorkerMacrofilters());
+            analyzer.FindIdentifierSource("Camera", "frame", 0, out int item, out string port);
+            Assert.Equal((0, "outFrame"), (item, port));
+            Assert.Equal("WorkerStructure", analyzer.GetMacrofilter("Camera")["Structure"].asUnion().TypeName);
         }
 
         [Fact]

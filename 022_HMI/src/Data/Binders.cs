@@ -224,6 +224,16 @@ namespace HMI.Data
 		{
 			return items.Count == 0 ? null : items.Dequeue();
 		}
+
+		public int Count
+		{
+			get { return items.Count; }
+		}
+
+		public void Clear()
+		{
+			items.Clear();
+		}
 	}
 
 	/// <summary>
