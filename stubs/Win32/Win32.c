@@ -32,10 +32,14 @@ typedef void *(*fnClass)(void *, const char *, const char *);
 typedef void *(*fnInvoke)(void *, void *, void **, void **);
 
 static pthread_once_t monoOnce = PTHREAD_ONCE_INIT;
-static void *postMethod, *waitMethod, *rootDomain;
+static fn0 domainGet;
 static fn1 threadAttach;
 static fnInvoke invoke;
 static fn1 unbox;
+static pthread_mutex_t monoLock = PTHREAD_MUTEX_INITIALIZER;
+
+/* The methods are looked up per application domain: a test runner's domain has its own WinForms. */
+static struct { void *domain, *post, *wait; } methods[16];
 
 static void *monoMethod(const char *assembly, const char *ns, const char *cls, const char *name, int args)
 {
@@ -50,20 +54,37 @@ static void *monoMethod(const char *assembly, const char *ns, const char *cls, c
 
 static void monoInit(void)
 {
-	rootDomain = ((fn0)dlsym(RTLD_DEFAULT, "mono_get_root_domain"))();
+	domainGet = (fn0)dlsym(RTLD_DEFAULT, "mono_domain_get");
 	threadAttach = (fn1)dlsym(RTLD_DEFAULT, "mono_thread_attach");
 	invoke = (fnInvoke)dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
 	unbox = (fn1)dlsym(RTLD_DEFAULT, "mono_object_unbox");
-	postMethod = monoMethod("System.Windows.Forms", "System.Windows.Forms", "XplatUI", "PostMessage", 4);
-	waitMethod = monoMethod("mscorlib", "System.Threading", "WaitHandle", "Wait_internal", 4);
 }
 
-static int post(void *hwnd, int msg, void *wparam, void *lparam)
+/* Attaches the calling thread to the domain (a timer thread) and returns that domain's methods. */
+static int domainMethods(void *domain, void **post, void **wait)
 {
-	void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *result;
+	int i;
 	pthread_once(&monoOnce, monoInit);
-	if (!postMethod) return 0;
-	threadAttach(rootDomain);
+	if (!domainGet || !invoke) return 0;
+	if (!domain) domain = domainGet();
+	else if (domainGet() != domain) threadAttach(domain);
+	pthread_mutex_lock(&monoLock);
+	for (i = 0; i < 16 && methods[i].domain && methods[i].domain != domain; i++);
+	if (i < 16 && !methods[i].domain) {
+		methods[i].domain = domain;
+		methods[i].post = monoMethod("System.Windows.Forms", "System.Windows.Forms", "XplatUI", "PostMessage", 4);
+		methods[i].wait = monoMethod("mscorlib", "System.Threading", "WaitHandle", "Wait_internal", 4);
+	}
+	if (i < 16) { *post = methods[i].post; *wait = methods[i].wait; }
+	pthread_mutex_unlock(&monoLock);
+	return i < 16;
+}
+
+/* Puts the message into the WinForms queue of the window's thread. */
+static int post(void *domain, void *hwnd, int msg, void *wparam, void *lparam)
+{
+	void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *result, *postMethod, *waitMethod;
+	if (!domainMethods(domain, &postMethod, &waitMethod) || !postMethod) return 0;
 	result = invoke(postMethod, NULL, args, &exc);
 	return !exc && result && *(uint8_t *)unbox(result);
 }
@@ -102,10 +123,10 @@ EXPORT int RegisterWindowMessage(const void *name)
 }
 EXPORT int RegisterWindowMessageW(const void *name) { return RegisterWindowMessage(name); }
 
-EXPORT int PostMessage(void *hwnd, int msg, void *wparam, void *lparam) { return post(hwnd, msg, wparam, lparam); }
-EXPORT int PostMessageW(void *hwnd, int msg, void *wparam, void *lparam) { return post(hwnd, msg, wparam, lparam); }
+EXPORT int PostMessage(void *hwnd, int msg, void *wparam, void *lparam) { return post(NULL, hwnd, msg, wparam, lparam); }
+EXPORT int PostMessageW(void *hwnd, int msg, void *wparam, void *lparam) { return post(NULL, hwnd, msg, wparam, lparam); }
 
-typedef struct Timer { void *hwnd; uintptr_t id; unsigned ms; volatile int alive; pthread_t thread; struct Timer *next; } Timer;
+typedef struct Timer { void *domain, *hwnd; uintptr_t id; unsigned ms; volatile int alive; pthread_t thread; struct Timer *next; } Timer;
 static Timer *timers;
 
 static void *timerLoop(void *arg)
@@ -113,7 +134,7 @@ static void *timerLoop(void *arg)
 	Timer *t = arg;
 	while (t->alive) {
 		usleep(t->ms * 1000);
-		if (t->alive) post(t->hwnd, 0x0113 /* WM_TIMER */, (void *)t->id, NULL);
+		if (t->alive) post(t->domain, t->hwnd, 0x0113 /* WM_TIMER */, (void *)t->id, NULL);
 	}
 	free(t);
 	return NULL;
@@ -131,6 +152,8 @@ EXPORT uintptr_t SetTimer(void *hwnd, uintptr_t id, unsigned ms, void *func)
 		t->ms = ms ? ms : 1;
 	} else {
 		t = calloc(1, sizeof *t);
+		pthread_once(&monoOnce, monoInit);
+		t->domain = domainGet ? domainGet() : NULL;
 		t->hwnd = hwnd; t->id = id; t->ms = ms ? ms : 1; t->alive = 1;
 		t->next = timers; timers = t;
 		pthread_create(&t->thread, NULL, timerLoop, t);
@@ -299,8 +322,9 @@ EXPORT int FlushConsoleInputBuffer(void *handle)
 EXPORT unsigned WaitForMultipleObjects(unsigned count, void **handles, int waitAll, unsigned timeout)
 {
 	unsigned elapsed = 0;
+	void *postMethod = NULL, *waitMethod = NULL;
 	(void)waitAll;
-	pthread_once(&monoOnce, monoInit);
+	domainMethods(NULL, &postMethod, &waitMethod);
 	for (;;) {
 		for (unsigned i = 0; i < count; i++) {
 			if (handles[i] == STD_INPUT) {

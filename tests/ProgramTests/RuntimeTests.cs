@@ -24,11 +24,41 @@ namespace ProgramTests
         [System.Runtime.InteropServices.DllImport("libdl.so.2")]
         static extern IntPtr dlopen(string file, int mode);
 
-        // The test runner loads the assemblies from shadow copies, away from the engine library; loaded here by its
-        // path, it is found by its name.
+        // The test runner loads the assemblies from shadow copies, away from the native stand-ins; loaded here by
+        // their paths, they are found by their names.
         static RuntimeTests()
         {
             dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libExecutor.so"), 2);
+            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libWin32.so"), 2);
+        }
+
+        class NotifiedWindow : System.Windows.Forms.Form
+        {
+            public ThreadNotificationManager Manager;
+
+            protected override void WndProc(ref System.Windows.Forms.Message m)
+            {
+                if (Manager == null || !Manager.ProcessTargetWindowMessage(ref m))
+                    base.WndProc(ref m);
+            }
+        }
+
+        [Fact]
+        public void ANotificationSentFromTheProgramThreadRunsOnTheWindowThread()
+        {
+            using (var window = new NotifiedWindow())
+            {
+                int windowThread = Thread.CurrentThread.ManagedThreadId, ranOn = -1;
+                window.Manager = new ThreadNotificationManager(window.Handle, arg => ranOn = Thread.CurrentThread.ManagedThreadId);
+                var programThread = new Thread(() => window.Manager.SendNotification("update"));
+                programThread.Start();
+                for (int i = 0; i < 300 && programThread.IsAlive; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal(windowThread, ranOn);
+            }
         }
 
         [Fact]
