@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native program engine Executor.dll that 011 (ZENLEVIO.Common.ExecutorCore) and
- * 017 (TallaRo.MRI.Executor) call with DllImport. Built by Executor.proj into bin/libExecutor.so.
+ * 017 (TallaRo.MRI.Executor) call with DllImport. Built by Executor.csproj into bin/libExecutor.so.
  *
  * It runs no vision filters. A program is text (an .avcode file or the stream of SetProgram):
  *   macrofilter <Name>   starts a macrofilter run by an execution unit
@@ -10,7 +10,8 @@
  *   # or //              a comment
  * RunProcess steps a unit: the first block of an iteration, then one item a call, then the end of
  * the iteration (PROCESS_STEP with the breakpoint and end-of-iteration bits), and PROCESS_END once
- * the iterations are done. SetProgram/GetProgram streams are a 32-bit length and the UTF-8 text.
+ * the iterations are done (an event handling unit after one iteration). SetProgram/GetProgram
+ * streams are a 32-bit length and the UTF-8 text.
  * File lists (LoadProgramFiles) are the Amr "FileList" struct as the AmrLibrary stand-in writes it.
  * Three imports differ between 011 and 017 (ReleaseProgram, RemoveLibrary, LoadProgramFiles: bool
  * there, long here): they return a 64-bit 0 or 1, which both read alike.
@@ -35,7 +36,7 @@ enum { ITEM_FILTER = 4, ITEM_INACTIVE = 0, ITEM_ACTIVE = 2 };
 typedef struct { char name[128]; int delayMs; int fails; } Item;
 typedef struct { char name[128]; int worker; long iterations; Item *items; int count; } Macro;
 typedef struct {
-	int id, macro, item, stopped, finished, success, failed;
+	int id, macro, item, stopped, finished, success, failed, event;
 	long iteration;
 	double nativeMs, itemMs, runMs;
 	wchar16 wname[128], witem[128], wstack[512];
@@ -291,7 +292,13 @@ EXPORT int CreateExecutionUnit(const wchar16 *entry, int offline)
 	free(name);
 	return id;
 }
-EXPORT int CreateEventHandlingUnit(const wchar16 *handler) { return CreateExecutionUnit(handler, 0); }
+/* An event handling unit runs its macrofilter once for each event (each reset). */
+EXPORT int CreateEventHandlingUnit(const wchar16 *handler)
+{
+	int id = CreateExecutionUnit(handler, 0);
+	if (id >= 0) units[id].event = 1;
+	return id;
+}
 EXPORT int ResetExecutionUnit(int id) { Unit *u = findUnit(id); if (u) resetUnit(u); return u != NULL; }
 EXPORT int ReinitExecutionUnit(int id) { return ResetExecutionUnit(id); }
 EXPORT int StopExecutionUnit(int id) { Unit *u = findUnit(id); if (u) u->stopped = 1; return u != NULL; }
@@ -310,7 +317,7 @@ EXPORT int RunProcess(int id)
 		u->finished = 1;
 		status = PROCESS_END;
 	} else if (u->item < 0) {
-		if (m->iterations >= 0 && u->iteration >= m->iterations) {
+		if ((m->iterations >= 0 && u->iteration >= m->iterations) || (u->event && u->iteration >= 1)) {
 			u->finished = u->success = 1;
 			return PROCESS_END;
 		}

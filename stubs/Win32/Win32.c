@@ -1,7 +1,7 @@
 /*
  * Stand-in for the user32/kernel32 calls that Mono lacks and the runtime (021) makes: the console
  * of ShellConsole, the window message and timer of ThreadNotificationManager, and the system menu
- * of TallaRoExecutor. Built by Win32.proj into bin/libWin32.so; TallaRo.Runtime.exe.config maps
+ * of TallaRoExecutor. Built by Win32.csproj into bin/libWin32.so; TallaRo.Runtime.exe.config maps
  * user32.dll and kernel32.dll to it with <dllmap>.
  *
  * Messages and timers go into Mono's WinForms queue: the library calls
