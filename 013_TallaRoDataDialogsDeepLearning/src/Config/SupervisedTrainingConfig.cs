@@ -16,6 +16,7 @@ using System.Xml.Serialization;
 using Bitmap = BravaRex.Image;
 using Region = BravaRex.Region;
 using Path = System.IO.Path;
+using Histogram = BravaRex.Histogram;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -1735,6 +1735,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config {
         public virtual void UpdateAfterTraining() {
         }
 
+        /// <summary>
+        /// Side of the square window the network inspects at once; 0 where the tool has none.
+        /// </summary>
+        public virtual int ComputePatchSize() {
+            return 0;
+        }
+
         public virtual void UpdateHeatmapValues() {
         }
 

@@ -1,9 +1,6 @@
 using BravaRex;
 using Common;
 using Google.Protobuf;
-using Locomotive.CommunicationProtocol.DeepLearningCommunication;
-using Locomotive.CommunicationProtocol.DeepLearningCommunication.Enums;
-using Locomotive.CommunicationProtocol.DeepLearningCommunication.V5;
 using NetMQ;
 using NetMQ.Sockets;
 using Newtonsoft.Json;
