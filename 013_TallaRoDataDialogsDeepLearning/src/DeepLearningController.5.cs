@@ -10,10 +10,7 @@ using System.Xml;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
-using TallaRo.Data.Dialogs.DeepLearning.Config.Helpers;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
-using TallaRo.Data.Dialogs.DeepLearning.Controls.ObjectLocalizationHelpers;
-using TallaRo.Data.Dialogs.DeepLearning.Helpers;
 using TallaRo.Data.Dialogs.DeepLearning.Windows;
 using ZENLEVIO.Forms;
 

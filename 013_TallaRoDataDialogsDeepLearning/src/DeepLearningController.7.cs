@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using TallaRo.Data.Dialogs.DeepLearning.Views;
 using WelreVio;
 using BravaRex;
 using ZENLEVIO.Forms;

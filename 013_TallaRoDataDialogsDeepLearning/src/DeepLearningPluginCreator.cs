@@ -1,5 +1,4 @@
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
-using TallaRo.Data.Dialogs.DeepLearning.Service;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using TallaRo.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
-using TallaRo.Data.Dialogs.DeepLearning.Parsers;
 using TallaRo.Data.Dialogs.Tools;
 using BravaRex;
 using Label=System.Windows.Forms.Label;

@@ -12,7 +12,6 @@ using BravaRexKit;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Classification;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using Common;

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using BravaRex;
 using BravaRexKit;
-using TallaRo.Data.Dialogs.ClassificationDialog;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -1,7 +1,6 @@
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
-using TallaRo.Data.Dialogs.DeepLearning.Models;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using BravaRex;
 using BravaRexKit;

@@ -1,7 +1,5 @@
 using System;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
-using TallaRo.Data.Dialogs.DeepLearning.LabelingService;
-using TallaRo.Data.Dialogs.DeepLearning.LabelingService.Zillin;
 using Newtonsoft.Json;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

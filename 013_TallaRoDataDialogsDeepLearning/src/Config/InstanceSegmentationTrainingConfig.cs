@@ -1,8 +1,6 @@
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using TallaRo.Data.Dialogs.DeepLearning.Helpers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Properties;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using TallaRo.Data.Dialogs.DeepLearning.State;
-using TallaRo.Data.Dialogs.Evaluate;
 using BravaRex;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

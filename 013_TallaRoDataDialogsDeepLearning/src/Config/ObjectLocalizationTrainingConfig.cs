@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using BravaRex;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using BravaRexKit;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using Image = System.Drawing.Image;

@@ -1,7 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
-using TallaRo.Data.Dialogs.DeepLearning.Models;
-using TallaRo.Data.Dialogs.DeepLearning.Windows.Helpers;
 using BravaRex;
 using BravaRexKit;
 using Google.Protobuf;

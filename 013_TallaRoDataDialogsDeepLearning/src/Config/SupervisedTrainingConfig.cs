@@ -1,6 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config.Supervised;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using BravaRex;
 using BravaRexKit;

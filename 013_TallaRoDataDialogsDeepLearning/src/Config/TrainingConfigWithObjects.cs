@@ -4,9 +4,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using BravaRex.DTO;
-using BravaRex.TS.CODE;
-using BravaRex.TS.DATASTORE;
 using ZENLEVIO.Forms;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

@@ -14,7 +14,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config.Common
 
         public RoiShape Roi { get; set; }
 
-        public CommonConcepts.TypeOfSet? TypeOfSet { get; set; }
+        public TypeOfSet? TypeOfSet { get; set; }
 
         public string ZillinDataSetName { get; set; }
 

@@ -1,5 +1,4 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
-using TallaRo.Data.Dialogs.DeepLearning.Job.PointLocalization;
 using TallaRo.GridSearch;
 using BravaRex.Amr;
 using ZENLEVIO.Controls;

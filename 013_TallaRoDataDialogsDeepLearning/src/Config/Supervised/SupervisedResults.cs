@@ -1,10 +1,8 @@
 using TallaRo.Controls;
-using TallaRo.Data.Dialogs.DeepLearning.Job;
 using BravaRex.Amr;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using static TallaRo.Data.Dialogs.DeepLearning.Config.Common.CommonConcepts;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config.Supervised
 {

@@ -2,7 +2,6 @@ using BravaRex;
 using BravaRexKit;
 using Locomotive.CommunicationProtocol;
 using Locomotive.CommunicationProtocol.Extensions;
-using Locomotive.CommunicationProtocol.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
