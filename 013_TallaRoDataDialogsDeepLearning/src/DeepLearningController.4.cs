@@ -14,7 +14,6 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
     using ServerStatus = TallaRo.Data.Dialogs.DeepLearning.ServerStatus;
     using IElement = IElement;
-    using Point = BravaRex.Point;
 
     public partial class DeepLearningController : IDisposable
     {
