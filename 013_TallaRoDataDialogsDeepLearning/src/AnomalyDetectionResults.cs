@@ -3,6 +3,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using System.Drawing;
 using System.Windows.Forms;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

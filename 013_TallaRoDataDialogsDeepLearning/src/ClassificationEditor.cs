@@ -8,6 +8,7 @@ using WelreVio.Data;
 using BravaRex;
 using ClassificationStatistics = TallaRo.Data.Dialogs.DeepLearning.Config.ClassificationGeneralStatistics;
 using TallaRo.Controls;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

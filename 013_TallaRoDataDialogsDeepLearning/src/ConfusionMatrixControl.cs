@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using TallaRo.Controls;
 using ZENLEVIO.Controls;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

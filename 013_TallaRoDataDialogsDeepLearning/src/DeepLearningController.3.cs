@@ -19,6 +19,7 @@ using NetMQ;
 using Newtonsoft.Json;
 using BravaRex;
 using ZENLEVIO.Common;
+using Path = System.IO.Path;
 
 
 namespace TallaRo.Data.Dialogs.DeepLearning

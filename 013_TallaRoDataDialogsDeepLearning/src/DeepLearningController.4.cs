@@ -1,3 +1,4 @@
+using ZENLEVIO.Common;
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
     using System;
@@ -14,6 +15,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
     using ServerStatus = TallaRo.Data.Dialogs.DeepLearning.ServerStatus;
     using IElement = IElement;
+    using Path = System.IO.Path;
 
     public partial class DeepLearningController : IDisposable
     {

@@ -14,6 +14,7 @@ using System.Threading;
 using TallaRo.Data.Dialogs.DeepLearning.Windows;
 using Region = BravaRex.Region;
 using Size = System.Drawing.Size;
+using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

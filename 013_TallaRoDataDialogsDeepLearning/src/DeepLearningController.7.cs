@@ -13,6 +13,7 @@ using BravaRex;
 using ZENLEVIO.Forms;
 using Path = System.IO.Path;
 using Region = BravaRex.Region;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -22,6 +22,7 @@ using Directory = System.IO.Directory;
 using File = System.IO.File;
 using Path = System.IO.Path;
 using Task = System.Threading.Tasks.Task;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -14,6 +14,7 @@ using ContextMenuStrip = WelreVio.Controls.ContextMenuStrip;
 using LinkLabel = WelreVio.Controls.LinkLabel;
 using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
 using Cursors = TallaRo.Studio.Cursors;
+using ZENLEVIO.Common;
 #endregion
 
 namespace TallaRo.Data.Dialogs.DeepLearning

@@ -13,6 +13,7 @@ using Image = BravaRex.Image;
 using ImageFormat = BravaRex.ImageFormat;
 using Region = BravaRex.Region;
 using Size = System.Drawing.Size;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -17,6 +17,7 @@ using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
 using SolidBrush = System.Drawing.SolidBrush;
 using SystemColors = System.Drawing.SystemColors;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -12,6 +12,7 @@ using TallaRo.Data.Dialogs.ShapesEditor.Tools;
 using BravaRex;
 using BravaRexKit;
 using System.Globalization;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -3,6 +3,7 @@ using BravaRex;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

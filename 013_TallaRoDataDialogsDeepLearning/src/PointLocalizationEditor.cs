@@ -12,6 +12,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using TallaRo.Data.Dialogs.Tools;
 using BravaRex;
+using ZENLEVIO.Common;
 using Label=System.Windows.Forms.Label;
 
 namespace TallaRo.Data.Dialogs.DeepLearning

@@ -1,3 +1,4 @@
+using ZENLEVIO.Common;
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
 	using System.Drawing;

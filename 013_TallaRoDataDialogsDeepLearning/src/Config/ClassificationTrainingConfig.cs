@@ -22,6 +22,7 @@ using static TallaRo.Data.Dialogs.DeepLearning.PropertyFacade;
 using static TallaRo.Data.Dialogs.DeepLearning.Config.TrainingElement;
 using Path = System.IO.Path;
 using Region = BravaRex.Region;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

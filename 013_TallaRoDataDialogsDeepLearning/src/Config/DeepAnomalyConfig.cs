@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using ZENLEVIO.Common;
 using static TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised.Unsupervised2Flavor2;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config

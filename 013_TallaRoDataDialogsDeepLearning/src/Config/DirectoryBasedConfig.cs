@@ -19,6 +19,8 @@ using System.Web.UI;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ZENLEVIO.Forms;
+using ZENLEVIO.Common;
+using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

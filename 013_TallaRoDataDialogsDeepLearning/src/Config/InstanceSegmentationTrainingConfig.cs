@@ -15,6 +15,7 @@ using System.Web;
 using System.Xml;
 using System.Xml.Serialization;
 using Path = System.IO.Path;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

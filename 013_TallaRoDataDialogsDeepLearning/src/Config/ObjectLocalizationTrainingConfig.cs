@@ -15,6 +15,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using Image = System.Drawing.Image;
 using Region = BravaRex.Region;
 using Path = System.IO.Path;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

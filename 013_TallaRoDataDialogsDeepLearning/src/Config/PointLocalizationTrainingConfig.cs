@@ -19,6 +19,8 @@ using SelrirenImage = BravaRex.Image;
 using Image = System.Drawing.Image;
 using Region = BravaRex.Region;
 using SELRIREN = BravaRexKit.SELRIREN;
+using ZENLEVIO.Common;
+using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

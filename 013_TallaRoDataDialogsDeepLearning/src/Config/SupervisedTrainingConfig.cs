@@ -16,6 +16,7 @@ using Bitmap = BravaRex.Image;
 using Region = BravaRex.Region;
 using Path = System.IO.Path;
 using Histogram = BravaRex.Histogram;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Controls;
+using ZENLEVIO.Common;
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {
     /// <summary>

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using TallaRo.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Properties;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using ZENLEVIO.Common;
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {
     /// <summary>

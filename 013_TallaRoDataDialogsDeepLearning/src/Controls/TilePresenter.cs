@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using TallaRo.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Properties;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {

@@ -2,6 +2,7 @@ using TallaRo.Controls;
 using System;
 using System.Windows.Forms;
 using BravaRex;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Windows {
 	public class AutoMarkThresholdSelector : Form {

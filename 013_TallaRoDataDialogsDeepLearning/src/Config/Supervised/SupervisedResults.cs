@@ -3,6 +3,7 @@ using BravaRex.Amr;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config.Supervised
 {

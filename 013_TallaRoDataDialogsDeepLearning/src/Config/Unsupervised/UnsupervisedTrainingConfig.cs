@@ -10,6 +10,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised
 {
