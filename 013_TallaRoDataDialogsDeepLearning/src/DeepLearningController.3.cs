@@ -20,6 +20,7 @@ using Newtonsoft.Json;
 using BravaRex;
 using ZENLEVIO.Common;
 using Path = System.IO.Path;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 
 namespace TallaRo.Data.Dialogs.DeepLearning

@@ -10,12 +10,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     using TallaRo.Data.Dialogs.DeepLearning.Config;
     using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
     using BravaRex;
-    using ColorHelper = TallaRo.Data.Dialogs.DeepLearning.ColorHelper;
     using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
     using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
-    using ServerStatus = TallaRo.Data.Dialogs.DeepLearning.ServerStatus;
     using IElement = IElement;
     using Path = System.IO.Path;
+    using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
     public partial class DeepLearningController : IDisposable
     {

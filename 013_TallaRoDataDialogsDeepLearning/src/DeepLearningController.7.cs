@@ -14,6 +14,7 @@ using ZENLEVIO.Forms;
 using Path = System.IO.Path;
 using Region = BravaRex.Region;
 using ZENLEVIO.Common;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -27,6 +27,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Windows;
 using ZENLEVIO.Common;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 #endregion Using directives
 

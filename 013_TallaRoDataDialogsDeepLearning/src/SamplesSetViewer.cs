@@ -94,7 +94,7 @@ public class ActualNameFilter : AdditionalFilter
     /// </summary>
     public ActualNameFilter()
     {
-        Name = Common.Translator.Tr("Actual class");
+        Name = Translator.Tr("Actual class");
         Type = FilterType.Choice;
     }
 
@@ -145,11 +145,11 @@ public class PredictedNameFilter : AdditionalFilter
     public PredictedNameFilter()
     {
         Type = FilterType.Choice;
-        Name = Common.Translator.Tr("Predicted class");
+        Name = Translator.Tr("Predicted class");
 
         // Translated once here so the comparison in Filter uses the same text the options list
         // shows.
-        notClassifiedLabel = Common.Translator.Tr("Not classified");
+        notClassifiedLabel = Translator.Tr("Not classified");
     }
 
     /// <summary>
@@ -210,7 +210,7 @@ public class ActualFeaturesFilter : AdditionalFilter
     /// </summary>
     public ActualFeaturesFilter()
     {
-        Name = Common.Translator.Tr("Actual features");
+        Name = Translator.Tr("Actual features");
         Type = FilterType.Choice;
     }
 
@@ -273,14 +273,14 @@ public class PredictedFeaturesFilter : AdditionalFilter
     /// <param name="config">The configuration.</param>
     public PredictedFeaturesFilter(TrainingConfig config)
     {
-        Name = Common.Translator.Tr("Predicted features");
+        Name = Translator.Tr("Predicted features");
         Type = FilterType.Choice;
 
         // The cast throws when the configuration is not supervised, so this filter fits only
         // supervised training.
         this.config = (SupervisedTrainingConfig)config;
 
-        missingResultsLabel = Common.Translator.Tr("No results");
+        missingResultsLabel = Translator.Tr("No results");
     }
 
     /// <summary>
