@@ -586,7 +586,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
       {
         element.LoadThumbnail();
         model.UpdateThumbnail(element);
-        view.ThumbnailUpdated();
+        view.ThumbnailUpdated(false);
 
         if (SelectionManager.CurrentElement == element)
         {

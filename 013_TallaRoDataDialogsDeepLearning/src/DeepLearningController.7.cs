@@ -15,6 +15,7 @@ using Path = System.IO.Path;
 using Region = BravaRex.Region;
 using ZENLEVIO.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
+using IOException = System.IO.IOException;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

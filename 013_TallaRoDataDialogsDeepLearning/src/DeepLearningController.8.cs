@@ -230,7 +230,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 CancellationTokenSource cts = new CancellationTokenSource();
                 bool success = false;
                 using (var progress = view.CreateProgressBarWindow(Translator.Tr("Deep Learning Editor"),
-                    Translator.Tr("Saving report"), Translator.Tr("Canceling") + "...", nonCancelable: false))
+                    Translator.Tr("Saving report"), Translator.Tr("Canceling") + "...", false))
                 {
                     // Handle CancelEvent
                     progress.TryCancel += (s, args) =>

@@ -23,6 +23,7 @@ using static TallaRo.Data.Dialogs.DeepLearning.Config.TrainingElement;
 using Path = System.IO.Path;
 using Region = BravaRex.Region;
 using ZENLEVIO.Common;
+using Rectangle2D = BravaRex.Rectangle2D;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -21,6 +21,7 @@ using Region = BravaRex.Region;
 using SELRIREN = BravaRexKit.SELRIREN;
 using ZENLEVIO.Common;
 using Path = System.IO.Path;
+using Point2D = BravaRex.Point2D;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

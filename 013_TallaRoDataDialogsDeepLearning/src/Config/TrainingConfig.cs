@@ -34,6 +34,7 @@ using Region = BravaRex.Region;
 using Size = System.Drawing.Size;
 using Path = System.IO.Path;
 using Rectangle2D = BravaRex.Rectangle2D;
+using IOException = System.IO.IOException;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config {
     [XmlRoot("Configuration")]

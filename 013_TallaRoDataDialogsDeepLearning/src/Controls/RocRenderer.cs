@@ -12,7 +12,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
         public enum ROCControlState
         {
             Enabled,
-            Disabled
+            Disabled,
+            Normal = Enabled
         }
 
         private struct Context

@@ -34,6 +34,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         public int HeatmapThreshold { get; set; } = 128;
 
         /// <summary>
+        /// Heatmap values shown from the lowest to the highest colour.
+        /// </summary>
+        public int HeatmapMinValue { get; set; } = 64;
+
+        public int HeatmapMaxValue { get; set; } = 192;
+
+        /// <summary>
         /// Threshold and spread of the heatmap values that the training found, when it gives them.
         /// </summary>
         public float? HeatmapTrainingThreshold { get; set; }

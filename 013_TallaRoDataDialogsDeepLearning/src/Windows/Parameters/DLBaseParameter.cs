@@ -215,7 +215,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters
             List<string> reasons = null;
             // Checks the attribute rules, such as IsGreaterOrEqual and InRange, on this type's
             // writable properties.
-            if (!IsPropertyValid(type, prop.Name, value, ref reasons))
+            if (!IsPropertyValid(type, prop.Name, value, out reasons))
             {
               foreach (var item in reasons)
               {
