@@ -206,13 +206,23 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         }
 
         /// <summary>
-        /// Reads the image and keeps it scaled to the model's thumbnail size.
+        /// Takes the stored thumbnail of the image, or reads the image and scales it to the model's
+        /// thumbnail size.
         /// </summary>
         public void LoadThumbnail()
         {
             if (!Valid)
                 return;
             var size = Parent?.ThumbnailSize ?? new Size(140, 120);
+            var stored = Parent?.ThumbsManager?.GetThumbnail(FullPath);
+            if (stored != null)
+            {
+                var previous = ThumbnailImageBase;
+                ThumbnailImageBase = stored;
+                previous?.Dispose();
+                return;
+            }
+
             using (var stream = new MemoryStream(File.ReadAllBytes(FullPath)))
             using (var image = System.Drawing.Image.FromStream(stream))
             {
