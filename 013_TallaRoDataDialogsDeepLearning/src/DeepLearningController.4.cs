@@ -15,6 +15,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     using IElement = IElement;
     using Path = System.IO.Path;
     using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
+    using ThumbnailManager;
 
     public partial class DeepLearningController : IDisposable
     {
