@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using BravaRex;
+using TallaRo.Data.Dialogs.DeepLearning;
+using TallaRo.Data.Dialogs.DeepLearning.Config;
+using Xunit;
+
+namespace ProgramTests
+{
+    public class DeepLearningEditorTests
+    {
+        public class ModeHolder
+        {
+            public TrainingMode Mode;
+        }
+
+        class Element : IElement
+        {
+            public int Id;
+        }
+
+        class Provider : IElementsProvider
+        {
+            public List<IElement> Elements = new List<IElement>();
+            public List<IElement> GetElements() => Elements;
+        }
+
+        [Fact]
+        public void LauncherModeNamesAreTheEditorsModesAndConfigsKeepTheEditorsNames()
+        {
+            Assert.Equal(TrainingMode.Supervised, TrainingMode.ObjectDetection);
+            Assert.Equal(TrainingMode.PointLocalization, TrainingMode.OCR);
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(ModeHolder)).Serialize(writer, new ModeHolder { Mode = TrainingMode.ObjectDetection });
+            Assert.Contains("<Mode>Supervised</Mode>", writer.ToString());
+        }
+
+        [Fact]
+        public void RecentModelPathsPutTheNewestFirstOnceAndKeepTen()
+        {
+            var settings = new DLSettings();
+            for (int i = 0; i < 12; i++)
+                settings.AddRecentModelPath("/models/m" + i, TrainingMode.Classification);
+            settings.AddRecentModelPath("/MODELS/m5", TrainingMode.Classification);
+            Assert.Equal(10, settings.RecentModelPaths.Count);
+            Assert.Equal("/MODELS/m5", settings.RecentModelPaths[0].Path);
+            Assert.Single(settings.RecentModelPaths, p => p.Path.ToLowerInvariant() == "/models/m5");
+        }
+
+        [Fact]
+        public void FilterKeepsTheSelectedElementsThatPassAndMovesTheCurrentOne()
+        {
+            var provider = new Provider();
+            provider.Elements.AddRange(Enumerable.Range(0, 4).Select(i => new Element { Id = i }));
+            var manager = new SelectionManager(provider);
+            IElement changedTo = null;
+            manager.CurrentElementChanged += e => changedTo = e;
+
+            manager.SelectMultipleElements(new[] { provider.Elements[1], provider.Elements[2] });
+            manager.SetFilter(e => ((Element)e).Id % 2 == 0);
+
+            Assert.Equal(new[] { provider.Elements[2] }, manager.SelectedElements);
+            Assert.Same(provider.Elements[2], changedTo);
+            manager.SelectElementAt(5);
+            Assert.Equal(1, manager.CurrentElementIndex);
+        }
+
+        [Fact]
+        public void ConfusionTableOfTheStatisticsRoundTripsThroughItsText()
+        {
+            var table = new ConfusionTable { TruePositive = 7, FalsePositive = 2, TrueNegative = 9, FalseNegative = 1 };
+            var text = new ConfusionTableTextSerializer(table).Text;
+            var read = new ConfusionTableTextSerializer { Text = text }.Value;
+            Assert.Equal(new long[] { 7, 2, 9, 1 }, new[] { read.TruePositive, read.FalsePositive, read.TrueNegative, read.FalseNegative });
+            Assert.Null(new ConfusionTableTextSerializer { Text = "" }.Value);
+        }
+    }
+}
