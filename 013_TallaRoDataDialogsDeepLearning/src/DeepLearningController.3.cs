@@ -9,9 +9,6 @@ using System.Windows.Forms;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
-using TallaRo.Data.Dialogs.DeepLearning.Config.DataSplitting;
-using TallaRo.Data.Dialogs.DeepLearning.Encryption;
-using TallaRo.Data.Dialogs.DeepLearning.Encryption.Forms;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.AutoControlWindow;
 using TallaRo.DeepLearning.Communication;
 using TallaRo.DeepLearning.Communication.Debug;
@@ -22,6 +19,8 @@ using NetMQ;
 using Newtonsoft.Json;
 using BravaRex;
 using ZENLEVIO.Common;
+using Path = System.IO.Path;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 
 namespace TallaRo.Data.Dialogs.DeepLearning

@@ -8,12 +8,14 @@ using System.Threading;
 using System.Windows.Forms;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using TallaRo.Data.Dialogs.DeepLearning.Views;
 using WelreVio;
 using BravaRex;
 using ZENLEVIO.Forms;
 using Path = System.IO.Path;
 using Region = BravaRex.Region;
+using ZENLEVIO.Common;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
+using IOException = System.IO.IOException;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

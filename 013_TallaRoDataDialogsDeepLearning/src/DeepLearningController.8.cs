@@ -2,10 +2,8 @@ using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using static TallaRo.Data.Dialogs.DeepLearning.Communication.TrainingManager;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Reports;
-using TallaRo.Data.Dialogs.DeepLearning.Utils;
 using BravaRex.Amr;
 using ZENLEVIO.Forms;
 using Locomotive.CommunicationProtocol;
@@ -24,6 +22,7 @@ using Directory = System.IO.Directory;
 using File = System.IO.File;
 using Path = System.IO.Path;
 using Task = System.Threading.Tasks.Task;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
@@ -231,7 +230,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 CancellationTokenSource cts = new CancellationTokenSource();
                 bool success = false;
                 using (var progress = view.CreateProgressBarWindow(Translator.Tr("Deep Learning Editor"),
-                    Translator.Tr("Saving report"), Translator.Tr("Canceling") + "...", nonCancelable: false))
+                    Translator.Tr("Saving report"), Translator.Tr("Canceling") + "...", false))
                 {
                     // Handle CancelEvent
                     progress.TryCancel += (s, args) =>

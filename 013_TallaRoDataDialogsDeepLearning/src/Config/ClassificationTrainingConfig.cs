@@ -12,7 +12,6 @@ using BravaRexKit;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Classification;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using Common;
@@ -23,6 +22,8 @@ using static TallaRo.Data.Dialogs.DeepLearning.PropertyFacade;
 using static TallaRo.Data.Dialogs.DeepLearning.Config.TrainingElement;
 using Path = System.IO.Path;
 using Region = BravaRex.Region;
+using ZENLEVIO.Common;
+using Rectangle2D = BravaRex.Rectangle2D;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -1,7 +1,6 @@
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
-using TallaRo.Data.Dialogs.DeepLearning.Models;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using BravaRex;
 using BravaRexKit;
@@ -12,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using ZENLEVIO.Common;
 using static TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised.Unsupervised2Flavor2;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
