@@ -15,7 +15,8 @@ namespace ProgramTests
 
         /// <summary>
         /// The annotation job: on a canvas showing an image at twice its size, the rectangle tool
-        /// drags a region into the layer, the commit is heard and can be undone.
+        /// drags a region into the layer, reports the rectangle as data, commits it as a sample
+        /// import, and the change can be undone.
         /// </summary>
         [Fact]
         public void RectangleToolDrawsRegionIntoLayerAtZoom()
@@ -30,6 +31,8 @@ namespace ProgramTests
                 CommitSource? committed = null;
                 canvas.ChangesCommitted += source => committed = source;
                 var tool = new RegionRectangleCreatorTool(canvas);
+                Rectangle2D reported = default(Rectangle2D);
+                tool.IntermediateDataChanged += (s, data) => reported = BravaRex.Amr.Convert.ToRectangle2D(data, true);
                 canvas.CurrentTool = tool;
 
                 tool.OnMouseDown(Mouse(20, 10));
@@ -38,7 +41,8 @@ namespace ProgramTests
 
                 using (var region = layer.ExportRegion())
                 {
-                    Assert.Equal(CommitSource.RegionDrawing, committed);
+                    Assert.Equal(CommitSource.SampleImport, committed);
+                    Assert.Equal(new Rectangle2D(10, 5, 0, 10, 20), reported);
                     Assert.Equal(20, region.ToArray().Length);
                     Assert.All(region.ToArray(), run => Assert.True(run.X == 10 && run.Length == 10 && run.Y >= 5 && run.Y < 25));
                 }

@@ -12,6 +12,7 @@ namespace TallaRo.Data
         Pen ShapePen { get; }
         Pen ShadowPen { get; }
         PointF ShapeSpaceToView(PointF point);
+        PointF[] ShapeSpaceToView(PointF[] points);
         PointF ViewToShapeSpace(PointF point);
         void Invalidate();
     }
@@ -25,14 +26,17 @@ namespace TallaRo
         {
             return (float)Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y));
         }
-    }
-}
 
-namespace TallaRo.Studio
-{
-    public static class Cursors
-    {
-        public static System.Windows.Forms.Cursor Hand => System.Windows.Forms.Cursors.Hand;
-        public static System.Windows.Forms.Cursor Delete => System.Windows.Forms.Cursors.No;
+        /// <summary>
+        /// The corners of a rectangle with its origin at the top-left corner, turned by angle
+        /// degrees about the origin, in clockwise order from the origin.
+        /// </summary>
+        public static PointF[] GetRectangleCorners(float x, float y, float angle, float width, float height)
+        {
+            double a = angle * Math.PI / 180;
+            float cos = (float)Math.Cos(a), sin = (float)Math.Sin(a);
+            PointF Corner(float u, float v) => new PointF(x + u * cos - v * sin, y + u * sin + v * cos);
+            return new[] { Corner(0, 0), Corner(width, 0), Corner(width, height), Corner(0, height) };
+        }
     }
 }

@@ -39,7 +39,9 @@ namespace TallaRo.Data.Dialogs
 
         public event EventHandler PropertyContextMenuValueChanged;
 
-        protected abstract bool Supports(IShape shape);
+        protected abstract bool SupportsKind(IShape shape);
+
+        protected bool Supports(IShape shape) => SupportsKind(shape) && !(shape is Shape s && s.Frozen);
 
         /// <summary>
         /// Handle size in image pixels: a few view pixels at the current zoom.
@@ -99,7 +101,7 @@ namespace TallaRo.Data.Dialogs
         {
         }
 
-        protected override bool Supports(IShape shape) => shape is Location;
+        protected override bool SupportsKind(IShape shape) => shape is Location;
     }
 
     /// <summary>
@@ -344,7 +346,8 @@ namespace TallaRo.Data.Dialogs
             }
             else if (Shape is Location l)
             {
-                l.Point = Point.Round(end);
+                l.X = end.X;
+                l.Y = end.Y;
             }
             return box;
         }
@@ -381,17 +384,11 @@ namespace TallaRo.Data.Dialogs.Shapes
         {
         }
 
-        protected override bool Supports(IShape shape) => shape is TallaRo.Shapes.Rectangle;
-
-        private static PointF[] Corners(TallaRo.Shapes.Rectangle r)
-        {
-            var rect = r.Rectangle2D;
-            return new[] { r.LocalToShape(0, 0), r.LocalToShape(rect.Width, 0), r.LocalToShape(rect.Width, rect.Height), r.LocalToShape(0, rect.Height) };
-        }
+        protected override bool SupportsKind(IShape shape) => shape is TallaRo.Shapes.Rectangle;
 
         private int CornerAt(TallaRo.Shapes.Rectangle r, PointF point)
         {
-            var corners = Corners(r);
+            var corners = r.Corners;
             for (int i = 0; i < 4; i++)
             {
                 if (Geometry.PointToPointDistance(corners[i], point) <= HandleRange)
@@ -404,7 +401,7 @@ namespace TallaRo.Data.Dialogs.Shapes
 
         public override Cursor GetCursorAt(PointF point)
         {
-            foreach (var r in shapesManager.SelectedShapes.OfType<TallaRo.Shapes.Rectangle>().Where(s => !s.Hidden))
+            foreach (var r in shapesManager.SelectedShapes.OfType<TallaRo.Shapes.Rectangle>().Where(s => !s.Hidden && !s.Frozen))
             {
                 int c = CornerAt(r, point);
                 if (c >= 0)
@@ -417,7 +414,7 @@ namespace TallaRo.Data.Dialogs.Shapes
 
         public override bool BeginModify(PointF point)
         {
-            foreach (var r in shapesManager.SelectedShapes.OfType<TallaRo.Shapes.Rectangle>().Where(s => !s.Hidden))
+            foreach (var r in shapesManager.SelectedShapes.OfType<TallaRo.Shapes.Rectangle>().Where(s => !s.Hidden && !s.Frozen))
             {
                 corner = CornerAt(r, point);
                 if (corner >= 0)
@@ -442,7 +439,7 @@ namespace TallaRo.Data.Dialogs.Shapes
                 return;
             }
             var rect = r.Rectangle2D;
-            var opposite = r.ShapeToLocal(Corners(r)[(corner + 2) % 4]);
+            var opposite = r.ShapeToLocal(r.Corners[(corner + 2) % 4]);
             var moved = r.ShapeToLocal(point);
             float left = Math.Min(opposite.X, moved.X), top = Math.Min(opposite.Y, moved.Y);
             var origin = r.LocalToShape(left, top);

@@ -126,6 +126,7 @@ namespace TallaRo.Data.Dialogs.RegionEditor
         protected ToolButton bucketFillToolButton;
         protected bool isAutomaticSelection;
         private ITool defaultTool;
+        private RegionShape primaryLayer;
 
         public RegionEditorControl()
         {
@@ -190,6 +191,11 @@ namespace TallaRo.Data.Dialogs.RegionEditor
         }
 
         public ToolsManager ToolsManager { get; }
+
+        /// <summary>
+        /// Raised when the edited region was changed outside the tools.
+        /// </summary>
+        public event EventHandler RegionEditorDataChanged;
 
         public bool ShowGrid { get; set; }
 
@@ -312,6 +318,12 @@ namespace TallaRo.Data.Dialogs.RegionEditor
         {
             canvas.AddLayer(layer);
             canvas.CurrentLayer = layer;
+            primaryLayer = layer;
+        }
+
+        protected BravaRex.Region ExportPrimaryLayer()
+        {
+            return primaryLayer.ExportRegion();
         }
 
         /// <summary>
@@ -328,6 +340,11 @@ namespace TallaRo.Data.Dialogs.RegionEditor
             {
                 AdjustCanvas();
             }
+        }
+
+        protected void OnRegionEditorDataChanged()
+        {
+            RegionEditorDataChanged?.Invoke(this, EventArgs.Empty);
         }
 
         protected void AdjustCanvas()

@@ -55,6 +55,12 @@ namespace TallaRo.Shapes
         [Browsable(false)]
         public Brush Brush { get; set; }
 
+        /// <summary>
+        /// A frozen shape is shown but the modifiers leave it as it is.
+        /// </summary>
+        [Browsable(false)]
+        public bool Frozen { get; set; }
+
         public event EventHandler SelectedChanged;
 
         public virtual void Paint(PaintEventArgs e)
@@ -87,7 +93,7 @@ namespace TallaRo.Shapes
             e.Graphics.Restore(state);
         }
 
-        protected abstract PointF[] GetOutline();
+        public abstract PointF[] GetOutline();
 
         public abstract bool ContainsPoint(PointF point);
 
@@ -142,11 +148,12 @@ namespace TallaRo.Shapes
                               (float)(-dx * Math.Sin(a) + dy * Math.Cos(a)));
         }
 
-        protected override PointF[] GetOutline()
-        {
-            var r = Rectangle2D;
-            return new[] { LocalToShape(0, 0), LocalToShape(r.Width, 0), LocalToShape(r.Width, r.Height), LocalToShape(0, r.Height) };
-        }
+        /// <summary>
+        /// The four corners, from the origin on.
+        /// </summary>
+        public PointF[] Corners => Geometry.GetRectangleCorners(Rectangle2D.Origin.X, Rectangle2D.Origin.Y, Rectangle2D.Angle, Rectangle2D.Width, Rectangle2D.Height);
+
+        public override PointF[] GetOutline() => Corners;
 
         public override bool ContainsPoint(PointF point)
         {
@@ -160,34 +167,48 @@ namespace TallaRo.Shapes
     /// </summary>
     public class Location : Shape
     {
-        public Location(IDisplay display, Point point) : base(display)
+        public Location(IDisplay display) : base(display)
         {
-            Point = point;
         }
 
         [Browsable(false)]
-        public Point Point { get; set; }
+        public float X { get; set; }
+
+        [Browsable(false)]
+        public float Y { get; set; }
 
         /// <summary>
         /// Half the side, in view pixels, of the square that hit-tests and draws the point.
         /// </summary>
         protected virtual float Radius => 5;
 
-        public override void Move(float dx, float dy)
+        public void Import(BravaRex.Location location)
         {
-            Point = new Point((int)Math.Round(Point.X + dx), (int)Math.Round(Point.Y + dy));
+            X = location.X;
+            Y = location.Y;
         }
 
-        protected override PointF[] GetOutline()
+        public BravaRex.Location ExportAsLocation()
         {
-            var c = Display.ShapeSpaceToView(Point);
+            return new BravaRex.Location((int)Math.Round(X), (int)Math.Round(Y));
+        }
+
+        public override void Move(float dx, float dy)
+        {
+            X += dx;
+            Y += dy;
+        }
+
+        public override PointF[] GetOutline()
+        {
+            var c = Display.ShapeSpaceToView(new PointF(X, Y));
             var points = new[] { new PointF(c.X - Radius, c.Y), new PointF(c.X, c.Y - Radius), new PointF(c.X + Radius, c.Y), new PointF(c.X, c.Y + Radius) };
             return points.Select(p => Display.ViewToShapeSpace(p)).ToArray();
         }
 
         public override bool ContainsPoint(PointF point)
         {
-            var c = Display.ShapeSpaceToView(Point);
+            var c = Display.ShapeSpaceToView(new PointF(X, Y));
             var v = Display.ShapeSpaceToView(point);
             return Math.Abs(c.X - v.X) <= Radius && Math.Abs(c.Y - v.Y) <= Radius;
         }
@@ -358,7 +379,7 @@ namespace TallaRo.Data
         {
         }
 
-        protected override PointF[] GetOutline()
+        public override PointF[] GetOutline()
         {
             var r = Rectangle2D;
             return Enumerable.Range(0, 48).Select(i => i * Math.PI / 24)

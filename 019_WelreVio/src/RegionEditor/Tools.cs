@@ -290,11 +290,11 @@ namespace TallaRo.Data.Dialogs.Tools
     /// <summary>
     /// Collects points with the mouse and adds the shape they outline to the current layer.
     /// </summary>
-    public abstract class RegionShapeCreatorBase : ToolBase
+    public abstract class RegionOutlineToolBase : ToolBase
     {
         protected readonly List<PointF> points = new List<PointF>();
 
-        protected RegionShapeCreatorBase(ViewPanel viewPanel) : base(viewPanel)
+        protected RegionOutlineToolBase(ViewPanel viewPanel) : base(viewPanel)
         {
             defaultCursor = Cursors.Cross;
         }
@@ -316,13 +316,21 @@ namespace TallaRo.Data.Dialogs.Tools
         protected void Finish()
         {
             var outline = Outline();
-            points.Clear();
             if (outline.Length >= 3 && viewPanel.CurrentLayer != null)
             {
+                OnFinishing();
                 viewPanel.CurrentLayer.DrawShape((g, brush) => g.FillPolygon(brush, outline), false);
-                viewPanel.CommitChanges(CommitSource.RegionDrawing);
+                points.Clear();
+                viewPanel.CommitChanges(Source);
             }
+            points.Clear();
             viewPanel.Invalidate();
+        }
+
+        protected virtual CommitSource Source => CommitSource.RegionDrawing;
+
+        protected virtual void OnFinishing()
+        {
         }
 
         protected abstract PointF[] Outline();
@@ -352,12 +360,42 @@ namespace TallaRo.Data.Dialogs.Tools
     }
 
     /// <summary>
+    /// A tool that adds a geometric shape (rectangle, ellipse, polygon); before the shape is
+    /// filled in, it is reported as data, and the change is committed as a sample import.
+    /// </summary>
+    public abstract class RegionShapeCreatorBase : RegionOutlineToolBase
+    {
+        protected RegionShapeCreatorBase(ViewPanel viewPanel) : base(viewPanel)
+        {
+        }
+
+        public event EventHandler<Amr.Data> IntermediateDataChanged;
+
+        protected override CommitSource Source => CommitSource.SampleImport;
+
+        protected abstract Amr.Data IntermediateData();
+
+        protected override void OnFinishing()
+        {
+            IntermediateDataChanged?.Invoke(this, IntermediateData());
+        }
+    }
+
+    /// <summary>
     /// Drags a box from corner to corner.
     /// </summary>
     public abstract class RegionDragCreatorBase : RegionShapeCreatorBase
     {
         protected RegionDragCreatorBase(ViewPanel viewPanel) : base(viewPanel)
         {
+        }
+
+        /// <summary>
+        /// The dragged box as a rectangle; the ellipse tool's ellipse lies inscribed in it.
+        /// </summary>
+        protected override Amr.Data IntermediateData()
+        {
+            return BravaRex.Amr.Convert.ToAmr(new BravaRex.Rectangle2D(Box.X, Box.Y, 0, Box.Width, Box.Height), true);
         }
 
         protected RectangleF Box => points.Count < 2 ? RectangleF.Empty
@@ -445,6 +483,14 @@ namespace TallaRo.Data.Dialogs.Tools
 
         protected override PointF[] Outline() => points.ToArray();
 
+        protected override Amr.Data IntermediateData()
+        {
+            using (var path = new BravaRex.Path(points.Select(p => new BravaRex.Point2D(p.X, p.Y)), true))
+            {
+                return BravaRex.Amr.Convert.ToAmr(path, true);
+            }
+        }
+
         public override bool OnMouseUp(MouseEventArgs e)
         {
             if (e.Button != MouseButtons.Left)
@@ -486,7 +532,7 @@ namespace TallaRo.Data.Dialogs.Tools
     /// <summary>
     /// Follows the mouse while the button is held; releasing it closes the outline.
     /// </summary>
-    public class RegionFreeHandPolygonTool : RegionShapeCreatorBase
+    public class RegionFreeHandPolygonTool : RegionOutlineToolBase
     {
         public RegionFreeHandPolygonTool(ViewPanel viewPanel) : base(viewPanel)
         {

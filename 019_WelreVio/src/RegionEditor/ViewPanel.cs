@@ -101,6 +101,11 @@ namespace TallaRo.Data.Dialogs
             return new PointF(point.X * Scale + Offset.X, point.Y * Scale + Offset.Y);
         }
 
+        public PointF[] ShapeSpaceToView(PointF[] points)
+        {
+            return Array.ConvertAll(points, ShapeSpaceToView);
+        }
+
         public PointF ViewToShapeSpace(PointF point)
         {
             return new PointF((point.X - Offset.X) / Scale, (point.Y - Offset.Y) / Scale);
