@@ -27,7 +27,6 @@ namespace ProgramTests
             {
                 canvas.AddLayer(layer);
                 canvas.CurrentLayer = layer;
-                canvas.PushUndoableChange();
                 CommitSource? committed = null;
                 canvas.ChangesCommitted += source => committed = source;
                 var tool = new RegionRectangleCreatorTool(canvas);

@@ -69,7 +69,7 @@ namespace TallaRo.Data.Dialogs.Tools
     }
 }
 
-namespace TallaRo.Data.Dialogs.RegionEditor
+namespace TallaRo.Data.Dialogs
 {
     /// <summary>
     /// A swatch showing the colour new regions are drawn in.
@@ -84,16 +84,29 @@ namespace TallaRo.Data.Dialogs.RegionEditor
             set { currentColor = value; Invalidate(); }
         }
 
+        /// <summary>
+        /// Leaves out the frame around the swatch (themed windows draw their own).
+        /// </summary>
+        public bool DisableBorder { get; set; }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             using (var brush = new SolidBrush(currentColor))
             {
                 e.Graphics.FillRectangle(brush, 4, 4, Width - 8, Height - 8);
             }
+            if (!DisableBorder)
+            {
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, 3, 3, Width - 7, Height - 7);
+            }
             base.OnPaint(e);
         }
     }
 
+}
+
+namespace TallaRo.Data.Dialogs.RegionEditor
+{
     /// <summary>
     /// An editor of regions over an image: a tool strip (undo, redo, clear, zoom), a panel of
     /// tool buttons (pan, zoom, edit, brush, eraser, polygons, rectangle, ellipse) and the canvas.

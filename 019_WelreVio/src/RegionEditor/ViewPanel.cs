@@ -61,7 +61,23 @@ namespace TallaRo.Data.Dialogs
         public Pen ShapePen { get; } = new Pen(Color.White, 2);
         public Pen ShadowPen { get; } = new Pen(Color.FromArgb(160, Color.Black), 4);
 
-        public RegionShape CurrentLayer { get; set; }
+        private RegionShape currentLayer;
+
+        /// <summary>
+        /// The layer the tools draw into; its present content is the base of the undo history.
+        /// </summary>
+        public RegionShape CurrentLayer
+        {
+            get { return currentLayer; }
+            set
+            {
+                currentLayer = value;
+                undoStates.ForEach(r => r.Dispose());
+                undoStates.Clear();
+                undoIndex = -1;
+                PushUndoableChange();
+            }
+        }
 
         public IEnumerable<RegionShape> Layers => layers;
 
