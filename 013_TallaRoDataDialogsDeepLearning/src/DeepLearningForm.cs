@@ -1,0 +1,471 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using TallaRo.Data.Dialogs.DeepLearning.Communication;
+using TallaRo.Data.Dialogs.DeepLearning.Config;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
+using TallaRo.Data.Dialogs.DeepLearning.Controls;
+using TallaRo.Data.Dialogs.DeepLearning.Windows;
+using TallaRo.Data.Dialogs.DeepLearning.Windows.AutoControlWindow;
+using ZENLEVIO.Common;
+using ZENLEVIO.Forms;
+using Rectangle2D = BravaRex.Rectangle2D;
+using Region = BravaRex.Region;
+
+namespace TallaRo.Data.Dialogs.DeepLearning
+{
+    /// <summary>
+    /// The editor's main window: the images of the model with their class, set and result, the
+    /// current image, the training parameters and the commands; every user action is handed to
+    /// the controller through the view's events.
+    /// </summary>
+    internal class DeepLearningForm : Form, IDeepLearningPluginView
+    {
+        private readonly ToolStrip toolStrip = new ToolStrip();
+        private readonly ToolStripComboBox classCombo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly ToolStripComboBox setCombo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly ListView elementsList = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
+        private readonly ImageList thumbnails = new ImageList { ImageSize = new Size(64, 54), ColorDepth = ColorDepth.Depth24Bit };
+        private readonly PictureBox imageBox = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.Black };
+        private readonly PropertyGrid propertyGrid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
+        private readonly TextBox statisticsBox = new TextBox { Dock = DockStyle.Bottom, Multiline = true, ReadOnly = true, Height = 120, ScrollBars = ScrollBars.Vertical };
+        private readonly ToolStripStatusLabel serviceLabel = new ToolStripStatusLabel();
+        private readonly ToolStripStatusLabel changesLabel = new ToolStripStatusLabel();
+        private readonly List<ToolStripItem> trainingLockedItems = new List<ToolStripItem>();
+        private TrainingConfig model;
+        private bool updatingSelection;
+        private Form topForm;
+
+        public DeepLearningForm()
+        {
+            Text = Translator.Tr("Deep Learning Editor");
+            Size = new Size(1100, 720);
+            StartPosition = FormStartPosition.CenterScreen;
+            AllowDrop = true;
+            Icon = DLSettings.Instance.CustomIcon ?? Icon;
+
+            elementsList.SmallImageList = thumbnails;
+            elementsList.Columns.Add(Translator.Tr("Image"), 200);
+            elementsList.Columns.Add(Translator.Tr("Class"), 90);
+            elementsList.Columns.Add(Translator.Tr("Set"), 80);
+            elementsList.Columns.Add(Translator.Tr("Result"), 90);
+            elementsList.Columns.Add(Translator.Tr("Score"), 60);
+            elementsList.SelectedIndexChanged += (s, e) => OnListSelectionChanged();
+
+            AddButton(Translator.Tr("Add images..."), () => OpenAddImageDialogRequested?.Invoke(model?.CurrentClass), true);
+            AddButton(Translator.Tr("Classes..."), () => Controller.OpenClassEditor(), true);
+            toolStrip.Items.Add(new ToolStripLabel(Translator.Tr("Class") + ":"));
+            toolStrip.Items.Add(classCombo);
+            toolStrip.Items.Add(new ToolStripLabel(Translator.Tr("Set") + ":"));
+            toolStrip.Items.Add(setCombo);
+            setCombo.Items.AddRange(new object[] { TypeOfSet.Training, TypeOfSet.Validation, TypeOfSet.Test });
+            classCombo.SelectedIndexChanged += (s, e) => ApplyClassToSelection();
+            setCombo.SelectedIndexChanged += (s, e) => ApplySetToSelection();
+            AddButton(Translator.Tr("Auto-assign sets"), () => AutoAssignSetsRequested?.Invoke(), true);
+            AddButton(Translator.Tr("Remove"), () => RemoveElementsRequested?.Invoke(SelectionManager.SelectedElements.ToList()), true);
+            toolStrip.Items.Add(new ToolStripSeparator());
+            AddButton(Translator.Tr("Train"), () => TrainingStartRequested?.Invoke(new AdditionalTrainingOptions()), true);
+            AddButton(Translator.Tr("Continue training"), () => TrainingContinueRequested?.Invoke(new AdditionalTrainingOptions()), true);
+            AddButton(Translator.Tr("Infer all"), () => SolveAllElementsRequested?.Invoke(), true);
+            AddButton(Translator.Tr("Infer selected"), () => SolveSelectedElementsRequested?.Invoke(), true);
+            toolStrip.Items.Add(new ToolStripSeparator());
+            AddButton(Translator.Tr("Model details..."), () => ModelDetailsRequested?.Invoke(), false);
+            AddButton(Translator.Tr("Versions..."), () => OpenVersionDetailsRequested?.Invoke(), false);
+            AddButton(Translator.Tr("Export..."), () => ExportWholeProjectDataRequested?.Invoke(), false);
+            AddButton(Translator.Tr("Report..."), () => SaveTrainingReportRequested?.Invoke(), false);
+            AddButton(Translator.Tr("Debug"), () => DebugRequested?.Invoke(), false);
+
+            var left = new Panel { Dock = DockStyle.Left, Width = 540 };
+            left.Controls.Add(elementsList);
+            var right = new Panel { Dock = DockStyle.Right, Width = 280 };
+            right.Controls.Add(propertyGrid);
+            right.Controls.Add(statisticsBox);
+            propertyGrid.PropertyValueChanged += (s, e) =>
+            {
+                var result = ConfigPropertyChanged?.Invoke(e.ChangedItem.PropertyDescriptor.Name, e.ChangedItem.Value);
+                if (result?.ReloadFacade == true)
+                    OnConfigParametersChanged();
+            };
+            var status = new StatusStrip();
+            status.Items.Add(serviceLabel);
+            status.Items.Add(changesLabel);
+
+            Controls.Add(imageBox);
+            Controls.Add(right);
+            Controls.Add(left);
+            Controls.Add(toolStrip);
+            Controls.Add(status);
+
+            DragEnter += (s, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
+            DragDrop += (s, e) => AddImagesDragAndDropRequested?.Invoke(((string[])e.Data.GetData(DataFormats.FileDrop)).ToList());
+            Shown += (s, e) => ViewShown?.Invoke();
+            FormClosing += (s, e) =>
+            {
+                var result = BeforeWindowClosed?.Invoke(e, DialogResult == DialogResult.None ? DialogResult.OK : DialogResult);
+                if (!e.Cancel && result.HasValue)
+                    DialogResult = result.Value;
+            };
+            FormClosed += (s, e) => WindowClosed?.Invoke(DialogResult);
+        }
+
+        private void AddButton(string text, Action action, bool lockedWhileTraining)
+        {
+            var button = new ToolStripButton(text);
+            button.Click += (s, e) => action();
+            toolStrip.Items.Add(button);
+            if (lockedWhileTraining)
+                trainingLockedItems.Add(button);
+        }
+
+        #region events
+        public event Action<List<IElement>> RemoveElementsRequested;
+        public event Action<DialogResult> WindowClosed;
+        public event Func<FormClosingEventArgs, DialogResult, DialogResult> BeforeWindowClosed;
+        public event Action<Region> MarkedRegionChangeRequested;
+        public event Func<string, object, PropertyChangedResult> ConfigPropertyChanged;
+        public event Action SolveAllElementsRequested;
+        public event Action SolveSelectedElementsRequested;
+        public event TrainingRequestedEventHadler TrainingStartRequested;
+        public event TrainingRequestedEventHadler TrainingContinueRequested;
+        public event Action ModelDetailsRequested;
+        public event Action<RoiShape> RoiSetToAllRequested;
+        public event Action<RoiShape> RoiChangeRequested;
+        public event Action<AlgorithmSpecificSettings> AlgorithmSettingsUpdateRequested;
+        public event Action<IElement, bool> SelectElementRequested;
+        public event Action<HashSet<IElement>> SelectMultipleElementsRequested;
+        public event Action<List<TrainingElement>, TrainingClass> ElementClassChangeRequested;
+        public event Action<List<TrainingElement>, TypeOfSet> ElementTypeOfSetChangeRequested;
+        public event Action ImportMaskRequested;
+        public event Action ExportMaskRequested;
+        public event Action CurrentElementImportPointsRequested;
+        public event Action ImportDataFromFilesRequested;
+        public event Action<string> ImportDataFromZillinRequested;
+        public event Action ExportDataToZillinRequested;
+        public event Action<ExportSelectionType> ExportPointsRequested;
+        public event Action RegionViewModeChanged;
+        public event Action<TrainingClass> OpenAddImageDialogRequested;
+        public event Action OpenAddImagesAndMasksDialogRequested;
+        public event Action<List<TrainingElement>> ExportImagesAndMasksRequested;
+        public event Action<List<string>> AddImagesDragAndDropRequested;
+        public event Action<Func<IElement, bool>> ChangeFilterRequested;
+        public event Action<TrainingObject> SelectedObjectChanged;
+        public event Action<TrainingObjectData> AddNewObjectRequested;
+        public event Action<TrainingObject> RemoveSelectedObjectRequested;
+        public event Action<TrainingClass> SetCurrentObjectClassRequested;
+        public event Action<TrainingObjectData, TrainingObject> ObjectUpdateRequested;
+        public event Action RedrawingThumbnailsRequested;
+        public event Action<TrainingElement> FirstVisibleElementChanged;
+        public event Action<TrainingObjectData> NewInstanceCreated;
+        public event Action<bool> DefaultThresholdRequested;
+        public event Func<string> SaveTrainingReportRequested;
+        public event Action ExportWholeProjectDataRequested;
+        public event Action CurrentInstanceSplitRequested;
+        public event Action NextElementSelectionRequested;
+        public event Action PreviousElementSelectionRequested;
+        public event Action DebugRequested;
+        public event Action<Rectangle2D?> AddNewRoiRequested;
+        public event Action<TrainingElement> AssociatedRoiSelected;
+        public event Action RemoveCurrentElementRequested;
+        public event Action<bool> AutoMarkingRequested;
+        public event Action AutoAssignSetsRequested;
+        public event Action<List<AdditionalFilter>> AdditionalFilterRequested;
+        public event Action<List<AdditionalFilter>> AdditionalFilterChanged;
+        public event Action<IElement> ChangePathRequested;
+        public event Action<List<IElement>> TransformPathsRequested;
+        public event Action OpenVersionDetailsRequested;
+        public event Action<string> ChangeModelPathRequested;
+        public event Action ChangeMultipleImagesPathsRequested;
+        public event Action<PathsSizePair> TemplateEdgesRequested;
+        public event Action HeatmapAreaModified;
+        public event Action ViewRefreshRequested;
+        public event Action OptimizeHeatmapThresholdForTestRequested;
+        public event Action OptimizeHeatmapThresholdForAllRequested;
+        public event Action ViewShown;
+        #endregion
+
+        public DeepLearningController Controller { get; set; }
+
+        public ISelectionManagerReadOnly SelectionManager { get; set; }
+
+        Control IDeepLearningPluginView.Form => this;
+
+        public Control CurrentTopForm => topForm != null && !topForm.IsDisposed && topForm.Visible ? topForm : this;
+
+        public new DialogResult ShowDialog(IWin32Window owner) => base.ShowDialog(owner);
+
+        public DialogResult ShowMessageBox(MessageBoxParameters parameters) => ZENLEVIO.Forms.MessageBox.ShowCustom(parameters);
+
+        public void Close(DialogResult dialogResult)
+        {
+            DialogResult = dialogResult;
+            Close();
+        }
+
+        #region windows the controller opens
+        public ILocationCreator CreateLocationSelector(TrainingMode trainingMode, string startDirectory, string selectedPath) => new LocationCreator(trainingMode, startDirectory, selectedPath);
+        public IProgressbarDialog CreateProgressBarWindow(string title, string message, string cancelingText, bool marque) => new ProgressbarDialog(title, message, cancelingText, marque);
+        public IOpenFileDialog CreateOpenFileDialog() => new OpenFileDialogAdapter();
+        public ISaveFileDialog CreateSaveFileDialog() => new SaveFileDialogAdapter();
+        public IFolderBrowserDialog CreateFolderBrowserDialog() => new FolderBrowserDialogAdapter();
+        public IImagesWithMasksSelectorDialog CreateImagesWithMasksSelectorDialog() => throw new NotSupportedException(Translator.Tr("Adding images with masks is not available yet."));
+        public IWaitForm CreateWaitForm(string title, string header, string message) => new WaitForm(title, header, message);
+        public IModelsComparerForm CreateModelComparerForm() => new ModelsComparerForm();
+        public IMultiplePathSelectorWindow CreateMultiplePathSelectorWindow() => new MultiplePathSelectorWindow();
+        public IPathArrayEditorWindow CreatePathEditorWindow() => new PathEditorWindow();
+        public IAutoControlWindow CreateAutoControlWindow() => new AutoControlWindow();
+        public IClassesEditor CreateClassEditor(TrainingConfig config) => new ClassesEditor(config);
+        public IZillinImportDialog CreateZillinImportDialog() => throw new NotSupportedException(Translator.Tr("Importing from Zillin is not available yet."));
+        public IZillinExportDialog CreateZillinExportDialog() => throw new NotSupportedException(Translator.Tr("Exporting to Zillin is not available yet."));
+        public IImagePathSelector CreateImagePathSelector(string path) => throw new NotSupportedException(Translator.Tr("Changing an image path is not available yet."));
+        public IModelSelectorWindow CreateModelVersionSelector() => new ModelSelectorWindow();
+
+        public ITrainingProgressForm CreateTrainingProgressForm(ScoreType scoreType, int? iterations, bool resume, bool automaticTraining)
+        {
+            var form = new TrainingProgressForm(scoreType, iterations, resume, automaticTraining);
+            topForm = form;
+            return form;
+        }
+        #endregion
+
+        #region what the controller shows
+        public void SetConfig(TrainingConfig config)
+        {
+            model = config;
+            Text = Translator.Tr("Deep Learning Editor") + " - " + config.EditorName + " - " + config.FullLocationDir;
+            OnConfigParametersChanged();
+        }
+
+        public void FillPlugin()
+        {
+            UpdateClasses(model.CurrentClassIndex);
+            RefreshElements();
+        }
+
+        public void OnConfigParametersChanged()
+        {
+            propertyGrid.SelectedObject = model?.GetPropertiesFacade();
+        }
+
+        public void UpdateClasses(int currentClass)
+        {
+            classCombo.Items.Clear();
+            classCombo.Items.AddRange(model.Classes.Cast<object>().ToArray());
+            if (currentClass >= 0 && currentClass < model.Classes.Count)
+                model.CurrentClass = model.Classes[currentClass];
+            RefreshElements();
+        }
+
+        public void OnNewElementsAdded(List<TrainingElement> elements) => RefreshElements();
+
+        public void ThumbnailUpdated(bool force)
+        {
+            if (InvokeRequired)
+                BeginInvoke((Action)(() => ThumbnailUpdated(force)));
+            else
+                RefreshElements();
+        }
+
+        public void OnElementChanged() => RefreshElements();
+
+        public void OnBeforeElementChanged()
+        {
+        }
+
+        public void BeginShowElement() => imageBox.SuspendLayout();
+
+        public void EndShowElement() => imageBox.ResumeLayout();
+
+        public void ShowImage(BravaRex.Image image)
+        {
+            var old = imageBox.Image;
+            imageBox.Image = image?.CreateBitmap();
+            old?.Dispose();
+        }
+
+        public void SetHeatmap(BravaRex.Image heatmap)
+        {
+        }
+
+        public void SetRoi(RoiShape getRoi)
+        {
+        }
+
+        public void SetTrainedRoi(RoiShape getRoi)
+        {
+        }
+
+        public void ShowRegionLayers(List<MarkedRegion> elementRegions, MarkedRegion activeRegion)
+        {
+        }
+
+        public void SetRegion(MarkedRegion activeRegion)
+        {
+        }
+
+        public void SelectObject(TrainingObject o)
+        {
+        }
+
+        public void SetAssociatedRois(List<AssociatedRoi> list)
+        {
+        }
+
+        public void ShowGeneralStatistics(GeneralStatistics statistics) => statisticsBox.Text = Describe(statistics);
+
+        public void ShowElementStatistics(ElementStatistics elementStatistics)
+        {
+            var text = Describe(elementStatistics);
+            if (elementStatistics is ClassificationElementStatistics classification && classification.Confidences != null)
+                text += string.Join(Environment.NewLine, classification.Confidences.Select(c => c.ClassName + ": " + (c.Value * 100).ToString("F1") + " %"));
+            statisticsBox.Text = text;
+        }
+
+        public void ShowAlgorithmSpecificSettings(AlgorithmSpecificSettings algorithmSpecificSettings)
+        {
+        }
+
+        public void UpdateProjectChangesIndicator(bool isChanged) => changesLabel.Text = isChanged ? Translator.Tr("Modified") : "";
+
+        public void UpdateServiceStatus(StatusChangedEventArgs args) => serviceLabel.Text = Translator.Tr("Service") + ": " + args.NewStatus;
+
+        public void UpdateFormBeforeTraining() => SetTrainingLocked(true);
+
+        public void UpdateFormAfterTraining() => SetTrainingLocked(false);
+
+        public void UpdateUiBeforeSolving() => SetTrainingLocked(true);
+
+        public void UpdateUiAfterSolving()
+        {
+            SetTrainingLocked(false);
+            RefreshElements();
+        }
+
+        public void InitCustomOptions(List<CustomAttribute> options)
+        {
+            TopMost = options.Any(o => o.Name == "AlwaysOnTop");
+        }
+
+        public void AutomaticTrainingFinished(float? overallScore, float? testsetScore, bool userCanceled, bool graceful) => RefreshElements();
+
+        public AutoMarkingOptions RequestAutoMarkThreshold(string fullPath, BravaRex.Image heatmap, AutoMarkingOptions currentOptions) => currentOptions;
+
+        public ViewHeatmapState GetVisibleHeatmapState() => new ViewHeatmapState();
+
+        public ViewImageState GetVisibleImageState() => new ViewImageState();
+
+        public void ReportAutomaticTrainingProblem(string errorMessage) => statisticsBox.AppendText(errorMessage + Environment.NewLine);
+
+        public void CancelAutomaticTraining(bool userCanceled)
+        {
+        }
+
+        public void AutomaticTrainingShowWindow()
+        {
+        }
+
+        public void NavigateToFile(string path) => System.Diagnostics.Process.Start(Path.GetDirectoryName(path));
+
+        public void ParseWelcomeMessage(WelcomeMessage welcomeMessage) => serviceLabel.ToolTipText = welcomeMessage?.ToString();
+
+        public void UpdateModelsList(List<ModelDescription> getModelsList)
+        {
+        }
+
+        public SynchronizationContext GetSynchronizationContext() => SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+
+        public void ShowMissingImagesNotification(bool anyImageIsMissing)
+        {
+            if (anyImageIsMissing)
+                statisticsBox.Text = Translator.Tr("Some images are missing.") + Environment.NewLine + statisticsBox.Text;
+        }
+
+        public void ClearAnnotations()
+        {
+        }
+
+        public void ClearAdditionalFilters()
+        {
+        }
+        #endregion
+
+        private static string Describe(object statistics)
+        {
+            if (statistics == null)
+                return "";
+            return string.Join(Environment.NewLine, statistics.GetType().GetProperties()
+                .Where(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string))
+                .Select(p => p.Name + ": " + p.GetValue(statistics))) + Environment.NewLine;
+        }
+
+        private void SetTrainingLocked(bool locked)
+        {
+            foreach (var item in trainingLockedItems)
+                item.Enabled = !locked;
+        }
+
+        /// <summary>
+        /// Lists the elements that pass the filter, with their thumbnails, and selects the
+        /// selected ones.
+        /// </summary>
+        private void RefreshElements()
+        {
+            if (model == null || SelectionManager == null)
+                return;
+            updatingSelection = true;
+            elementsList.BeginUpdate();
+            elementsList.Items.Clear();
+            thumbnails.Images.Clear();
+            foreach (var element in SelectionManager.FilteredElements.OfType<TrainingElement>())
+            {
+                if (element.ThumbnailImageBase != null)
+                    thumbnails.Images.Add(element.FileName, new Bitmap(element.ThumbnailImage ?? element.ThumbnailImageBase));
+                var item = new ListViewItem(new[]
+                {
+                    element.FriendlyFileName,
+                    element.ActualClass?.Name ?? "",
+                    element.TypeOfSet.ToString(),
+                    element.Predicted?.Name ?? "",
+                    element.Score?.ToString("F2") ?? ""
+                })
+                { Tag = element, ImageKey = element.FileName };
+                elementsList.Items.Add(item);
+                item.Selected = SelectionManager.SelectedElements.Contains(element);
+            }
+
+            elementsList.EndUpdate();
+            var current = SelectionManager.CurrentElement as TrainingElement;
+            classCombo.SelectedItem = current?.ActualClass;
+            setCombo.SelectedItem = current?.TypeOfSet;
+            updatingSelection = false;
+        }
+
+        private List<TrainingElement> SelectedListElements => elementsList.SelectedItems.Cast<ListViewItem>().Select(i => (TrainingElement)i.Tag).ToList();
+
+        private void OnListSelectionChanged()
+        {
+            if (updatingSelection)
+                return;
+            var selected = SelectedListElements;
+            if (selected.Count == 1)
+                SelectElementRequested?.Invoke(selected[0], true);
+            else if (selected.Count > 1)
+                SelectMultipleElementsRequested?.Invoke(new HashSet<IElement>(selected));
+        }
+
+        private void ApplyClassToSelection()
+        {
+            if (!updatingSelection && classCombo.SelectedItem is TrainingClass trainingClass && SelectedListElements.Count > 0)
+                ElementClassChangeRequested?.Invoke(SelectedListElements, trainingClass);
+        }
+
+        private void ApplySetToSelection()
+        {
+            if (!updatingSelection && setCombo.SelectedItem is TypeOfSet set && SelectedListElements.Count > 0)
+                ElementTypeOfSetChangeRequested?.Invoke(SelectedListElements, set);
+        }
+    }
+}
