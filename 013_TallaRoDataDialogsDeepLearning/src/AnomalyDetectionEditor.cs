@@ -11,6 +11,7 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
 using Translator = ZENLEVIO.Common.Translator;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -4,6 +4,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using System.Drawing;
 using System.Windows.Forms;
 using ZENLEVIO.Common;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

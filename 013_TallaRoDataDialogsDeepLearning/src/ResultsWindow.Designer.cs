@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using ZENLEVIO.Common;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

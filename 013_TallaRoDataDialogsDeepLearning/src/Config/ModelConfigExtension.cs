@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using BravaRex;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {
