@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using BravaRex;
+using BravaRexKit;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

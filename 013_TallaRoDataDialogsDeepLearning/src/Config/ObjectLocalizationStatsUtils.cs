@@ -1,4 +1,5 @@
 using BravaRex;
+using BravaRexKit;
 using System;
 using System.Collections.Generic;
 using System.Linq;

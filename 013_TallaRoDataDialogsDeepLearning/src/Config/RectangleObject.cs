@@ -1,4 +1,5 @@
 using BravaRex;
+using BravaRexKit;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {
