@@ -9,6 +9,7 @@ using BravaRex;
 using ClassificationStatistics = TallaRo.Data.Dialogs.DeepLearning.Config.ClassificationGeneralStatistics;
 using TallaRo.Controls;
 using ZENLEVIO.Common;
+using TallaRo.Colors;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

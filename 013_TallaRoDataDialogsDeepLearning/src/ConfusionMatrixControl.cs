@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using TallaRo.Controls;
 using ZENLEVIO.Controls;
 using ZENLEVIO.Common;
+using TallaRo.Colors;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
@@ -181,8 +182,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                             // other cells are shaded red. Blend receives 1 - Color as its weight.
                             Color dimmed = i == j ? Color.FromArgb(0, 160, 0) : Color.FromArgb(255, 0, 0);
 
-                            cell.Style.SelectionBackColor = ColorHelpers.Blend(Color.FromArgb(160, 160, 160), dimmed, 1 - dataCell.Color);
-                            cell.Style.BackColor = ColorHelpers.Blend(Color.FromArgb(211, 211, 211), dimmed, 1 - dataCell.Color);
+                            cell.Style.SelectionBackColor = RGBColor.Blend(Color.FromArgb(160, 160, 160), dimmed, 1 - dataCell.Color);
+                            cell.Style.BackColor = RGBColor.Blend(Color.FromArgb(211, 211, 211), dimmed, 1 - dataCell.Color);
                         }
                     }
                 }

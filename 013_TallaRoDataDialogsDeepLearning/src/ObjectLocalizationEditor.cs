@@ -13,6 +13,7 @@ using BravaRex;
 using BravaRexKit;
 using System.Globalization;
 using ZENLEVIO.Common;
+using TallaRo.Colors;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -23,6 +23,7 @@ using WelreVio;
 using BravaRex;
 using BravaRexKit;
 using ZENLEVIO.Common;
+using TallaRo.Colors;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -85,6 +85,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             };
         }
 
+        /// <summary>
+        /// Indices of the values from the smallest to the largest.
+        /// </summary>
+        protected static IEnumerable<int> ArgSort(double[] values)
+        {
+            return Enumerable.Range(0, values.Length).OrderBy(i => values[i]);
+        }
+
         private static double AveragePrecision(List<KeyValuePair<float, bool>> predictions, int groundTruthCount)
         {
             if (groundTruthCount == 0)

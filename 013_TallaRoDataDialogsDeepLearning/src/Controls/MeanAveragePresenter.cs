@@ -6,6 +6,7 @@ using System.Drawing;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Controls;
 using ZENLEVIO.Common;
+using TallaRo.Colors;
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {
     /// <summary>

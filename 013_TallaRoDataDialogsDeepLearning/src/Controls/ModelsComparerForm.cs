@@ -7,6 +7,7 @@ using TallaRo.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Properties;
 using ZENLEVIO.Common;
+using TallaRo.Colors;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 {
