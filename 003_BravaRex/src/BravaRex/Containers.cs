@@ -81,6 +81,28 @@ namespace BravaRex
 
         public static int MaxSize { get { return int.MaxValue / 8; } }
 
+        /// <summary>
+        /// Paths are equal when they hold the same points and are both closed or both open.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Equals(Path other)
+        {
+            AssertDisposed();
+            if (other == null || Closed != other.Closed || Size != other.Size)
+                return false;
+            for (int i = 0; i < Size; i++)
+            {
+                if (!this[i].Equals(other[i]))
+                    return false;
+            }
+            return true;
+        }
+
+        public override int GetHashCode()
+        {
+            return GetType().GetHashCode();
+        }
+
         private unsafe selriren.Path* Native { get { AssertDisposed(); return GetNativePtr(); } }
 
         public unsafe int Size { get { return Module1.VectorCount(Native, 8); } }
@@ -264,11 +286,89 @@ namespace BravaRex
         }
 
         /// <summary>
+        /// An image of the given format with a copy of the pixels, taken from data or, when it is
+        /// null, from dataPointer.
+        /// </summary>
+        public Image(int width, int height, int pitch, PlainType type, int depth, byte[] data, IntPtr dataPointer) : this()
+        {
+            Reset(width, height, pitch, type, depth, data, dataPointer);
+        }
+
+        /// <summary>
+        /// A bitmap of the image scaled to the given size.
+        /// </summary>
+        public System.Drawing.Bitmap CreateBitmap(int width, int height, [MarshalAs(UnmanagedType.U1)] bool highScalingQuality)
+        {
+            using (var full = CreateBitmap())
+            {
+                var result = new System.Drawing.Bitmap(width, height);
+                using (var graphics = System.Drawing.Graphics.FromImage(result))
+                {
+                    graphics.InterpolationMode = highScalingQuality ? System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic : System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+                    graphics.DrawImage(full, 0, 0, width, height);
+                }
+                return result;
+            }
+        }
+
+        /// <summary>
         /// Makes this image a copy of another.
         /// </summary>
         public void Reset(Image other)
         {
             op_Assign(other);
+        }
+    }
+
+    /// <summary>
+    /// A region given by its kind: a pixel region, or a shape such as a rectangle kept in the
+    /// native object.
+    /// </summary>
+    public partial class ShapeRegion
+    {
+        public ShapeRegion(Region region) : this()
+        {
+            SetRegion(region);
+        }
+
+        public ShapeRegion(Rectangle2D rectangle) : this()
+        {
+            Rectangle = rectangle;
+        }
+
+        public Region Region { get { AssertDisposed(); return m_region; } }
+
+        public void SetRegion(Region region)
+        {
+            Tag = ShapeRegionType.Region;
+            m_region.Reset(region);
+        }
+
+        public unsafe Rectangle2D Rectangle
+        {
+            get
+            {
+                AssertDisposed();
+                object value = Module1.GetObject<object>((byte*)GetNativePtr() + 8);
+                return value is Rectangle2D ? (Rectangle2D)value : new Rectangle2D();
+            }
+            set
+            {
+                Tag = ShapeRegionType.Rectangle;
+                Module1.SetObject((byte*)GetNativePtr() + 8, value);
+            }
+        }
+    }
+
+    public partial class Region
+    {
+        /// <summary>
+        /// Makes this region a copy of another.
+        /// </summary>
+        public unsafe void Reset(Region other)
+        {
+            AssertDisposed();
+            Module1.adc(GetNativeRef(), other.GetNativeRef());
         }
     }
 }
