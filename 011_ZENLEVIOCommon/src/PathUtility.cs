@@ -4,31 +4,24 @@ using System.IO;
 namespace ZENLEVIO.Common
 {
     /// <summary>
-    /// Turns paths into paths relative to a folder and back.
+    /// Paths relative to a root folder and back; a path on another drive or root stays absolute.
     /// </summary>
     public static class PathUtility
     {
-        /// <summary>
-        /// The path as seen from the root folder, with ".." where it lies outside; a path on
-        /// another drive stays absolute.
-        /// </summary>
         public static string ToRelative(string path, string root)
         {
-            string folder = Path.GetFullPath(root);
-            if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString()))
-                folder += Path.DirectorySeparatorChar;
-            Uri relative = new Uri(folder).MakeRelativeUri(new Uri(Path.GetFullPath(path)));
-            if (relative.IsAbsoluteUri)
-                return path;
-            return Uri.UnescapeDataString(relative.ToString()).Replace('/', Path.DirectorySeparatorChar);
+            var full = Path.GetFullPath(path);
+            var rootFull = Path.GetFullPath(root).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            var rootUri = new Uri(rootFull);
+            var pathUri = new Uri(full);
+            if (rootUri.Scheme != pathUri.Scheme || !string.Equals(Path.GetPathRoot(full), Path.GetPathRoot(rootFull), StringComparison.OrdinalIgnoreCase))
+                return full;
+            return Uri.UnescapeDataString(rootUri.MakeRelativeUri(pathUri).ToString()).Replace('/', Path.DirectorySeparatorChar);
         }
 
-        /// <summary>
-        /// A relative path taken from the root folder; an absolute one stays as it is.
-        /// </summary>
         public static string ToAbsolute(string path, string root)
         {
-            return Path.GetFullPath(Path.Combine(root, path));
+            return Path.GetFullPath(Path.Combine(root ?? "", path));
         }
     }
 }

@@ -135,7 +135,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             {
                 string suffix = "";
                 string path = im.FullPath;
-                string relativePath = SystemTools.GetRelativePath(imagesDataDirectory, path);
+                string relativePath = PathUtility.ToRelative(path, imagesDataDirectory);
                 // In existing-settings mode files are not checked, every image counts as valid,
                 // and no image is listed.
                 if (!dialog.UseExistingSettings && !File.Exists(path))

@@ -249,7 +249,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                         var comparedModels = new List<ModelDescription>
                         {
                             distinctModels.First(),
-                            distinctModels.FirstOrDefault(m => m.ActualModelsSelectorFile.Name == previousModel) ?? distinctModels[1]
+                            distinctModels.FirstOrDefault(m => m.Name == previousModel) ?? distinctModels[1]
                         };
                         try
                         {

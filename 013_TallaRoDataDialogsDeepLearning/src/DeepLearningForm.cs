@@ -220,7 +220,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public IClassesEditor CreateClassEditor(TrainingConfig config) => new ClassesEditor(config);
         public IZillinImportDialog CreateZillinImportDialog() => throw new NotSupportedException(Translator.Tr("Importing from Zillin is not available yet."));
         public IZillinExportDialog CreateZillinExportDialog() => throw new NotSupportedException(Translator.Tr("Exporting to Zillin is not available yet."));
-        public IImagePathSelector CreateImagePathSelector(string path) => throw new NotSupportedException(Translator.Tr("Changing an image path is not available yet."));
+        public IImagePathSelector CreateImagePathSelector(string path) => new ImagePathSelector(path);
         public IModelSelectorWindow CreateModelVersionSelector() => new ModelSelectorWindow();
 
         public ITrainingProgressForm CreateTrainingProgressForm(ScoreType scoreType, int? iterations, bool resume, bool automaticTraining)
