@@ -211,7 +211,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public IOpenFileDialog CreateOpenFileDialog() => new OpenFileDialogAdapter();
         public ISaveFileDialog CreateSaveFileDialog() => new SaveFileDialogAdapter();
         public IFolderBrowserDialog CreateFolderBrowserDialog() => new FolderBrowserDialogAdapter();
-        public IImagesWithMasksSelectorDialog CreateImagesWithMasksSelectorDialog() => throw new NotSupportedException(Translator.Tr("Adding images with masks is not available yet."));
+        public IImagesWithMasksSelectorDialog CreateImagesWithMasksSelectorDialog() => new ImagesWithMasksSelectorDialog();
         public IWaitForm CreateWaitForm(string title, string header, string message) => new WaitForm(title, header, message);
         public IModelsComparerForm CreateModelComparerForm() => new ModelsComparerForm();
         public IMultiplePathSelectorWindow CreateMultiplePathSelectorWindow() => new MultiplePathSelectorWindow();
