@@ -22,7 +22,7 @@ namespace WelreVio.Program
     /// A macrofilter-level port whose value is given inside the macrofilter by one start port shared by all variants
     /// (inputs, register start ports and their properties).
     /// </summary>
-    public abstract class VariantableStartPort
+    public abstract class VariantableStartPort : ILabelablePort
     {
         protected string name;
         protected PinDataType dataType;
@@ -67,6 +67,8 @@ namespace WelreVio.Program
         public string Identifier => Port.Identifier;
 
         public string DataSourceLabel { get; set; }
+
+        public bool HasLabel => !string.IsNullOrEmpty(DataSourceLabel);
 
         public virtual string Tip => string.Empty;
 
@@ -463,7 +465,7 @@ namespace WelreVio.Program
     /// <summary>
     /// A register of a macrofilter: a value kept from one iteration to the next; its start port gives the kept value, the variants set the next one.
     /// </summary>
-    public class MacrofilterRegister : VariantableEndPort, IForkablePort
+    public class MacrofilterRegister : VariantableEndPort, IForkablePort, ILabelablePort
     {
         public MacrofilterRegister(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, MacrofilterInput defaultSourceInput)
             : base(parentMacro, name, dataType, tip, defaultData, defaultSourceInput)
@@ -482,6 +484,8 @@ namespace WelreVio.Program
         public bool IsFork => ReferenceEquals(ParentMacro?.Fork, this);
 
         public string DataSourceLabel { get => StartPort.DataSourceLabel; set => StartPort.DataSourceLabel = value; }
+
+        public bool HasLabel => StartPort.HasLabel;
 
         /// <summary>
         /// The variants that set the register; the others keep its value.

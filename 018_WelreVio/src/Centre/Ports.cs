@@ -169,6 +169,10 @@ namespace WelreVio.Program
 
         internal void NotifySourceChanged() => OnConnectedSourceChanged();
 
+        internal void NotifySourceDiagnosticModeChanged() => OnConnectedSourceDiagnosticModeChanged();
+
+        internal void NotifySourceConnectionModeChanged() => OnConnectedSourceConnectionModeChanged();
+
         protected virtual void OnConnectedSourceLabelChanged() { }
 
         protected virtual void OnConnectedSourceChanged() { }
@@ -219,10 +223,22 @@ namespace WelreVio.Program
                 connection.Remove();
         }
 
-        internal void NotifyConsumers(Action<InputPort> notify)
+        /// <summary>
+        /// Tells the connected inputs that this output's diagnostic mode changed.
+        /// </summary>
+        public void NotifyDiagnosticModeChange()
         {
             foreach (var input in Destinations.ToList())
-                notify(input);
+                input.NotifySourceDiagnosticModeChanged();
+        }
+
+        /// <summary>
+        /// Tells the connected inputs that this output's connection mode changed.
+        /// </summary>
+        public void NotifyConnectionModeChanged()
+        {
+            foreach (var input in Destinations.ToList())
+                input.NotifySourceConnectionModeChanged();
         }
     }
 

@@ -199,8 +199,8 @@ namespace WelreVio.Program
             return Connection.MakeConnection(output, input, this);
         }
 
-        public bool CanConnectPorts(OutputPort output, InputPort input) =>
-            output != null && input != null && output.ParentProgram == this && input.ParentProgram == this && output.CanConnectWith(input, out _);
+        public bool CanConnectPorts(Port output, InputPort input) =>
+            output is OutputPort && input != null && output.ParentProgram == this && input.ParentProgram == this && output.CanConnectWith(input, out _);
 
         /// <summary>
         /// Refreshes the instances of <paramref name="macro"/> in every macrofilter after its interface changed.

@@ -76,7 +76,7 @@ namespace WelreVio.UndoEngine
             EndUndo?.Invoke(this, EventArgs.Empty);
         }
 
-        public void BeginTransaction(string name)
+        public void BeginTransaction(string name = null)
         {
             if (transactionDepth++ == 0)
                 openTransaction = new Transaction { Name = name };

@@ -193,7 +193,9 @@ namespace WelreVio.Program
     {
         public MacrofilterVariantOutput(MacrofilterOutput output, MacrofilterVariant variant) : base(output, variant) { }
 
-        public MacrofilterOutput Output => (MacrofilterOutput)Parent;
+        public MacrofilterOutput Output => (MacrofilterOutput)base.Parent;
+
+        public new MacrofilterOutput Parent => Output;
 
         /// <summary>
         /// The start port of the output's default source input, which gives the value where the variant sets none.
@@ -205,7 +207,9 @@ namespace WelreVio.Program
     {
         public RegisterVariantEndPort(MacrofilterRegister register, MacrofilterVariant variant) : base(register, variant) { }
 
-        public MacrofilterRegister Register => (MacrofilterRegister)Parent;
+        public MacrofilterRegister Register => (MacrofilterRegister)base.Parent;
+
+        public new MacrofilterRegister Parent => Register;
     }
 
     public class MacrofilterVariantEndPortProperty : VariantEndPort

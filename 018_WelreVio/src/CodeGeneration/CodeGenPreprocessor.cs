@@ -944,8 +944,8 @@ namespace WelreVio.CodeGeneration
 
 			// The Multiplexed flag is left out of the comparison; any other mode change means
 			// generated code would differ in behaviour from the original filter.
-			ConnectionMode.ModeFlags optionsBefore = lastMode.GetFlags() & ~ConnectionMode.ModeFlags.Multiplexed;
-			ConnectionMode.ModeFlags optionsAfter = instance.InstanceMode.GetFlags() & ~ConnectionMode.ModeFlags.Multiplexed;
+			ConnectionMode.ModeFlags optionsBefore = lastMode.GetFlags() & ~ConnectionMode.ModeFlags.ArrayPure;
+			ConnectionMode.ModeFlags optionsAfter = instance.InstanceMode.GetFlags() & ~ConnectionMode.ModeFlags.ArrayPure;
 
 			if (optionsBefore != optionsAfter)
 				throw new CodeGenException("Filter instance mode has changed after filter substitution.");

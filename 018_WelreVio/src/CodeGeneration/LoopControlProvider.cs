@@ -213,7 +213,7 @@ namespace WelreVio.CodeGeneration
                     mainBlock.AppendNode(new BreakStatement(mainBlock));
                 }
                 else
-                    mainBlock.AppendNode(new FunctionReturnStatement(controlVariable: null, parent: mainBlock));
+                    mainBlock.AppendNode(new FunctionReturnStatement(returnValue: null, parent: mainBlock));
             }
             else if (IsInController)
                 mainBlock.AppendNode(new FunctionReturnStatement(LoopControlFlag.Break, mainBlock));

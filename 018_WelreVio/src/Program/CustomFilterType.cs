@@ -46,7 +46,7 @@ namespace WelreVio.Program
         protected internal void ResyncInstance()
         {
             if (instance?.FilterType != null)
-                instance.ResyncInstanceToRepoType(instance.FilterType, instance.TypeParam, allowOverwriteSynchronizedVariables: true);
+                instance.ResyncInstanceToRepoType(instance.FilterType, instance.TypeParam);
         }
 
         protected internal void NotifyInstanceChange()

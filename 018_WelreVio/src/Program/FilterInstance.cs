@@ -1498,7 +1498,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 		}
 		foreach (MacrofilterInstance instance in ParentMacro.Instances)
 		{
-			StaticRepoItem filterStaticItem = instance.GetFilterStaticItem(this, createIfNotFound: false);
+			StaticRepoItem filterStaticItem = instance.GetFilterStaticItem(this);
 			if (filterStaticItem != null)
 			{
 				filterStaticItem.ResetExecutionState();
@@ -1526,7 +1526,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			MacrofilterInstance macrofilterInstance = ParentMacro.Instances.FirstOrDefault((MacrofilterInstance i) => i.ExecutorId == instanceExecutorId);
 			if (macrofilterInstance != null)
 			{
-				StaticRepoItem filterStaticItem = macrofilterInstance.GetFilterStaticItem(this, createIfNotFound: false);
+				StaticRepoItem filterStaticItem = macrofilterInstance.GetFilterStaticItem(this);
 				if (filterStaticItem != null && filterStaticItem.ExecutionResults.Status == Executor.ItemStatus.ACTIVE)
 				{
 					filterStaticItem.ExecutionResults = new InstanceExecutionResult(Executor.ItemStatus.ACTIVE_DESYNCHRONIZED, filterStaticItem.ExecutionResults.ArrayExecutionCount, filterStaticItem.ExecutionResults.Passed);

@@ -312,7 +312,7 @@ namespace WelreVio.Program
             return name.ToString();
         }
 
-        public static explicit operator PortPropertyName(string name)
+        public static implicit operator PortPropertyName(string name)
         {
             return Parse(name);
         }

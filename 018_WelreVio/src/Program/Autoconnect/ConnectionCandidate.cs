@@ -164,7 +164,7 @@ namespace WelreVio.Program.Autoconnect
             // A source must resolve in the program, be of a non-generic type, meet every hint flag
             // of the input type, and be connectable. Filter outputs named "outAligned..." and
             // outputs of disabled filters are skipped. Other port kinds are never offered.
-            return DataSourceHelper.GetPossibleSources(input)
+            return DataSourceHelper.GetPossibleSources(input, false)
                 .Where(path => path.TryFind(input.ParentProgram, out var port) && 
                                !port.DataType.IsGeneric &&
                                (!input.InputType.AutoconnectHint.HasFlag(AutoconnectHint.RequireConditional) || port.DataType.IsConditional) &&
