@@ -22,8 +22,28 @@ namespace WelreVio.Program
     /// A macrofilter-level port whose value is given inside the macrofilter by one start port shared by all variants
     /// (inputs, register start ports and their properties).
     /// </summary>
-    public abstract class VariantableStartPort : ILabelablePort
+    public abstract class VariantableStartPort : ILabelablePort, IPortAttributesContainer
     {
+        public string BackgroundImage { get; set; }
+
+        public string CoordinateSystem { get; set; }
+
+        public Attribute PluginConfig { get; set; }
+
+        public List<PortChildrenData> ChildrenAttributes { get; set; } = new List<PortChildrenData>();
+
+        public void ParseAttribute(Attribute attribute) => PortAttributesContainer.ParseAttribute(this, attribute);
+
+        public void CopyAttributesFrom(IPortAttributesContainer container) => PortAttributesContainer.CopyAttributesFrom(this, container);
+
+        public bool ContainsIdentifier(string identifier) => PortAttributesContainer.ContainsIdentifier(this, identifier);
+
+        public void InitAttributes() => PortAttributesContainer.InitAttributes(this);
+
+        public virtual void ReadAttributes(Amr.List attributes) => PortAttributesContainer.ReadAttributes(this, Name, attributes);
+
+        public virtual void WriteAttributes(Amr.List attributes) => PortAttributesContainer.WriteAttributes(this, Name, attributes);
+
         protected string name;
         protected PinDataType dataType;
         private VariantStartPort port;
@@ -60,7 +80,11 @@ namespace WelreVio.Program
         /// <summary>
         /// The same value as not nillable, for the variants that run only when the fork is not Nil.
         /// </summary>
-        public VariantStartPort PortWithDroppedNullability => droppedNullabilityPort ?? (droppedNullabilityPort = new DroppedNullabilityInputPort(this));
+        public VariantStartPort PortWithDroppedNullability
+        {
+            get => droppedNullabilityPort ?? (droppedNullabilityPort = new DroppedNullabilityInputPort(this));
+            internal set => droppedNullabilityPort = value;
+        }
 
         public bool IsConnected => Port.IsConnected || (droppedNullabilityPort?.IsConnected ?? false);
 
@@ -182,15 +206,17 @@ namespace WelreVio.Program
             return new MacrofilterInput(parent, portName, type, string.Empty, value) { ExternalValue = external };
         }
 
-        public void ReadAttributes(Amr.List attributes)
+        public override void ReadAttributes(Amr.List attributes)
         {
             foreach (var attribute in attributes.Select(a => Attribute.FromStruct(a.asStruct())).Where(a => a != null && a.Parameter == Name))
                 if (attribute.Type == AttributeType.InputHelp) tip = attribute.Value;
                 else if (attribute.Type == AttributeType.LabelDataSource) DataSourceLabel = attribute.Value;
+                else ParseAttribute(attribute);
         }
 
-        public void WriteAttributes(Amr.List attributes)
+        public override void WriteAttributes(Amr.List attributes)
         {
+            base.WriteAttributes(attributes);
             if (!string.IsNullOrEmpty(tip)) attributes.Add(Attribute.MakeStruct(AttributeType.InputHelp, Name, tip));
             if (!string.IsNullOrEmpty(DataSourceLabel)) attributes.Add(Attribute.MakeStruct(AttributeType.LabelDataSource, Name, DataSourceLabel));
         }
@@ -199,12 +225,12 @@ namespace WelreVio.Program
     /// <summary>
     /// A property of a start port (e.g. "inPoint.X") given inside the macrofilter as a port of its own.
     /// </summary>
-    public class MacrofilterStartPortProperty : VariantableStartPort
+    public class MacrofilterStartPortProperty : MacrofilterInput
     {
         public enum StartPortSourceType { Input, Register }
 
         public MacrofilterStartPortProperty(VariantableStartPort basePort, PinDataType type, PortPropertyName property)
-            : base(basePort.ParentMacro, basePort.Name + "." + property.ToString(), type)
+            : base(basePort.ParentMacro, basePort.Name + "." + property.ToString(), type, string.Empty, null)
         {
             this.basePort = basePort;
             Property = property;
@@ -228,13 +254,13 @@ namespace WelreVio.Program
 
         public override VariantableStartPort FindSibling(ProgramModel clonedModel) => ParentMacro.FindSibling(clonedModel).FindStartPortProperty(Name);
 
-        public MacrofilterStartPortProperty CloneDeep(Macrofilter parent)
+        public new MacrofilterStartPortProperty CloneDeep(Macrofilter parent)
         {
             var basePort = BasePort is RegisterVariantableStartPort register ? (VariantableStartPort)parent.FindRegister(register.Register.Name).StartPort : parent.FindInput(BasePort.Name);
             return new MacrofilterStartPortProperty(basePort, DataType, Property);
         }
 
-        internal Struct ToAmr()
+        internal new Struct ToAmr()
         {
             var result = Amr.Type.Env.NewData("InputProperty").asStruct();
             result["Name"].asString().Value = BasePort.Name;
@@ -252,9 +278,6 @@ namespace WelreVio.Program
             return new MacrofilterStartPortProperty(basePort, type, property);
         }
 
-        public void ReadAttributes(Amr.List attributes) { }
-
-        public void WriteAttributes(Amr.List attributes) { }
     }
 
     /// <summary>
@@ -282,15 +305,31 @@ namespace WelreVio.Program
     /// <summary>
     /// A macrofilter-level port whose value each variant sets with its own end port (outputs and register end ports).
     /// </summary>
-    public abstract class VariantableEndPort
+    public abstract class VariantableEndPort : IPortAttributesContainer
     {
+        public string BackgroundImage { get; set; }
+
+        public string CoordinateSystem { get; set; }
+
+        public Attribute PluginConfig { get; set; }
+
+        public List<PortChildrenData> ChildrenAttributes { get; set; } = new List<PortChildrenData>();
+
+        public void ParseAttribute(Attribute attribute) => PortAttributesContainer.ParseAttribute(this, attribute);
+
+        public void CopyAttributesFrom(IPortAttributesContainer container) => PortAttributesContainer.CopyAttributesFrom(this, container);
+
+        public bool ContainsIdentifier(string identifier) => PortAttributesContainer.ContainsIdentifier(this, identifier);
+
+        public void InitAttributes() => PortAttributesContainer.InitAttributes(this);
+
         protected readonly List<VariantEndPort> variants = new List<VariantEndPort>();
         protected string name;
         protected PinDataType dataType;
         protected string tip;
         protected Data defaultData;
 
-        protected VariantableEndPort(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, MacrofilterInput defaultSourceInput)
+        protected VariantableEndPort(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, VariantableStartPort defaultSourceInput)
         {
             ParentMacro = parentMacro;
             this.name = name;
@@ -317,7 +356,7 @@ namespace WelreVio.Program
         /// <summary>
         /// The macrofilter input whose value an end port takes where no variant sets it.
         /// </summary>
-        public MacrofilterInput DefaultSourceInput { get; protected set; }
+        public VariantableStartPort DefaultSourceInput { get; protected set; }
 
         public virtual string ItemType => "Macrofilter output";
 
@@ -351,6 +390,12 @@ namespace WelreVio.Program
         public bool IsExpandable => DataType != null && DataType.IsValid && !DataType.IsGeneric && DataType.GetProperties().Any();
 
         protected abstract VariantEndPort CreateVariantPort(MacrofilterVariant variant);
+
+        /// <summary>
+        /// The default source input of this port in a copy <paramref name="parent"/> of the macrofilter.
+        /// </summary>
+        protected VariantableStartPort SiblingSource(Macrofilter parent) =>
+            DefaultSourceInput == null ? null : (VariantableStartPort)parent.FindInput(DefaultSourceInput.Name) ?? parent.FindRegister(DefaultSourceInput.Name)?.StartPort;
 
         public VariantEndPort GetVariantPort(MacrofilterVariant variant) => variants.FirstOrDefault(v => v.ParentMacroVariant == variant);
 
@@ -390,7 +435,7 @@ namespace WelreVio.Program
                 port.Disconnect();
         }
 
-        public void SetProperties(string newName, PinDataType newType, string newTip, Data newDefaultData, MacrofilterInput newDefaultSourceInput)
+        public void SetProperties(string newName, PinDataType newType, string newTip, Data newDefaultData, VariantableStartPort newDefaultSourceInput)
         {
             name = newName;
             dataType = newType;
@@ -406,10 +451,12 @@ namespace WelreVio.Program
         {
             foreach (var attribute in attributes.Select(a => Attribute.FromStruct(a.asStruct())).Where(a => a != null && a.Parameter == Name))
                 if (attribute.Type == AttributeType.OutputHelp || attribute.Type == AttributeType.RegisterHelp) tip = attribute.Value;
+                else ParseAttribute(attribute);
         }
 
         public void WriteAttributes(Amr.List attributes)
         {
+            PortAttributesContainer.WriteAttributes(this, Name, attributes);
             if (!string.IsNullOrEmpty(tip))
                 attributes.Add(Attribute.MakeStruct(this is MacrofilterOutput ? AttributeType.OutputHelp : AttributeType.RegisterHelp, Name, tip));
         }
@@ -431,7 +478,7 @@ namespace WelreVio.Program
     /// </summary>
     public class MacrofilterOutput : VariantableEndPort, IRepoOutput
     {
-        public MacrofilterOutput(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, MacrofilterInput defaultSourceInput)
+        public MacrofilterOutput(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, VariantableStartPort defaultSourceInput)
             : base(parentMacro, name, dataType, tip, defaultData, defaultSourceInput)
         {
             foreach (var variant in parentMacro.Variants)
@@ -451,7 +498,7 @@ namespace WelreVio.Program
         protected override VariantEndPort CreateVariantPort(MacrofilterVariant variant) => new MacrofilterVariantOutput(this, variant);
 
         public MacrofilterOutput CloneDeep(Macrofilter parent) =>
-            new MacrofilterOutput(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), DefaultSourceInput == null ? null : parent.FindInput(DefaultSourceInput.Name)) { ExternalValue = ExternalValue };
+            new MacrofilterOutput(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), SiblingSource(parent)) { ExternalValue = ExternalValue };
 
         internal Struct ToAmr() => MacroPortAmr.Write("OutputArg", Name, DataType, DefaultData, ExternalValue);
 
@@ -467,7 +514,7 @@ namespace WelreVio.Program
     /// </summary>
     public class MacrofilterRegister : VariantableEndPort, IForkablePort, ILabelablePort
     {
-        public MacrofilterRegister(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, MacrofilterInput defaultSourceInput)
+        public MacrofilterRegister(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, VariantableStartPort defaultSourceInput)
             : base(parentMacro, name, dataType, tip, defaultData, defaultSourceInput)
         {
             StartPort = new RegisterVariantableStartPort(this);
@@ -513,7 +560,7 @@ namespace WelreVio.Program
         public new MacrofilterRegister FindSibling(ProgramModel clonedModel) => ParentMacro.FindSibling(clonedModel).FindRegister(Name);
 
         public MacrofilterRegister CloneDeep(Macrofilter parent) =>
-            new MacrofilterRegister(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), DefaultSourceInput == null ? null : parent.FindInput(DefaultSourceInput.Name)) { ExternalValue = ExternalValue };
+            new MacrofilterRegister(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), SiblingSource(parent)) { ExternalValue = ExternalValue };
 
         internal Struct ToAmr() => MacroPortAmr.Write("InputArg", Name, DataType, DefaultData, ExternalValue);
 

@@ -193,7 +193,7 @@ namespace WelreVio.Program
     /// </summary>
     public class MacroExtractDescriptor
     {
-        public MacroExtractDescriptor(TempMacrofilter macro, System.Collections.Generic.Dictionary<OutputPort, MacrofilterInput> inputMap,
+        public MacroExtractDescriptor(Macrofilter macro, System.Collections.Generic.Dictionary<OutputPort, MacrofilterInput> inputMap,
             ConnectionMode.ModeFlags inputMode, ConnectionMode.ModeFlags arrayInputMode)
         {
             Macro = macro;
@@ -202,7 +202,7 @@ namespace WelreVio.Program
             ArrayInputMode = arrayInputMode;
         }
 
-        public TempMacrofilter Macro { get; }
+        public Macrofilter Macro { get; }
         public System.Collections.Generic.Dictionary<OutputPort, MacrofilterInput> InputMap { get; }
         public ConnectionMode.ModeFlags InputMode { get; }
         public ConnectionMode.ModeFlags ArrayInputMode { get; }

@@ -10,7 +10,7 @@ namespace WelreVio.Program
     /// A section of a macrofilter variant (ACQUIRE, PROCESS, FINALIZE) or of the macrofilter itself
     /// (INITIALIZE): the filter instances it runs, in order.
     /// </summary>
-    public class MacrofilterVariantSection
+    public class MacrofilterVariantSection : IDescribedItem
     {
         internal const string AmrTypeName = "Section";
 
@@ -63,6 +63,10 @@ namespace WelreVio.Program
         /// PROCESS is always shown; the other sections where the macrofilter shows its sections or they hold instances.
         /// </summary>
         public bool Visible => IsExecute || instances.Count > 0 || parentMacro.SectionsVisibility == SectionsVisibility.Visible;
+
+        public string Name => SectionType.ToString().ToUpperInvariant();
+
+        public string ItemType => "Section";
 
         public string ShortLocationDescription => SectionType.ToString().ToUpperInvariant();
 
@@ -216,7 +220,7 @@ namespace WelreVio.Program
 
         public MacrofilterInitializeSection(MacrofilterInitializeSection stencil, Macrofilter parentMacro) : base(stencil, null, parentMacro) { }
 
-        public bool IsValid => instances.All(i => i.IsValid);
+        public bool IsValid() => instances.All(i => i.IsValid);
 
         /// <summary>
         /// Repeats the connections of the <paramref name="stencil"/> section between the cloned instances.

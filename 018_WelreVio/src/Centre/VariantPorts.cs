@@ -78,6 +78,8 @@ namespace WelreVio.Program
     {
         public DroppedNullabilityInputPort(VariantableStartPort parent) : base(parent) { }
 
+        public DroppedNullabilityInputPort(IForkablePort fork) : base(fork as VariantableStartPort ?? ((MacrofilterRegister)fork).StartPort) { }
+
         public override PinDataType DataType => Parent.DataType.GetBasicType();
 
         public override string Identifier => base.Identifier + "!";
@@ -88,8 +90,24 @@ namespace WelreVio.Program
     /// <summary>
     /// The input inside a variant that sets the variant's value of a macrofilter output, register or their property.
     /// </summary>
-    public class VariantEndPort : AmrTypedInput
+    public class VariantEndPort : AmrTypedInput, IPortAttributesContainer
     {
+        public string BackgroundImage { get; set; }
+
+        public string CoordinateSystem { get; set; }
+
+        public Attribute PluginConfig { get; set; }
+
+        public List<PortChildrenData> ChildrenAttributes { get; set; } = new List<PortChildrenData>();
+
+        public void ParseAttribute(Attribute attribute) => PortAttributesContainer.ParseAttribute(this, attribute);
+
+        public void CopyAttributesFrom(IPortAttributesContainer container) => PortAttributesContainer.CopyAttributesFrom(this, container);
+
+        public bool ContainsIdentifier(string identifier) => PortAttributesContainer.ContainsIdentifier(this, identifier);
+
+        public void InitAttributes() => PortAttributesContainer.InitAttributes(this);
+
         private readonly MacrofilterVariant variant;
         private bool isHidden;
 
@@ -153,9 +171,9 @@ namespace WelreVio.Program
 
         public void ResetExecutionState() { }
 
-        public void ReadAttributes(Amr.List attributes) { }
+        public void ReadAttributes(Amr.List attributes) => PortAttributesContainer.ReadAttributes(this, Name, attributes);
 
-        public void WriteAttributes(Amr.List attributes) { }
+        public void WriteAttributes(Amr.List attributes) => PortAttributesContainer.WriteAttributes(this, Name, attributes);
 
         public override Port FindSibling(ProgramModel clonedModel)
         {
@@ -193,7 +211,9 @@ namespace WelreVio.Program
     {
         public MacrofilterVariantOutput(MacrofilterOutput output, MacrofilterVariant variant) : base(output, variant) { }
 
-        public MacrofilterOutput Output => (MacrofilterOutput)base.Parent;
+        protected MacrofilterVariantOutput(VariantableEndPort parent, MacrofilterVariant variant) : base(parent, variant) { }
+
+        public MacrofilterOutput Output => base.Parent as MacrofilterOutput;
 
         public new MacrofilterOutput Parent => Output;
 
@@ -212,11 +232,11 @@ namespace WelreVio.Program
         public new MacrofilterRegister Parent => Register;
     }
 
-    public class MacrofilterVariantEndPortProperty : VariantEndPort
+    public class MacrofilterVariantEndPortProperty : MacrofilterVariantOutput
     {
         public MacrofilterVariantEndPortProperty(MacrofilterEndPortProperty property, MacrofilterVariant variant) : base(property, variant) { }
 
-        public MacrofilterEndPortProperty PropertyPort => (MacrofilterEndPortProperty)Parent;
+        public MacrofilterEndPortProperty PropertyPort => (MacrofilterEndPortProperty)((VariantEndPort)this).Parent;
 
         public override PortPropertyName Property => PropertyPort.Property;
 
@@ -227,6 +247,41 @@ namespace WelreVio.Program
 
         public string ParentName => PropertyPort.BasePort.Name;
 
-        public void ParseAttribute(Attribute attribute) { }
+    }
+}
+
+namespace WelreVio.Program
+{
+    /// <summary>
+    /// An input outside the macrofilters (an HMI input) that program outputs connect to.
+    /// </summary>
+    public class ExternalInputPort : InputPort
+    {
+        private readonly ProgramModel program;
+        private readonly string name;
+        private readonly PinDataType dataType;
+
+        public ExternalInputPort(ProgramModel program, string name, PinDataType dataType)
+        {
+            this.program = program;
+            this.name = name;
+            this.dataType = dataType;
+        }
+
+        public override string Name => name;
+        public override PinDataType DataType => dataType;
+        public override string ItemType => "HMI input";
+        public override Macrofilter ParentMacro => null;
+        public override ProgramModule ParentModule => null;
+        public override MacrofilterVariant ParentMacroVariant => null;
+        public override MacrofilterVariantSection ParentMacroSection => null;
+        public override ProgramModel ParentProgram => program;
+
+        /// <summary>
+        /// The same input for another program (a deep copy).
+        /// </summary>
+        public ExternalInputPort CloneDeep(ProgramModel clonedModel) => new ExternalInputPort(clonedModel, name, dataType);
+
+        public override Port FindSibling(ProgramModel clonedModel) => CloneDeep(clonedModel);
     }
 }

@@ -732,7 +732,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 		return (from str in from data in attributes
 				where data.TypeKind == Amr.TypeKind.Struct && data.TypeName == "Attribute"
 				select data.asStruct()
-			where str["Name"].asString().Value == attributeType.Name
+			where str["Name"].asString().Value == attributeType.ToString()
 			where str["Parameter"].asString().Value == parameter
 			select str).Any(delegate(Amr.Struct str)
 		{

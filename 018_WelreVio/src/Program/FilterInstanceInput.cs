@@ -47,7 +47,7 @@ namespace WelreVio.Program
             outdatedInputDataDetails = stencil.outdatedInputDataDetails;
             dropWhenDisconnected = stencil.dropWhenDisconnected;
             IsExpanded = stencil.IsExpanded;
-            pinType = stencil.pinType.GetCounterpartInOtherRepoItem(parentFilterInstance.FilterType);
+            pinType = (IRepoInput)stencil.pinType.GetCounterpartInOtherRepoItem(parentFilterInstance.FilterType);
             InitAttributes();
             CopyAttributesFrom(stencil);
         }

@@ -175,11 +175,11 @@ namespace WelreVio.Program
                 // below.
                 var sections = variant.ToAmr(con => con.DestinationPort.ParentMacroVariant == variant &&
                     (con.SourcePort is VariantStartPort ? (con.SourcePort.ParentMacro == variant.ParentMacro) : (con.SourcePort.ParentMacroVariant == variant)), true);
-                newMacro.Variants[0].LoadInstancesFromAmr(sections);
+                newMacro.Variants[0].LoadInstancesFromAmr(sections, newMacro.PrepareConnectionIdentifiersDictionary());
                 newMacro.ResumeModeAutomation();
                 newMacro.RefreshInstanceModes();
                 newMacro.RefreshFilterType();
-                newMacro.CreateInstance();
+                newMacro.CreateInstance(null, true, false);
             }
             finally { program.ChangeService.Resume(); }
             program.AddMacrofilter(newMacro);
@@ -283,7 +283,7 @@ namespace WelreVio.Program
             foreach (var filterItem in instances)
                 targetAmrInstances.Add(filterItem.ToAmr(filter, true));
 
-            targetVariant.LoadInstancesFromAmr(targetAmrSection);
+            targetVariant.LoadInstancesFromAmr(targetAmrSection, targetVariant.ParentMacro.PrepareConnectionIdentifiersDictionary());
 
             // external connections
             Dictionary<OutputPort, OutputPort> globalParameters = null;
@@ -439,7 +439,7 @@ namespace WelreVio.Program
                             {
                                 var newOutputName = CreateUniquePortName(macroOutput.Name, tempMacro, macroOutput.DataType.IsArray);
                                 var newOutputType = macroOutput.DataType.GetNonRangedType();
-                                var parentOutput = tempMacro.AddOutput(newOutputName, newOutputType, string.Empty, new Amr.Null());
+                                var parentOutput = tempMacro.AddOutput(newOutputName, newOutputType, string.Empty, new Amr.Null(), null);
                                 parentVariantInput = parentOutput.Variants[0];
                             }
                             Connection.MakeConnection(macroOutput, parentVariantInput, tempMacro.ParentProgram);
@@ -533,7 +533,7 @@ namespace WelreVio.Program
 
                 var filter = instances[index];
 
-                if (filter.FilterType.FilterType != FilterType.CoreFilter)
+                if (filter.FilterType.FilterType != WelreVio.Repository.FilterType.CoreFilter)
                     return;
                 if (filter.FilterType.FilterKind != default(WelreVio.Repository.FilterKind) &&
                     filter.FilterType.FilterKind != WelreVio.Repository.FilterKind.ExpressionsFilter)
@@ -1042,9 +1042,9 @@ namespace WelreVio.Program
                     if (forkPort == null)
                     {
                         if (variantDesc.ForkName.StartsWith("reg"))
-                            forkPort = macroFilter.AddRegister(variantDesc.ForkName, variantDesc.ForkDataType);
+                            forkPort = macroFilter.AddRegister(variantDesc.ForkName, variantDesc.ForkDataType, string.Empty, null, null);
                         else
-                            forkPort = macroFilter.AddInput(variantDesc.ForkName, variantDesc.ForkDataType);
+                            forkPort = macroFilter.AddInput(variantDesc.ForkName, variantDesc.ForkDataType, string.Empty, null);
                     }
                     macroFilter.SetFork(forkPort);
                 }
@@ -1053,7 +1053,7 @@ namespace WelreVio.Program
                 macroFilter.RefreshInstanceModes();
                 macroFilter.RefreshFilterType();
                 if (!macroFilter.HasGhostInstance)
-                    macroFilter.CreateInstance();
+                    macroFilter.CreateInstance(null, true, false);
             }
             finally { changeService.Resume(); }
             sourceMacroVariant.ParentProgram.AddMacrofilter(macroFilter);

@@ -2271,7 +2271,7 @@ namespace WelreVio.Program
                     {
                         if (instance.FilterType == macro)
                         {
-                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam, isCausedByMacrofilterModification: true);
+                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam);
                             changed = true;
                         }
                     }
@@ -2282,7 +2282,7 @@ namespace WelreVio.Program
                     {
                         if (instance.FilterType == macro)
                         {
-                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam, isCausedByMacrofilterModification: true);
+                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam);
                             changed = true;
                         }
                     }
