@@ -22,9 +22,6 @@ namespace WelreVio.Program
 {
     public enum MacrofilterVariantSectionType { Initialize, Acquire, Process, Finalize }
 
-    [Flags]
-    public enum InterfaceChanges { AddInputs = 1, RemoveInputs = 2, ModifyInputs = 4, ModifyOutputs = 8, All = 15 }
-
     public enum ProgramProblemLevel { Info, Question, Warning, Error }
 
     public enum MacroUseType { Normal, WorkerTask, EventHandler }
@@ -94,4 +91,13 @@ namespace WelreVio.CodeGeneration
     public enum FunctionType { Undetermined, Normal, Function, StrictPureFuction, GeneralPureFunction, StatefoulFilter, IOFunction, LoopGenerator, LoopController, LoopBlock, OtherFunction }
 
     public enum ErrorHandlerType { AnyError, RuntimeError, DomainError, IOError, SystemError, LicenseError, AssertionError, CancellationError }
+}
+
+namespace WelreVio.Expressions
+{
+    /// <summary>
+    /// Which changes of a block's ports a resynchronization may make.
+    /// </summary>
+    [Flags]
+    public enum InterfaceChanges { AddInputs = 1, RemoveInputs = 2, ModifyInputs = 4, ModifyOutputs = 8, All = 15 }
 }

@@ -122,9 +122,14 @@ namespace WelreVio.Program
 
         public abstract VariantableStartPort FindSibling(ProgramModel clonedModel);
 
-        public virtual void PrepareForExecution() { }
+        /// <summary>
+        /// Ready for a run in which the engine holds the port at <paramref name="index"/>.
+        /// </summary>
+        public virtual void PrepareForExecution(int index) => ExecutorIndex = index;
 
-        public virtual void ResetExecutionState() { }
+        public int ExecutorIndex { get; private set; } = -1;
+
+        public virtual void ResetExecutionState() => ExecutorIndex = -1;
 
         /// <summary>
         /// Removes the connections of the start ports before the port is removed.

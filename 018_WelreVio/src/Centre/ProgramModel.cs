@@ -12,7 +12,7 @@ namespace WelreVio.Program
     /// parameters and queues, the start macrofilter, the filter repository it is built from and the
     /// change service that reports and records its edits.
     /// </summary>
-    public class ProgramModel
+    public class ProgramModel : IDescribedItem
     {
         public const string MainMacrofilterName = "Main";
 
@@ -45,6 +45,16 @@ namespace WelreVio.Program
         }
 
         public IRepository Repository { get; }
+
+        public string Name => "Program";
+
+        public string ItemType => "Program";
+
+        public string ShortLocationDescription => Name;
+
+        public string FullLocationDescription => Name;
+
+        ProgramModel IDescribedItem.ParentProgram => this;
 
         public ProgramChangeService ChangeService { get; }
 

@@ -236,7 +236,7 @@ namespace WelreVio.Program
 
         public Port OriginalPort { get; }
 
-        public MacrofilterInstance ParentInstance { get; }
+        public MacrofilterInstance ParentInstance { get; set; }
 
         public string FullLocationDescription => OriginalPort.FullLocationDescription + (ParentInstance == null ? string.Empty : " #" + ParentInstance.InstanceId);
 

@@ -211,9 +211,7 @@ namespace WelreVio.Program
     {
         public MacrofilterVariantOutput(MacrofilterOutput output, MacrofilterVariant variant) : base(output, variant) { }
 
-        protected MacrofilterVariantOutput(VariantableEndPort parent, MacrofilterVariant variant) : base(parent, variant) { }
-
-        public MacrofilterOutput Output => base.Parent as MacrofilterOutput;
+        public MacrofilterOutput Output => (MacrofilterOutput)base.Parent;
 
         public new MacrofilterOutput Parent => Output;
 
@@ -232,11 +230,11 @@ namespace WelreVio.Program
         public new MacrofilterRegister Parent => Register;
     }
 
-    public class MacrofilterVariantEndPortProperty : MacrofilterVariantOutput
+    public class MacrofilterVariantEndPortProperty : VariantEndPort
     {
         public MacrofilterVariantEndPortProperty(MacrofilterEndPortProperty property, MacrofilterVariant variant) : base(property, variant) { }
 
-        public MacrofilterEndPortProperty PropertyPort => (MacrofilterEndPortProperty)((VariantEndPort)this).Parent;
+        public MacrofilterEndPortProperty PropertyPort => (MacrofilterEndPortProperty)Parent;
 
         public override PortPropertyName Property => PropertyPort.Property;
 

@@ -5,6 +5,7 @@ using System.IO;
 using WelreVio.Program.Autoconnect;
 using WelreVio.ProgramAnalysis;
 using WelreVio.ProgramAnalysis.Repo;
+using WelreVio.Expressions;
 using WelreVio.Repository;
 
 namespace WelreVio.Program

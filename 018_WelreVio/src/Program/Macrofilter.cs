@@ -3643,7 +3643,7 @@ namespace WelreVio.Program
 
         public InputPort FindEndPort(string name, int variantIndex=0)
         {
-            var output = variants[variantIndex].Outputs.FirstOrDefault(item => item.Name == name);
+            InputPort output = variants[variantIndex].Outputs.FirstOrDefault(item => item.Name == name);
             if (output != null)
                 return output;
             var reg = registers.Find(register=> register.EndPort.Name == name);

@@ -2233,8 +2233,8 @@ namespace WelreVio.Program
 
         public IEnumerable<AmrTypedInput> ExpandedPorts(AmrTypedInput basePort)
         {
-            VariantEndPort port = FindRegisterEndPort(basePort.Name) ?? FindOutput(basePort.Name);
-            return port?.VariantProperties ?? new AmrTypedInput[0];
+            VariantEndPort port = (VariantEndPort)FindRegisterEndPort(basePort.Name) ?? FindOutput(basePort.Name);
+            return (IEnumerable<AmrTypedInput>)port?.VariantProperties ?? new AmrTypedInput[0];
         }
 
         IEnumerable<AmrTypedInput> IAmrInputsContainer.Inputs

@@ -8,6 +8,7 @@ namespace WelreVio.Repository
 	using System.Text.RegularExpressions;
 	using Amr;
 	using String = System.String;
+	using Enum = System.Enum;
 	using WelreVio.ProgramAnalysis.Repo;
 	using Program;
 	using Program.Autoconnect;
