@@ -82,7 +82,7 @@ namespace WelreVio.Program
         /// </summary>
         public VariantStartPort PortWithDroppedNullability
         {
-            get => droppedNullabilityPort ?? (droppedNullabilityPort = new DroppedNullabilityInputPort(this));
+            get => droppedNullabilityPort ?? (droppedNullabilityPort = CreateDroppedNullabilityPort());
             internal set => droppedNullabilityPort = value;
         }
 
@@ -117,6 +117,8 @@ namespace WelreVio.Program
         }
 
         protected abstract VariantStartPort CreatePort();
+
+        protected virtual VariantStartPort CreateDroppedNullabilityPort() => new DroppedNullabilityInputPort(this);
 
         public virtual IEnumerable<IProgramProblem> GetIssues(ProgramProblemLevelCollection levels) => Port.GetIssues(levels);
 
@@ -250,6 +252,8 @@ namespace WelreVio.Program
         public override bool IsFork => false;
 
         protected override VariantStartPort CreatePort() => new MacrofilterVariantStartPortProperty(this);
+
+        protected override VariantStartPort CreateDroppedNullabilityPort() => new DroppedNullabilityPropertyPort(this);
 
         public void Remove()
         {

@@ -411,7 +411,7 @@ namespace WelreVio.Program
             {
                 // Private macrofilters of locked modules are not counted, because nothing outside
                 // the module can reach them.
-                if (macro.ParentModule.IsLocked && macro.Access == AccessType.Private)
+                if (macro.ParentModule.IsLocked && macro.Access == WelreVio.Repository.MacroAccess.Private)
                 {
                     continue; // skip macrofilters from locked module which are not accessible anywhere else
                 }

@@ -400,7 +400,7 @@ namespace WelreVio.Program.Autoconnect
                         }
 
                         if (filterOutput.IsVirtual && !filterOutput.IsHidden &&
-                            filterOutput.OutputType.DefaultHiddenState != VinfoDefaultState.IsHidden)
+                            filterOutput.OutputType.DefaultHiddenState != PortDefaultHiddenState.Hidden)
                         {
                             factors |= AutoconnectionFactor.UnhiddenProperty;
                         }

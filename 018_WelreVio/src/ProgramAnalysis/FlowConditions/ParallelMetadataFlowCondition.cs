@@ -30,7 +30,7 @@ namespace WelreVio.ProgramAnalysis.FlowConditions
             // A native filter can also declare differently named outputs as synchronized; if both
             // names fall in one declared ports set, they count as parallel too.
             if (!parallelOutputsExpected && ReferenceEquals(output.ParentFilter.FilterType, otherFlow.output.ParentFilter.FilterType) &&
-                output.ParentFilter.FilterType.FilterKind == AmrTypes.FilterKind.Native && 
+                output.ParentFilter.FilterType.FilterKind == WelreVio.Repository.FilterKind.Native && 
                 ((NativeFilterRepoItem)output.ParentFilter.FilterType).SynchonizedArraysPortSets.Any(
                     portsSet => portsSet.Ports.Any(port => port.Name == output.Name)
                                 && portsSet.Ports.Any(port => port.Name == otherFlow.output.Name)))
