@@ -50,6 +50,14 @@ namespace WelreVio.CodeGeneration
         }
     }
 
+    /// <summary>
+    /// A block of generated code that the following instances go into (a loop over arrays, a condition).
+    /// </summary>
+    internal interface IFunctionalBlockNode
+    {
+        void ProcessNextAddedInstance(InstanceAnalyser instance);
+    }
+
     [Flags]
     public enum CodeGenerationVariableFlags { None = 0, TypeConversion = 1, ReadOnlyRef = 2 }
 }

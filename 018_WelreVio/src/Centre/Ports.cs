@@ -173,6 +173,8 @@ namespace WelreVio.Program
 
         internal void NotifySourceConnectionModeChanged() => OnConnectedSourceConnectionModeChanged();
 
+        internal void NotifySourceLabelChanged() => OnConnectedSourceLabelChanged();
+
         protected virtual void OnConnectedSourceLabelChanged() { }
 
         protected virtual void OnConnectedSourceChanged() { }
@@ -221,6 +223,25 @@ namespace WelreVio.Program
         {
             foreach (var connection in toRemove.ToList())
                 connection.Remove();
+        }
+
+        /// <summary>
+        /// Tells the connected inputs that this output's data source label changed.
+        /// </summary>
+        protected void NotifyLabelChanged()
+        {
+            foreach (var input in Destinations.ToList())
+                input.NotifySourceLabelChanged();
+        }
+
+        /// <summary>
+        /// Reports a change of this output's type and checks its connections again.
+        /// </summary>
+        protected void NotifyTypeChange()
+        {
+            ChangeService?.OnPortTypeChanged(this);
+            foreach (var connection in connections.ToList())
+                connection.Resync();
         }
 
         /// <summary>

@@ -365,6 +365,13 @@ namespace WelreVio.Program
 
         public static bool operator !=(VariantLabel a, VariantLabel b) => !a.Equals(b);
 
+        /// <summary>
+        /// Compares the label with its text (see Value).
+        /// </summary>
+        public static bool operator ==(VariantLabel a, string b) => a.Value == b;
+
+        public static bool operator !=(VariantLabel a, string b) => a.Value != b;
+
         public override string ToString() => Value;
     }
 

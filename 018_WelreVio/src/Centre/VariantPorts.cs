@@ -50,7 +50,9 @@ namespace WelreVio.Program
     {
         public MacrofilterVariantInput(MacrofilterInput input) : base(input) { }
 
-        public MacrofilterInput Input => (MacrofilterInput)Parent;
+        public MacrofilterInput Input => (MacrofilterInput)base.Parent;
+
+        public new MacrofilterInput Parent => Input;
     }
 
     public class RegisterVariantStartPort : VariantStartPort

@@ -173,7 +173,7 @@ namespace WelreVio.CodeGeneration
                 // and has no inputs and no outputs. Otherwise it is treated as if it did not
                 // exist.
                 if (startupFunction.Access != MacroAccess.Public ||
-                    FilterStructure.FlatILLogic != startupFunction.Structure ||
+                    MacroStructure.Task != startupFunction.Structure ||
                     startupFunction.Inputs.Count > 0 ||
                     startupFunction.Outputs.Count > 0)
                 {

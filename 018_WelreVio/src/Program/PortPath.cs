@@ -158,7 +158,7 @@ namespace WelreVio.Program
             var totalProperty = port.Property + property;
 
             // Just to validate that a property is correct
-            port.ParentFilter.FindOutput(port.PropertyBaseName + "." + totalProperty);
+            port.ParentFilter.FindOutput(port.PropertyBaseName + "." + totalProperty.ToString());
 
             var moduleName = port.ParentFilter.ParentModule.Name;
             var macrofilterName = port.ParentFilter.ParentMacro.Name;

@@ -67,7 +67,7 @@ namespace WelreVio.Program.Problems {
 			var t = DescribedItem?.GetType();
 			if(t != null
 				&& t.GetInterfaces().Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(ISiblingFinder<>)).Any()) {
-				siblingItem = t.GetMethod(nameof(IDescribedItem.FindSibling), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)?.Invoke(DescribedItem, new object[] { clonedModel });
+				siblingItem = t.GetMethod(nameof(ISiblingFinder<object>.FindSibling), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)?.Invoke(DescribedItem, new object[] { clonedModel });
 			}
 			// A non-null sibling means DescribedItem was non-null, so SelectionObject is also
 			// non-null here.
