@@ -17,6 +17,7 @@ using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
 using SolidBrush = System.Drawing.SolidBrush;
 using SystemColors = System.Drawing.SystemColors;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
@@ -1268,7 +1269,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             this.splitButton = new System.Windows.Forms.Button();
             this.optionsLabel = new System.Windows.Forms.Label();
             this.label = new System.Windows.Forms.Label();
-            this.objectsListBox = new WelreVio.Controls.ListBoxWithColors();
+            this.objectsListBox = new TallaRo.Data.Dialogs.DeepLearning.ListBoxWithColors();
             this.addInstanceButton = new System.Windows.Forms.Button();
             this.removeInstanceButton = new System.Windows.Forms.Button();
             this.changeInstanceClassButton = new System.Windows.Forms.Button();

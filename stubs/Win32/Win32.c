@@ -1,7 +1,7 @@
 /*
  * Stand-in for the user32/kernel32 calls that Mono lacks and the runtime (021) makes: the console
  * of ShellConsole, the window message and timer of ThreadNotificationManager, and the system menu
- * of TallaRoExecutor. Built by Win32.proj into bin/libWin32.so; TallaRo.Runtime.exe.config maps
+ * of TallaRoExecutor. Built by Win32.csproj into bin/libWin32.so; TallaRo.Runtime.exe.config maps
  * user32.dll and kernel32.dll to it with <dllmap>.
  *
  * Messages and timers go into Mono's WinForms queue: the library calls
@@ -32,10 +32,14 @@ typedef void *(*fnClass)(void *, const char *, const char *);
 typedef void *(*fnInvoke)(void *, void *, void **, void **);
 
 static pthread_once_t monoOnce = PTHREAD_ONCE_INIT;
-static void *postMethod, *waitMethod, *rootDomain;
+static fn0 domainGet;
 static fn1 threadAttach;
 static fnInvoke invoke;
 static fn1 unbox;
+static pthread_mutex_t monoLock = PTHREAD_MUTEX_INITIALIZER;
+
+/* The methods are looked up per application domain: a test runner's domain has its own WinForms. */
+static struct { void *domain, *post, *wait; } methods[16];
 
 static void *monoMethod(const char *assembly, const char *ns, const char *cls, const char *name, int args)
 {
@@ -50,20 +54,37 @@ static void *monoMethod(const char *assembly, const char *ns, const char *cls, c
 
 static void monoInit(void)
 {
-	rootDomain = ((fn0)dlsym(RTLD_DEFAULT, "mono_get_root_domain"))();
+	domainGet = (fn0)dlsym(RTLD_DEFAULT, "mono_domain_get");
 	threadAttach = (fn1)dlsym(RTLD_DEFAULT, "mono_thread_attach");
 	invoke = (fnInvoke)dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
 	unbox = (fn1)dlsym(RTLD_DEFAULT, "mono_object_unbox");
-	postMethod = monoMethod("System.Windows.Forms", "System.Windows.Forms", "XplatUI", "PostMessage", 4);
-	waitMethod = monoMethod("mscorlib", "System.Threading", "WaitHandle", "Wait_internal", 4);
 }
 
-static int post(void *hwnd, int msg, void *wparam, void *lparam)
+/* Attaches the calling thread to the domain (a timer thread) and returns that domain's methods. */
+static int domainMethods(void *domain, void **post, void **wait)
 {
-	void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *result;
+	int i;
 	pthread_once(&monoOnce, monoInit);
-	if (!postMethod) return 0;
-	threadAttach(rootDomain);
+	if (!domainGet || !invoke) return 0;
+	if (!domain) domain = domainGet();
+	else if (domainGet() != domain) threadAttach(domain);
+	pthread_mutex_lock(&monoLock);
+	for (i = 0; i < 16 && methods[i].domain && methods[i].domain != domain; i++);
+	if (i < 16 && !methods[i].domain) {
+		methods[i].domain = domain;
+		methods[i].post = monoMethod("System.Windows.Forms", "System.Windows.Forms", "XplatUI", "PostMessage", 4);
+		methods[i].wait = monoMethod("mscorlib", "System.Threading", "WaitHandle", "Wait_internal", 4);
+	}
+	if (i < 16) { *post = methods[i].post; *wait = methods[i].wait; }
+	pthread_mutex_unlock(&monoLock);
+	return i < 16;
+}
+
+/* Puts the message into the WinForms queue of the window's thread. */
+static int post(void *domain, void *hwnd, int msg, void *wparam, void *lparam)
+{
+	void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *result, *postMethod, *waitMethod;
+	if (!domainMethods(domain, &postMethod, &waitMethod) || !postMethod) return 0;
 	result = invoke(postMethod, NULL, args, &exc);
 	return !exc && result && *(uint8_t *)unbox(result);
 }
@@ -102,10 +123,10 @@ EXPORT int RegisterWindowMessage(const void *name)
 }
 EXPORT int RegisterWindowMessageW(const void *name) { return RegisterWindowMessage(name); }
 
-EXPORT int PostMessage(void *hwnd, int msg, void *wparam, void *lparam) { return post(hwnd, msg, wparam, lparam); }
-EXPORT int PostMessageW(void *hwnd, int msg, void *wparam, void *lparam) { return post(hwnd, msg, wparam, lparam); }
+EXPORT int PostMessage(void *hwnd, int msg, void *wparam, void *lparam) { return post(NULL, hwnd, msg, wparam, lparam); }
+EXPORT int PostMessageW(void *hwnd, int msg, void *wparam, void *lparam) { return post(NULL, hwnd, msg, wparam, lparam); }
 
-typedef struct Timer { void *hwnd; uintptr_t id; unsigned ms; volatile int alive; pthread_t thread; struct Timer *next; } Timer;
+typedef struct Timer { void *domain, *hwnd; uintptr_t id; unsigned ms; volatile int alive; pthread_t thread; struct Timer *next; } Timer;
 static Timer *timers;
 
 static void *timerLoop(void *arg)
@@ -113,7 +134,7 @@ static void *timerLoop(void *arg)
 	Timer *t = arg;
 	while (t->alive) {
 		usleep(t->ms * 1000);
-		if (t->alive) post(t->hwnd, 0x0113 /* WM_TIMER */, (void *)t->id, NULL);
+		if (t->alive) post(t->domain, t->hwnd, 0x0113 /* WM_TIMER */, (void *)t->id, NULL);
 	}
 	free(t);
 	return NULL;
@@ -131,6 +152,8 @@ EXPORT uintptr_t SetTimer(void *hwnd, uintptr_t id, unsigned ms, void *func)
 		t->ms = ms ? ms : 1;
 	} else {
 		t = calloc(1, sizeof *t);
+		pthread_once(&monoOnce, monoInit);
+		t->domain = domainGet ? domainGet() : NULL;
 		t->hwnd = hwnd; t->id = id; t->ms = ms ? ms : 1; t->alive = 1;
 		t->next = timers; timers = t;
 		pthread_create(&t->thread, NULL, timerLoop, t);
@@ -193,9 +216,34 @@ EXPORT int EnableMenuItem(void *menu, unsigned item, unsigned enable)
 #define STD_INPUT ((void *)2)
 #define STD_OUTPUT ((void *)1)
 
-EXPORT int AllocConsole(void) { return 1; }
-EXPORT int AttachConsole(int pid) { (void)pid; return 1; }
-EXPORT int FreeConsole(void) { return 1; }
+/* A console reports each key press at once, Ctrl+C included: the terminal leaves line mode, echo and signals
+   until FreeConsole or the end of the process. */
+static struct termios savedTerminal;
+static int terminalSaved, exitHook;
+
+static void restoreTerminal(void)
+{
+	if (terminalSaved) tcsetattr(0, TCSANOW, &savedTerminal);
+	terminalSaved = 0;
+}
+
+static int openConsole(void)
+{
+	struct termios raw;
+	if (!terminalSaved && isatty(0) && tcgetattr(0, &savedTerminal) == 0) {
+		raw = savedTerminal;
+		raw.c_lflag &= ~(ICANON | ECHO | ISIG);
+		raw.c_cc[VMIN] = 1;
+		raw.c_cc[VTIME] = 0;
+		terminalSaved = tcsetattr(0, TCSANOW, &raw) == 0;
+		if (!exitHook) exitHook = atexit(restoreTerminal) == 0;
+	}
+	return 1;
+}
+
+EXPORT int AllocConsole(void) { return openConsole(); }
+EXPORT int AttachConsole(int pid) { (void)pid; return openConsole(); }
+EXPORT int FreeConsole(void) { restoreTerminal(); return 1; }
 EXPORT void *GetStdHandle(int which) { return which == -10 ? STD_INPUT : which == -11 || which == -12 ? STD_OUTPUT : NULL; }
 EXPORT int SetStdHandle(int which, void *handle) { (void)which; return handle != NULL; }
 EXPORT int CloseHandle(void *handle) { return handle != NULL; }
@@ -274,8 +322,9 @@ EXPORT int FlushConsoleInputBuffer(void *handle)
 EXPORT unsigned WaitForMultipleObjects(unsigned count, void **handles, int waitAll, unsigned timeout)
 {
 	unsigned elapsed = 0;
+	void *postMethod = NULL, *waitMethod = NULL;
 	(void)waitAll;
-	pthread_once(&monoOnce, monoInit);
+	domainMethods(NULL, &postMethod, &waitMethod);
 	for (;;) {
 		for (unsigned i = 0; i < count; i++) {
 			if (handles[i] == STD_INPUT) {

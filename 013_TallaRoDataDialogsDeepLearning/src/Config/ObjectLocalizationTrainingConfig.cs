@@ -10,12 +10,12 @@ using System.Xml.Serialization;
 using BravaRex;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using BravaRexKit;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using Image = System.Drawing.Image;
 using Region = BravaRex.Region;
 using Path = System.IO.Path;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

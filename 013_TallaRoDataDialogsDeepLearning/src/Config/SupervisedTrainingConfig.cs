@@ -1,6 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config.Supervised;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using BravaRex;
 using BravaRexKit;
@@ -16,6 +15,8 @@ using System.Xml.Serialization;
 using Bitmap = BravaRex.Image;
 using Region = BravaRex.Region;
 using Path = System.IO.Path;
+using Histogram = BravaRex.Histogram;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

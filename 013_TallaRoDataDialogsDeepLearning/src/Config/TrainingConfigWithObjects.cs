@@ -4,10 +4,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using BravaRex.DTO;
-using BravaRex.TS.CODE;
-using BravaRex.TS.DATASTORE;
 using ZENLEVIO.Forms;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {
