@@ -2271,7 +2271,7 @@ namespace WelreVio.Program
                     {
                         if (instance.FilterType == macro)
                         {
-                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam, isCausedByMacrofilterModification: true);
+                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam);
                             changed = true;
                         }
                     }
@@ -2282,7 +2282,7 @@ namespace WelreVio.Program
                     {
                         if (instance.FilterType == macro)
                         {
-                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam, isCausedByMacrofilterModification: true);
+                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam);
                             changed = true;
                         }
                     }
@@ -3643,7 +3643,7 @@ namespace WelreVio.Program
 
         public InputPort FindEndPort(string name, int variantIndex=0)
         {
-            var output = variants[variantIndex].Outputs.FirstOrDefault(item => item.Name == name);
+            InputPort output = variants[variantIndex].Outputs.FirstOrDefault(item => item.Name == name);
             if (output != null)
                 return output;
             var reg = registers.Find(register=> register.EndPort.Name == name);
