@@ -386,10 +386,13 @@ namespace VideoBoxBase
         /// <summary>Draws rows kept bottom-up (source Y counted from the bottom) through a Graphics on the device context.</summary>
         public static int StretchDIBits(HDC__* dc, int x, int y, int width, int height, int srcX, int srcY, int srcWidth, int srcHeight, sbyte* bits, tagBITMAPINFO* info, uint usage, uint rop)
         {
-            using (Bitmap bmp = new Bitmap(info->Width, Math.Abs(info->Height), info->Pitch, PixelFormat.Format32bppRgb, (IntPtr)bits))
+            using (Bitmap rows = new Bitmap(info->Width, Math.Abs(info->Height), info->Pitch, PixelFormat.Format32bppRgb, (IntPtr)bits))
+            using (Bitmap bmp = (Bitmap)rows.Clone())
             using (Graphics g = Graphics.FromHdc((IntPtr)dc))
             {
                 bmp.RotateFlip(RotateFlipType.RotateNoneFlipY);
+                g.InterpolationMode = InterpolationMode.NearestNeighbor;
+                g.PixelOffsetMode = PixelOffsetMode.Half;
                 g.DrawImage(bmp, new Rectangle(x, y, width, height), new Rectangle(srcX, Math.Abs(info->Height) - srcY - srcHeight, srcWidth, srcHeight), GraphicsUnit.Pixel);
             }
             return height;
