@@ -14,6 +14,7 @@ using System.Threading;
 using TallaRo.Data.Dialogs.DeepLearning.Windows;
 using Region = BravaRex.Region;
 using Size = System.Drawing.Size;
+using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
@@ -585,7 +586,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
       {
         element.LoadThumbnail();
         model.UpdateThumbnail(element);
-        view.ThumbnailUpdated();
+        view.ThumbnailUpdated(false);
 
         if (SelectionManager.CurrentElement == element)
         {

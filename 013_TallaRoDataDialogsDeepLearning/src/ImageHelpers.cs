@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
-using TallaRo.Data.Dialogs.DeepLearning.Ext;
 using BravaRex;
 using BravaRexKit;
 using Color = System.Drawing.Color;
@@ -14,6 +13,7 @@ using Image = BravaRex.Image;
 using ImageFormat = BravaRex.ImageFormat;
 using Region = BravaRex.Region;
 using Size = System.Drawing.Size;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config.PointLocalization;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
-using TallaRo.Data.Dialogs.DeepLearning.Importers.Shapes;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
 using BravaRex;
@@ -20,6 +19,9 @@ using SelrirenImage = BravaRex.Image;
 using Image = System.Drawing.Image;
 using Region = BravaRex.Region;
 using SELRIREN = BravaRexKit.SELRIREN;
+using ZENLEVIO.Common;
+using Path = System.IO.Path;
+using Point2D = BravaRex.Point2D;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

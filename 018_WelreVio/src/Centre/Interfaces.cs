@@ -45,7 +45,7 @@ namespace WelreVio.Program
     /// </summary>
     public interface ILabelablePort
     {
-        string DataSourceLabel { get; }
+        string DataSourceLabel { get; set; }
         bool HasLabel { get; }
     }
 
@@ -54,6 +54,7 @@ namespace WelreVio.Program
     /// </summary>
     public interface IPortAttributesContainer
     {
+        string Name { get; }
         string BackgroundImage { get; set; }
         string CoordinateSystem { get; set; }
         Attribute PluginConfig { get; set; }

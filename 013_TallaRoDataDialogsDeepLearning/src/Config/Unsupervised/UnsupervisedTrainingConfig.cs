@@ -2,7 +2,6 @@ using BravaRex;
 using BravaRexKit;
 using Locomotive.CommunicationProtocol;
 using Locomotive.CommunicationProtocol.Extensions;
-using Locomotive.CommunicationProtocol.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
@@ -11,6 +10,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised
 {
