@@ -61,6 +61,68 @@ namespace ProgramTests
             }
         }
 
+        static string MakeProject(string code)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "runtime-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "p.avcode"), code);
+            File.WriteAllText(Path.Combine(dir, "p.avproj"), "<TallaRoProject Version='5.4.0'><Files><Program Path='p.avcode'/></Files></TallaRoProject>");
+            return Path.Combine(dir, "p.avproj");
+        }
+
+        // Loads a project as TallaRoExecutor.LoadProgram does and runs it with the given call until it stops.
+        static (List<ApplicationStatus> statuses, bool byError) Run(string code, Action<ProgramRunner> start)
+        {
+            string startMacro = "Main";
+            CommonUtils.ExtractProjectPaths(MakeProject(code), out XmlDocument hmi, out string autoView, out string version,
+                out List<UserFiltersLibraryDescription> libraries, out Amr.Struct files, ref startMacro);
+            var writer = new Amr.Writer();
+            files.Type.WriteDataToBinary(writer, files);
+            Assert.True(Executor.LoadProgramFromFiles(writer.ExportData(), version));
+
+            var runner = new ProgramRunner { ApplicationStatus = ApplicationStatus.Loaded };
+            var statuses = new List<ApplicationStatus>();
+            var stopped = new ManualResetEvent(false);
+            bool byError = false;
+            runner.ApplicationStatusChanged += (s, e) => { lock (statuses) statuses.Add(runner.ApplicationStatus); };
+            runner.ProgramStopped += (s, e) => { byError = e.IsStoppedByError; stopped.Set(); };
+            runner.InitProgram(startMacro, ProgramAnalyzer.FromExecutor().GetWorkerMacrofilters());
+            start(runner);
+            Assert.True(stopped.WaitOne(10000));
+            return (statuses, byError);
+        }
+
+        [Fact]
+        public void ProgramRunnerRunsAProjectUntilItsIterationsEnd()
+        {
+            var (statuses, byError) = Run("macrofilter Main\n iterations 3\n GrabImage\n Delay 20\nworker Background\n Delay 5\n",
+                runner => runner.RunProgram(ApplicationStatus.Started));
+            Assert.True(new[] { ApplicationStatus.Started, ApplicationStatus.Loaded }.SequenceEqual(statuses), string.Join(", ", statuses));
+            Assert.False(byError);
+        }
+
+        [Fact]
+        public void AFailingFilterStopsTheRunAsAnError()
+        {
+            var (statuses, byError) = Run("macrofilter Main\n GrabImage\n Fail\n", runner => runner.RunProgram(ApplicationStatus.Started));
+            Assert.True(byError);
+            Assert.Equal(ApplicationStatus.Loaded, statuses.Last());
+        }
+
+        [Fact]
+        public void StepPausesAfterOneIterationAndStopEndsAnEndlessProgram()
+        {
+            var (statuses, byError) = Run("macrofilter Main\n Delay 10\n", runner =>
+            {
+                runner.IterateProgram();
+                for (int i = 0; i < 200 && runner.ApplicationStatus != ApplicationStatus.InfiniteLoopPaused; i++)
+                    Thread.Sleep(10);
+                runner.StopProgram();
+            });
+            Assert.True(new[] { ApplicationStatus.IterationStep, ApplicationStatus.InfiniteLoopPaused, ApplicationStatus.Stopped, ApplicationStatus.Loaded }.SequenceEqual(statuses), string.Join(", ", statuses));
+            Assert.False(byError);
+        }
+
         [Fact]
         public void AnAvexeWrittenWithTheEncryptorOpensAgain()
         {
@@ -84,8 +146,21 @@ namespace ProgramTests
         }
 
         [Fact]
-        public void ATypedLicenceKeyIsRefused()
+        public void WithoutALicenceTheSilentCheckLogsTheErrorAndATypedKeyIsRefused()
         {
+            var errors = new List<string>();
+            EventHandler<LogItemEventArgs> onItem = (s, e) => { if (e.LogItem.Level == TallaRo.LogLevel.Error) errors.Add(e.LogItem.Message); };
+            Log.Instance.ItemAdded += onItem;
+            try
+            {
+                Assert.False(AVEProgram.CheckLicense(true));
+            }
+            finally
+            {
+                Log.Instance.ItemAdded -= onItem;
+            }
+            Assert.Contains(errors, m => m.StartsWith("No valid license key."));
+
             using (var form = new RegistrationForm(CLILicenser.ProductType.Executor, false, true) { Key = "AAAA-BBBB-CCCC-DDDD" })
             {
                 form.Register();
