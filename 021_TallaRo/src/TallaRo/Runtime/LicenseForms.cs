@@ -15,7 +15,7 @@ namespace TallaRo.Runtime
     {
         private readonly CLILicenser.ProductType productType;
         private readonly TextBox keyTextBox = new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
-        private readonly Label statusLabel = new Label { AutoSize = false, Dock = DockStyle.Bottom, Height = 40, ForeColor = Color.DarkRed };
+        private readonly Label statusLabel = new Label { AutoSize = false, Dock = DockStyle.Bottom, Height = 40, Padding = new Padding(8, 4, 8, 0), ForeColor = Color.DarkRed };
 
         public RegistrationForm(CLILicenser.ProductType productType, bool allowTrial, bool showComputerId)
         {
