@@ -3,6 +3,7 @@ using ZENLEVIO.Controls.PropertyType;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Type = Amr.Type;
 
 namespace ZENLEVIO.Controls
 {

@@ -660,7 +660,7 @@ namespace ZENLEVIO.Controls
                     value = list[index];
                 }
             }
-            var dynamicEnumProperty = new CustomListSelector(this, name, list, list[0], value);
+            var dynamicEnumProperty = new CustomListSelector(this, name, list, list[0], value, false);
             
             return dynamicEnumProperty;
         }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Amr;
-using ToolsLibrary.XmlSupport;
-using Task;
 
 namespace ZENLEVIO.Controls.PropertyType
 {

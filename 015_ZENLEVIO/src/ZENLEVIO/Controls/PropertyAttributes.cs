@@ -34,6 +34,19 @@ namespace ZENLEVIO.Controls
     }
 
     /// <summary>
+    /// The title of the group a property is shown in, as given (not translated).
+    /// </summary>
+    public class PropertyCategory : Attribute
+    {
+        public string Title { get; }
+
+        public PropertyCategory(string title)
+        {
+            Title = title;
+        }
+    }
+
+    /// <summary>
     /// The Amr type definition that the property's value is edited as.
     /// </summary>
     public class AmrType : Attribute

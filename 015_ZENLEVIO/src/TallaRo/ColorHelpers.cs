@@ -1,0 +1,14 @@
+using System.Drawing;
+
+namespace TallaRo.Controls
+{
+    public static class ColorHelpers
+    {
+        /// <summary>Mixes two colours: amount 0 gives the first, 1 the second.</summary>
+        public static Color Blend(Color color, Color other, float amount)
+        {
+            int Mix(int a, int b) => (int)(a + (b - a) * amount);
+            return Color.FromArgb(Mix(color.A, other.A), Mix(color.R, other.R), Mix(color.G, other.G), Mix(color.B, other.B));
+        }
+    }
+}
