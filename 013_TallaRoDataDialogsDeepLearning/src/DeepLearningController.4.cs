@@ -1,3 +1,4 @@
+using ZENLEVIO.Common;
 namespace TallaRo.Data.Dialogs.DeepLearning
 {
     using System;
@@ -9,12 +10,12 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     using TallaRo.Data.Dialogs.DeepLearning.Config;
     using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
     using BravaRex;
-    using ColorHelper = TallaRo.Data.Dialogs.DeepLearning.ColorHelper;
     using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
     using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
-    using ServerStatus = TallaRo.Data.Dialogs.DeepLearning.ServerStatus;
     using IElement = IElement;
-    using Point = BravaRex.Point;
+    using Path = System.IO.Path;
+    using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
+    using ThumbnailManager;
 
     public partial class DeepLearningController : IDisposable
     {

@@ -1,9 +1,6 @@
 using BravaRex;
 using Common;
 using Google.Protobuf;
-using Locomotive.CommunicationProtocol.DeepLearningCommunication;
-using Locomotive.CommunicationProtocol.DeepLearningCommunication.Enums;
-using Locomotive.CommunicationProtocol.DeepLearningCommunication.V5;
 using NetMQ;
 using NetMQ.Sockets;
 using Newtonsoft.Json;
@@ -22,6 +19,8 @@ using System.Web.UI;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ZENLEVIO.Forms;
+using ZENLEVIO.Common;
+using Path = System.IO.Path;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {

@@ -34,6 +34,7 @@ using Region = BravaRex.Region;
 using Size = System.Drawing.Size;
 using Path = System.IO.Path;
 using Rectangle2D = BravaRex.Rectangle2D;
+using IOException = System.IO.IOException;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Config {
     [XmlRoot("Configuration")]
@@ -1733,6 +1734,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config {
         }
 
         public virtual void UpdateAfterTraining() {
+        }
+
+        /// <summary>
+        /// Side of the square window the network inspects at once; 0 where the tool has none.
+        /// </summary>
+        public virtual int ComputePatchSize() {
+            return 0;
         }
 
         public virtual void UpdateHeatmapValues() {
