@@ -4,6 +4,9 @@ using System.Threading;
 using BravaRex;
 using BravaRexKit;
 using Amr;
+using TallaRo.Data.Dialogs;
+using Double = System.Double;
+using ZENLEVIO.Common;
 
 namespace TallaRo.Data
 {

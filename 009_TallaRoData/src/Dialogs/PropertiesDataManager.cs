@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using BravaRex;
+using ZENLEVIO.Common;
 using ZENLEVIO.Controls;
 using PropertyType = ZENLEVIO.Controls.PropertyType;
 
