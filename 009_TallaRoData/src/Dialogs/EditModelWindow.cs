@@ -31,6 +31,7 @@ namespace TemplateMatchingPlugin
 		private readonly ModelView view = new ModelView { Dock = DockStyle.Fill };
 		private readonly Button loadImageButton = new Button { AutoSize = true };
 		private readonly Label statusLabel = new Label { AutoSize = true, Padding = new Padding(6) };
+		private readonly InfoMessage info = new InfoMessage { Dock = DockStyle.Top };
 		private string firstPageAtLoad;
 
 		public EditModelWindow(TMModelType modelType)
@@ -51,6 +52,8 @@ namespace TemplateMatchingPlugin
 			Controls.Add(split);
 			split.SplitterDistance = split.Width - 340;
 			Controls.Add(buttons);
+			Controls.Add(info);
+			info.Message = Translator.Tr("Draw the region of the model on the image with the mouse.");
 			AcceptButton = okButton;
 			CancelButton = cancelButton;
 
@@ -77,6 +80,13 @@ namespace TemplateMatchingPlugin
 		{
 			get { return loadImageButton.Visible; }
 			set { loadImageButton.Visible = value; }
+		}
+
+		/// <summary>Whether the hint above the image is shown.</summary>
+		public bool InfoMessageVisible
+		{
+			get { return info.Visible; }
+			set { info.Visible = value; }
 		}
 
 		/// <summary>The model built on OK, as Amr data, or null.</summary>

@@ -4,8 +4,6 @@ using System.Drawing.Design;
 
 using ZENLEVIO;
 using ZENLEVIO.Forms;
-using ZENLEVIO.Controls.CustomControls;
-using ZENLEVIO.Controls.PropGrid.Editors;
 
 namespace TallaRo.Data.Dialogs
 {

@@ -2,6 +2,7 @@ using System;
 using WelreVio.Data;
 using BravaRex;
 using TemplateMatchingPlugin;
+using ZENLEVIO.Common;
 using System.Collections.Generic;
 
 namespace TallaRo.Data.Dialogs

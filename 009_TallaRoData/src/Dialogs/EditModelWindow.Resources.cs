@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using BravaRex.Designers;
+using WelreVio.Data;
+
+namespace TemplateMatchingPlugin
+{
+	internal partial class EditModelWindow
+	{
+		/// <summary>
+		/// Takes what the caller hands in: the image to define the model on (when none is loaded
+		/// yet), which buttons and hints show, and the complexity level.
+		/// </summary>
+		public void SetResources(List<IDataResource> resources)
+		{
+			if (resources == null)
+				return;
+			var image = resources.OfType<BackgroundImageResource>().FirstOrDefault(r => r.Image != null);
+			if (image != null && modelManager.Parameters.ImageData == null)
+				using (var bitmap = new Bitmap(image.Image))
+				using (var img = new BravaRex.Image(bitmap))
+					SetImage(BravaRex.Amr.Convert.ToAmr(img, true).asStruct());
+			foreach (var matching in resources.OfType<TemplateMatchingResource>())
+			{
+				LoadImageButtonVisible = matching.LoadImageButtonVisible;
+				InfoMessageVisible = matching.InfoTipVisible;
+				properties.HelpButtonVisible = matching.AllowHelpDisplay;
+			}
+			foreach (var level in resources.OfType<ComplexityLevelResource>())
+				complexityLevel = (ComplexityLevel)level.Level;
+		}
+
+		private ComplexityLevel complexityLevel;
+	}
+}
