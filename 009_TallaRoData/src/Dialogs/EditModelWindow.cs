@@ -30,7 +30,7 @@ namespace TemplateMatchingPlugin
 		private readonly PropertiesDataManager dataManager;
 		private readonly ModelView view = new ModelView { Dock = DockStyle.Fill };
 		private readonly Button loadImageButton = new Button { AutoSize = true };
-		private readonly Label statusLabel = new Label { AutoSize = true, Padding = new Padding(6) };
+		private readonly Label statusLabel = new Label { AutoSize = true, Padding = new Padding(6), MinimumSize = new Size(200, 0) };
 		private readonly InfoMessage info = new InfoMessage { Dock = DockStyle.Top };
 		private string firstPageAtLoad;
 
@@ -169,7 +169,11 @@ namespace TemplateMatchingPlugin
 		{
 			if (modelManager.Parameters.ImageData == null)
 				return;
-			view.Image = modelManager.SmoothModelImage(modelManager.Parameters.ImageData);
+			if (modelManager.Parameters.SmoothingStdDev > 0.001f)
+				view.Image = modelManager.SmoothModelImage(modelManager.Parameters.ImageData);
+			else
+				using (Image img = BravaRex.Amr.Convert.ToImage(modelManager.Parameters.ImageData, true))
+					view.Image = img.CreateBitmap();
 			statusLabel.Text = Translator.Tr("Computing...");
 			modelManager.GenerateNewModelData(true);
 		}
