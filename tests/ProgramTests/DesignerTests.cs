@@ -74,5 +74,31 @@ namespace ProgramTests
                 }
             }
         }
+
+        private static RValue Row(PropertiesControl grid, string name)
+        {
+            return grid.Properties.OfType<RValue>().SingleOrDefault(r => r.Name == name);
+        }
+
+        /// <summary>The rows follow the model kind; an enum row and an optional row set to Auto write their values back.</summary>
+        [Fact]
+        public void ParameterRowsFollowTheModelKind()
+        {
+            var elastic = new ModelManager(TMModelType.EdgeModel_Elastic);
+            var grid = new PropertiesControl();
+            grid.PropertyChanged += new TallaRo.Data.Dialogs.PropertiesDataManager(elastic, grid).DataChanged;
+            Assert.Null(Row(grid, "inMaxPyramidLevel"));
+            Row(grid, "inGradientDifferenceTolerance").SetValueFromText("High");
+            Assert.Equal(BravaRex.AngleDifferenceTolerance.High, elastic.Parameters.GradientDifferenceTolerance);
+
+            var gray = new ModelManager(TMModelType.GrayModel2);
+            grid = new PropertiesControl();
+            grid.PropertyChanged += new TallaRo.Data.Dialogs.PropertiesDataManager(gray, grid).DataChanged;
+            Assert.Null(Row(grid, "inEdgeMagnitudeThreshold"));
+            Row(grid, "inMaxPyramidLevel").SetValueFromText("3");
+            Assert.Equal(3, gray.Parameters.MaxPyramidLevel);
+            Row(grid, "inMaxPyramidLevel").SetValueFromText("Auto");
+            Assert.Null(gray.Parameters.MaxPyramidLevel);
+        }
     }
 }
