@@ -169,6 +169,12 @@ namespace WelreVio.Program
 
         internal void NotifySourceChanged() => OnConnectedSourceChanged();
 
+        internal void NotifySourceDiagnosticModeChanged() => OnConnectedSourceDiagnosticModeChanged();
+
+        internal void NotifySourceConnectionModeChanged() => OnConnectedSourceConnectionModeChanged();
+
+        internal void NotifySourceLabelChanged() => OnConnectedSourceLabelChanged();
+
         protected virtual void OnConnectedSourceLabelChanged() { }
 
         protected virtual void OnConnectedSourceChanged() { }
@@ -219,10 +225,41 @@ namespace WelreVio.Program
                 connection.Remove();
         }
 
-        internal void NotifyConsumers(Action<InputPort> notify)
+        /// <summary>
+        /// Tells the connected inputs that this output's data source label changed.
+        /// </summary>
+        protected void NotifyLabelChanged()
         {
             foreach (var input in Destinations.ToList())
-                notify(input);
+                input.NotifySourceLabelChanged();
+        }
+
+        /// <summary>
+        /// Reports a change of this output's type and checks its connections again.
+        /// </summary>
+        protected void NotifyTypeChange()
+        {
+            ChangeService?.OnPortTypeChanged(this);
+            foreach (var connection in connections.ToList())
+                connection.Resync();
+        }
+
+        /// <summary>
+        /// Tells the connected inputs that this output's diagnostic mode changed.
+        /// </summary>
+        public void NotifyDiagnosticModeChange()
+        {
+            foreach (var input in Destinations.ToList())
+                input.NotifySourceDiagnosticModeChanged();
+        }
+
+        /// <summary>
+        /// Tells the connected inputs that this output's connection mode changed.
+        /// </summary>
+        public void NotifyConnectionModeChanged()
+        {
+            foreach (var input in Destinations.ToList())
+                input.NotifySourceConnectionModeChanged();
         }
     }
 

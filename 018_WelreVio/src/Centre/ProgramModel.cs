@@ -12,7 +12,7 @@ namespace WelreVio.Program
     /// parameters and queues, the start macrofilter, the filter repository it is built from and the
     /// change service that reports and records its edits.
     /// </summary>
-    public class ProgramModel
+    public class ProgramModel : IDescribedItem
     {
         public const string MainMacrofilterName = "Main";
 
@@ -45,6 +45,16 @@ namespace WelreVio.Program
         }
 
         public IRepository Repository { get; }
+
+        public string Name => "Program";
+
+        public string ItemType => "Program";
+
+        public string ShortLocationDescription => Name;
+
+        public string FullLocationDescription => Name;
+
+        ProgramModel IDescribedItem.ParentProgram => this;
 
         public ProgramChangeService ChangeService { get; }
 
@@ -199,8 +209,8 @@ namespace WelreVio.Program
             return Connection.MakeConnection(output, input, this);
         }
 
-        public bool CanConnectPorts(OutputPort output, InputPort input) =>
-            output != null && input != null && output.ParentProgram == this && input.ParentProgram == this && output.CanConnectWith(input, out _);
+        public bool CanConnectPorts(Port output, InputPort input) =>
+            output is OutputPort && input != null && output.ParentProgram == this && input.ParentProgram == this && output.CanConnectWith(input, out _);
 
         /// <summary>
         /// Refreshes the instances of <paramref name="macro"/> in every macrofilter after its interface changed.

@@ -50,7 +50,9 @@ namespace WelreVio.Program
     {
         public MacrofilterVariantInput(MacrofilterInput input) : base(input) { }
 
-        public MacrofilterInput Input => (MacrofilterInput)Parent;
+        public MacrofilterInput Input => (MacrofilterInput)base.Parent;
+
+        public new MacrofilterInput Parent => Input;
     }
 
     public class RegisterVariantStartPort : VariantStartPort
@@ -78,6 +80,8 @@ namespace WelreVio.Program
     {
         public DroppedNullabilityInputPort(VariantableStartPort parent) : base(parent) { }
 
+        public DroppedNullabilityInputPort(IForkablePort fork) : base(fork as VariantableStartPort ?? ((MacrofilterRegister)fork).StartPort) { }
+
         public override PinDataType DataType => Parent.DataType.GetBasicType();
 
         public override string Identifier => base.Identifier + "!";
@@ -88,8 +92,24 @@ namespace WelreVio.Program
     /// <summary>
     /// The input inside a variant that sets the variant's value of a macrofilter output, register or their property.
     /// </summary>
-    public class VariantEndPort : AmrTypedInput
+    public class VariantEndPort : AmrTypedInput, IPortAttributesContainer
     {
+        public string BackgroundImage { get; set; }
+
+        public string CoordinateSystem { get; set; }
+
+        public Attribute PluginConfig { get; set; }
+
+        public List<PortChildrenData> ChildrenAttributes { get; set; } = new List<PortChildrenData>();
+
+        public void ParseAttribute(Attribute attribute) => PortAttributesContainer.ParseAttribute(this, attribute);
+
+        public void CopyAttributesFrom(IPortAttributesContainer container) => PortAttributesContainer.CopyAttributesFrom(this, container);
+
+        public bool ContainsIdentifier(string identifier) => PortAttributesContainer.ContainsIdentifier(this, identifier);
+
+        public void InitAttributes() => PortAttributesContainer.InitAttributes(this);
+
         private readonly MacrofilterVariant variant;
         private bool isHidden;
 
@@ -153,9 +173,9 @@ namespace WelreVio.Program
 
         public void ResetExecutionState() { }
 
-        public void ReadAttributes(Amr.List attributes) { }
+        public void ReadAttributes(Amr.List attributes) => PortAttributesContainer.ReadAttributes(this, Name, attributes);
 
-        public void WriteAttributes(Amr.List attributes) { }
+        public void WriteAttributes(Amr.List attributes) => PortAttributesContainer.WriteAttributes(this, Name, attributes);
 
         public override Port FindSibling(ProgramModel clonedModel)
         {
@@ -193,7 +213,9 @@ namespace WelreVio.Program
     {
         public MacrofilterVariantOutput(MacrofilterOutput output, MacrofilterVariant variant) : base(output, variant) { }
 
-        public MacrofilterOutput Output => (MacrofilterOutput)Parent;
+        public MacrofilterOutput Output => (MacrofilterOutput)base.Parent;
+
+        public new MacrofilterOutput Parent => Output;
 
         /// <summary>
         /// The start port of the output's default source input, which gives the value where the variant sets none.
@@ -205,7 +227,9 @@ namespace WelreVio.Program
     {
         public RegisterVariantEndPort(MacrofilterRegister register, MacrofilterVariant variant) : base(register, variant) { }
 
-        public MacrofilterRegister Register => (MacrofilterRegister)Parent;
+        public MacrofilterRegister Register => (MacrofilterRegister)base.Parent;
+
+        public new MacrofilterRegister Parent => Register;
     }
 
     public class MacrofilterVariantEndPortProperty : VariantEndPort
@@ -223,6 +247,41 @@ namespace WelreVio.Program
 
         public string ParentName => PropertyPort.BasePort.Name;
 
-        public void ParseAttribute(Attribute attribute) { }
+    }
+}
+
+namespace WelreVio.Program
+{
+    /// <summary>
+    /// An input outside the macrofilters (an HMI input) that program outputs connect to.
+    /// </summary>
+    public class ExternalInputPort : InputPort
+    {
+        private readonly ProgramModel program;
+        private readonly string name;
+        private readonly PinDataType dataType;
+
+        public ExternalInputPort(ProgramModel program, string name, PinDataType dataType)
+        {
+            this.program = program;
+            this.name = name;
+            this.dataType = dataType;
+        }
+
+        public override string Name => name;
+        public override PinDataType DataType => dataType;
+        public override string ItemType => "HMI input";
+        public override Macrofilter ParentMacro => null;
+        public override ProgramModule ParentModule => null;
+        public override MacrofilterVariant ParentMacroVariant => null;
+        public override MacrofilterVariantSection ParentMacroSection => null;
+        public override ProgramModel ParentProgram => program;
+
+        /// <summary>
+        /// The same input for another program (a deep copy).
+        /// </summary>
+        public ExternalInputPort CloneDeep(ProgramModel clonedModel) => new ExternalInputPort(clonedModel, name, dataType);
+
+        public override Port FindSibling(ProgramModel clonedModel) => CloneDeep(clonedModel);
     }
 }

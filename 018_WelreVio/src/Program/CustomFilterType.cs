@@ -5,6 +5,7 @@ using System.IO;
 using WelreVio.Program.Autoconnect;
 using WelreVio.ProgramAnalysis;
 using WelreVio.ProgramAnalysis.Repo;
+using WelreVio.Expressions;
 using WelreVio.Repository;
 
 namespace WelreVio.Program
@@ -46,7 +47,7 @@ namespace WelreVio.Program
         protected internal void ResyncInstance()
         {
             if (instance?.FilterType != null)
-                instance.ResyncInstanceToRepoType(instance.FilterType, instance.TypeParam, allowOverwriteSynchronizedVariables: true);
+                instance.ResyncInstanceToRepoType(instance.FilterType, instance.TypeParam);
         }
 
         protected internal void NotifyInstanceChange()

@@ -732,7 +732,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 		return (from str in from data in attributes
 				where data.TypeKind == Amr.TypeKind.Struct && data.TypeName == "Attribute"
 				select data.asStruct()
-			where str["Name"].asString().Value == attributeType.Name
+			where str["Name"].asString().Value == attributeType.ToString()
 			where str["Parameter"].asString().Value == parameter
 			select str).Any(delegate(Amr.Struct str)
 		{
@@ -1498,7 +1498,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 		}
 		foreach (MacrofilterInstance instance in ParentMacro.Instances)
 		{
-			StaticRepoItem filterStaticItem = instance.GetFilterStaticItem(this, createIfNotFound: false);
+			StaticRepoItem filterStaticItem = instance.GetFilterStaticItem(this);
 			if (filterStaticItem != null)
 			{
 				filterStaticItem.ResetExecutionState();
@@ -1526,7 +1526,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			MacrofilterInstance macrofilterInstance = ParentMacro.Instances.FirstOrDefault((MacrofilterInstance i) => i.ExecutorId == instanceExecutorId);
 			if (macrofilterInstance != null)
 			{
-				StaticRepoItem filterStaticItem = macrofilterInstance.GetFilterStaticItem(this, createIfNotFound: false);
+				StaticRepoItem filterStaticItem = macrofilterInstance.GetFilterStaticItem(this);
 				if (filterStaticItem != null && filterStaticItem.ExecutionResults.Status == Executor.ItemStatus.ACTIVE)
 				{
 					filterStaticItem.ExecutionResults = new InstanceExecutionResult(Executor.ItemStatus.ACTIVE_DESYNCHRONIZED, filterStaticItem.ExecutionResults.ArrayExecutionCount, filterStaticItem.ExecutionResults.Passed);
