@@ -79,3 +79,11 @@ namespace WelreVio.Program
     {
     }
 }
+
+namespace WelreVio.Program
+{
+    /// <summary>An HMI output: a control's port that writes a global parameter of the program.</summary>
+    public interface IGlobalParameterConnector
+    {
+    }
+}

@@ -249,3 +249,39 @@ namespace WelreVio
         public override string ToString() => string.Concat(segments.Select(s => s == DataTypePatternSegment.Array ? "Array" : s == DataTypePatternSegment.Optional ? "*" : "?"));
     }
 }
+
+namespace WelreVio
+{
+    /// <summary>Names of the data types of the type library.</summary>
+    public static class PinDataTypesHelper
+    {
+        /// <summary>
+        /// The type names the library defines apart from user types; with includeArrays, array names too.
+        /// The library lists no names, so the set answers Contains by asking it, and enumerates the basic types.
+        /// </summary>
+        public static ICollection<string> GetNonInternalAmrTypeNames(bool includeArrays) => new LibraryTypeNames(includeArrays);
+
+        sealed class LibraryTypeNames : ICollection<string>
+        {
+            static readonly string[] basic = { "Bool", "Integer", "Long", "Real", "Double", "String" };
+            readonly bool includeArrays;
+            public LibraryTypeNames(bool includeArrays) { this.includeArrays = includeArrays; }
+
+            public bool Contains(string name)
+            {
+                if (string.IsNullOrEmpty(name) || (!includeArrays && name.EndsWith("Array")) || !Amr.Type.Env.HasType(name))
+                    return false;
+                return !Amr.Type.Env.UserTypes.Any(t => t.Name == name);
+            }
+
+            public int Count => basic.Length;
+            public bool IsReadOnly => true;
+            public IEnumerator<string> GetEnumerator() => ((IEnumerable<string>)basic).GetEnumerator();
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+            public void CopyTo(string[] array, int arrayIndex) => basic.CopyTo(array, arrayIndex);
+            public void Add(string item) => throw new NotSupportedException();
+            public bool Remove(string item) => throw new NotSupportedException();
+            public void Clear() => throw new NotSupportedException();
+        }
+    }
+}

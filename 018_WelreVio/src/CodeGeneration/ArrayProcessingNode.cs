@@ -1,5 +1,4 @@
 using System;
-using FilterUniverse.Filters.Iterators;
 
 namespace WelreVio.CodeGeneration
 {

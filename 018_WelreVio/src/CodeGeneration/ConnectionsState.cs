@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using WelreVio.Program;
-using Logger.Net;
 
 namespace WelreVio.CodeGeneration
 {

@@ -1,6 +1,5 @@
 using WelreVio.Program;
 using WelreVio.Repository;
-using WelreVio.Utils;
 
 using System.Collections.Generic;
 using System.Linq;

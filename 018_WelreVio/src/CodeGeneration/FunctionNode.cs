@@ -1,5 +1,4 @@
 using Amr;
-using ZENLEVIO.Common.CommonObjects;
 using WelreVio.TopologicalSort;
 using System;
 using System.Collections.Generic;

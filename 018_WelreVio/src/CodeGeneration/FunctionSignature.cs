@@ -4,10 +4,6 @@ using System.Linq;
 using WelreVio.Repository;
 using System.Text.RegularExpressions;
 using System.Globalization;
-using WelreVio.ExceptionHandling;
-using FilterUniverse;
-using FilterUniverse.Filters.Iterators;
-using FilterUniverse.Filters.LocalVariables;
 
 namespace WelreVio.CodeGeneration
 {

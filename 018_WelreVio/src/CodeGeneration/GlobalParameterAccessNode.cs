@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using WelreVio.Program;
 using Amr;
-using FilterExecutor;
 
 namespace WelreVio.CodeGeneration
 {

@@ -4,7 +4,6 @@ using System.Linq;
 
 using WelreVio.Program;
 using Amr;
-using FilterExecutor;
 
 namespace WelreVio.CodeGeneration
 {

@@ -255,9 +255,9 @@ namespace WelreVio.CodeGeneration
             Type = new PinDataType("LoopControl");
             Amr.Type t = Type.ToAmrType();
             Amr.EnumType enumT = t.GetRootType().asEnumType();
-            DoLoop = new LiteralConstData(enumT.NewData(t, "DoLoop"));
-            Break = new LiteralConstData(enumT.NewData(t, "Break"));
-            EndLoop = new LiteralConstData(enumT.NewData(t, "EndLoop"));
+            DoLoop = new LiteralConstData(enumT.NewData(t, enumT.IndexOf("DoLoop")));
+            Break = new LiteralConstData(enumT.NewData(t, enumT.IndexOf("Break")));
+            EndLoop = new LiteralConstData(enumT.NewData(t, enumT.IndexOf("EndLoop")));
         }
     }
 

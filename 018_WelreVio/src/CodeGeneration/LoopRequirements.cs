@@ -1,5 +1,4 @@
 using WelreVio.Program;
-using WelreVio.Types;
 using Amr;
 
 namespace WelreVio.CodeGeneration

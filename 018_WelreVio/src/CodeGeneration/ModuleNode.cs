@@ -6,7 +6,6 @@ using System.Text;
 using WelreVio.Program;
 using WelreVio.Repository;
 
-using Logger.Net;
 
 namespace WelreVio.CodeGeneration
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FilterUniverse.Filters.LocalVariables;
 
 namespace WelreVio.CodeGeneration
 {

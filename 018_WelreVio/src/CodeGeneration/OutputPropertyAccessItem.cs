@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using WelreVio.Program;
 using WelreVio.Repository;
-using Logger;
 using ConnectionMode = WelreVio.Program.ConnectionMode;
 using ProgramOutputPort = WelreVio.Program.OutputPort;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using WelreVio.OS;
 using WelreVio.Program;
-using Logger;
 
 namespace WelreVio.CodeGeneration
 {

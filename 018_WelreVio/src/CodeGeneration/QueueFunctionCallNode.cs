@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using WelreVio.Program;
-using FilterExecutor;
 using Amr;
 
 namespace WelreVio.CodeGeneration

@@ -6,7 +6,6 @@ using WelreVio.Repository;
 using WelreVio.Program;
 
 using Amr;
-using ZENLEVIO.Common.CommonObjects;
 
 namespace WelreVio.CodeGeneration
 {

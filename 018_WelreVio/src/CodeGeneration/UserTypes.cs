@@ -6,9 +6,7 @@ using System.Globalization;
 using Amr;
 
 using WelreVio.Repository;
-using ZENLEVIO.Common.CommonObjects;
 using WelreVio.Program;
-using Logger.Net;
 
 using Type = Amr.Type;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using FilterUniverse.Filters.LocalVariables;
 
 namespace WelreVio.CodeGeneration
 {

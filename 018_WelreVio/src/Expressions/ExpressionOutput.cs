@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using Amr;
 
-using WelreVio.Expressions.DataTypeCompatibility;
-using WelreVio.Forms.Inspector;
 using WelreVio.Program;
 using WelreVio.ProgramAnalysis;
 using WelreVio.Repository;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using WelreVio.ProgramAnalysis;
-using WelreVio.ProgramAnalysis.Repo;
 using WelreVio.Repository;
 using ZENLEVIO.Common;
 

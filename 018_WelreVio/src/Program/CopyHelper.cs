@@ -1,5 +1,4 @@
 using TallaRo;
-using TallaRo.Execution;
 using WelreVio.Expressions;
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Linq;
 using Amr;
 using String = System.String;
 using ZENLEVIO.Common;
-using ZENLEVIO.Common.Win32;
 using WelreVio.Repository;
 using Type = Amr.Type;
 namespace WelreVio.Program

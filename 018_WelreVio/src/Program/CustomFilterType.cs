@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using WelreVio.Program.Autoconnect;
 using WelreVio.ProgramAnalysis;
-using WelreVio.ProgramAnalysis.Repo;
 using WelreVio.Expressions;
 using WelreVio.Repository;
 

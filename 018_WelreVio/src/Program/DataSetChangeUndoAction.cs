@@ -1,6 +1,5 @@
 using WelreVio.UndoEngine;
 using WelreVio.UndoEngine.Locator;
-using WelreVio.Utils;
 
 namespace WelreVio.Program
 {

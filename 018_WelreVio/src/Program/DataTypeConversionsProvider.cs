@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using WelreVio.Repository;
 using TallaRo;
-using TallaRo.Execution;
 namespace WelreVio.Program
 {
     /// <summary>

@@ -1519,7 +1519,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 		}
 		if (ExecutorInstancePtr != IntPtr.Zero)
 		{
-			Executor.SetDesyncFilterFlag(ExecutorInstancePtr, instanceExecutorId, desyncState: false);
+			Executor.SetDesyncFilterFlag(ExecutorInstancePtr, instanceExecutorId, false);
 		}
 		if (ParentMacro != null)
 		{

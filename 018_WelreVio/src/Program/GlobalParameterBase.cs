@@ -5,7 +5,6 @@ using System.Linq;
 using Amr;
 using WelreVio.Expressions;
 using WelreVio.Repository;
-using TallaRo.Execution;
 namespace WelreVio.Program
 {
     /// <summary>

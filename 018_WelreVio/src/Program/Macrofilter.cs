@@ -8,8 +8,6 @@ using TallaRo;
 using WelreVio.ProgramAnalysis;
 using WelreVio.Repository;
 using ZENLEVIO.Common;
-using ZENLEVIO.Common.ObjectFormatter.Language;
-using ZENLEVIO.Common.ProgramExecutor;
 
 namespace WelreVio.Program
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using WelreVio.Program;
 using WelreVio.Program.Problems;
 using TallaRo;
-using WelreVio.Program.ProgramInfo;
 using WelreVio.ProgramAnalysis;
 using WelreVio.Repository;
 using ZENLEVIO.Common;

@@ -6,7 +6,6 @@ namespace WelreVio.Program
     using System.IO;
     using System.Linq;
     using System.Text;
-    using Utils;
 
     /// <summary>
     /// Full path to a port, that consists of module name, type and name of filter it is connected to, and port name type and name.

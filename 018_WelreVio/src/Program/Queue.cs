@@ -4,9 +4,7 @@ using System.Linq;
 using Amr;
 using ZENLEVIO.Common;
 
-using WelreVio.CollectionInput;
 using WelreVio.Repository;
-using WelreVio.UndoRedo.Commands;
 
 namespace WelreVio.Program
 {

@@ -1,6 +1,5 @@
 using Amr;
 using WelreVio.Program;
-using ZENLEVIO.Common.CommonObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -249,14 +248,14 @@ namespace WelreVio.ProgramAnalysis
                 case "Histogram":
                     // Element count derived from the blob byte size at field index 2, 16 bytes per
                     // element: a 160-byte blob gives 10.
-                    return data[2].asBlob().Size / 16;
+                    return (int)(data[2].asBlob().Size / 16);
                 case "Path":
                     // Field index 0 holds the points blob at 8 bytes each, so 80 bytes give 10
                     // points.
-                    return data[0].asBlob().Size / 8;
+                    return (int)(data[0].asBlob().Size / 8);
                 case "Profile":
                     // Field index 2 holds 4 bytes per sample, so 40 bytes give 10 samples.
-                    return data[2].asBlob().Size / 4;
+                    return (int)(data[2].asBlob().Size / 4);
                 case "Point3DGrid":
                     return GetStructIntFieldValue(data, "Width") * GetStructIntFieldValue(data, "Height");
                 case "Surface":

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using WelreVio.Program;
 using WelreVio.Repository;
-using ZENLEVIO.Common.CommonObjects;
 using PortPropertyName = WelreVio.Program.PortPropertyName;
 
 namespace WelreVio.ProgramAnalysis

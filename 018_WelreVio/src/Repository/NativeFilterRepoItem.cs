@@ -9,7 +9,6 @@ namespace WelreVio.Repository
 	using Amr;
 	using String = System.String;
 	using Enum = System.Enum;
-	using WelreVio.ProgramAnalysis.Repo;
 	using Program;
 	using Program.Autoconnect;
 	using ZENLEVIO.Common;

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using WelreVio.Commands;
 using WelreVio.ProgramAnalysis;
 using WelreVio.Repository;
-using Common.Core.Enumerables;
 
 namespace WelreVio.Program.Autoconnect
 {

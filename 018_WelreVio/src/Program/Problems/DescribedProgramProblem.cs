@@ -9,7 +9,7 @@ namespace WelreVio.Program.Problems {
 	public class DescribedProgramProblem : ProgramProblem {
 		public ConsoleSelectionObject SelectionObject { get; }
 
-		public IDescribedItem DescribedItem => SelectionObject?.SelectionObject as IDescribedItem;
+		public IDescribedItem DescribedItem => SelectionObject?.Object as IDescribedItem;
 
 		public DescribedProgramProblem(string description, ProgramProblemLevel level)
 			: this(description, level, null) {
@@ -20,8 +20,8 @@ namespace WelreVio.Program.Problems {
 		/// null.
 		/// </summary>
 		public DescribedProgramProblem(string description, ProgramProblemLevel level, ConsoleSelectionObject selectionObject)
-			: base(level, description, (selectionObject?.SelectionObject as IDescribedItem)?.FullLocationDescription ?? string.Empty,
-				  true, FindParentProgram(selectionObject?.SelectionObject), FindParentMacrofilterVariant(selectionObject?.SelectionObject), null, false) {
+			: base(level, description, (selectionObject?.Object as IDescribedItem)?.FullLocationDescription ?? string.Empty,
+				  true, FindParentProgram(selectionObject?.Object), FindParentMacrofilterVariant(selectionObject?.Object), null, false) {
 			SelectionObject = selectionObject;
 		}
 

@@ -1,7 +1,6 @@
 using WelreVio.Program;
 using System.Diagnostics;
 using System.Linq;
-using WelreVio.ProgramAnalysis.Repo;
 using WelreVio.Repository;
 
 namespace WelreVio.ProgramAnalysis.FlowConditions

@@ -1,6 +1,5 @@
 using System.Linq;
 using WelreVio.Program;
-using WelreVio.ProgramAnalysis.Repo;
 
 namespace WelreVio.ProgramAnalysis.FlowConditions
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using WelreVio.Program;
-using WelreVio.ProgramAnalysis.Repo;
 
 namespace WelreVio.ProgramAnalysis.MetadataSources
 {

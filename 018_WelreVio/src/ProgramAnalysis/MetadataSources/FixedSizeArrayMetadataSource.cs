@@ -1,7 +1,6 @@
 using WelreVio.Program;
 using System.Collections.Generic;
 using System.Diagnostics;
-using WelreVio.ProgramAnalysis.Repo;
 
 namespace WelreVio.ProgramAnalysis.MetadataSources
 {
