@@ -56,7 +56,7 @@ namespace WelreVio.ProgramAnalysis
     {
         public static readonly IList<OutputProperty> StatusProperties = new[] { OutputProperty.Status, OutputProperty.StatusStats, OutputProperty.ElementStatus };
 
-        private readonly OutputPropertyFamily family;
+        private OutputPropertyFamily family;
         private List<OutputProperty> level;
         private int index = -1;
         private PortPropertyName path = PortPropertyName.Empty;
@@ -84,9 +84,26 @@ namespace WelreVio.ProgramAnalysis
             if (index >= level.Count) return false;
             path = CurrentPropertyName;
             levelType = Current.Type;
+            // Status and statistics belong to a port itself: properties inside it have none.
+            family &= ~(OutputPropertyFamily.Status | OutputPropertyFamily.Statistics);
             level = PropertiesOf(levelType);
             index = -1;
             return level.Count > 0;
+        }
+
+        /// <summary>The fields of a structure type (read from the type library, as the property sources are built on this).</summary>
+        private static IEnumerable<Amr.FieldType> StructFields(PinDataType type)
+        {
+            Amr.Type amrType;
+            try
+            {
+                amrType = type.ToAmrType();
+            }
+            catch (KeyNotFoundException)
+            {
+                return Enumerable.Empty<Amr.FieldType>();
+            }
+            return amrType.GetRootType().Kind == Amr.TypeKind.Struct ? amrType.asStructType().Fields : Enumerable.Empty<Amr.FieldType>();
         }
 
         private List<OutputProperty> PropertiesOf(PinDataType type)
@@ -95,7 +112,7 @@ namespace WelreVio.ProgramAnalysis
             if (type == null || !type.IsValid || type.IsGeneric)
                 return result;
             if (family.HasFlag(OutputPropertyFamily.TypeFields))
-                result.AddRange(type.GetProperties().Select(p => new OutputProperty(p.Name, p.Type, OutputPropertyFamily.TypeFields, PropertyFlags.None)));
+                result.AddRange(StructFields(type).Select(f => new OutputProperty(f.Name, new PinDataType(f.Type.Name), OutputPropertyFamily.TypeFields, PropertyFlags.None)));
             if (family.HasFlag(OutputPropertyFamily.Status))
                 result.AddRange(StatusProperties);
             if (family.HasFlag(OutputPropertyFamily.Statistics))
@@ -206,7 +223,7 @@ namespace WelreVio.ProgramAnalysis
 
 namespace WelreVio.Program
 {
-    public enum VariantStructure { Basic, ErrorHandler, Task }
+    public enum VariantStructure { Basic, ErrorHandler, Task = Basic }
 
     public enum IdentifierValidationResult { Valid, InvalidFormat, AlreadyInUse }
 }

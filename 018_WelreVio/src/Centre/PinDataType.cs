@@ -18,13 +18,13 @@ namespace WelreVio
 
         public const string GenericCoreName = "T";
 
+        private static readonly Regex Expression = new Regex(@"^(?<core>[A-Za-z_][A-Za-z0-9_]*?)(?<range><[^<>]*>)?(?<mods>(Array|\*|\?)*)$", RegexOptions.Compiled);
         public static readonly PinDataType BoolType = new PinDataType("Bool");
         public static readonly PinDataType IntegerType = new PinDataType("Integer");
         public static readonly PinDataType UnknownType = new PinDataType(string.Empty);
         public static readonly PinDataType Undefined = UnknownType;
         public static readonly PinDataType Uninstantiated = new PinDataType(GenericCoreName);
 
-        private static readonly Regex Expression = new Regex(@"^(?<core>[A-Za-z_][A-Za-z0-9_]*?)(?<range><[^<>]*>)?(?<mods>(Array|\*|\?)*)$", RegexOptions.Compiled);
 
         private readonly string core;
         private readonly string range;
