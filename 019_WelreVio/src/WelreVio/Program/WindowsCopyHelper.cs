@@ -58,10 +58,7 @@ namespace WelreVio.Program
                 if (text == null)
                     return null;
 
-                return new Amr.String
-                {
-                    Value = text
-                };
+                return new Amr.String(text);
             }
 
             return null;
