@@ -33,15 +33,16 @@ namespace WelreVio.Program
         internal const string AmrTypeName = "Attribute";
 
         /// <summary>
-        /// The stored form: "Attribute {Type, Parameter, Value, Data}".
+        /// The stored form: "Attribute {Name, Parameter, Value}", the kind's name in Name; the extra data is kept
+        /// where the format has a "Data" field.
         /// </summary>
         public static Amr.Struct MakeStruct(AttributeType type, string parameter, string value, Amr.Data data = null)
         {
             var result = Amr.Type.Env.NewData(AmrTypeName).asStruct();
-            result["Type"].asString().Value = type.ToString();
+            result["Name"].asString().Value = type.ToString();
             result["Parameter"].asString().Value = parameter ?? string.Empty;
             result["Value"].asString().Value = value ?? string.Empty;
-            if (data != null)
+            if (data != null && HasDataField(result))
                 result["Data"].AssignFrom(data);
             return result;
         }
@@ -53,10 +54,22 @@ namespace WelreVio.Program
         /// </summary>
         public static Attribute FromStruct(Amr.Struct data)
         {
-            if (!System.Enum.TryParse(data["Type"].asString().Value, out AttributeType type))
+            if (!System.Enum.TryParse(data["Name"].asString().Value, out AttributeType type))
                 return null;
-            var data2 = data["Data"];
-            return new Attribute(type, data["Parameter"].asString().Value, data["Value"].asString().Value) { Data = data2.IsNil ? null : data2.CloneDepth() };
+            var data2 = HasDataField(data) ? data["Data"] : null;
+            return new Attribute(type, data["Parameter"].asString().Value, data["Value"].asString().Value) { Data = data2 == null || data2.IsNil ? null : data2.CloneDepth() };
+        }
+
+        private static bool HasDataField(Amr.Struct data)
+        {
+            try
+            {
+                return data["Data"] != null;
+            }
+            catch (KeyNotFoundException)
+            {
+                return false;
+            }
         }
     }
 
