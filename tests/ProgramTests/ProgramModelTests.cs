@@ -1,6 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text;
 using TallaRo.MRI;
+using WelreVio;
+using WelreVio.CodeGeneration;
+using WelreVio.Program;
+using WelreVio.Repository;
 using TallaRo.MRI.Generator;
 using Xunit;
 
@@ -56,6 +62,50 @@ namespace ProgramTests
         public void CompilerDetectionFindsNoToolsHere()
         {
             Assert.True(CompilerSettings.Default.IsEmpty);
+        }
+
+        /// <summary>
+        /// Main with two formula blocks "outB = inA * 2", the first one's output connected to the second one's input;
+        /// the first one's input is left unset.
+        /// </summary>
+        private static MacrofilterVariantSection BuildDoublers()
+        {
+            var types = Amr.Type.Env;  // the type library made before its first value (see the report on the Amr stand-in)
+            var program = new ProgramModel(null);
+            var section = program.Main.Variants[0].SectionProcessing;
+            var doubler = new ExpressionRepoItem();
+            doubler.AddInput("inA", new PinDataType("Integer"), false, null);
+            doubler.AddOutput("outB", new PinDataType("Integer"), "inA * 2", null, true);
+            var first = section.AddInstanceAt(doubler, null, -1, false, PortVisibilityLevel.Any);
+            var second = section.AddInstanceAt(doubler, null, -1, false, PortVisibilityLevel.Any);
+            program.ConnectPorts(first.FindOutput("outB"), second.FindInput("inA"));
+            return section;
+        }
+
+        [Fact]
+        public void GetIssuesNamesTheUnsetInput()
+        {
+            var issues = BuildDoublers().ParentProgram.GetIssues(ProgramProblemLevelCollection.All).ToList();
+            Assert.Contains(issues, i => i.ProblemDescription.Contains("inA") && i.ProblemDescription.Contains("not been defined"));
+        }
+
+        [Fact]
+        public void CodeGeneratorWritesTheFormulaIntoMain()
+        {
+            var results = CodeGenerator.Generate(BuildDoublers().ParentProgram, new CodeGenSettings { ProgramName = "Doubler", OutputPath = Path.GetTempPath() });
+            var cpp = Encoding.UTF8.GetString(results.Files.Single(f => f.Name == "Doubler.cpp").Content);
+            Assert.Contains("void Main( void )", cpp);
+            Assert.Contains("= 0 * 2;", cpp);
+        }
+
+        [Fact]
+        public void CopiedInstancesPasteBackWithTheirConnection()
+        {
+            var section = BuildDoublers();
+            var copied = WindowsCopyHelper.CopyFilters(section.Instances);
+            var pasted = WindowsCopyHelper.InsertCopiedFilters(copied, section, section.Instances.Count);
+            Assert.Equal(2, pasted.Count);
+            Assert.Same(pasted[0], pasted[1].FindInput("inA").Connection.SourcePort is FilterInstanceOutput output ? output.ParentFilter : null);
         }
     }
 }
