@@ -18,13 +18,13 @@ namespace WelreVio
 
         public const string GenericCoreName = "T";
 
+        private static readonly Regex Expression = new Regex(@"^(?<core>[A-Za-z_][A-Za-z0-9_]*?)(?<range><[^<>]*>)?(?<mods>(Array|\*|\?)*)$", RegexOptions.Compiled);
         public static readonly PinDataType BoolType = new PinDataType("Bool");
         public static readonly PinDataType IntegerType = new PinDataType("Integer");
         public static readonly PinDataType UnknownType = new PinDataType(string.Empty);
         public static readonly PinDataType Undefined = UnknownType;
         public static readonly PinDataType Uninstantiated = new PinDataType(GenericCoreName);
 
-        private static readonly Regex Expression = new Regex(@"^(?<core>[A-Za-z_][A-Za-z0-9_]*?)(?<range><[^<>]*>)?(?<mods>(Array|\*|\?)*)$", RegexOptions.Compiled);
 
         private readonly string core;
         private readonly string range;
@@ -247,5 +247,41 @@ namespace WelreVio
         public override int GetHashCode() => Size;
 
         public override string ToString() => string.Concat(segments.Select(s => s == DataTypePatternSegment.Array ? "Array" : s == DataTypePatternSegment.Optional ? "*" : "?"));
+    }
+}
+
+namespace WelreVio
+{
+    /// <summary>Names of the data types of the type library.</summary>
+    public static class PinDataTypesHelper
+    {
+        /// <summary>
+        /// The type names the library defines apart from user types; with includeArrays, array names too.
+        /// The library lists no names, so the set answers Contains by asking it, and enumerates the basic types.
+        /// </summary>
+        public static ICollection<string> GetNonInternalAmrTypeNames(bool includeArrays) => new LibraryTypeNames(includeArrays);
+
+        sealed class LibraryTypeNames : ICollection<string>
+        {
+            static readonly string[] basic = { "Bool", "Integer", "Long", "Real", "Double", "String" };
+            readonly bool includeArrays;
+            public LibraryTypeNames(bool includeArrays) { this.includeArrays = includeArrays; }
+
+            public bool Contains(string name)
+            {
+                if (string.IsNullOrEmpty(name) || (!includeArrays && name.EndsWith("Array")) || !Amr.Type.Env.HasType(name))
+                    return false;
+                return !Amr.Type.Env.UserTypes.Any(t => t.Name == name);
+            }
+
+            public int Count => basic.Length;
+            public bool IsReadOnly => true;
+            public IEnumerator<string> GetEnumerator() => ((IEnumerable<string>)basic).GetEnumerator();
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+            public void CopyTo(string[] array, int arrayIndex) => basic.CopyTo(array, arrayIndex);
+            public void Add(string item) => throw new NotSupportedException();
+            public bool Remove(string item) => throw new NotSupportedException();
+            public void Clear() => throw new NotSupportedException();
+        }
     }
 }
