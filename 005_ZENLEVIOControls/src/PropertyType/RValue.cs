@@ -101,7 +101,7 @@ namespace ZENLEVIO.Controls.PropertyType
         {
             if (IsValueNil())
                 return Optional ? "Auto" : "Nil";
-            var data = GetValueAsUnwrappedData();
+            var data = Amr.Type.CreateDataFromRValue(ValueType, Value);
             if (data is Float f)
                 return f.Value.ToString(CultureInfo.InvariantCulture);
             if (data is Amr.Double d)
