@@ -123,7 +123,8 @@ namespace ZENLEVIO.Controls
         public bool HighlightOddRows { get; set; }
         public bool HighlightOddPartial { get; set; }
         public Pen GridColor { get; set; } = new Pen(SystemColors.ControlLight);
-        public Font BoldFont => new Font(Font, FontStyle.Bold);
+        private Font boldFont;
+        public Font BoldFont => boldFont != null && boldFont.Size == Font.Size ? boldFont : (boldFont = new Font(Font, FontStyle.Bold));
         public ColumnName SelectedColumn { get; private set; }
         public Point ScrollOffset => new Point(-AutoScrollPosition.X, -AutoScrollPosition.Y);
         public bool HelpButtonVisible { get; set; }

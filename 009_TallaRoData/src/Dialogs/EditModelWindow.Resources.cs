@@ -9,18 +9,19 @@ namespace TemplateMatchingPlugin
 	internal partial class EditModelWindow
 	{
 		/// <summary>
-		/// Takes what the caller hands in: the image to define the model on (when none is loaded
-		/// yet), which buttons and hints show, and the complexity level.
+		/// Takes what the caller hands in: the reference image (the model is defined on it when the
+		/// saved definition holds no image, or FIRST_PAGE_AT_LOAD asks for it), which buttons and
+		/// hints show, and the complexity level.
 		/// </summary>
 		public void SetResources(List<IDataResource> resources)
 		{
 			if (resources == null)
 				return;
 			var image = resources.OfType<BackgroundImageResource>().FirstOrDefault(r => r.Image != null);
-			if (image != null && modelManager.Parameters.ImageData == null)
+			if (image != null)
 				using (var bitmap = new Bitmap(image.Image))
 				using (var img = new BravaRex.Image(bitmap))
-					SetImage(BravaRex.Amr.Convert.ToAmr(img, true).asStruct());
+					referenceImage = BravaRex.Amr.Convert.ToAmr(img, true).asStruct();
 			foreach (var matching in resources.OfType<TemplateMatchingResource>())
 			{
 				LoadImageButtonVisible = matching.LoadImageButtonVisible;

@@ -33,6 +33,7 @@ namespace TemplateMatchingPlugin
 		private readonly Label statusLabel = new Label { AutoSize = true, Padding = new Padding(6), MinimumSize = new Size(200, 0) };
 		private readonly InfoMessage info = new InfoMessage { Dock = DockStyle.Top };
 		private string firstPageAtLoad;
+		private Amr.Struct referenceImage;
 
 		public EditModelWindow(TMModelType modelType)
 		{
@@ -130,6 +131,8 @@ namespace TemplateMatchingPlugin
 		/// <summary>Shows the current values; called just before the window opens (the preview follows when it is shown).</summary>
 		public void BeforeDialogShow()
 		{
+			if (referenceImage != null && (modelManager.Parameters.ImageData == null || firstPageAtLoad == "ReferenceImage"))
+				SetImage(referenceImage);
 			dataManager.UpdateProperties(this, EventArgs.Empty);
 		}
 
