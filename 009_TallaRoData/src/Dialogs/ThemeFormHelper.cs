@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ZENLEVIO.Controls;
+using TallaRo.Data.Dialogs.RegionEditor;
 
 namespace TallaRo.Data.Dialogs
 {
