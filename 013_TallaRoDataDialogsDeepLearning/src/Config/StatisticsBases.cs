@@ -12,13 +12,16 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         RebuildNeeded,
         Computed = Success
     }
+}
 
+namespace TallaRo.Data.Dialogs.DeepLearning
+{
     /// <summary>
     /// What the view shows about the current element; each tool derives its own.
     /// </summary>
     public class ElementStatistics
     {
-        public ComputedState Computed { get; set; }
+        public Config.ComputedState Computed { get; set; }
 
         /// <summary>
         /// Null when no heatmap was looked for.
@@ -39,10 +42,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
     public class AlgorithmSpecificSettings
     {
     }
-}
 
-namespace TallaRo.Data.Dialogs.DeepLearning
-{
     /// <summary>
     /// Object whose public properties the properties grid shows and edits for a training config.
     /// </summary>
