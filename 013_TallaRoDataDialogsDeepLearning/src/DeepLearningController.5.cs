@@ -13,6 +13,7 @@ using TallaRo.Data.Dialogs.DeepLearning.Config.Common;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Windows;
 using ZENLEVIO.Forms;
+using Link = ZENLEVIO.Forms.MessageBox.Link;
 using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning

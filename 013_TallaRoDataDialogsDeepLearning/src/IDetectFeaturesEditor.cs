@@ -1,5 +1,6 @@
 using BravaRex;
 using System;
+using TallaRo.Data.Dialogs.DeepLearning.Config;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

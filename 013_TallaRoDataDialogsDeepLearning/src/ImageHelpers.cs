@@ -455,7 +455,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             return image.Width != targetWidth || image.Height != targetHeight;
         }
 
-        public static void ResizeImageIfNeeded(Image image, int targetWidth, int targetHeight, ResizeMethod mode = ResizeMethod.Linear)
+        public static void ResizeImageIfNeeded(this Image image, int targetWidth, int targetHeight, ResizeMethod mode = ResizeMethod.Linear)
         {
             if (!ImageNeedsResize(image, targetWidth, targetHeight))
             {

@@ -41,7 +41,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 if(BackgroundImage != null)
                 {
                     var tmpResource = new WelreVio.Data.BackgroundImageResource();
-                    tmpResource.Image = Amr.Convert.ToAmr(BackgroundImage).asStruct();
+                    tmpResource.Image = BravaRex.Amr.Convert.ToAmr(BackgroundImage).asStruct();
                     tmpResource.Enabled = true;
                     tmpResource.IsDefault = true;
                     resources.Add(tmpResource);
@@ -55,11 +55,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 }
                 else
                 {
-                    initialData = Amr.Convert.ToAmr(InitialPaths);
+                    initialData = BravaRex.Amr.Convert.ToAmr(InitialPaths);
                 }
                 dialog.SetData(initialData, Translator.Tr("Adding Heatmap region"));
                 dialog.SetResources(resources);
-                ((WelreVio.Data.IAttributeContainer)dialog).SetAttribute("HIDE_ALIGNMENT_AND_IMAGES", "true");
+                ((WelreVio.Data.IAttributeContainer)dialog).SetAttribute("HIDE_ALIGNMENT_AND_IMAGES", "true", null);
 
                 var result = dialog.ShowDialog(parent);
 
@@ -71,7 +71,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 Amr.Data outPath = dialog.GetData() as Amr.Data;
                 // A new list replaces Paths on each OK; the previous list is not disposed here.
                 Paths = new SafeList<Path>();
-                Amr.Convert.ToPathList(outPath, true, Paths);
+                BravaRex.Amr.Convert.ToPathList(outPath, true, Paths);
                 return result;
             }
         }

@@ -273,7 +273,7 @@ namespace BravaRexKit
 		/// Matches each ground-truth region to the prediction of its class with the largest
 		/// intersection over union at or above the threshold; each prediction is used once.
 		/// </summary>
-		public static void FindMatchingRegions_IoU(IList<Region> groundTruth, IList<int> groundTruthClasses, IList<Region> predictions, IList<int> predictionClasses, float threshold,
+		public static void FindMatchingRegions_IoU(IList<Region> groundTruth, IList<int> groundTruthClasses, IList<Region> predictions, IList<int> predictionClasses, double threshold,
 			IList<int?> outMatchingIndices, IList<NullableRef<Region>> outMatchingRegions, IList<double?> outUnionSizes)
 		{
 			var used = new HashSet<int>();
@@ -500,24 +500,25 @@ namespace BravaRexKit
 		/// <summary>
 		/// The score of a heatmap: the share of roi above threshold, widened by sigma.
 		/// </summary>
-		public static void DL_ScoreHeatmap3_Internal(Image heatmap, Region roi, float threshold, float sigma, out float outScore)
+		public static void DL_ScoreHeatmap3_Internal(Image heatmap, Region roi, float? threshold, float? sigma, out float outScore)
 		{
 			var values = RoiValues(heatmap, roi);
-			outScore = values.Count > 0 ? values.Count(v => v >= threshold - sigma) / (float)values.Count : 0f;
+			float limit = (threshold ?? 127.5f) - (sigma ?? 0f);
+			outScore = values.Count > 0 ? values.Count(v => v >= limit) / (float)values.Count : 0f;
 		}
 
 		/// <summary>
 		/// Histograms of heatmap values inside (positive) and outside (negative) the marked regions,
 		/// each region shrunk by the tolerance, and their confusion table at the threshold.
 		/// </summary>
-		public static void DL_Score_DF(IList<Bitmap> heatmaps, float threshold, IList<Region> markedRegions, Region roi, int tolerance, ConfusionTable outTable, Histogram outPositive, Histogram outNegative, IList<Histogram> outPerClass)
+		public static void DL_Score_DF(IList<Image> heatmaps, float threshold, IList<Region> markedRegions, Region roi, int tolerance, ConfusionTable outTable, Histogram outPositive, Histogram outNegative, IList<Histogram> outPerClass)
 		{
 			using (var positive = new Histogram(0f, 256f, 256))
 			using (var negative = new Histogram(0f, 256f, 256))
 			{
 				for (int k = 0; k < heatmaps.Count; k++)
 				{
-					using (var heatmap = new Image(heatmaps[k]))
+					var heatmap = heatmaps[k];
 					using (var perClass = new Histogram(0f, 256f, 256))
 					{
 						var marked = k < markedRegions.Count ? Mask(markedRegions[k]) : new bool[0, 0];
@@ -658,10 +659,10 @@ namespace BravaRexKit
 		/// <summary>
 		/// The model size in megabytes: a feature vector for each cell of each feature map level.
 		/// </summary>
-		public static void DL_CalculateDA7ModelSize_Internal(int width, int height, int downsample, int featureMapLevels, int maxTranslation, int featureVectorLength, out float outSize)
+		public static void DL_CalculateDA7ModelSize_Internal(int width, int height, int downsample, IList<int> featureMapLevels, int maxTranslation, int featureVectorLength, out float outSize)
 		{
 			double cells = 0;
-			for (int level = 0; level < featureMapLevels; level++)
+			foreach (int level in featureMapLevels)
 			{
 				int factor = Math.Max(1, downsample) << level;
 				cells += Math.Ceiling((double)width / factor) * Math.Ceiling((double)height / factor) * (2 * maxTranslation + 1);

@@ -179,6 +179,22 @@ namespace BravaRexKit
 		/// <summary>
 		/// The rectangle's pixels, rotated upright; outside the image the border colour.
 		/// </summary>
+		/// <summary>
+		/// The rectangle given in a local coordinate system (none: the image's own).
+		/// </summary>
+		public static void CropImageToRectangle(Image inImage, Rectangle2D rectangle, CoordinateSystem2D? alignment, CropScaleMode scaleMode, InterpolationMethod interpolation, float margin, Pixel border, Image outImage)
+		{
+			if (alignment.HasValue)
+			{
+				var origin = alignment.Value.Origin;
+				double angle = alignment.Value.Angle * Math.PI / 180.0, scale = alignment.Value.Scale;
+				float x = (float)(origin.X + scale * (rectangle.X * Math.Cos(angle) - rectangle.Y * Math.Sin(angle)));
+				float y = (float)(origin.Y + scale * (rectangle.X * Math.Sin(angle) + rectangle.Y * Math.Cos(angle)));
+				rectangle = new Rectangle2D(x, y, rectangle.Angle + alignment.Value.Angle, (float)(rectangle.Width * scale), (float)(rectangle.Height * scale));
+			}
+			CropImageToRectangle(inImage, rectangle, scaleMode, interpolation, margin, border, outImage);
+		}
+
 		public static void CropImageToRectangle(Image inImage, Rectangle2D rectangle, CropScaleMode scaleMode, InterpolationMethod interpolation, float margin, Pixel border, Image outImage)
 		{
 			int width = Math.Max(1, (int)Math.Round(rectangle.Width + 2 * margin)), height = Math.Max(1, (int)Math.Round(rectangle.Height + 2 * margin));

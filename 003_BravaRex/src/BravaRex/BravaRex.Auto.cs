@@ -325,7 +325,8 @@ namespace BravaRex
     public enum InterpolationMethod
     {
         NearestNeighbour,
-        Bilinear
+        Bilinear,
+        Linear = Bilinear
     }
 
     public enum JoinDirection

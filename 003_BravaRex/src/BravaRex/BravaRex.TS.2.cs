@@ -1520,6 +1520,10 @@ namespace BravaRex
         /// </summary>
         AlignedScale,
         CropOnly,
+        /// <summary>
+        /// Keep the coordinates as they are.
+        /// </summary>
+        DoNotScale,
     };
     /// <summary>
     /// Designs a mechanical drawing or electronic frame to be rendered on the display.

@@ -227,6 +227,26 @@ namespace BravaRex
 
         public float F1Score { get { return Ratio(2 * TruePositive, 2 * TruePositive + FalsePositive + FalseNegative); } }
 
+        public long TotalPopulation { get { return ConditionPositive + ConditionNegative; } }
+
+        public float Accuracy { get { return Ratio(TruePositive + TrueNegative, TotalPopulation); } }
+
+        /// <summary>
+        /// The mean of the rates of the positive and of the negative cases found.
+        /// </summary>
+        public float BalancedAccuracy { get { return (Recall + Ratio(TrueNegative, ConditionNegative)) / 2; } }
+
+        /// <summary>
+        /// A copy of another table's counts.
+        /// </summary>
+        public ConfusionTable(ConfusionTable other) : this()
+        {
+            TruePositive = other.TruePositive;
+            FalsePositive = other.FalsePositive;
+            TrueNegative = other.TrueNegative;
+            FalseNegative = other.FalseNegative;
+        }
+
         /// <summary>
         /// Matthews correlation coefficient.
         /// </summary>

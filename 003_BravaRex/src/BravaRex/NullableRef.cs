@@ -20,6 +20,11 @@ namespace BravaRex
 			Reset(value);
 		}
 
+		public static implicit operator NullableRef<T>(T value)
+		{
+			return value == null ? new NullableRef<T>() : new NullableRef<T>(value);
+		}
+
 		public bool HasValue { [return: MarshalAs(UnmanagedType.U1)] get { return m_hasValue; } }
 
 		public T Value

@@ -62,6 +62,8 @@ public struct Point2D
         return native;
     }
 
+    public System.Drawing.PointF ToPointF() { return new System.Drawing.PointF(m_x, m_y); }
+
     public float X { get { return m_x; } set { m_x = value; } }
 
     public float Y { get { return m_y; } set { m_y = value; } }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using TallaRo;
 using TallaRo.Controls;
 using TallaRo.Data.Dialogs;
 using TallaRo.Data.Dialogs.DeepLearning;

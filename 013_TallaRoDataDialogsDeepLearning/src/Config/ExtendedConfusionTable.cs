@@ -152,7 +152,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 var fn = long.Parse(splitted[3]);
 
                 ConfusionTable = new ConfusionTable();
-                BravaRex.SELRIREN.TableOfConfusion_Basic(tp, fp, tn, fn, ConfusionTable);
+                BravaRexKit.SELRIREN.TableOfConfusion_Basic(tp, fp, tn, fn, ConfusionTable);
             }
             catch
             {

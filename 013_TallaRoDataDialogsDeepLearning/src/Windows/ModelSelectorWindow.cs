@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using TallaRo.Controls;
 using TallaRo.Data.Dialogs.DeepLearning.Controls;
+using TallaRo.Data.Dialogs.DeepLearning.Config;
 using ZENLEVIO.Common;
 
 #endregion

@@ -211,6 +211,41 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             }
         }
 
+        /// <summary>
+        /// Removes one marked area of the element and scores the others again.
+        /// </summary>
+        internal void RemoveHeatmapAreaRegion(TrainingElement element, IHeatmapAreaRegion area)
+        {
+            var unsupervised = element.AsUnsupervised();
+            var removed = unsupervised.HeatmapAreas.FirstOrDefault(a => ReferenceEquals(a, area));
+            if (removed == null)
+                return;
+            unsupervised.HeatmapAreas.Remove(removed);
+            removed.Dispose();
+        }
+
+        /// <summary>
+        /// Puts the thresholds back to the values the scores of the test set (or of all images) give.
+        /// </summary>
+        public void RestoreHeatmapAreaThresholds(HeatmapAreaThresholdType type) => RestoreDefaultThreshold(type == HeatmapAreaThresholdType.Test);
+
+        /// <summary>
+        /// The region of interest the model was trained with (one for all images).
+        /// </summary>
+        [XmlIgnore]
+        public RoiShape TrainedRoi => Elements.Select(e => e.TrainedRoi).FirstOrDefault(r => r != null);
+
+        /// <summary>
+        /// The pass/fail question of the Zillin project the images were imported with.
+        /// </summary>
+        public string ZillinImportedQuestion { get; set; }
+
+        internal override void ImportAdditionalData(Importers.IProject project, string selectedQuestion)
+        {
+            base.ImportAdditionalData(project, selectedQuestion);
+            ZillinImportedQuestion = selectedQuestion;
+        }
+
         public override ElementStatistics GetElementStatistics(TrainingElement element)
         {
             var unsupervised = element as UnsupervisedTrainingElement;

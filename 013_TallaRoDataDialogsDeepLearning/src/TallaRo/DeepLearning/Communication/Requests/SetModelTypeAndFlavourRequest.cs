@@ -1,4 +1,5 @@
 using TallaRo.Data.Dialogs.DeepLearning.Config;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
 using Locomotive.CommunicationProtocol;
 using System;
 
