@@ -25,7 +25,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     /// </summary>
     internal class DeepLearningForm : Form, IDeepLearningPluginView
     {
-        private readonly ToolStrip toolStrip = new ToolStrip();
+        private readonly ToolStrip toolStrip = new ToolStrip { LayoutStyle = ToolStripLayoutStyle.Flow };
         private readonly ToolStripComboBox classCombo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly ToolStripComboBox setCombo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly ListView elementsList = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
@@ -314,7 +314,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         {
         }
 
-        public void ShowGeneralStatistics(GeneralStatistics statistics) => statisticsBox.Text = Describe(statistics);
+        /// <summary>
+        /// Called after every change of the images' classes, sets or results, so the list is redrawn too.
+        /// </summary>
+        public void ShowGeneralStatistics(GeneralStatistics statistics)
+        {
+            statisticsBox.Text = Describe(statistics);
+            RefreshElements();
+        }
 
         public void ShowElementStatistics(ElementStatistics elementStatistics)
         {

@@ -172,7 +172,7 @@ unsafe partial class Module1
 	internal static void GoldenTemplate2Model_Destroy(void* self) { FreeObject(self); }
 	internal static void ClearShapeRegion(void* self) { FreeObject((byte*)self + 8); }
 	internal static void InitShapeRegion(void* self, selriren.ShapeRegionType.Type tag) { *(int*)self = (int)tag; }
-	internal static void arf(void* self) { FreeObject(self); }
+	internal static void arf(void* self) { ClearShapeRegion(self); }
 	internal static void asq(void* self) { FreeObject(self); }
 	internal static void ags(void* self, uint flags) { DestroyNative(self); }
 	internal static void anv(void* self, uint flags) { DestroyNative(self); }
