@@ -39,6 +39,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         private TrainingConfig model;
         private bool updatingSelection;
         private Form topForm;
+        private ToolStripItem openModelButton;
 
         public DeepLearningForm()
         {
@@ -78,6 +79,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             AddButton(Translator.Tr("Export..."), () => ExportWholeProjectDataRequested?.Invoke(), false);
             AddButton(Translator.Tr("Report..."), () => SaveTrainingReportRequested?.Invoke(), false);
             AddButton(Translator.Tr("Debug"), () => DebugRequested?.Invoke(), false);
+            openModelButton = AddButton(Translator.Tr("Open model..."), OpenOtherModel, true);
 
             var left = new Panel { Dock = DockStyle.Left, Width = 540 };
             left.Controls.Add(elementsList);
@@ -92,6 +94,12 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             };
             var status = new StatusStrip();
             status.Items.Add(serviceLabel);
+            // While the service is not running, clicking its status starts it.
+            serviceLabel.Click += (s, e) =>
+            {
+                if (!serviceLabel.Text.EndsWith(ServerStatus.Online.ToString()))
+                    Controller.StartService();
+            };
             status.Items.Add(changesLabel);
 
             Controls.Add(imageBox);
@@ -112,13 +120,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             FormClosed += (s, e) => WindowClosed?.Invoke(DialogResult);
         }
 
-        private void AddButton(string text, Action action, bool lockedWhileTraining)
+        private ToolStripItem AddButton(string text, Action action, bool lockedWhileTraining)
         {
             var button = new ToolStripButton(text);
             button.Click += (s, e) => action();
             toolStrip.Items.Add(button);
             if (lockedWhileTraining)
                 trainingLockedItems.Add(button);
+            return button;
         }
 
         #region events
@@ -354,6 +363,21 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public void InitCustomOptions(List<CustomAttribute> options)
         {
             TopMost = options.Any(o => o.Name == "AlwaysOnTop");
+            openModelButton.Visible = !options.Any(o => o.Name == "DisableChangingLocation");
+            if (options.Any(o => o.Name == "StartServiceAfterLoad"))
+                Shown += (s, e) => Controller.StartService();
+        }
+
+        /// <summary>
+        /// Closes this model and opens the one in the chosen folder.
+        /// </summary>
+        private void OpenOtherModel()
+        {
+            using (var dialog = new FolderBrowserDialog { Description = Translator.Tr("Folder containing the pluginconfig.xml file") })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    Controller.ChangeModelPath(dialog.SelectedPath, false);
+            }
         }
 
         public void AutomaticTrainingFinished(float? overallScore, float? testsetScore, bool userCanceled, bool graceful) => RefreshElements();
