@@ -398,7 +398,20 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         {
         }
 
-        public void NavigateToFile(string path) => System.Diagnostics.Process.Start(Path.GetDirectoryName(path));
+        /// <summary>
+        /// Opens the file's folder in the file manager; where the system has none, the path is shown instead.
+        /// </summary>
+        public void NavigateToFile(string path)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(Path.GetDirectoryName(path));
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                ShowMessageBox(new MessageBoxParameters { Title = Translator.Tr("Deep Learning Editor"), Header = Translator.Tr("Saved"), Message = path, Icon = MessageBoxIcon.Information });
+            }
+        }
 
         public void ParseWelcomeMessage(WelcomeMessage welcomeMessage) => serviceLabel.ToolTipText = welcomeMessage?.ToString();
 

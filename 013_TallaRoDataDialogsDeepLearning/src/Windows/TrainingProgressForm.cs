@@ -119,7 +119,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             }
 
             stageLabel.Text = Translator.Tr(progressInfo.Stage.ToString());
-            int current = progressInfo.Phase.Current, total = progressInfo.Phase.Total;
+            int current = progressInfo.Step?.Current ?? progressInfo.Phase.Current, total = progressInfo.Step?.Total ?? progressInfo.Phase.Total;
             if (progressInfo.Type == AdvancementType.Iteration && iterations.HasValue && iterations.Value > 0)
                 total = iterations.Value;
             if (total > 0)
