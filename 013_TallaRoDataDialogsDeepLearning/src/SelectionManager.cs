@@ -64,7 +64,12 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public void SetElementsProvider(IElementsProvider newProvider)
         {
             provider = newProvider;
-            UpdateFilteredElements(false);
+            // A model is handed over before its location is known, so nothing is announced yet:
+            // the next update makes the first element current.
+            var all = provider?.GetElements() ?? new List<IElement>();
+            filtered = filter == null ? all : all.Where(filter).ToList();
+            selected.Clear();
+            current = null;
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
@@ -13,29 +12,49 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {
     /// <summary>
     /// The model's thumbnails: made from the images on demand, kept in memory and written to the
-    /// model's "thumbs" folder, from where a later session reads them back.
+    /// model's "thumbs.data" file (the image path and PNG bytes of each), from where a later
+    /// session reads them back.
     /// </summary>
     public class ThumbsManager : IDisposable
     {
-        private readonly string directory;
+        private readonly string file;
         private readonly Dictionary<string, Bitmap> thumbnails = new Dictionary<string, Bitmap>(StringComparer.OrdinalIgnoreCase);
         private readonly HashSet<string> unsaved = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, byte[]> stored;
 
         public ThumbsManager(string modelDirectory)
         {
-            directory = Path.Combine(modelDirectory, "thumbs");
+            file = Path.Combine(modelDirectory, "thumbs.data");
         }
 
-        private string FileOf(string imagePath)
+        private Dictionary<string, byte[]> Stored
         {
-            using (var sha = SHA1.Create())
-                return Path.Combine(directory, string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(Path.GetFullPath(imagePath).ToLowerInvariant())).Select(b => b.ToString("x2"))) + ".png");
+            get
+            {
+                if (stored != null)
+                    return stored;
+                stored = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+                if (File.Exists(file))
+                {
+                    try
+                    {
+                        using (var reader = new BinaryReader(File.OpenRead(file), Encoding.UTF8))
+                            for (int count = reader.ReadInt32(); count > 0; count--)
+                                stored[reader.ReadString()] = reader.ReadBytes(reader.ReadInt32());
+                    }
+                    catch (IOException)
+                    {
+                        // A damaged file only costs the thumbnails; they are made again.
+                    }
+                }
+                return stored;
+            }
         }
 
         public bool ThumbnailExists(string imagePath)
         {
             lock (thumbnails)
-                return thumbnails.ContainsKey(imagePath) || File.Exists(FileOf(imagePath));
+                return thumbnails.ContainsKey(imagePath) || Stored.ContainsKey(Path.GetFullPath(imagePath));
         }
 
         /// <summary>
@@ -74,10 +93,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             {
                 if (thumbnails.TryGetValue(imagePath, out var thumbnail))
                     return new Bitmap(thumbnail);
-                var file = FileOf(imagePath);
-                if (!File.Exists(file))
+                if (!Stored.TryGetValue(Path.GetFullPath(imagePath), out var bytes))
                     return null;
-                using (var stream = new MemoryStream(File.ReadAllBytes(file)))
+                using (var stream = new MemoryStream(bytes))
                 using (var image = Image.FromStream(stream))
                     return new Bitmap(image);
             }
@@ -89,11 +107,27 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             {
                 if (unsaved.Count == 0)
                     return;
-                Directory.CreateDirectory(directory);
                 foreach (var path in unsaved)
                 {
                     if (thumbnails.TryGetValue(path, out var thumbnail))
-                        thumbnail.Save(FileOf(path), ImageFormat.Png);
+                    {
+                        using (var stream = new MemoryStream())
+                        {
+                            thumbnail.Save(stream, ImageFormat.Png);
+                            Stored[Path.GetFullPath(path)] = stream.ToArray();
+                        }
+                    }
+                }
+
+                using (var writer = new BinaryWriter(File.Create(file), Encoding.UTF8))
+                {
+                    writer.Write(Stored.Count);
+                    foreach (var entry in Stored)
+                    {
+                        writer.Write(entry.Key);
+                        writer.Write(entry.Value.Length);
+                        writer.Write(entry.Value);
+                    }
                 }
 
                 unsaved.Clear();
