@@ -5,6 +5,8 @@ using System.Xml.Serialization;
 using BravaRex;
 using TallaRo.Data.Dialogs.DeepLearning;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
+using TallaRo.Data.Dialogs.DeepLearning.Importers;
+using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using Xunit;
 
 namespace ProgramTests
@@ -75,6 +77,33 @@ namespace ProgramTests
             var read = new ConfusionTableTextSerializer { Text = text }.Value;
             Assert.Equal(new long[] { 7, 2, 9, 1 }, new[] { read.TruePositive, read.FalsePositive, read.TrueNegative, read.FalseNegative });
             Assert.Null(new ConfusionTableTextSerializer { Text = "" }.Value);
+        }
+
+        [Fact]
+        public void ZillinProjectWrittenByTheExporterIsReadBackWithItsShapesAndAnswers()
+        {
+            var project = new ZillinProject { ProjectName = "p" };
+            project.Questions.Add(new ZillinQuestionDefinition { Text = "Status", AnswerType = "StatusPassFail" });
+            var dataSet = new ZillinDataSet { Name = "d" };
+            var annotation = new ZillinAnnotation();
+            annotation.Segmentation.Add(new ZillinSegmentation { ClassName = "scratch", Selection = ShapesFactory.SerializeToString(new Rectangle2D(1, 2, 0, 3, 4)) });
+            annotation.Answers.Add(new ZillinAnswer { Question = "Status", Answer = "Fail" });
+            var image = new ZillinImage { Name = "a.png" };
+            image.ZillinAnnotations.Add(annotation);
+            dataSet.ZillinImages.Add(image);
+            project.ZillinDataSets.Add(dataSet);
+            var path = System.IO.Path.GetTempFileName();
+            using (var writer = new StreamWriter(path))
+                Assert.True(new ZillinExporter().ExportProject(writer, project));
+
+            var read = (ZillinProject)ImporterFactory.Create(ImporterType.Zillin).ImportProject(path);
+            var sets = read.DataSets.Single().Images.Single().Annotations.Single().ImportedShapesSets;
+            var scratch = sets.Single(set => set.ClassName == "scratch");
+            Assert.Equal("a.png", ((ZillinShapesSet)scratch).ParentAnnotation.ParentImage.Name);
+            Assert.True(scratch.Shapes.Single().IsCompatible(ShapeCompatibility.Rectangle));
+            Assert.Equal(12, scratch.Shapes.Single().GetRegion(10, 10).Area);
+            Assert.True(sets.Single(set => set.ClassName == "Status").Shapes.Single().GetBool());
+            File.Delete(path);
         }
     }
 }
