@@ -50,7 +50,7 @@ namespace ProgramTests
             {
                 int windowThread = Thread.CurrentThread.ManagedThreadId, ranOn = -1;
                 window.Manager = new ThreadNotificationManager(window.Handle, arg => ranOn = Thread.CurrentThread.ManagedThreadId);
-                var programThread = new Thread(() => window.Manager.SendNotification("update"));
+                var programThread = new Thread(() => window.Manager.SendNotification("update")) { IsBackground = true };
                 programThread.Start();
                 for (int i = 0; i < 300 && programThread.IsAlive; i++)
                 {
@@ -190,8 +190,9 @@ namespace ProgramTests
             byte[] ReadExactly(int n)
             {
                 var data = new byte[n];
-                for (int read = 0; read < n;)
-                    read += stream.Read(data, read, n - read);
+                for (int read = 0, got = 1; read < n; read += got)
+                    if ((got = stream.Read(data, read, n - read)) == 0)
+                        throw new EndOfStreamException();
                 return data;
             }
             return ReadExactly(BitConverter.ToInt32(ReadExactly(4), 0));
