@@ -60,26 +60,30 @@ namespace TallaRo.Runtime
                 return;
             }
 
-            string keyFile = Path.Combine(CLILicenser.KeyPath, productType + ".avkey");
-            var result = new CLILicenser.VerificationResult();
+            string keyFile = Path.Combine(CLILicenser.KeyPath, productType + ".avkey"), saveError = null;
             try
             {
                 Directory.CreateDirectory(CLILicenser.KeyPath);
                 File.WriteAllText(keyFile, key);
-                var license = CLILicenser.FindApplicableLicense(productType, null, ref result);
-                if (license != null)
-                {
-                    CLILicenser.ApplyLicense(license.description);
-                    DialogResult = DialogResult.OK;
-                    return;
-                }
-                File.Delete(keyFile);
-                statusLabel.Text = Translator.Tr("The license key was refused: {0}", CLILicenser.LicenseCodeToString(result.errorCode));
             }
             catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
-                statusLabel.Text = Translator.Tr("The license key could not be saved: {0}", ex.Message);
+                saveError = ex.Message;
+                keyFile = null;
             }
+
+            var result = new CLILicenser.VerificationResult();
+            var license = CLILicenser.FindApplicableLicense(productType, null, ref result);
+            if (license != null)
+            {
+                CLILicenser.ApplyLicense(license.description);
+                DialogResult = DialogResult.OK;
+                return;
+            }
+            if (keyFile != null)
+                File.Delete(keyFile);
+            statusLabel.Text = Translator.Tr("The license key was refused: {0}", CLILicenser.LicenseCodeToString(result.errorCode))
+                + (saveError != null ? " (" + saveError + ")" : "");
         }
 
         public string Key
