@@ -197,9 +197,11 @@ namespace ProgramTests
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                timer.Stop();
                 var dialog = System.Windows.Forms.Application.OpenForms[System.Windows.Forms.Application.OpenForms.Count - 1];
-                var input = FindAll<System.Windows.Forms.TextBox>(dialog).First(t => t.Text == "0.5");
+                var input = FindAll<System.Windows.Forms.TextBox>(dialog).FirstOrDefault(t => t.Text == "0.5");
+                if (input == null)
+                    return; // the box is not shown yet
+                timer.Stop();
                 input.Text = "0.75";
                 ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
             };
