@@ -22,8 +22,28 @@ namespace WelreVio.Program
     /// A macrofilter-level port whose value is given inside the macrofilter by one start port shared by all variants
     /// (inputs, register start ports and their properties).
     /// </summary>
-    public abstract class VariantableStartPort
+    public abstract class VariantableStartPort : ILabelablePort, IPortAttributesContainer
     {
+        public string BackgroundImage { get; set; }
+
+        public string CoordinateSystem { get; set; }
+
+        public Attribute PluginConfig { get; set; }
+
+        public List<PortChildrenData> ChildrenAttributes { get; set; } = new List<PortChildrenData>();
+
+        public void ParseAttribute(Attribute attribute) => PortAttributesContainer.ParseAttribute(this, attribute);
+
+        public void CopyAttributesFrom(IPortAttributesContainer container) => PortAttributesContainer.CopyAttributesFrom(this, container);
+
+        public bool ContainsIdentifier(string identifier) => PortAttributesContainer.ContainsIdentifier(this, identifier);
+
+        public void InitAttributes() => PortAttributesContainer.InitAttributes(this);
+
+        public virtual void ReadAttributes(Amr.List attributes) => PortAttributesContainer.ReadAttributes(this, Name, attributes);
+
+        public virtual void WriteAttributes(Amr.List attributes) => PortAttributesContainer.WriteAttributes(this, Name, attributes);
+
         protected string name;
         protected PinDataType dataType;
         private VariantStartPort port;
@@ -60,13 +80,19 @@ namespace WelreVio.Program
         /// <summary>
         /// The same value as not nillable, for the variants that run only when the fork is not Nil.
         /// </summary>
-        public VariantStartPort PortWithDroppedNullability => droppedNullabilityPort ?? (droppedNullabilityPort = new DroppedNullabilityInputPort(this));
+        public VariantStartPort PortWithDroppedNullability
+        {
+            get => droppedNullabilityPort ?? (droppedNullabilityPort = CreateDroppedNullabilityPort());
+            internal set => droppedNullabilityPort = value;
+        }
 
         public bool IsConnected => Port.IsConnected || (droppedNullabilityPort?.IsConnected ?? false);
 
         public string Identifier => Port.Identifier;
 
         public string DataSourceLabel { get; set; }
+
+        public bool HasLabel => !string.IsNullOrEmpty(DataSourceLabel);
 
         public virtual string Tip => string.Empty;
 
@@ -92,13 +118,20 @@ namespace WelreVio.Program
 
         protected abstract VariantStartPort CreatePort();
 
+        protected virtual VariantStartPort CreateDroppedNullabilityPort() => new DroppedNullabilityInputPort(this);
+
         public virtual IEnumerable<IProgramProblem> GetIssues(ProgramProblemLevelCollection levels) => Port.GetIssues(levels);
 
         public abstract VariantableStartPort FindSibling(ProgramModel clonedModel);
 
-        public virtual void PrepareForExecution() { }
+        /// <summary>
+        /// Ready for a run in which the engine holds the port at <paramref name="index"/>.
+        /// </summary>
+        public virtual void PrepareForExecution(int index) => ExecutorIndex = index;
 
-        public virtual void ResetExecutionState() { }
+        public int ExecutorIndex { get; private set; } = -1;
+
+        public virtual void ResetExecutionState() => ExecutorIndex = -1;
 
         /// <summary>
         /// Removes the connections of the start ports before the port is removed.
@@ -180,15 +213,17 @@ namespace WelreVio.Program
             return new MacrofilterInput(parent, portName, type, string.Empty, value) { ExternalValue = external };
         }
 
-        public void ReadAttributes(Amr.List attributes)
+        public override void ReadAttributes(Amr.List attributes)
         {
             foreach (var attribute in attributes.Select(a => Attribute.FromStruct(a.asStruct())).Where(a => a != null && a.Parameter == Name))
                 if (attribute.Type == AttributeType.InputHelp) tip = attribute.Value;
                 else if (attribute.Type == AttributeType.LabelDataSource) DataSourceLabel = attribute.Value;
+                else ParseAttribute(attribute);
         }
 
-        public void WriteAttributes(Amr.List attributes)
+        public override void WriteAttributes(Amr.List attributes)
         {
+            base.WriteAttributes(attributes);
             if (!string.IsNullOrEmpty(tip)) attributes.Add(Attribute.MakeStruct(AttributeType.InputHelp, Name, tip));
             if (!string.IsNullOrEmpty(DataSourceLabel)) attributes.Add(Attribute.MakeStruct(AttributeType.LabelDataSource, Name, DataSourceLabel));
         }
@@ -197,12 +232,12 @@ namespace WelreVio.Program
     /// <summary>
     /// A property of a start port (e.g. "inPoint.X") given inside the macrofilter as a port of its own.
     /// </summary>
-    public class MacrofilterStartPortProperty : VariantableStartPort
+    public class MacrofilterStartPortProperty : MacrofilterInput
     {
         public enum StartPortSourceType { Input, Register }
 
         public MacrofilterStartPortProperty(VariantableStartPort basePort, PinDataType type, PortPropertyName property)
-            : base(basePort.ParentMacro, basePort.Name + "." + property.ToString(), type)
+            : base(basePort.ParentMacro, basePort.Name + "." + property.ToString(), type, string.Empty, null)
         {
             this.basePort = basePort;
             Property = property;
@@ -218,6 +253,8 @@ namespace WelreVio.Program
 
         protected override VariantStartPort CreatePort() => new MacrofilterVariantStartPortProperty(this);
 
+        protected override VariantStartPort CreateDroppedNullabilityPort() => new DroppedNullabilityPropertyPort(this);
+
         public void Remove()
         {
             BeforeRemoved();
@@ -226,13 +263,13 @@ namespace WelreVio.Program
 
         public override VariantableStartPort FindSibling(ProgramModel clonedModel) => ParentMacro.FindSibling(clonedModel).FindStartPortProperty(Name);
 
-        public MacrofilterStartPortProperty CloneDeep(Macrofilter parent)
+        public new MacrofilterStartPortProperty CloneDeep(Macrofilter parent)
         {
             var basePort = BasePort is RegisterVariantableStartPort register ? (VariantableStartPort)parent.FindRegister(register.Register.Name).StartPort : parent.FindInput(BasePort.Name);
             return new MacrofilterStartPortProperty(basePort, DataType, Property);
         }
 
-        internal Struct ToAmr()
+        internal new Struct ToAmr()
         {
             var result = Amr.Type.Env.NewData("InputProperty").asStruct();
             result["Name"].asString().Value = BasePort.Name;
@@ -250,9 +287,6 @@ namespace WelreVio.Program
             return new MacrofilterStartPortProperty(basePort, type, property);
         }
 
-        public void ReadAttributes(Amr.List attributes) { }
-
-        public void WriteAttributes(Amr.List attributes) { }
     }
 
     /// <summary>
@@ -280,15 +314,31 @@ namespace WelreVio.Program
     /// <summary>
     /// A macrofilter-level port whose value each variant sets with its own end port (outputs and register end ports).
     /// </summary>
-    public abstract class VariantableEndPort
+    public abstract class VariantableEndPort : IPortAttributesContainer
     {
+        public string BackgroundImage { get; set; }
+
+        public string CoordinateSystem { get; set; }
+
+        public Attribute PluginConfig { get; set; }
+
+        public List<PortChildrenData> ChildrenAttributes { get; set; } = new List<PortChildrenData>();
+
+        public void ParseAttribute(Attribute attribute) => PortAttributesContainer.ParseAttribute(this, attribute);
+
+        public void CopyAttributesFrom(IPortAttributesContainer container) => PortAttributesContainer.CopyAttributesFrom(this, container);
+
+        public bool ContainsIdentifier(string identifier) => PortAttributesContainer.ContainsIdentifier(this, identifier);
+
+        public void InitAttributes() => PortAttributesContainer.InitAttributes(this);
+
         protected readonly List<VariantEndPort> variants = new List<VariantEndPort>();
         protected string name;
         protected PinDataType dataType;
         protected string tip;
         protected Data defaultData;
 
-        protected VariantableEndPort(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, MacrofilterInput defaultSourceInput)
+        protected VariantableEndPort(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, VariantableStartPort defaultSourceInput)
         {
             ParentMacro = parentMacro;
             this.name = name;
@@ -315,7 +365,7 @@ namespace WelreVio.Program
         /// <summary>
         /// The macrofilter input whose value an end port takes where no variant sets it.
         /// </summary>
-        public MacrofilterInput DefaultSourceInput { get; protected set; }
+        public VariantableStartPort DefaultSourceInput { get; protected set; }
 
         public virtual string ItemType => "Macrofilter output";
 
@@ -349,6 +399,12 @@ namespace WelreVio.Program
         public bool IsExpandable => DataType != null && DataType.IsValid && !DataType.IsGeneric && DataType.GetProperties().Any();
 
         protected abstract VariantEndPort CreateVariantPort(MacrofilterVariant variant);
+
+        /// <summary>
+        /// The default source input of this port in a copy <paramref name="parent"/> of the macrofilter.
+        /// </summary>
+        protected VariantableStartPort SiblingSource(Macrofilter parent) =>
+            DefaultSourceInput == null ? null : (VariantableStartPort)parent.FindInput(DefaultSourceInput.Name) ?? parent.FindRegister(DefaultSourceInput.Name)?.StartPort;
 
         public VariantEndPort GetVariantPort(MacrofilterVariant variant) => variants.FirstOrDefault(v => v.ParentMacroVariant == variant);
 
@@ -388,7 +444,7 @@ namespace WelreVio.Program
                 port.Disconnect();
         }
 
-        public void SetProperties(string newName, PinDataType newType, string newTip, Data newDefaultData, MacrofilterInput newDefaultSourceInput)
+        public void SetProperties(string newName, PinDataType newType, string newTip, Data newDefaultData, VariantableStartPort newDefaultSourceInput)
         {
             name = newName;
             dataType = newType;
@@ -404,10 +460,12 @@ namespace WelreVio.Program
         {
             foreach (var attribute in attributes.Select(a => Attribute.FromStruct(a.asStruct())).Where(a => a != null && a.Parameter == Name))
                 if (attribute.Type == AttributeType.OutputHelp || attribute.Type == AttributeType.RegisterHelp) tip = attribute.Value;
+                else ParseAttribute(attribute);
         }
 
         public void WriteAttributes(Amr.List attributes)
         {
+            PortAttributesContainer.WriteAttributes(this, Name, attributes);
             if (!string.IsNullOrEmpty(tip))
                 attributes.Add(Attribute.MakeStruct(this is MacrofilterOutput ? AttributeType.OutputHelp : AttributeType.RegisterHelp, Name, tip));
         }
@@ -429,7 +487,7 @@ namespace WelreVio.Program
     /// </summary>
     public class MacrofilterOutput : VariantableEndPort, IRepoOutput
     {
-        public MacrofilterOutput(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, MacrofilterInput defaultSourceInput)
+        public MacrofilterOutput(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, VariantableStartPort defaultSourceInput)
             : base(parentMacro, name, dataType, tip, defaultData, defaultSourceInput)
         {
             foreach (var variant in parentMacro.Variants)
@@ -449,7 +507,7 @@ namespace WelreVio.Program
         protected override VariantEndPort CreateVariantPort(MacrofilterVariant variant) => new MacrofilterVariantOutput(this, variant);
 
         public MacrofilterOutput CloneDeep(Macrofilter parent) =>
-            new MacrofilterOutput(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), DefaultSourceInput == null ? null : parent.FindInput(DefaultSourceInput.Name)) { ExternalValue = ExternalValue };
+            new MacrofilterOutput(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), SiblingSource(parent)) { ExternalValue = ExternalValue };
 
         internal Struct ToAmr() => MacroPortAmr.Write("OutputArg", Name, DataType, DefaultData, ExternalValue);
 
@@ -463,9 +521,9 @@ namespace WelreVio.Program
     /// <summary>
     /// A register of a macrofilter: a value kept from one iteration to the next; its start port gives the kept value, the variants set the next one.
     /// </summary>
-    public class MacrofilterRegister : VariantableEndPort, IForkablePort
+    public class MacrofilterRegister : VariantableEndPort, IForkablePort, ILabelablePort
     {
-        public MacrofilterRegister(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, MacrofilterInput defaultSourceInput)
+        public MacrofilterRegister(Macrofilter parentMacro, string name, PinDataType dataType, string tip, Data defaultData, VariantableStartPort defaultSourceInput)
             : base(parentMacro, name, dataType, tip, defaultData, defaultSourceInput)
         {
             StartPort = new RegisterVariantableStartPort(this);
@@ -482,6 +540,8 @@ namespace WelreVio.Program
         public bool IsFork => ReferenceEquals(ParentMacro?.Fork, this);
 
         public string DataSourceLabel { get => StartPort.DataSourceLabel; set => StartPort.DataSourceLabel = value; }
+
+        public bool HasLabel => StartPort.HasLabel;
 
         /// <summary>
         /// The variants that set the register; the others keep its value.
@@ -509,7 +569,7 @@ namespace WelreVio.Program
         public new MacrofilterRegister FindSibling(ProgramModel clonedModel) => ParentMacro.FindSibling(clonedModel).FindRegister(Name);
 
         public MacrofilterRegister CloneDeep(Macrofilter parent) =>
-            new MacrofilterRegister(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), DefaultSourceInput == null ? null : parent.FindInput(DefaultSourceInput.Name)) { ExternalValue = ExternalValue };
+            new MacrofilterRegister(parent, Name, DataType, Tip, DefaultData?.CloneDepth(), SiblingSource(parent)) { ExternalValue = ExternalValue };
 
         internal Struct ToAmr() => MacroPortAmr.Write("InputArg", Name, DataType, DefaultData, ExternalValue);
 

@@ -8,8 +8,6 @@ using TallaRo;
 using WelreVio.ProgramAnalysis;
 using WelreVio.Repository;
 using ZENLEVIO.Common;
-using ZENLEVIO.Common.ObjectFormatter.Language;
-using ZENLEVIO.Common.ProgramExecutor;
 
 namespace WelreVio.Program
 {
@@ -2271,7 +2269,7 @@ namespace WelreVio.Program
                     {
                         if (instance.FilterType == macro)
                         {
-                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam, isCausedByMacrofilterModification: true);
+                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam);
                             changed = true;
                         }
                     }
@@ -2282,7 +2280,7 @@ namespace WelreVio.Program
                     {
                         if (instance.FilterType == macro)
                         {
-                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam, isCausedByMacrofilterModification: true);
+                            instance.ResyncFilterType(instance.FilterType, instance.TypeParam);
                             changed = true;
                         }
                     }
@@ -3643,7 +3641,7 @@ namespace WelreVio.Program
 
         public InputPort FindEndPort(string name, int variantIndex=0)
         {
-            var output = variants[variantIndex].Outputs.FirstOrDefault(item => item.Name == name);
+            InputPort output = variants[variantIndex].Outputs.FirstOrDefault(item => item.Name == name);
             if (output != null)
                 return output;
             var reg = registers.Find(register=> register.EndPort.Name == name);

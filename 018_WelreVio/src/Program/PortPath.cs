@@ -6,7 +6,6 @@ namespace WelreVio.Program
     using System.IO;
     using System.Linq;
     using System.Text;
-    using Utils;
 
     /// <summary>
     /// Full path to a port, that consists of module name, type and name of filter it is connected to, and port name type and name.
@@ -158,7 +157,7 @@ namespace WelreVio.Program
             var totalProperty = port.Property + property;
 
             // Just to validate that a property is correct
-            port.ParentFilter.FindOutput(port.PropertyBaseName + "." + totalProperty);
+            port.ParentFilter.FindOutput(port.PropertyBaseName + "." + totalProperty.ToString());
 
             var moduleName = port.ParentFilter.ParentModule.Name;
             var macrofilterName = port.ParentFilter.ParentMacro.Name;

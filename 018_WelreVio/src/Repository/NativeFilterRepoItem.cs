@@ -8,7 +8,7 @@ namespace WelreVio.Repository
 	using System.Text.RegularExpressions;
 	using Amr;
 	using String = System.String;
-	using WelreVio.ProgramAnalysis.Repo;
+	using Enum = System.Enum;
 	using Program;
 	using Program.Autoconnect;
 	using ZENLEVIO.Common;
