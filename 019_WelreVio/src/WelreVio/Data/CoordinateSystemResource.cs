@@ -1,9 +1,0 @@
-namespace WelreVio.Data
-{
-    /// <summary>
-    /// A coordinate system a shape is drawn in; null draws in the image's own coordinates.
-    /// </summary>
-    public class CoordinateSystemResource
-    {
-    }
-}
