@@ -59,9 +59,16 @@ namespace ProgramTests
         }
 
         [Fact]
-        public void CompilerDetectionFindsNoToolsHere()
+        public void LibraryGeneratorReportsThatNoCompilerToolsAreFound()
         {
             Assert.True(CompilerSettings.Default.IsEmpty);
+            var program = Amr.Type.Env.NewData("Program").asStruct();
+            var settings = LibraryGenerationSettings.DefaultSettings;
+            settings.DllPath = Path.Combine(Path.GetTempPath(), "mri_lib", "Doubler.dll");
+            settings.Compiler = CompilerSettings.Default;
+            var generator = new LibraryGenerator();
+            Assert.Equal(LibraryGenerator.BuildProcessResult.Failed, generator.Generate(program, settings, Path.GetTempPath()));
+            Assert.Contains("Couldn't locate Microsoft Visual Studio compiler tools.", generator.Errors);
         }
 
         /// <summary>
