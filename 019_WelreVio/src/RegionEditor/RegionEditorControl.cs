@@ -69,7 +69,7 @@ namespace TallaRo.Data.Dialogs.Tools
     }
 }
 
-namespace TallaRo.Data.Dialogs.RegionEditor
+namespace TallaRo.Data.Dialogs
 {
     /// <summary>
     /// A swatch showing the colour new regions are drawn in.
@@ -84,16 +84,29 @@ namespace TallaRo.Data.Dialogs.RegionEditor
             set { currentColor = value; Invalidate(); }
         }
 
+        /// <summary>
+        /// Leaves out the frame around the swatch (themed windows draw their own).
+        /// </summary>
+        public bool DisableBorder { get; set; }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             using (var brush = new SolidBrush(currentColor))
             {
                 e.Graphics.FillRectangle(brush, 4, 4, Width - 8, Height - 8);
             }
+            if (!DisableBorder)
+            {
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, 3, 3, Width - 7, Height - 7);
+            }
             base.OnPaint(e);
         }
     }
 
+}
+
+namespace TallaRo.Data.Dialogs.RegionEditor
+{
     /// <summary>
     /// An editor of regions over an image: a tool strip (undo, redo, clear, zoom), a panel of
     /// tool buttons (pan, zoom, edit, brush, eraser, polygons, rectangle, ellipse) and the canvas.
@@ -126,6 +139,7 @@ namespace TallaRo.Data.Dialogs.RegionEditor
         protected ToolButton bucketFillToolButton;
         protected bool isAutomaticSelection;
         private ITool defaultTool;
+        private RegionShape primaryLayer;
 
         public RegionEditorControl()
         {
@@ -190,6 +204,11 @@ namespace TallaRo.Data.Dialogs.RegionEditor
         }
 
         public ToolsManager ToolsManager { get; }
+
+        /// <summary>
+        /// Raised when the edited region was changed outside the tools.
+        /// </summary>
+        public event EventHandler RegionEditorDataChanged;
 
         public bool ShowGrid { get; set; }
 
@@ -312,6 +331,12 @@ namespace TallaRo.Data.Dialogs.RegionEditor
         {
             canvas.AddLayer(layer);
             canvas.CurrentLayer = layer;
+            primaryLayer = layer;
+        }
+
+        protected BravaRex.Region ExportPrimaryLayer()
+        {
+            return primaryLayer.ExportRegion();
         }
 
         /// <summary>
@@ -328,6 +353,11 @@ namespace TallaRo.Data.Dialogs.RegionEditor
             {
                 AdjustCanvas();
             }
+        }
+
+        protected void OnRegionEditorDataChanged()
+        {
+            RegionEditorDataChanged?.Invoke(this, EventArgs.Empty);
         }
 
         protected void AdjustCanvas()
