@@ -164,7 +164,6 @@ namespace WelreVio.Expressions
 
         public static void AddUserType(string name, byte[] typeDescription) { lock (userTypes) userTypes[name] = typeDescription; }
         public static void RemoveUserTypes() { lock (userTypes) userTypes.Clear(); }
-        public static bool IsUserType(string name) { lock (userTypes) return userTypes.ContainsKey(name); }
 
         public void AddVariable(string name, string typeName) => variables[name] = typeName;
         public void AddGlobal(string name, string typeName) => globals[name] = typeName;

@@ -59,7 +59,6 @@ namespace WelreVio.Data
         /// <summary>The system as a CoordinateSystem2D.</summary>
         public Amr.Struct Transform { get; set; }
 
-        public bool IsAbsolute => Caption == AbsoluteCaption;
     }
 
     /// <summary>
