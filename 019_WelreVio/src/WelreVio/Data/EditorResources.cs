@@ -58,7 +58,6 @@ namespace WelreVio.Data
 
         /// <summary>The system as a CoordinateSystem2D.</summary>
         public Amr.Struct Transform { get; set; }
-
     }
 
     /// <summary>
