@@ -97,6 +97,16 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void AFormulaReadingAnUnknownNameIsReported()
+        {
+            var section = BuildDoublers();
+            var doubler = (ExpressionRepoItem)section.Instances[1].FilterType;
+            doubler.Outputs[0].Formula = "inA * inX";
+            var issues = section.ParentProgram.GetIssues(ProgramProblemLevelCollection.All).ToList();
+            Assert.Contains(issues, i => i.ProblemDescription.Contains("Unknown identifier \"inX\""));
+        }
+
+        [Fact]
         public void CodeGeneratorWritesTheFormulaIntoMain()
         {
             var results = CodeGenerator.Generate(BuildDoublers().ParentProgram, new CodeGenSettings { ProgramName = "Doubler", OutputPath = Path.GetTempPath() });
