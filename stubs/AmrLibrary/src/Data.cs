@@ -81,7 +81,7 @@ namespace Amr
     /// <summary>No value at all.</summary>
     public class Null : Data
     {
-        internal static readonly Type NilType = new PrimitiveType(TypeKind.Nil, "Null");
+        internal static Type NilType => Type.Env.GetType("Null");
         protected override Type DefaultType => NilType;
         public override bool IsNil => true;
         public override string TypeName => "Null";

@@ -20,7 +20,7 @@ namespace Amr
                 new PrimitiveType(TypeKind.Bool, "Bool"), new PrimitiveType(TypeKind.Integer, "Integer"),
                 new PrimitiveType(TypeKind.Long, "Long"), new PrimitiveType(TypeKind.Real, "Real"),
                 new PrimitiveType(TypeKind.Double, "Double"), new PrimitiveType(TypeKind.String, "String"),
-                new PrimitiveType(TypeKind.Blob, "Blob"), Null.NilType })
+                new PrimitiveType(TypeKind.Blob, "Blob"), new PrimitiveType(TypeKind.Nil, "Null") })
                 types[primitive.Name] = primitive;
             foreach (var definition in Catalog.Parse(Catalog.Definitions))
                 types[definition.Name] = definition;
