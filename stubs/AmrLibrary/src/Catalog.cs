@@ -42,7 +42,8 @@ Section = {Instances: InstanceArray};
 Instance = {Kind: <BasicFilter, Expression, CommentBlock: Null, GlobalParameterAccess, QueueAccess, ChannelAccess>,
     Comment: String, Disabled: Bool, Diagnostic: Bool, Inputs: InputArgArray, Outputs: OutputArgArray, Attributes: AttributeArray};
 BasicFilter = {Name: String, TypeParam: String};
-Expression = {Outputs: ExpressionOutputDefinitionArray};
+Expression = {Inputs: ExpressionInputDefinitionArray, Outputs: ExpressionOutputDefinitionArray};
+ExpressionInputDefinition = {Name: String, Alias: String, Type: String};
 ExpressionOutputDefinition = {Name: String, Alias: String, Formula: String, Type: String, HasExplicitType: Bool};
 GlobalParameterAccess = {Kind: String, Parameters: StringArray};
 QueueAccess = {Kind: String, Queue: String};
