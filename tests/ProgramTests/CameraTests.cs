@@ -141,5 +141,29 @@ namespace ProgramTests
                 manager.Close();
             }
         }
+
+        [Fact]
+        public void DeviceDialogPluginHandsBackTheAddressOfTheSelectedGigEDevice()
+        {
+            if (!Amr.Type.Env.HasType("GevAddress"))
+                Amr.Type.Env.AddTypeDef("GevAddress", Amr.Type.Env.GetType("String"));
+            var data = Amr.Type.Env.NewData("GevAddress");
+            TallaRo.Data.Dialogs.IDataDialog plugin = new TallaRo.Data.Dialogs.PluginGenDevice();
+            plugin.SetData(data, "Address");
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var manager = Application.OpenForms.OfType<GigEDeviceManager>().FirstOrDefault();
+                var list = manager == null ? null : (ListView)typeof(GigEDeviceManager).GetField("listDevices", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+                if (list == null || list.Items.Count == 0)
+                    return; // the discovery has not answered yet
+                timer.Stop();
+                list.Items[0].Selected = true;
+                ((Button)typeof(GigEDeviceManager).GetField("btSelect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager)).PerformClick();
+            };
+            timer.Start();
+            Assert.Equal(DialogResult.OK, plugin.ShowDialog(null));
+            Assert.Equal("127.0.0.2", ((Amr.Data)plugin.GetData()).asString().Value);
+        }
     }
 }
