@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using TallaRo.Data;
 using TemplateMatchingPlugin;
 using Xunit;
@@ -42,11 +45,14 @@ namespace ProgramTests
             Assert.Equal(2.5f, Amr.Type.CreateDataFromRValue(type, reported).asStruct()["X"].asReal().Value);
         }
 
-        /// <summary>The edge-model window builds a model from an image with a parameter set in its grid and saves it as PLUGINCONFIG.</summary>
+        /// <summary>
+        /// The edge-model designer, found by its data type, builds a model on the image handed in
+        /// with a parameter set in its grid, and writes that definition as PLUGINCONFIG.
+        /// </summary>
         [Fact]
-        public void EdgeModelWindowBuildsAndSavesItsParameters()
+        public void EdgeModelDesignerBuildsAndSavesItsDefinition()
         {
-            string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "designer-" + System.Guid.NewGuid().ToString("N") + ".png");
+            Amr.Data image;
             using (var bitmap = new Bitmap(40, 30))
             {
                 using (var g = Graphics.FromImage(bitmap))
@@ -54,24 +60,29 @@ namespace ProgramTests
                     g.Clear(Color.Black);
                     g.FillRectangle(Brushes.White, 10, 8, 20, 14);
                 }
-                bitmap.Save(png);
+                using (var img = new BravaRex.Image(bitmap))
+                    image = BravaRex.Amr.Convert.ToAmr(img, true);
             }
-            using (var window = new EditModelWindow(TMModelType.EdgeModel))
+            WelreVio.Data.DataHandlerManager.Instance.TryLoadFromFile(typeof(ModelManager).Assembly.Location);
+            using (var dialog = WelreVio.Data.DataHandlerManager.Instance.GetDialogEditor("EdgeModel"))
             {
-                window.SetImage(ModelManager.LoadImage(png));
-                var grid = window.Controls.OfType<System.Windows.Forms.SplitContainer>().Single().Panel2.Controls.OfType<PropertiesControl>().Single();
-                ((RValue)grid.Properties.Single(p => ((RowPresenter)p).Name == "inEdgeMagnitudeThreshold")).SetValueFromText("20");
-                typeof(EditModelWindow).GetMethod("Accept", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(window, null);
-                Assert.Equal(System.Windows.Forms.DialogResult.OK, window.DialogResult);
-                Assert.NotNull(window.GetData());
-
-                byte[] saved = window.SaveParameters();
-                Assert.Contains("<EdgeMagnitudeThreshold>20</EdgeMagnitudeThreshold>", System.Text.Encoding.UTF8.GetString(saved));
-                using (var reopened = new EditModelWindow(TMModelType.EdgeModel))
+                dialog.SetResources(new List<WelreVio.Data.IDataResource> { new WelreVio.Data.BackgroundImageResource { Image = image } });
+                var window = ((TallaRo.Data.Dialogs.PluginDialogEditModel)dialog).Window;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
                 {
-                    reopened.LoadParameters(saved);
-                    Assert.Equal(saved, reopened.SaveParameters());
-                }
+                    timer.Stop();
+                    Row(window.Controls.OfType<SplitContainer>().Single().Panel2.Controls.OfType<PropertiesControl>().Single(), "inEdgeMagnitudeThreshold").SetValueFromText("20");
+                    typeof(EditModelWindow).GetMethod("Accept", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
+                };
+                timer.Start();
+                Assert.Equal(DialogResult.OK, dialog.ShowDialog(null));
+                Assert.NotNull(dialog.GetData());
+
+                var config = ((WelreVio.Data.IAttributeContainer)dialog).Attributes().Single();
+                Assert.Equal("PLUGINCONFIG", config.Item1);
+                Assert.EndsWith(".EdgeModel.avconfig", config.Item2);
+                Assert.Contains("<EdgeMagnitudeThreshold>20</EdgeMagnitudeThreshold>", System.Text.Encoding.UTF8.GetString(config.Item3));
             }
         }
 

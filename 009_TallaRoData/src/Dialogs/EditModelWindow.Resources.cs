@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using BravaRex.Designers;
 using WelreVio.Data;
@@ -19,9 +18,7 @@ namespace TemplateMatchingPlugin
 				return;
 			var image = resources.OfType<BackgroundImageResource>().FirstOrDefault(r => r.Image != null);
 			if (image != null)
-				using (var bitmap = new Bitmap(image.Image))
-				using (var img = new BravaRex.Image(bitmap))
-					referenceImage = BravaRex.Amr.Convert.ToAmr(img, true).asStruct();
+				referenceImage = image.Image.asStruct();
 			foreach (var matching in resources.OfType<TemplateMatchingResource>())
 			{
 				LoadImageButtonVisible = matching.LoadImageButtonVisible;
