@@ -21,6 +21,13 @@ TypeField = {Name: String, Type: TypeDescription};
 EnumItem = {Name: String, Value: Integer};
 TypeDef = {Name: String, BaseType: TypeDescription};
 FileList = {Files: StringArray};
+DetectFeaturesModelDirectory = String;
+DetectAnomalies1ModelDirectory = String;
+DetectAnomalies2ModelDirectory = String;
+ClassifyObjectModelDirectory = String;
+SegmentInstancesModelDirectory = String;
+LocatePointsModelDirectory = String;
+LocateObjectsModelDirectory = String;
 RValue = {Type: String, Literal: RValueLiteral};
 RValueLiteral = <Null, Bool, Integer, Long, Real, Double, String, Identifier: String, ExternalData,
     Array: RValueArray, Structure: RValueArray>;
