@@ -201,9 +201,39 @@ namespace ProgramTests
         {
             UserControlsLoader.AddSourceDir(Path.GetDirectoryName(new System.Uri(typeof(HmiTests).Assembly.CodeBase).LocalPath), false);
             UserControlsLoader.AddPredefinedLibrary("HMI.DeepLearning.dll");
+            UserControlsLoader.AddPredefinedLibrary("HMI.ShapeDesigners.dll");
             UserControlsLoader.Load();
             var names = UserControlsLoader.ControlTypes.Select(t => t.Name).ToList();
             Assert.Contains("DeepLearningStartButton", names);
+            Assert.Contains("Circle2DEditor", names);
+            Assert.Contains("CameraCalibrationEditor", names);
+        }
+
+        [Fact]
+        public void ShapeEditorValueComesBackFromTheStateFile()
+        {
+            foreach (var converter in new HMI.ShapeDesigners.GeometricShapesProvidier().GetCustomConverters())
+                AmrConverters.Add(converter); // as UserControlsLoader does for the library
+            using (var panel = new RuntimePanel())
+            {
+                var editor = (Control)System.Activator.CreateInstance(typeof(HMI.ShapeDesigners.BasicAmrType).Assembly.GetType("HMI.ShapeDesigners.Circle2DEditor"));
+                panel.Controls.Add(editor);
+                var state = new HMIStateManager(null, panel);
+                state.AddComponent("circleEditor", editor);
+                var circle = Type.Env.NewData("Circle2D").asStruct();
+                circle["Radius"] = new Float(5);
+                var property = System.ComponentModel.TypeDescriptor.GetProperties(editor)["Value"];
+                object value = property.GetValue(editor);
+                AmrConverters.FindFrom(property.PropertyType, circle.Type).ConvertFromAmr(circle, ref value);
+                property.SetValue(editor, value);
+                string file = Path.GetTempFileName();
+                state.SaveState(file, panel);
+                property.SetValue(editor, null);
+                Assert.Equal("Circle2D(Point2D(0, 0), 0)", editor.Text);
+                state.LoadState(file, panel);
+                Assert.Equal("Circle2D(Point2D(0, 0), 5)", editor.Text);
+                File.Delete(file);
+            }
         }
     }
 }

@@ -32,7 +32,7 @@ namespace HMI.Data
 			return type.Name == "Image" ? AmrConversionMode.Full : AmrConversionMode.None;
 		}
 
-		public AmrConversionMode CheckConversionTo(Amr.Type type) { return AmrConversionMode.None; }
+		public AmrConversionMode CheckConversionTo(Amr.Type type) { return CheckConversionFrom(type); }
 
 		public unsafe bool ConvertFromAmr(Amr.Data sourceData, ref object destinationData)
 		{
@@ -63,7 +63,40 @@ namespace HMI.Data
 			return true;
 		}
 
-		public void ConvertToAmr(object sourceData, ref Amr.Data destinationData) { throw new NotSupportedException(); }
-		public Amr.Data ConvertToDefaultAmr(object data) { throw new NotSupportedException(); }
+		/// <summary>
+		/// A bitmap becomes a 3-channel 8-bit image.
+		/// </summary>
+		public unsafe void ConvertToAmr(object sourceData, ref Amr.Data destinationData)
+		{
+			if (sourceData == null)
+			{
+				destinationData = null;
+				return;
+			}
+			Bitmap bitmap = new Bitmap((Image)sourceData);
+			int width = bitmap.Width, height = bitmap.Height;
+			byte[] data = new byte[width * height * 3];
+			BitmapData bd = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			for (int y = 0; y < height; ++y)
+				for (int x = 0; x < width; ++x)
+					for (int c = 0; c < 3; ++c)
+						data[(y * width + x) * 3 + c] = ((byte*)bd.Scan0 + y * bd.Stride + x * 4)[2 - c];
+			bitmap.UnlockBits(bd);
+			bitmap.Dispose();
+			Amr.Struct str = destinationData.asStruct();
+			str["Width"].asInt().Value = width;
+			str["Height"].asInt().Value = height;
+			str["Depth"].asInt().Value = 3;
+			str["Pitch"].asInt().Value = width * 3;
+			str["Type"].asEnum().SelectedIdent = "UInt8";
+			str["Data"] = new Amr.Blob(data);
+		}
+
+		public Amr.Data ConvertToDefaultAmr(object data)
+		{
+			Amr.Data result = Amr.Type.Env.NewData("Image");
+			ConvertToAmr(data, ref result);
+			return result;
+		}
 	}
 }

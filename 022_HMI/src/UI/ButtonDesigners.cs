@@ -164,7 +164,12 @@ namespace HMI.UI.Designers
 		{
 			base.FillAdditionalResources(resources);
 			if (BackgroundImage != null)
-				resources.Add(new BackgroundImageResource { Image = BackgroundImage, Caption = "BackgroundImage", IsDefault = true });
+				resources.Add(new BackgroundImageResource
+				{
+					Image = AmrConverters.FindTo(typeof(Image), Amr.Type.Env.GetType("Image")).ConvertToDefaultAmr(BackgroundImage),
+					Caption = "BackgroundImage",
+					IsDefault = true,
+				});
 		}
 	}
 
