@@ -4,6 +4,7 @@
 // or "enum(A, B, ...)". Names inside definitions are looked up when used, so they may recurse.
 // The system types below are the plainest form of what the callers read and write by name: the
 // fields they name, in the order they read them by position; their binary layout follows Binary.cs.
+// Models and maps that the callers only pass on are opaque: their bytes in one blob.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,7 +41,7 @@ FilterInfo = {Name: String};
 Program = {Modules: ModuleArray};
 Module = {Name: String, Types: TypeDefArray, Macrofilters: MacrofilterArray, GlobalParameters: GlobalParameterArray, Queues: QueueArray};
 Macrofilter = {Name: String, Access: String, Structure: <TaskStructure: Null, StepStructure: String, ForkStructure: String>,
-    Inputs: PortArray, Outputs: PortArray, Registers: PortArray, InputProperties: InputArgArray, InitializeSection: Section,
+    Inputs: PortArray, Outputs: PortArray, Registers: PortArray, InputProperties: InputPropertyArray, InitializeSection: Section,
     Variants: MacrofilterVariantArray, Attributes: AttributeArray};
 MacrofilterVariant = {Structure: <VariantBasicStructure: Null, VariantErrorHandlerStructure: Null>, Label: RValue,
     AcquireSection: Section, ProcessSection: Section, FinalizeSection: Section, Mapping: AssignmentArray,
@@ -56,6 +57,7 @@ GlobalParameterAccess = {Kind: String, Parameters: StringArray};
 QueueAccess = {Kind: String, Queue: String};
 ChannelAccess = {Channel: {ChannelName: String, Type: String}};
 InputArg = {Name: String, Property: String, RValue: RValue};
+InputProperty = {Name: String, Property: String};
 OutputArg = {Name: String, Property: String, LValue: String};
 Assignment = {LValue: String, RValue: RValue};
 Attribute = {Name: String, Parameter: String, Value: String};
@@ -80,6 +82,10 @@ Edge1D = {Point: Point2D, Magnitude: Real};
 Ridge1D = {Point: Point2D, Magnitude: Real};
 Path = {Points: Blob, Closed: Bool};
 PathFittingField = {Axis: Path, Width: Real};
+ArcFittingField = {Axis: Arc2D, Width: Real};
+CircleFittingField = {Axis: Circle2D, Width: Real};
+SegmentFittingField = {Axis: Segment2D, Width: Real};
+SegmentScanField = {Axis: Segment2D, Width: Real};
 Region = {FrameWidth: Integer, FrameHeight: Integer, Data: Blob};
 ShapeRegionType = enum(Region, Rectangle, Circle, Polygon, Ring, Ellipse);
 ShapeRegionDeprecated = {Frame: Rectangle2D, Mask: ShapeRegionType};
@@ -93,6 +99,26 @@ OcrResult = {Box: Rectangle2D, Value: String};
 ClassifiedRectangle = {Rectangle: Rectangle2D, ClassName: String, Score: Real};
 Object2D = {Match: Rectangle2D, Score: Real};
 AngleDifferenceTolerance = enum(Low, Standard, High);
+Pixel = {X: Real, Y: Real, Z: Real, W: Real};
+
+EdgeModel = {Data: Blob};
+EdgeModel2 = {Data: Blob};
+EdgeModel_Elastic = {Data: Blob};
+GrayModel = {Data: Blob};
+GrayModel2 = {Data: Blob};
+EdgeGoldenTemplate = {Data: Blob};
+GrayGoldenTemplate = {Data: Blob};
+GoldenTemplate2Model = {Data: Blob};
+OcrModel = {Data: Blob};
+TextSegmentation = {Data: Blob};
+RectificationMap = {Data: Blob};
+
+GevAddress = String;
+GevPixelFormat = String;
+GevParameterName = String;
+GenPixelFormat = String;
+GenParameterName = String;
+GenAddress = {VendorName: String, TLType: String, DeviceID: String};
 ";
 
         internal static IEnumerable<TypeDef> Parse(string text)
