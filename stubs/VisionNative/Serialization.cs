@@ -383,9 +383,14 @@ internal static unsafe class NativeBinary
 		else
 		{
 			object value = Module1.GetObject<object>(native);
-			WriteBlob(w, Encoding.UTF8.GetBytes(value != null ? value.GetType().AssemblyQualifiedName : ""));
+			var inner = new MemoryStream();
+			var iw = new System.IO.BinaryWriter(inner);
 			if (value != null)
-				Write(w, value, value.GetType());
+			{
+				WriteBlob(iw, Encoding.UTF8.GetBytes(value.GetType().AssemblyQualifiedName));
+				Write(iw, value, value.GetType());
+			}
+			WriteBlob(w, inner.ToArray());
 		}
 	}
 
@@ -451,8 +456,9 @@ internal static unsafe class NativeBinary
 		}
 		else
 		{
-			string typeName = Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32()));
-			Module1.SetObject(native, typeName.Length == 0 ? null : Read(r, Type.GetType(typeName), null));
+			var ir = new System.IO.BinaryReader(new MemoryStream(r.ReadBytes(r.ReadInt32())));
+			string typeName = ir.BaseStream.Length == 0 ? "" : Encoding.UTF8.GetString(ir.ReadBytes(ir.ReadInt32()));
+			Module1.SetObject(native, typeName.Length == 0 ? null : Read(ir, Type.GetType(typeName), null));
 		}
 	}
 }
