@@ -7,7 +7,14 @@
  *   worker <Name>        starts a worker macrofilter
  *   iterations <N>       the macrofilter ends after N iterations (without it: until stopped)
  *   <Filter> [args]      one item; "Delay <ms>" waits, "Fail" fails the iteration
- *   # or //              a comment
+ *   # or //              a comment, to the end of the line
+ * An item's argument "port=name" connects a port (as 022's ProgramAnalyzer reads it): a port named
+ * "out..." is an output defining the identifier, any other port reads the global parameter (HMI
+ * variable) "name". "port:Type=name" names the data type (Bool, Integer, Long, Real, Double;
+ * String without it). Each time the item runs, its outputs get a value computed from the run:
+ * a String the item's plain arguments and the values of the variables it reads, joined by spaces
+ * (the iteration count when it has neither), a number the iteration count, a Bool true. Output and
+ * variable values are held in the Amr binary layout (stubs/AmrLibrary/src/Binary.cs).
  * RunProcess steps a unit: the first block of an iteration, then one item a call, then the end of
  * the iteration (PROCESS_STEP with the breakpoint and end-of-iteration bits), and PROCESS_END once
  * the iterations are done (an event handling unit after one iteration). SetProgram/GetProgram
@@ -33,7 +40,17 @@ enum { PROCESS_ERROR = 0, PROCESS_STEP = 1, PROCESS_END = 8, BREAKPOINT_BIT = 32
        END_OF_ITERATION_BIT = 256 };
 enum { ITEM_FILTER = 4, ITEM_INACTIVE = 0, ITEM_ACTIVE = 2 };
 
-typedef struct { char name[128]; int delayMs; int fails; } Item;
+enum { T_STRING, T_BOOL, T_INTEGER, T_LONG, T_REAL, T_DOUBLE, T_COUNT };
+static const char *typeNames[T_COUNT] = { "String", "Bool", "Integer", "Long", "Real", "Double" };
+
+typedef struct { char port[64]; int type; wchar16 wtype[16]; uint8_t *value, *locked; } Output;
+typedef struct { char name[64]; int type; wchar16 wtype[16]; uint8_t *value; } Variable;
+#define MAX_PORTS 8
+typedef struct {
+	char name[128], text[256], inputs[MAX_PORTS][64];
+	int delayMs, fails, outputCount, inputCount;
+	Output outputs[MAX_PORTS];
+} Item;
 typedef struct { char name[128]; int worker; long iterations; Item *items; int count; } Macro;
 typedef struct {
 	int id, macro, item, stopped, finished, success, failed, event;
@@ -50,6 +67,8 @@ static Macro *macros;
 static int macroCount;
 static Unit *units;
 static int unitCount;
+static Variable *variables;
+static int variableCount;
 static uint8_t *programStream;
 static wchar16 versionText[64], hashText[32];
 
@@ -78,9 +97,134 @@ static double nowMs(void)
 	return t.tv_sec * 1000.0 + t.tv_nsec / 1e6;
 }
 
+static int typeOf(const char *port)
+{
+	const char *colon = strchr(port, ':');
+	for (int t = 0; colon && t < T_COUNT; t++) if (!strcmp(colon + 1, typeNames[t])) return t;
+	return T_STRING;
+}
+
+/* Amr binary form of one value: a String is an int32 byte count and the bytes. */
+static uint8_t *encode(int type, const char *text, long number)
+{
+	int32_t n = (int32_t)strlen(text);
+	uint8_t *out = malloc(8 + n);
+	int32_t i = (int32_t)number; int64_t l = number; float r = (float)number; double d = (double)number;
+	switch (type) {
+	case T_BOOL: out[0] = 1; break;
+	case T_INTEGER: memcpy(out, &i, 4); break;
+	case T_LONG: memcpy(out, &l, 8); break;
+	case T_REAL: memcpy(out, &r, 4); break;
+	case T_DOUBLE: memcpy(out, &d, 8); break;
+	default: memcpy(out, &n, 4); memcpy(out + 4, text, n);
+	}
+	return out;
+}
+
+static size_t encodedSize(int type, const uint8_t *value)
+{
+	static const size_t sizes[T_COUNT] = { 0, 1, 4, 8, 4, 8 };
+	int32_t n;
+	if (type != T_STRING) return sizes[type];
+	memcpy(&n, value, 4);
+	return 4 + (n > 0 ? n : 0);
+}
+
+static void appendValue(char *text, size_t size, int type, const uint8_t *v)
+{
+	size_t used = strlen(text);
+	char buf[64];
+	int32_t i = 0; int64_t l; float r; double d;
+	if (type == T_STRING && (memcpy(&i, v, 4), i <= 0)) return;
+	if (used && used + 1 < size) strcat(text, " "), used++;
+	switch (type) {
+	case T_BOOL: snprintf(buf, sizeof buf, "%s", v[0] ? "True" : "False"); break;
+	case T_INTEGER: memcpy(&i, v, 4); snprintf(buf, sizeof buf, "%d", i); break;
+	case T_LONG: memcpy(&l, v, 8); snprintf(buf, sizeof buf, "%lld", (long long)l); break;
+	case T_REAL: memcpy(&r, v, 4); snprintf(buf, sizeof buf, "%g", r); break;
+	case T_DOUBLE: memcpy(&d, v, 8); snprintf(buf, sizeof buf, "%g", d); break;
+	default:
+		if (used + i + 1 > size) i = (int32_t)(size - used - 1);
+		memcpy(text + used, v + 4, i); text[used + i] = 0;
+		return;
+	}
+	snprintf(text + used, size - used, "%s", buf);
+}
+
+static Variable *findVariable(const char *name)
+{
+	for (int i = 0; i < variableCount; i++) if (!strcmp(variables[i].name, name)) return &variables[i];
+	return NULL;
+}
+
+/* An item's input port "port[:Type]=name" declares the global parameter "name" (first type wins). */
+static void declareVariable(const char *port, const char *name)
+{
+	Variable *v;
+	if (findVariable(name)) return;
+	variables = realloc(variables, (variableCount + 1) * sizeof(Variable));
+	v = &variables[variableCount++];
+	snprintf(v->name, sizeof v->name, "%s", name);
+	v->type = typeOf(port);
+	widen(v->wtype, typeNames[v->type], 16);
+	v->value = encode(v->type, "", 0);
+}
+
+static void parseArguments(Item *it, char *args)
+{
+	char *save = NULL;
+	for (char *word = strtok_r(args, " \t", &save); word; word = strtok_r(NULL, " \t", &save)) {
+		char *eq = strchr(word, '=');
+		if (!eq || strchr(eq + 1, '=')) {
+			if (strlen(it->text) + strlen(word) + 2 < sizeof it->text) {
+				if (it->text[0]) strcat(it->text, " ");
+				strcat(it->text, word);
+			}
+			continue;
+		}
+		*eq = 0;
+		if (!strncmp(word, "out", 3) && it->outputCount < MAX_PORTS) {
+			Output *o = &it->outputs[it->outputCount++];
+			snprintf(o->port, sizeof o->port, "%s", word);
+			o->type = typeOf(word);
+			widen(o->wtype, typeNames[o->type], 16);
+		} else if (strncmp(word, "out", 3) && it->inputCount < MAX_PORTS) {
+			snprintf(it->inputs[it->inputCount++], 64, "%s", eq + 1);
+			declareVariable(word, eq + 1);
+		}
+	}
+}
+
+/* Sets the item's outputs after it ran in the given (1-based) iteration; see the top of the file. */
+static void computeOutputs(Item *it, long iteration)
+{
+	char text[512];
+	snprintf(text, sizeof text, "%s", it->text);
+	pthread_mutex_lock(&lock);
+	for (int i = 0; i < it->inputCount; i++) {
+		Variable *v = findVariable(it->inputs[i]);
+		if (v) appendValue(text, sizeof text, v->type, v->value);
+	}
+	if (!text[0]) snprintf(text, sizeof text, "%ld", iteration);
+	for (int i = 0; i < it->outputCount; i++) {
+		free(it->outputs[i].value);
+		it->outputs[i].value = encode(it->outputs[i].type, text, iteration);
+	}
+	pthread_mutex_unlock(&lock);
+}
+
 static void clearProgram(void)
 {
-	for (int i = 0; i < macroCount; i++) free(macros[i].items);
+	for (int i = 0; i < macroCount; i++) {
+		for (int j = 0; j < macros[i].count; j++)
+			for (int k = 0; k < macros[i].items[j].outputCount; k++) {
+				free(macros[i].items[j].outputs[k].value);
+				free(macros[i].items[j].outputs[k].locked);
+			}
+		free(macros[i].items);
+	}
+	for (int i = 0; i < variableCount; i++) free(variables[i].value);
+	free(variables); variables = NULL; variableCount = 0;
 	free(macros); macros = NULL; macroCount = 0;
 	free(units); units = NULL; unitCount = 0;
 	free(programText); programText = NULL;
@@ -98,14 +242,16 @@ static int parseProgram(const char *text)
 	programText[old + add] = '\n';
 	programText[old + add + 1] = 0;
 	while (*p) {
-		char line[256], word[128], arg[128];
+		char line[512], word[128], arg[128], *cut;
 		size_t n = strcspn(p, "\r\n");
 		if (n >= sizeof line) n = sizeof line - 1;
 		memcpy(line, p, n); line[n] = 0;
+		if ((cut = strchr(line, '#'))) *cut = 0;
+		if ((cut = strstr(line, "//"))) *cut = 0;
 		p += strcspn(p, "\r\n");
 		while (*p == '\r' || *p == '\n') p++;
 		word[0] = arg[0] = 0;
-		if (sscanf(line, " %127s %127s", word, arg) < 1 || word[0] == '#' || !strncmp(word, "//", 2)) continue;
+		if (sscanf(line, " %127s %127s", word, arg) < 1) continue;
 		if (!strcasecmp(word, "macrofilter") || !strcasecmp(word, "worker")) {
 			macros = realloc(macros, (macroCount + 1) * sizeof(Macro));
 			cur = &macros[macroCount++];
@@ -119,9 +265,11 @@ static int parseProgram(const char *text)
 		} else if (cur) {
 			cur->items = realloc(cur->items, (cur->count + 1) * sizeof(Item));
 			Item *it = &cur->items[cur->count++];
+			memset(it, 0, sizeof *it);
 			snprintf(it->name, sizeof it->name, "%s", word);
 			it->delayMs = !strcasecmp(word, "Delay") ? atoi(arg) : 0;
 			it->fails = !strcasecmp(word, "Fail");
+			parseArguments(it, strstr(line, word) + strlen(word));
 		}
 	}
 	return found;
@@ -331,6 +479,7 @@ EXPORT int RunProcess(int id)
 			u->failed = 1;
 			status = PROCESS_ERROR;
 		} else {
+			computeOutputs(it, u->iteration + 1);
 			u->item++;
 			status = PROCESS_STEP;
 		}
@@ -454,7 +603,73 @@ EXPORT void SetReversedEnumerationDirection(int on) { reversed = on; }
 EXPORT int GetCurrentOfflineSampleIndex(int id) { Unit *u = findUnit(id); return u ? (int)u->iteration : -1; }
 EXPORT int SetCurrentOfflineSampleIndex(int id, int index) { Unit *u = findUnit(id); if (u) u->iteration = index; return u != NULL; }
 
-/* ---- data the stand-in does not hold: no filters, libraries, streams or datasets ---- */
+/* ---- item outputs and global parameters (see the top of the file) ---- */
+
+/* The output "port" or "port:Type" as the program text names it; -1 when the item has none. */
+EXPORT int GetInstanceOutputIndex(Item *item, const wchar16 *name)
+{
+	char *port = narrow(name);
+	int index = -1;
+	for (int i = 0; item && i < item->outputCount && index < 0; i++) {
+		size_t n = strcspn(item->outputs[i].port, ":");
+		if (!strcmp(item->outputs[i].port, port) || (strlen(port) == n && !strncmp(item->outputs[i].port, port, n))) index = i;
+	}
+	free(port);
+	return index;
+}
+EXPORT void *GetOutputType(Item *item, int index) { return item && index >= 0 && index < item->outputCount ? item->outputs[index].wtype : NULL; }
+/* A copy of the output's value as the item last set it, held until UnlockStream; none before it ran. */
+EXPORT void *LockOutputStream(Item *item, int index, int instance, int timeout)
+{
+	Output *o;
+	(void)instance; (void)timeout;
+	if (!item || index < 0 || index >= item->outputCount) return NULL;
+	o = &item->outputs[index];
+	pthread_mutex_lock(&lock);
+	if (o->value && !o->locked) {
+		size_t n = encodedSize(o->type, o->value);
+		o->locked = malloc(n);
+		memcpy(o->locked, o->value, n);
+	}
+	pthread_mutex_unlock(&lock);
+	return o->locked;
+}
+EXPORT void *UnlockStream(Item *item, int instance)
+{
+	(void)instance;
+	pthread_mutex_lock(&lock);
+	for (int i = 0; item && i < item->outputCount; i++) { free(item->outputs[i].locked); item->outputs[i].locked = NULL; }
+	pthread_mutex_unlock(&lock);
+	return item;
+}
+
+static Variable *variableNamed(const wchar16 *name)
+{
+	char *s = narrow(name);
+	Variable *v = findVariable(s);
+	free(s);
+	return v;
+}
+EXPORT void *GetGlobalParameterPointer(const wchar16 *name) { return variableNamed(name); }
+EXPORT void *GetGlobalParameterType(const wchar16 *name) { static wchar16 none[1]; Variable *v = variableNamed(name); return v ? v->wtype : none; }
+EXPORT void *GetGlobalParameterStream(const wchar16 *name) { Variable *v = variableNamed(name); return v ? v->value : NULL; }
+/* data: the new value in the Amr binary layout of the variable's type. */
+EXPORT int SetGlobalParameterStream(Variable *variable, const uint8_t *data)
+{
+	size_t n;
+	uint8_t *copy;
+	if (!variable || !data) return 0;
+	n = encodedSize(variable->type, data);
+	copy = malloc(n);
+	memcpy(copy, data, n);
+	pthread_mutex_lock(&lock);
+	free(variable->value);
+	variable->value = copy;
+	pthread_mutex_unlock(&lock);
+	return 1;
+}
+
+/* ---- data the stand-in does not hold: no filters, libraries, input streams or datasets ---- */
 
 EXPORT void *GetFiltersInfo(const wchar16 *library) { (void)library; return NULL; }
 EXPORT void *GetLibraryTypesDefinitionInfo(const wchar16 *library) { (void)library; return NULL; }
@@ -465,18 +680,10 @@ EXPORT void *DumpAcquiredItemData(int id, int instance, const wchar16 *channel, 
 EXPORT void ResetOfflineDataRecorder(int id) { (void)id; }
 EXPORT void SetProcessInputStream(int id, int index, void *data) { (void)id; (void)index; (void)data; }
 EXPORT void *GetProcessOutputStream(int id, int index) { (void)id; (void)index; return NULL; }
-EXPORT void *LockOutputStream(void *item, int index, int instance, int timeout) { (void)item; (void)index; (void)instance; (void)timeout; return NULL; }
 EXPORT void *LockInputStream(void *item, int index, int instance, int timeout) { (void)item; (void)index; (void)instance; (void)timeout; return NULL; }
-EXPORT void *UnlockStream(void *item, int instance) { (void)item; (void)instance; return NULL; }
-EXPORT void *GetOutputType(void *item, int index) { (void)item; (void)index; return NULL; }
 EXPORT void *GetInputResultingType(void *item, int index) { (void)item; (void)index; return NULL; }
 EXPORT int GetInstanceInputIndex(void *item, const wchar16 *name) { (void)item; (void)name; return -1; }
-EXPORT int GetInstanceOutputIndex(void *item, const wchar16 *name) { (void)item; (void)name; return -1; }
 EXPORT int SetConstInputStream(int id, void *item, int index, void *v) { (void)id; (void)item; (void)index; (void)v; return 0; }
-EXPORT void *GetGlobalParameterPointer(const wchar16 *name) { (void)name; return NULL; }
-EXPORT void *GetGlobalParameterType(const wchar16 *name) { (void)name; return NULL; }
-EXPORT void *GetGlobalParameterStream(const wchar16 *name) { (void)name; return NULL; }
-EXPORT int SetGlobalParameterStream(void *variable, void *data) { (void)variable; (void)data; return 0; }
 EXPORT int AddVirtualOutput(int id, void *item, int index, const wchar16 *property) { (void)id; (void)item; (void)index; (void)property; return 0; }
 EXPORT void *ParseRValue(const char *text) { (void)text; return NULL; }
 EXPORT void *ReadAvdataFileData(void *data, int size, const wchar16 *type, const wchar16 *file) { (void)data; (void)size; (void)type; (void)file; return NULL; }

@@ -61,20 +61,22 @@ namespace ProgramTests
             }
         }
 
-        static string MakeProject(string code)
+        static string MakeProject(string code, string hmi = null)
         {
             string dir = Path.Combine(Path.GetTempPath(), "runtime-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "p.avcode"), code);
-            File.WriteAllText(Path.Combine(dir, "p.avproj"), "<TallaRoProject Version='5.4.0'><Files><Program Path='p.avcode'/></Files></TallaRoProject>");
+            if (hmi != null)
+                File.WriteAllText(Path.Combine(dir, "p.hmi"), hmi);
+            File.WriteAllText(Path.Combine(dir, "p.avproj"), "<TallaRoProject Version='5.4.0'><Files><Program Path='p.avcode'/>" + (hmi != null ? "<HMI Path='p.hmi'/>" : "") + "</Files></TallaRoProject>");
             return Path.Combine(dir, "p.avproj");
         }
 
         // Loads a project as TallaRoExecutor.LoadProgram does and runs it with the given call until it stops.
-        static (List<ApplicationStatus> statuses, bool byError) Run(string code, Action<ProgramRunner> start)
+        static (List<ApplicationStatus> statuses, bool byError) Run(string code, Action<ProgramRunner> start, string hmiFile = null, Action<ProgramRunner, XmlDocument> loadHmi = null)
         {
             string startMacro = "Main";
-            CommonUtils.ExtractProjectPaths(MakeProject(code), out XmlDocument hmi, out string autoView, out string version,
+            CommonUtils.ExtractProjectPaths(MakeProject(code, hmiFile), out XmlDocument hmi, out string autoView, out string version,
                 out List<UserFiltersLibraryDescription> libraries, out Amr.Struct files, ref startMacro);
             var writer = new Amr.Writer();
             files.Type.WriteDataToBinary(writer, files);
@@ -87,6 +89,7 @@ namespace ProgramTests
             runner.ApplicationStatusChanged += (s, e) => { lock (statuses) statuses.Add(runner.ApplicationStatus); };
             runner.ProgramStopped += (s, e) => { byError = e.IsStoppedByError; stopped.Set(); };
             runner.InitProgram(startMacro, ProgramAnalyzer.FromExecutor().GetWorkerMacrofilters());
+            loadHmi?.Invoke(runner, hmi);
             start(runner);
             Assert.True(stopped.WaitOne(10000));
             return (statuses, byError);
@@ -121,6 +124,39 @@ namespace ProgramTests
             });
             Assert.True(new[] { ApplicationStatus.IterationStep, ApplicationStatus.InfiniteLoopPaused, ApplicationStatus.Stopped, ApplicationStatus.Loaded }.SequenceEqual(statuses), string.Join(", ", statuses));
             Assert.False(byError);
+        }
+
+        [Fact]
+        public void TheHmiShowsTheProgramsOutputsAndHandsItsControlValuesToTheProgram()
+        {
+            var panel = new RuntimePanel();
+            var (_, byError) = Run("macrofilter Main\n iterations 3\n Say Hello in=name outText=greeting outCount:Integer=count\n",
+                runner => runner.RunProgram(ApplicationStatus.Started),
+                @"<HMI><Controls>
+  <Control Type='System.Windows.Forms.Label' Name='greeting'><Binding Property='Text' Source='greeting'/></Control>
+  <Control Type='System.Windows.Forms.Label' Name='count'><Binding Property='Text' Source='count'/></Control>
+  <Control Type='System.Windows.Forms.TextBox' Name='name'><Text>World</Text><Binding Property='Text' Variable='name'/></Control>
+</Controls></HMI>",
+                (runner, hmi) =>
+                {
+                    // As TallaRoExecutor.LoadHMI and its macrofilter break handler join them.
+                    var services = new HMIServiceContainer();
+                    services.AddService(typeof(IStateManager), new HMIStateManager(null, panel));
+                    services.AddService(typeof(HMI.Data.IHMIEventHandler), runner);
+                    var deserialization = new HMIRuntimeDeserialization(panel, services, ProgramAnalyzer.FromExecutor());
+                    var options = new HMIGlobalOptions();
+                    Loader.LoadHMI(hmi, panel, deserialization, ref options);
+                    var binding = deserialization.CreateRuntimeBinder();
+                    runner.MacroBreak = (macro, variant, instance, atEnd) =>
+                    {
+                        if (atEnd)
+                            binding.UpdateMacroInputs(macro, variant, instance);
+                        else
+                            binding.UpdateMacroOutputs(macro);
+                    };
+                });
+            Assert.False(byError);
+            Assert.Equal(("Hello World", "3"), (panel.Controls["greeting"].Text, panel.Controls["count"].Text));
         }
 
         [Fact]
