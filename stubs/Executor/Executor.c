@@ -13,8 +13,9 @@
  * variable) "name". "port:Type=name" names the data type (Bool, Integer, Long, Real, Double;
  * String without it). Each time the item runs, its outputs get a value computed from the run:
  * a String the item's plain arguments and the values of the variables it reads, joined by spaces
- * (the iteration count when it has neither), a number the iteration count, a Bool true. Output and
- * variable values are held in the Amr binary layout (stubs/AmrLibrary/src/Binary.cs).
+ * (the iteration count when it has neither), a number the iteration count, a Bool true. Variables
+ * start empty, 0 or false, until the HMI sets them. Output and variable values are held in the Amr
+ * binary layout (stubs/AmrLibrary/src/Binary.cs).
  * RunProcess steps a unit: the first block of an iteration, then one item a call, then the end of
  * the iteration (PROCESS_STEP with the breakpoint and end-of-iteration bits), and PROCESS_END once
  * the iterations are done (an event handling unit after one iteration). SetProgram/GetProgram
@@ -111,7 +112,7 @@ static uint8_t *encode(int type, const char *text, long number)
 	uint8_t *out = malloc(8 + n);
 	int32_t i = (int32_t)number; int64_t l = number; float r = (float)number; double d = (double)number;
 	switch (type) {
-	case T_BOOL: out[0] = 1; break;
+	case T_BOOL: out[0] = number != 0; break;
 	case T_INTEGER: memcpy(out, &i, 4); break;
 	case T_LONG: memcpy(out, &l, 8); break;
 	case T_REAL: memcpy(out, &r, 4); break;
