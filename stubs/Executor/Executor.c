@@ -11,7 +11,8 @@
  * An item's argument "port=name" connects a port (as 022's ProgramAnalyzer reads it): a port named
  * "out..." is an output defining the identifier, any other port reads the global parameter (HMI
  * variable) "name". "port:Type=name" names the data type (Bool, Integer, Long, Real, Double;
- * String without it). Each time the item runs, its outputs get a value computed from the run:
+ * String without it; another type name is reported, but its value, never computed, stays empty,
+ * since no vision filter runs). Each time the item runs, its outputs get a value computed from the run:
  * a String the item's plain arguments and the values of the variables it reads, joined by spaces
  * (the iteration count when it has neither), a number the iteration count, a Bool true. Variables
  * start empty, 0 or false, until the HMI sets them. Output and variable values are held in the Amr
@@ -41,11 +42,11 @@ enum { PROCESS_ERROR = 0, PROCESS_STEP = 1, PROCESS_END = 8, BREAKPOINT_BIT = 32
        END_OF_ITERATION_BIT = 256 };
 enum { ITEM_FILTER = 4, ITEM_INACTIVE = 0, ITEM_ACTIVE = 2 };
 
-enum { T_STRING, T_BOOL, T_INTEGER, T_LONG, T_REAL, T_DOUBLE, T_COUNT };
+enum { T_STRING, T_BOOL, T_INTEGER, T_LONG, T_REAL, T_DOUBLE, T_COUNT, T_OTHER = T_COUNT };
 static const char *typeNames[T_COUNT] = { "String", "Bool", "Integer", "Long", "Real", "Double" };
 
-typedef struct { char port[64]; int type; wchar16 wtype[16]; uint8_t *value, *locked; } Output;
-typedef struct { char name[64]; int type; wchar16 wtype[16]; uint8_t *value; } Variable;
+typedef struct { char port[64]; int type; wchar16 wtype[64]; uint8_t *value, *locked; } Output;
+typedef struct { char name[64]; int type; wchar16 wtype[64]; uint8_t *value; } Variable;
 #define MAX_PORTS 8
 typedef struct {
 	char name[128], text[256], inputs[MAX_PORTS][64];
@@ -98,18 +99,21 @@ static double nowMs(void)
 	return t.tv_sec * 1000.0 + t.tv_nsec / 1e6;
 }
 
-static int typeOf(const char *port)
+/* The type "port:Type" names, also as UTF-16 into wtype. */
+static int typeOf(const char *port, wchar16 *wtype)
 {
 	const char *colon = strchr(port, ':');
-	for (int t = 0; colon && t < T_COUNT; t++) if (!strcmp(colon + 1, typeNames[t])) return t;
-	return T_STRING;
+	int type = colon ? T_OTHER : T_STRING;
+	for (int t = 0; colon && t < T_COUNT; t++) if (!strcmp(colon + 1, typeNames[t])) type = t;
+	widen(wtype, type == T_OTHER ? colon + 1 : typeNames[type], 64);
+	return type;
 }
 
 /* Amr binary form of one value: a String is an int32 byte count and the bytes. */
 static uint8_t *encode(int type, const char *text, long number)
 {
 	int32_t n = (int32_t)strlen(text);
-	uint8_t *out = malloc(8 + n);
+	uint8_t *out = type == T_OTHER ? NULL : malloc(8 + n);
 	int32_t i = (int32_t)number; int64_t l = number; float r = (float)number; double d = (double)number;
 	switch (type) {
 	case T_BOOL: out[0] = number != 0; break;
@@ -117,7 +121,7 @@ static uint8_t *encode(int type, const char *text, long number)
 	case T_LONG: memcpy(out, &l, 8); break;
 	case T_REAL: memcpy(out, &r, 4); break;
 	case T_DOUBLE: memcpy(out, &d, 8); break;
-	default: memcpy(out, &n, 4); memcpy(out + 4, text, n);
+	case T_STRING: memcpy(out, &n, 4); memcpy(out + 4, text, n);
 	}
 	return out;
 }
@@ -126,7 +130,7 @@ static size_t encodedSize(int type, const uint8_t *value)
 {
 	static const size_t sizes[T_COUNT] = { 0, 1, 4, 8, 4, 8 };
 	int32_t n;
-	if (type != T_STRING) return sizes[type];
+	if (type != T_STRING) return type == T_OTHER ? 0 : sizes[type];
 	memcpy(&n, value, 4);
 	return 4 + (n > 0 ? n : 0);
 }
@@ -136,7 +140,7 @@ static void appendValue(char *text, size_t size, int type, const uint8_t *v)
 	size_t used = strlen(text);
 	char buf[64];
 	int32_t i = 0; int64_t l; float r; double d;
-	if (type == T_STRING && (memcpy(&i, v, 4), i <= 0)) return;
+	if (!v || (type == T_STRING && (memcpy(&i, v, 4), i <= 0))) return;
 	if (used && used + 1 < size) strcat(text, " "), used++;
 	switch (type) {
 	case T_BOOL: snprintf(buf, sizeof buf, "%s", v[0] ? "True" : "False"); break;
@@ -166,8 +170,7 @@ static void declareVariable(const char *port, const char *name)
 	variables = realloc(variables, (variableCount + 1) * sizeof(Variable));
 	v = &variables[variableCount++];
 	snprintf(v->name, sizeof v->name, "%s", name);
-	v->type = typeOf(port);
-	widen(v->wtype, typeNames[v->type], 16);
+	v->type = typeOf(port, v->wtype);
 	v->value = encode(v->type, "", 0);
 }
 
@@ -187,8 +190,7 @@ static void parseArguments(Item *it, char *args)
 		if (!strncmp(word, "out", 3) && it->outputCount < MAX_PORTS) {
 			Output *o = &it->outputs[it->outputCount++];
 			snprintf(o->port, sizeof o->port, "%s", word);
-			o->type = typeOf(word);
-			widen(o->wtype, typeNames[o->type], 16);
+			o->type = typeOf(word, o->wtype);
 		} else if (strncmp(word, "out", 3) && it->inputCount < MAX_PORTS) {
 			snprintf(it->inputs[it->inputCount++], 64, "%s", eq + 1);
 			declareVariable(word, eq + 1);
@@ -659,7 +661,7 @@ EXPORT int SetGlobalParameterStream(Variable *variable, const uint8_t *data)
 {
 	size_t n;
 	uint8_t *copy;
-	if (!variable || !data) return 0;
+	if (!variable || !data || variable->type == T_OTHER) return 0;
 	n = encodedSize(variable->type, data);
 	copy = malloc(n);
 	memcpy(copy, data, n);

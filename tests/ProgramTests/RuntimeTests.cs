@@ -130,12 +130,13 @@ namespace ProgramTests
         public void TheHmiShowsTheProgramsOutputsAndHandsItsControlValuesToTheProgram()
         {
             var panel = new RuntimePanel();
-            var (_, byError) = Run("macrofilter Main\n iterations 3\n Say Hello in=name outText=greeting outCount:Integer=count\n",
+            var (_, byError) = Run("macrofilter Main\n iterations 3\n Say Hello in=name outText=greeting outCount:Integer=count outImage:Image=image\n",
                 runner => runner.RunProgram(ApplicationStatus.Started),
                 @"<HMI><Controls>
   <Control Type='System.Windows.Forms.Label' Name='greeting'><Binding Property='Text' Source='greeting'/></Control>
   <Control Type='System.Windows.Forms.Label' Name='count'><Binding Property='Text' Source='count'/></Control>
   <Control Type='System.Windows.Forms.TextBox' Name='name'><Text>World</Text><Binding Property='Text' Variable='name'/></Control>
+  <Control Type='HMI.Controls.View2DBox' Name='view'><Binding Property='Image' Source='image'/></Control>
 </Controls></HMI>",
                 (runner, hmi) =>
                 {
