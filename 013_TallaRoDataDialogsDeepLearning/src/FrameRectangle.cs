@@ -7,7 +7,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 	using TallaRo.Data;
 	using WelreVio.Data;
 
-	internal class FrameRectangle:Rectangle, IDisposable
+	internal class FrameRectangle:TallaRo.Shapes.Rectangle, IDisposable
 	{
 		private readonly Pen shadowPen;
 		private readonly Pen linePen;
