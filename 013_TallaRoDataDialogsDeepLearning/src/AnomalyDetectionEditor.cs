@@ -12,6 +12,8 @@ using System.Text;
 using System.Windows.Forms;
 using Translator = ZENLEVIO.Common.Translator;
 using TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised;
+using Size = System.Drawing.Size;
+using Matrix = System.Drawing.Drawing2D.Matrix;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

@@ -10,6 +10,7 @@ using ClassificationStatistics = TallaRo.Data.Dialogs.DeepLearning.Config.Classi
 using TallaRo.Controls;
 using ZENLEVIO.Common;
 using TallaRo.Colors;
+using Size = System.Drawing.Size;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
 {

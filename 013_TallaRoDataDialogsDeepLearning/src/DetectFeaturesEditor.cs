@@ -12,6 +12,7 @@ using TallaRo.Data.Dialogs.Tools;
 using BravaRex;
 using ZENLEVIO.Controls;
 using DeepLearningResources = TallaRo.Data.Dialogs.DeepLearning.Properties.Resources;
+using Size = System.Drawing.Size;
 using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning

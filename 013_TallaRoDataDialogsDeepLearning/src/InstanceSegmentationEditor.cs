@@ -56,7 +56,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         private ZENLEVIO.Controls.CyclicValueSelector<ResultsType> resultsSelector = new ZENLEVIO.Controls.CyclicValueSelector<ResultsType>();
         private int? maximalObjectsCountOnSingleImage;
         private IntermediateDataType lastIntermediateDataType = IntermediateDataType.Rectangle;
-        private BravaRexAmr.Data lastIntermediateData;
+        private Amr.Data lastIntermediateData;
 
         #region Software components
 
@@ -253,7 +253,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         /// commit can rebuild the same shape kind as a region. Senders other than the three creator
         /// tools throw.
         /// </summary>
-        private void Tools_IntermediateDataChanged(object sender, BravaRexAmr.Data e)
+        private void Tools_IntermediateDataChanged(object sender, Amr.Data e)
         {
             if (sender is RegionRectangleCreatorTool)
             {

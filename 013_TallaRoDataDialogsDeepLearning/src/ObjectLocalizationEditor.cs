@@ -948,7 +948,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                         var rr = default(Box);
                         // The score label goes at the top-left of the rotated rectangle's
                         // axis-aligned bounding box.
-                        BravaRexKit.SELRIREN.RectangleBoundingBox(RectangleObject.Rectangle, ref rr);
+                        BravaRexKit.SELRIREN.RectangleBoundingBox(RectangleObject.Rectangle, out rr);
                         var point = Display.ShapeSpaceToView(new System.Drawing.PointF((float)rr.X, (float)rr.Y));
                         // Invariant culture keeps the decimal point the same in every locale; a
                         // null score draws no label.

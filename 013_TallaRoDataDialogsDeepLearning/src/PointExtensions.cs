@@ -11,5 +11,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         {
             return new Point(p.X + x, p.Y + y);
         }
+
+        public static BravaRex.Point2D ToPoint2D(this PointF p)
+        {
+            return new BravaRex.Point2D(p.X, p.Y);
+        }
     }
 }

@@ -74,6 +74,11 @@ namespace BravaRex
             Closed = closed;
         }
 
+        public Path([MarshalAs(UnmanagedType.U1)] bool closed) : this()
+        {
+            Closed = closed;
+        }
+
         public Path(Path other) : this()
         {
             op_Assign(other);

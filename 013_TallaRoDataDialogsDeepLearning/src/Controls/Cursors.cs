@@ -12,5 +12,10 @@ namespace TallaRo.Studio
         public static Cursor OpenedHand => System.Windows.Forms.Cursors.Hand;
 
         public static Cursor ClosedHand => System.Windows.Forms.Cursors.SizeAll;
+
+        /// <summary>
+        /// The cursor of the tools that delete what is clicked.
+        /// </summary>
+        public static Cursor Delete => System.Windows.Forms.Cursors.No;
     }
 }

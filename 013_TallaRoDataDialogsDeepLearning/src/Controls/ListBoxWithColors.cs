@@ -39,6 +39,23 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             ItemHeight = 18;
         }
 
+        /// <summary>
+        /// Shows each item's number (from 1) before its swatch.
+        /// </summary>
+        public bool IndexColumnVisible { get; set; }
+
+        /// <summary>
+        /// Makes the list hold count object items, keeping the first ones; the caller points each
+        /// at its object.
+        /// </summary>
+        public void UpdateList(int count)
+        {
+            while (Items.Count > count)
+                Items.RemoveAt(Items.Count - 1);
+            while (Items.Count < count)
+                Items.Add(new TrainingObjectWrapper(null));
+        }
+
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             e.DrawBackground();
@@ -46,7 +63,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             {
                 var item = Items[e.Index];
                 var color = (item as ColorTextPair)?.Color ?? Color.Transparent;
-                var swatch = new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2, e.Bounds.Height - 4, e.Bounds.Height - 4);
+                int indexWidth = 0;
+                if (IndexColumnVisible)
+                {
+                    indexWidth = e.Bounds.Height + 8;
+                    TextRenderer.DrawText(e.Graphics, (e.Index + 1).ToString(), e.Font, new Point(e.Bounds.X + 2, e.Bounds.Y + 1), e.ForeColor);
+                }
+                var swatch = new Rectangle(e.Bounds.X + indexWidth + 2, e.Bounds.Y + 2, e.Bounds.Height - 4, e.Bounds.Height - 4);
                 using (var brush = new SolidBrush(color))
                     e.Graphics.FillRectangle(brush, swatch);
                 e.Graphics.DrawRectangle(Pens.Black, swatch);

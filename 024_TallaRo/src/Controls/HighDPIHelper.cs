@@ -47,7 +47,7 @@ namespace TallaRo.Controls
 		/// </summary>
 		public static Bitmap ScaleImage(Image image, Size size) => ScaleImage_Internal(image, Rescale(size));
 
-		public static Bitmap ScaleImage(Image image, float? factor = null) => ScaleImage_Internal(image, Rescale(image.Size, factor));
+		public static Bitmap ScaleImage(this Image image, float? factor = null) => ScaleImage_Internal(image, Rescale(image.Size, factor));
 
 		/// <summary>
 		/// Returns the variant with the smallest width ratio to baseImage that reaches the DPI
