@@ -72,7 +72,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
                 HeaderText = "",
                 Name = "WholeSet",
                 ReadOnly = true,
-                Width = 0,
+                Width = 5,
                 SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable
             };
 
@@ -309,10 +309,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
             // Column widths are kept in the ratio 80:60:60 out of 200 units. For example, a width
             // of 216 with a 16-pixel spacer gives cf = 1, so the widths are 80, 60, 60.
             var cf = (Width - desiredRightColumnWidth)/200f;
-            classColumn.Width = (int) (80 * cf);
-            currentColumn.Width = (int) (60 * cf);
-            averageColumn.Width = (int) (60 * cf);
-            lastColumn.Width = desiredRightColumnWidth;
+            // Widths are kept at their columns' minimum, which Mono's grid enforces by throwing.
+            classColumn.Width = Math.Max(classColumn.MinimumWidth, (int) (80 * cf));
+            currentColumn.Width = Math.Max(currentColumn.MinimumWidth, (int) (60 * cf));
+            averageColumn.Width = Math.Max(averageColumn.MinimumWidth, (int) (60 * cf));
+            lastColumn.Width = Math.Max(lastColumn.MinimumWidth, desiredRightColumnWidth);
         }
     }
 }
