@@ -29,7 +29,19 @@ namespace DeepLearningService
         {
             using (socket = new RouterSocket())
             {
-                socket.Bind(args.Length > 0 ? args[0] : Address);
+                // A service that is closing may still hold the address for a moment.
+                for (int attempt = 0; ; attempt++)
+                {
+                    try
+                    {
+                        socket.Bind(args.Length > 0 ? args[0] : Address);
+                        break;
+                    }
+                    catch (NetMQ.AddressAlreadyInUseException) when (attempt < 50)
+                    {
+                        System.Threading.Thread.Sleep(200);
+                    }
+                }
                 Console.WriteLine("service: listening on " + (args.Length > 0 ? args[0] : Address));
                 bool running = true;
                 while (running)
