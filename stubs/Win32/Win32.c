@@ -211,6 +211,17 @@ EXPORT int EnableMenuItem(void *menu, unsigned item, unsigned enable)
 	return previous;
 }
 
+/* Messages sent to a control. Mono's WinForms paints its controls itself, so WM_SETREDRAW (0x000B) has
+   nothing to suspend; its combo boxes have no native drop-down list, so CB_GETTOPINDEX (0x015B) is the
+   first item and GetComboBoxInfo finds no list window to hook. */
+EXPORT intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wparam, intptr_t lparam)
+{
+	(void)hwnd; (void)msg; (void)wparam; (void)lparam;
+	return 0;
+}
+EXPORT intptr_t SendMessageW(void *hwnd, unsigned msg, intptr_t wparam, intptr_t lparam) { return SendMessage(hwnd, msg, wparam, lparam); }
+EXPORT int GetComboBoxInfo(void *hwnd, void *info) { (void)hwnd; (void)info; return 0; }
+
 /* ---- kernel32: the console is the terminal the process runs in ---- */
 
 #define STD_INPUT ((void *)2)
