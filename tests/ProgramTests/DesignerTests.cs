@@ -31,6 +31,28 @@ namespace ProgramTests
             Assert.Equal(7, ((Amr.Data)reported.Value).asStruct()[1].asUnion().Value.asInt().Value);
         }
 
+        public class Settings
+        {
+            public int Count { get; set; } = 3;
+            public string Label { get; set; } = "first";
+        }
+
+        /// <summary>The serializing grid shows an object's properties and writes an edit back into the object.</summary>
+        [Fact]
+        public void SerializingGridWritesAnEditBackIntoItsObject()
+        {
+            var settings = new Settings();
+            var grid = new SerializingPropertiesControl { DataSource = settings };
+            string changed = null;
+            grid.PropertyValueChanged += (name, value) => changed = name;
+
+            var count = grid.Properties.OfType<RValue>().Single(p => p.Name == "Count");
+            Assert.Equal("3", count.GetValueAsString());
+            count.SetValueFromText("5");
+            Assert.Equal(5, settings.Count);
+            Assert.Equal("Count", changed);
+        }
+
         /// <summary>A field edited in a structure row is written into the root row's value.</summary>
         [Fact]
         public void StructureFieldEditReachesTheRoot()

@@ -166,6 +166,12 @@ namespace Amr
         }
     }
 
+    /// <summary>The String type, as a type object of its own.</summary>
+    public class StringType : PrimitiveType
+    {
+        public StringType() : base(TypeKind.String, "String") { }
+    }
+
     /// <summary>An Integer limited to a range; its new value is the nearest to zero in range.</summary>
     public class IntType : PrimitiveType
     {
