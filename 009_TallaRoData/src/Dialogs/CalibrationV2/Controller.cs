@@ -11,7 +11,9 @@ using WelreVio.Data;
 using BravaRex;
 using BravaRexKit;
 using ZENLEVIO.Forms;
+using ZENLEVIO.Common;
 using Rectangle2D = BravaRex.Rectangle2D;
+using Common;
 using XmlExtensions = Common.XmlExtensions;
 
 namespace TallaRo.Data.Dialogs.CalibrationV2
@@ -886,7 +888,7 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
                 view.RequestTransformEstimation += RequestTransformEstimation;
 
                 view.RequestFindBoardsForTransform += (id, ask) => RequestFindBoardsForTransform(id, ask);
-                view.RequestFindBoardsForTransform_Multigrid += ask => RequestFindBoardsForTransform(ask:ask);
+                view.RequestFindBoardsForTransform_Multigrid += ask => RequestFindBoardsForTransform(askForReplace: ask);
                 view.RequestSpatialMapCreation += RequestSpatialMapCreation;
 
                 view.CancelRequested += ViewOnCancelRequested;
