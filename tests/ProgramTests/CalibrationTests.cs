@@ -47,9 +47,9 @@ namespace ProgramTests
             }
         }
 
-        /// <summary>Two images taken for the rectification map are listed, the last one current; removing it selects the one before.</summary>
+        /// <summary>Two images are listed; calibrating and creating the map hands a rectification map back, which a new calibration image drops.</summary>
         [Fact]
-        public void TwoAddedImagesAreListedAndRemovingKeepsTheSelection()
+        public void AddedImagesAreListedAndGiveTheRectificationMap()
         {
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "calib" + System.Guid.NewGuid().ToString("N"))).FullName;
             var paths = new[] { Path.Combine(folder, "a.png"), Path.Combine(folder, "b.png") };
@@ -67,8 +67,17 @@ namespace ProgramTests
                 Assert.Equal(64, listed[1].ImageFormat.Width);
                 Assert.True(dialog.Controller.ProgramChanged);
 
-                dialog.Controller.RequestRemoveElement(listed.Skip(1).Cast<TallaRo.Data.Dialogs.TrainingEditorBase.IElement>().ToList(), ImageSetType.SpatialMap);
-                Assert.Same(listed[0], dialog.Window.ListedImages.Single());
+                Assert.True(dialog.Controller.RequestAddNewImages(ImageSetType.Calibration, paths));
+                Assert.True(dialog.Controller.RequestCalibration());
+                Assert.True(dialog.Controller.RequestSpatialMapCreation());
+                Assert.Equal("64x48", Encoding.UTF8.GetString(((Amr.Data)dialog.GetData()).asStruct()["Data"].asBlob().Data).Split(' ')[0]);
+                Assert.True(dialog.Controller.RequestAddNewImages(ImageSetType.Calibration, paths.Take(1).ToArray()));
+                Assert.Null(dialog.GetData());
+                listed = dialog.Window.ListedImages.Cast<CalibrationElement>().ToList();
+
+                dialog.Controller.RequestRemoveElement(listed.Skip(4).Cast<TallaRo.Data.Dialogs.TrainingEditorBase.IElement>().ToList(), ImageSetType.SpatialMap);
+                Assert.Equal(4, dialog.Window.ListedImages.Count());
+                Assert.Same(listed[3], dialog.Window.ListedImages.Last());
             }
         }
     }

@@ -52,6 +52,7 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
         public PluginType PluginType { get; }
         public bool IsMultigrid => config.TransformEstimation.Mode != TransformEstimationMode.Manual;
         public IThumbsManager ThumbsManager => null;
+        public byte[] SpatialMapData => config.SpatialMap == null ? null : System.Text.Encoding.UTF8.GetBytes(config.SpatialMap);
 
         public byte[] Save()
         {

@@ -44,9 +44,18 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
             Window.Text = string.Format(Translator.Tr("{0} - Calibration Editor"), displayName);
         }
 
+        /// <summary>The rectification map created here, else the data the dialog was given.</summary>
         public object GetData()
         {
-            return data;
+            var map = Model.SpatialMapData;
+            if (map == null)
+            {
+                return data;
+            }
+
+            var value = Amr.Type.Env.NewData(SupportedType).asStruct();
+            value["Data"] = new Amr.Blob(map);
+            return value;
         }
 
         public DialogResult ShowDialog(Control owner)
