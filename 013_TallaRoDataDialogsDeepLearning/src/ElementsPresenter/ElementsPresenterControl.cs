@@ -1,12 +1,97 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using TallaRo.Data.Dialogs.DeepLearning;
+using ZENLEVIO.Common;
 
 /// <summary>
-/// The thumbnail list of the images (the elements presenter).
+/// The thumbnail list of the images (the elements presenter): a toolbar with the filter box above
+/// the tiles of the elements that pass the filter. It reads the selection from SelectionManager and
+/// asks for changes through its events, which the owner hands on to the controller.
 /// </summary>
 public class ElementsPresenterControl : UserControl
 {
+    protected readonly ToolStripContainer toolStripContainer = new ToolStripContainer();
+    protected readonly ToolStrip toolStrip1 = new ToolStrip();
+    protected readonly ToolStrip toolStrip2 = new ToolStrip();
+    protected readonly ToolStripLabel filterLabel = new ToolStripLabel();
+    protected readonly ToolStripComboBox filterComboBox = new ToolStripComboBox();
+    protected internal readonly ElementsPresenter elementsPresenter;
+
+    public event Action<Func<IElement, bool>> ChangeFilterRequested;
+    public event Action<IElement, bool> SelectElementRequested;
+    public event Action<HashSet<IElement>> SelectMultipleElementsRequested;
+    public event Action<IElement> ChangePathRequested;
+    public event Action<List<IElement>> TransformPathsRequested;
+
+    public ElementsPresenterControl()
+    {
+        elementsPresenter = new ElementsPresenter(this) { Dock = DockStyle.Fill };
+        filterLabel.Text = Translator.Tr("Filter:");
+        filterComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+        filterComboBox.SelectedIndexChanged += (s, e) =>
+            ChangeFilterRequested?.Invoke((filterComboBox.SelectedItem as FilterComboBoxItem)?.Filter);
+        toolStrip2.Items.Add(filterLabel);
+        toolStrip2.Items.Add(filterComboBox);
+        toolStrip2.Dock = DockStyle.Fill;
+        toolStrip2.GripStyle = toolStrip1.GripStyle = ToolStripGripStyle.Hidden;
+        toolStripContainer.Dock = DockStyle.Fill;
+        toolStripContainer.TopToolStripPanel.Controls.Add(toolStrip1);
+        toolStripContainer.BottomToolStripPanel.Controls.Add(toolStrip2);
+        toolStripContainer.ContentPanel.Controls.Add(elementsPresenter);
+        Controls.Add(toolStripContainer);
+    }
+
+    /// <summary>
+    /// The filters the filter box offers; choosing one asks for its filter.
+    /// </summary>
+    public ComboBox.ObjectCollection Filters => filterComboBox.Items;
+
+    /// <summary>
+    /// Creates the tiles; the owner sets it before the first update.
+    /// </summary>
+    public ViewElementAbstractFactory ElementFactory { get; set; }
+
+    public ISelectionManagerReadOnly SelectionManager { get; set; }
+
+    /// <summary>
+    /// Builds the tiles again from the filtered elements and the selection.
+    /// </summary>
+    public virtual void UpdateContents()
+    {
+        elementsPresenter.UpdateContents();
+    }
+
+    protected void InsertCustomToolStripItem(int index, ToolStripItem item)
+    {
+        toolStrip1.Items.Insert(Math.Min(index, toolStrip1.Items.Count), item);
+    }
+
+    internal void RequestSelection(HashSet<IElement> elements) => SelectMultipleElementsRequested?.Invoke(elements);
+
+    internal void RequestSelection(IElement element, bool select) => SelectElementRequested?.Invoke(element, select);
+
+    internal void RequestPathChange(IElement element) => ChangePathRequested?.Invoke(element);
+
+    internal void RequestPathsTransform(List<IElement> elements) => TransformPathsRequested?.Invoke(elements);
+
+    /// <summary>
+    /// A label whose tooltip is set as a property.
+    /// </summary>
+    public class Label : System.Windows.Forms.Label
+    {
+        private static readonly ToolTip tip = new ToolTip();
+        private string tooltip;
+
+        public string Tooltip
+        {
+            get { return tooltip; }
+            set { tooltip = value; tip.SetToolTip(this, value); }
+        }
+    }
+
     /// <summary>
     /// A three-state mark drawn as a picture: a tick (true), a cross (false) or an empty circle
     /// (null). Clicking leaves the state to the owner.
