@@ -31,6 +31,8 @@ public class ElementsPresenterControl : UserControl
         elementsPresenter = new ElementsPresenter(this) { Dock = DockStyle.Fill };
         filterLabel.Text = Translator.Tr("Filter:");
         filterComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+        filterComboBox.AutoSize = false;
+        filterComboBox.Width = TallaRo.Controls.HighDPIHelper.Rescale(200);
         filterComboBox.SelectedIndexChanged += (s, e) =>
             ChangeFilterRequested?.Invoke((filterComboBox.SelectedItem as FilterComboBoxItem)?.Filter);
         toolStrip2.Items.Add(filterLabel);
