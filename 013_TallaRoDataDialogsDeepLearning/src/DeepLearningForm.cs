@@ -30,13 +30,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         private readonly ToolStripComboBox setCombo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly ListView elementsList = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
         private readonly ImageList thumbnails = new ImageList { ImageSize = new Size(64, 54), ColorDepth = ColorDepth.Depth24Bit };
-        private readonly PictureBox imageBox = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.Black };
         private readonly PropertyGrid propertyGrid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
         private readonly TextBox statisticsBox = new TextBox { Dock = DockStyle.Bottom, Multiline = true, ReadOnly = true, Height = 120, ScrollBars = ScrollBars.Vertical };
         private readonly ToolStripStatusLabel serviceLabel = new ToolStripStatusLabel();
         private readonly ToolStripStatusLabel changesLabel = new ToolStripStatusLabel();
         private readonly List<ToolStripItem> trainingLockedItems = new List<ToolStripItem>();
         private TrainingConfig model;
+        private ISamplesEditor editor;
+        private List<AssociatedRoi> associatedRois = new List<AssociatedRoi>();
         private bool updatingSelection;
         private Form topForm;
         private ToolStripItem openModelButton;
@@ -102,7 +103,6 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             };
             status.Items.Add(changesLabel);
 
-            Controls.Add(imageBox);
             Controls.Add(right);
             Controls.Add(left);
             Controls.Add(toolStrip);
@@ -246,6 +246,79 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             model = config;
             Text = Translator.Tr("Deep Learning Editor") + " - " + config.EditorName + " - " + config.FullLocationDir;
             OnConfigParametersChanged();
+            if (editor == null)
+                CreateEditor(config.Mode);
+        }
+
+        /// <summary>
+        /// Shows the annotation editor of the model's training mode as the current image's view
+        /// and hands its requests on as the view's.
+        /// </summary>
+        private void CreateEditor(TrainingMode mode)
+        {
+            switch (mode)
+            {
+                case TrainingMode.Supervised: editor = new DetectFeaturesEditor(); break;
+                case TrainingMode.Classification: editor = new ClassificationEditor(); break;
+                case TrainingMode.PointLocalization: editor = new PointLocalizationEditor(); break;
+                case TrainingMode.ObjectLocalization: editor = new ObjectLocalizationEditor(); break;
+                case TrainingMode.InstanceSegmentation: editor = new InstanceSegmentationEditor(); break;
+                default: editor = new AnomalyDetectionEditor(); break;
+            }
+            editor.SelectionManager = SelectionManager;
+            var control = (Control)editor;
+            control.Dock = DockStyle.Fill;
+            Controls.Add(control);
+            Controls.SetChildIndex(control, 0);
+            EventHandler openClassEditor = (s, e) => Controller.OpenClassEditor();
+            editor.RoiChanged += (s, e) => RoiChangeRequested?.Invoke(editor.Roi);
+            editor.SetRoiToAllClicked += (s, e) => RoiSetToAllRequested?.Invoke(editor.Roi);
+            editor.ClassifyClicked += (s, e) => SolveSelectedElementsRequested?.Invoke();
+            editor.ClassifyAllClicked += (s, e) => SolveAllElementsRequested?.Invoke();
+            editor.AddNewRoiRequested += r => AddNewRoiRequested?.Invoke(r);
+            editor.AutoMarkingRequested += b => AutoMarkingRequested?.Invoke(b);
+            editor.AutoAssignSetsRequested += () => AutoAssignSetsRequested?.Invoke();
+            editor.AssociatedShapeSelected += shape => AssociatedRoiSelected?.Invoke(associatedRois.FirstOrDefault(r => r.Shape == shape)?.Element);
+            editor.UpdateAlgorithmSpecificSettingsRequested += settings => AlgorithmSettingsUpdateRequested?.Invoke(settings);
+            editor.GenerateReportClicked += () => SaveTrainingReportRequested?.Invoke();
+            editor.UpdateViewRequested += () => ViewRefreshRequested?.Invoke();
+            if (editor is IClassificationEditor classification)
+            {
+                classification.ClassesEditorButtonPressed += openClassEditor;
+                classification.RemoveCurrentElementRequested += () => RemoveCurrentElementRequested?.Invoke();
+            }
+            if (editor is IDetectFeaturesEditor features)
+            {
+                features.ClassesEditorButtonPressed += openClassEditor;
+                features.ToolChangeCommitted += () => MarkedRegionChangeRequested?.Invoke(features.GetCurrentLayer());
+                features.ImportButtonClicked += () => ImportMaskRequested?.Invoke();
+                features.ExportButtonClicked += t => ExportMaskRequested?.Invoke();
+            }
+            if (editor is IAnomalyDetectionEditor anomaly)
+            {
+                anomaly.DefaultThresholdRequested += b => DefaultThresholdRequested?.Invoke(b);
+                anomaly.AreaChangeRequested += () => HeatmapAreaModified?.Invoke();
+                anomaly.OptimizeHeatmapThresholdForTestRequested += () => OptimizeHeatmapThresholdForTestRequested?.Invoke();
+                anomaly.OptimizeHeatmapThresholdForAllRequested += () => OptimizeHeatmapThresholdForAllRequested?.Invoke();
+            }
+            if (editor is IEditorWithInstances instances)
+            {
+                instances.ClassesEditorButtonPressed += openClassEditor;
+                instances.AddNewObjectRequested += data => AddNewObjectRequested?.Invoke(data);
+                instances.SelectedObjectChanged += o => SelectedObjectChanged?.Invoke(o);
+                instances.RemoveSelectedObjectRequested += o => RemoveSelectedObjectRequested?.Invoke(o);
+                instances.SetCurrentObjectClassRequested += c => SetCurrentObjectClassRequested?.Invoke(c);
+                instances.ObjectUpdateRequested += (data, o) => ObjectUpdateRequested?.Invoke(data, o);
+                instances.ImportButtonClicked += () => CurrentElementImportPointsRequested?.Invoke();
+                instances.ExportButtonClicked += t => ExportPointsRequested?.Invoke(t);
+            }
+            if (editor is IObjectLocalizationEditor objects)
+                objects.TemplateEdgesRequested += p => TemplateEdgesRequested?.Invoke(p);
+            if (editor is IInstanceSegmentationEditor segmentation)
+            {
+                segmentation.NewInstanceCreated += data => NewInstanceCreated?.Invoke(data);
+                segmentation.CurrentInstanceSplitRequested += () => CurrentInstanceSplitRequested?.Invoke();
+            }
         }
 
         public void FillPlugin()
@@ -263,12 +336,22 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         {
             classCombo.Items.Clear();
             classCombo.Items.AddRange(model.Classes.Cast<object>().ToArray());
+            if (editor is IClassManager classes)
+            {
+                classes.ClearClasses(false);
+                classes.AddClasses(model.Classes);
+                classes.SelectClass(currentClass);
+            }
             if (currentClass >= 0 && currentClass < model.Classes.Count)
                 model.CurrentClass = model.Classes[currentClass];
             RefreshElements();
         }
 
-        public void OnNewElementsAdded(List<TrainingElement> elements) => RefreshElements();
+        public void OnNewElementsAdded(List<TrainingElement> elements)
+        {
+            editor?.OnNewElementsAdded(elements);
+            RefreshElements();
+        }
 
         public void ThumbnailUpdated(bool force)
         {
@@ -278,49 +361,50 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 RefreshElements();
         }
 
-        public void OnElementChanged() => RefreshElements();
-
-        public void OnBeforeElementChanged()
+        public void OnElementChanged()
         {
+            editor?.OnElementChanged();
+            RefreshElements();
         }
 
-        public void BeginShowElement() => imageBox.SuspendLayout();
+        public void OnBeforeElementChanged() => editor?.OnBeforeElementChanged();
 
-        public void EndShowElement() => imageBox.ResumeLayout();
+        public void BeginShowElement() => ((Control)editor)?.SuspendLayout();
 
-        public void ShowImage(BravaRex.Image image)
+        public void EndShowElement()
         {
-            var old = imageBox.Image;
-            imageBox.Image = image?.CreateBitmap();
-            old?.Dispose();
+            ((Control)editor)?.ResumeLayout();
+            editor?.OnElementShown();
         }
 
-        public void SetHeatmap(BravaRex.Image heatmap)
-        {
-        }
+        public void ShowImage(BravaRex.Image image) => editor?.SetBackground(image);
 
-        public void SetRoi(RoiShape getRoi)
-        {
-        }
+        public void SetHeatmap(BravaRex.Image heatmap) => editor?.SetHeatmapLayer(heatmap);
 
-        public void SetTrainedRoi(RoiShape getRoi)
-        {
-        }
+        public void SetRoi(RoiShape getRoi) => editor.Roi = getRoi;
 
+        public void SetTrainedRoi(RoiShape getRoi) => editor.TrainedRoi = getRoi;
+
+        /// <summary>
+        /// The regions other than the active one are shown in their classes' colours; the active
+        /// one is the region being edited.
+        /// </summary>
         public void ShowRegionLayers(List<MarkedRegion> elementRegions, MarkedRegion activeRegion)
         {
+            var others = elementRegions.Where(r => r != activeRegion).ToList();
+            editor.ClearLayers();
+            editor.ImportLayers(others.Select(r => r.Region), others.Select(r => model.Classes.FirstOrDefault(c => c.Name == r.ClassName)?.AsColor ?? Color.Red).ToArray());
+            SetRegion(activeRegion);
         }
 
-        public void SetRegion(MarkedRegion activeRegion)
-        {
-        }
+        public void SetRegion(MarkedRegion activeRegion) => editor.ImportActiveLayer(activeRegion?.Region);
 
-        public void SelectObject(TrainingObject o)
-        {
-        }
+        public void SelectObject(TrainingObject o) => (editor as IEditorWithInstances)?.SelectObject(o);
 
         public void SetAssociatedRois(List<AssociatedRoi> list)
         {
+            associatedRois = list;
+            editor.ShowAssociatedRois(list);
         }
 
         /// <summary>
@@ -329,6 +413,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public void ShowGeneralStatistics(GeneralStatistics statistics)
         {
             statisticsBox.Text = Describe(statistics);
+            editor?.UpdateGeneralStatistics(statistics);
             RefreshElements();
         }
 
@@ -338,11 +423,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             if (elementStatistics is ClassificationElementStatistics classification && classification.Confidences != null)
                 text += string.Join(Environment.NewLine, classification.Confidences.Select(c => c.ClassName + ": " + (c.Value * 100).ToString("F1") + " %"));
             statisticsBox.Text = text;
+            editor?.ShowElementStatistics(elementStatistics);
         }
 
-        public void ShowAlgorithmSpecificSettings(AlgorithmSpecificSettings algorithmSpecificSettings)
-        {
-        }
+        public void ShowAlgorithmSpecificSettings(AlgorithmSpecificSettings algorithmSpecificSettings) => editor?.ShowSpecificSettings(algorithmSpecificSettings);
 
         public void UpdateProjectChangesIndicator(bool isChanged) => changesLabel.Text = isChanged ? Translator.Tr("Modified") : "";
 
@@ -384,9 +468,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public AutoMarkingOptions RequestAutoMarkThreshold(string fullPath, BravaRex.Image heatmap, AutoMarkingOptions currentOptions) => currentOptions;
 
-        public ViewHeatmapState GetVisibleHeatmapState() => new ViewHeatmapState();
+        public ViewHeatmapState GetVisibleHeatmapState() => editor?.GetVisibleHeatmapState() ?? new ViewHeatmapState();
 
-        public ViewImageState GetVisibleImageState() => new ViewImageState();
+        public ViewImageState GetVisibleImageState() => editor?.GetVisibleImageState() ?? new ViewImageState();
 
         public void ReportAutomaticTrainingProblem(string errorMessage) => statisticsBox.AppendText(errorMessage + Environment.NewLine);
 
@@ -427,9 +511,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 statisticsBox.Text = Translator.Tr("Some images are missing.") + Environment.NewLine + statisticsBox.Text;
         }
 
-        public void ClearAnnotations()
-        {
-        }
+        public void ClearAnnotations() => editor?.ClearAnnotations();
 
         public void ClearAdditionalFilters()
         {
