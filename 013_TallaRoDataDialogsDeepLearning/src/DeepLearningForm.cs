@@ -46,6 +46,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         {
             Text = Translator.Tr("Deep Learning Editor");
             Size = new Size(1100, 720);
+            WindowState = FormWindowState.Maximized;
             StartPosition = FormStartPosition.CenterScreen;
             AllowDrop = true;
             Icon = DLSettings.Instance.CustomIcon ?? Icon;
@@ -82,7 +83,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             AddButton(Translator.Tr("Debug"), () => DebugRequested?.Invoke(), false);
             openModelButton = AddButton(Translator.Tr("Open model..."), OpenOtherModel, true);
 
-            var left = new Panel { Dock = DockStyle.Left, Width = 540 };
+            var left = new Panel { Dock = DockStyle.Left, Width = 320 };
             left.Controls.Add(elementsList);
             var right = new Panel { Dock = DockStyle.Right, Width = 280 };
             right.Controls.Add(propertyGrid);
@@ -381,7 +382,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void SetHeatmap(BravaRex.Image heatmap) => editor?.SetHeatmapLayer(heatmap);
 
-        public void SetRoi(RoiShape getRoi) => editor.Roi = getRoi;
+        /// <summary>
+        /// The editor disposes the ROI it held when it is given another, so it gets a copy of the element's.
+        /// </summary>
+        public void SetRoi(RoiShape getRoi) => editor.Roi = (RoiShape)getRoi?.Clone();
 
         public void SetTrainedRoi(RoiShape getRoi) => editor.TrainedRoi = getRoi;
 
