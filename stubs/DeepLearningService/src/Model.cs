@@ -351,11 +351,18 @@ namespace DeepLearningService
             return a;
         }
 
-        /// <summary>An 8-bit image, height by width, of how well each pixel of the region fits the class.</summary>
+        /// <summary>
+        /// An 8-bit image, height by width, of how well each pixel of the region fits the class, as a
+        /// numpy array (the client hands the tensor's bytes to its numpy parser).
+        /// </summary>
         private static Annotation Heatmap(GrayImage image, bool[] roi, ClassStats cls, string name)
         {
             var data = image.Pixels.Select((v, i) => roi[i] ? (byte)Math.Round(255 * cls.Fit(v)) : (byte)0).ToArray();
-            var tensor = new Tensor { Ordering = Tensor.Types.Ordering.Nhwc, Dtype = Tensor.Types.DataType.Uint8, Data = ByteString.CopyFrom(data), Shape = { image.Height, image.Width } };
+            string header = $"{{'descr': '|u1', 'fortran_order': False, 'shape': ({image.Height}, {image.Width}), }}";
+            header = header.PadRight((header.Length + 11) / 16 * 16 + 5) + "\n";
+            var npy = new byte[] { 0x93, (byte)'N', (byte)'U', (byte)'M', (byte)'P', (byte)'Y', 1, 0, (byte)header.Length, (byte)(header.Length >> 8) }
+                .Concat(System.Text.Encoding.ASCII.GetBytes(header)).Concat(data).ToArray();
+            var tensor = new Tensor { Ordering = Tensor.Types.Ordering.Nhwc, Dtype = Tensor.Types.DataType.Uint8, Data = ByteString.CopyFrom(npy), Shape = { image.Height, image.Width } };
             return Named("heatmap", name, tensor);
         }
 
