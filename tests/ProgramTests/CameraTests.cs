@@ -145,8 +145,6 @@ namespace ProgramTests
         [Fact]
         public void DeviceDialogPluginHandsBackTheAddressOfTheSelectedGigEDevice()
         {
-            if (!Amr.Type.Env.HasType("GevAddress"))
-                Amr.Type.Env.AddTypeDef("GevAddress", Amr.Type.Env.GetType("String"));
             var data = Amr.Type.Env.NewData("GevAddress");
             TallaRo.Data.Dialogs.IDataDialog plugin = new TallaRo.Data.Dialogs.PluginGenDevice();
             plugin.SetData(data, "Address");
