@@ -64,6 +64,7 @@ namespace ProgramTests
             Registry.SetValue(key, DeepLearningLocator.RegistryValue, Path.Combine(BuildRoot(), "bin"));
             var server = new ServerCommunication();
             var helper = new ServiceHelper();
+            bool serviceClosed = false;
             try
             {
                 var dark = new TrainingClass { Name = "dark" };
@@ -108,7 +109,11 @@ namespace ProgramTests
                 server.InferRaw(parameters, CancellationToken.None).Wait(TimeSpan.FromSeconds(60));
                 Assert.True(fourth.Confidences.Single(c => c.Class.Name == "bright").Value > fourth.Confidences.Single(c => c.Class.Name == "dark").Value);
 
+                // The client makes no new connection after this one ends, so its worker cleans
+                // NetMQ's context up only once, at the disconnect, not under a later socket.
+                server.SuppressConnecting = true;
                 CloseService();
+                serviceClosed = true;
                 watch.Restart();
                 while (server.Status == ServerStatus.Online && watch.Elapsed.TotalSeconds < 30)
                     Thread.Sleep(100);
@@ -116,9 +121,12 @@ namespace ProgramTests
             }
             finally
             {
+                // The service is closed while the client still runs: once stopped, the client's
+                // worker may clean NetMQ's context up under a new socket.
+                if (!serviceClosed)
+                    CloseService();
                 server.SuppressConnecting = true;
                 server.Stop();
-                CloseService();
                 server.Dispose();
                 Registry.SetValue(key, DeepLearningLocator.RegistryValue, previous ?? "");
                 NetMQConfig.Cleanup(false);
