@@ -171,6 +171,30 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void TextBoxBoundToAnIntegerVariableWritesTextThatFailsToParseAsZero()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(RuntimeTests).TypeHandle); // loads the engine
+            const string program = "macrofilter Main\n  Inspect inCount:Integer=count\n";
+            var document = new XmlDocument();
+            document.LoadXml("<HMI><Controls><Control Type='System.Windows.Forms.TextBox' Name='textBox1'><Text>abc</Text><Binding Property='Text' Variable='count'/></Control></Controls></HMI>");
+            byte[] text = System.Text.Encoding.UTF8.GetBytes(program);
+            using (var panel = new RuntimePanel())
+            lock (typeof(RuntimeTests))
+            {
+                Assert.True(ZENLEVIO.Common.Executor.SetProgramData(System.BitConverter.GetBytes(text.Length).Concat(text).ToArray()));
+                var deserialization = new HMIRuntimeDeserialization(panel, new HMIServiceContainer(), new ProgramAnalyzer(program));
+                var options = new HMIGlobalOptions();
+                Loader.LoadHMI(document, panel, deserialization, ref options);
+                var binding = deserialization.CreateRuntimeBinder();
+                binding.UpdateMacroOutputs("Main");
+                Assert.Equal(0, System.Runtime.InteropServices.Marshal.ReadInt32(ZENLEVIO.Common.Executor.GetGlobalParameterStream("count")));
+                panel.Controls["textBox1"].Text = "12";
+                binding.UpdateMacroOutputs("Main");
+                Assert.Equal(12, System.Runtime.InteropServices.Marshal.ReadInt32(ZENLEVIO.Common.Executor.GetGlobalParameterStream("count")));
+            }
+        }
+
+        [Fact]
         public void ProgramControllerReportsStartAndStopOnlyWhenExecutionChanges()
         {
             var controller = new ProgramControllersManager(new Host());

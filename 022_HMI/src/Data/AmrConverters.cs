@@ -59,7 +59,7 @@ namespace HMI.Data
 			new PrimitiveAmrConverter(typeof(float), "Real"),
 			new PrimitiveAmrConverter(typeof(double), "Double"),
 			new PrimitiveAmrConverter(typeof(decimal), "Double"),
-			new PrimitiveAmrConverter(typeof(string), "String"),
+			new Converters.StringAmrConverter(),
 		};
 
 		static AmrConverters()
