@@ -97,6 +97,15 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void AFormulaBlockAddedWithAutoconnectReadsTheEarlierBlocksOutput()
+        {
+            var section = BuildDoublers();
+            section.RemoveInstance(section.Instances[1]);
+            var added = section.AddInstanceAt(section.Instances[0].FilterType, null, -1, true, PortVisibilityLevel.Any);
+            Assert.Same(section.Instances[0], ((FilterInstanceOutput)added.FindInput("inA").Connection.SourcePort).ParentFilter);
+        }
+
+        [Fact]
         public void AFormulaReadingAnUnknownNameIsReported()
         {
             var section = BuildDoublers();

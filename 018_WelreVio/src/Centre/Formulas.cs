@@ -436,7 +436,7 @@ namespace WelreVio
         bool IRepoInput.IsExpandedByDefault => false;
         public bool AllowedSingleton { get; set; }
         bool IRepoInput.RequiresConditionalData => false;
-        AutoconnectHint IRepoInput.AutoconnectHint => default(AutoconnectHint);
+        AutoconnectHint IRepoInput.AutoconnectHint => AutoconnectHint.Default;
 
         #endregion
     }

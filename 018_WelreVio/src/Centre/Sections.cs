@@ -115,6 +115,8 @@ namespace WelreVio.Program
         {
             var instance = new FilterInstance(item, typeParam, this);
             InternalAddInstance(instance, index, null);
+            if (autoconnect)
+                Autoconnect.AutoconnectExtensions.Autoconnect(instance, out _);
             return instance;
         }
 
