@@ -125,6 +125,31 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void CodeGeneratorDeclaresAUserStructAndReadsItsMemberThroughTheAccessor()
+        {
+            var program = BuildDoublers().ParentProgram;
+            var boxSize = new Amr.StructType();
+            boxSize.AddField("Width", Amr.Type.Env.GetType("Integer"));
+            boxSize.AddField("Height", Amr.Type.Env.GetType("Integer"));
+            UserTypeRepository.Add(new ModuleUserType("BoxSize", Amr.Type.WriteTypeToData(boxSize), null));
+            try
+            {
+                var area = new ExpressionRepoItem();
+                area.AddInput("inBox", new PinDataType("BoxSize"), false, null);
+                area.AddOutput("outArea", new PinDataType("Integer"), "inBox.Width * inBox.Height", null, true);
+                program.Main.Variants[0].SectionProcessing.AddInstanceAt(area, null, -1, false, PortVisibilityLevel.Any);
+                var results = CodeGenerator.Generate(program, new CodeGenSettings { ProgramName = "Area", EnableExpressionsOptimization = false, OutputPath = Path.GetTempPath() });
+                var code = string.Concat(results.Files.Select(f => Encoding.UTF8.GetString(f.Content)));
+                Assert.Contains("struct BoxSize", code);
+                Assert.Contains(".Width()", code);
+            }
+            finally
+            {
+                UserTypeRepository.RemoveUserTypes();
+            }
+        }
+
+        [Fact]
         public void CopiedInstancesPasteBackWithTheirConnection()
         {
             var section = BuildDoublers();

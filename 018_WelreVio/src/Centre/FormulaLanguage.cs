@@ -92,13 +92,17 @@ namespace WelreVio.Expressions
             }
         }
 
-        /// <summary>The formula as a C++ expression, each variable replaced by what the mapping gives.</summary>
+        /// <summary>The formula as a C++ expression, each variable replaced by what the mapping gives and
+        /// each member read through its accessor, as in "a.Width()".</summary>
         internal static string ToCpp(string formula, Func<string, string> variable)
         {
             var sb = new StringBuilder();
-            foreach (var t in Tokenize(formula))
+            var tokens = Tokenize(formula);
+            for (int k = 0; k < tokens.Count; k++)
             {
+                var t = tokens[k];
                 string text = t.IsVariable ? variable(t.Text)
+                    : t.Kind == TokenKind.Identifier && k > 0 && tokens[k - 1].Text == "." && !(k + 1 < tokens.Count && tokens[k + 1].Text == "(") ? t.Text + "()"
                     : t.Kind == TokenKind.Identifier && words.TryGetValue(t.Text, out var word) ? word
                     : t.Kind == TokenKind.Operator && t.Text == "<>" ? "!="
                     : t.Kind == TokenKind.Operator && t.Text == "=" ? "=="

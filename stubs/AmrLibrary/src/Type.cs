@@ -15,7 +15,8 @@ namespace Amr
         public abstract TypeKind Kind { get; }
         public abstract string Name { get; }
         public virtual Type GetRootType() => this;
-        public bool IsUserType => Kind == TypeKind.Alias && GetSetting(TypeSettings.TypeDef);
+        /// <summary>A name AddTypeDef gave, or the struct or enum it defined under that name.</summary>
+        public bool IsUserType => (Kind == TypeKind.Alias || Kind == TypeKind.Struct || Kind == TypeKind.Enum) && GetSetting(TypeSettings.TypeDef);
         public bool IsNamed => Kind == TypeKind.Alias || Kind == TypeKind.Named;
 
         public bool GetSetting(TypeSettings setting) => settings.Contains(setting);

@@ -67,9 +67,12 @@ namespace Amr
 
         public Data NewData(string name) => GetType(name).NewData();
 
-        /// <summary>Names a user type; the name keeps the settings given to the type.</summary>
+        /// <summary>Names a user type; the name keeps the settings given to the type. A struct or enum given
+        /// as it is (not a named type) becomes a user type too.</summary>
         public void AddTypeDef(string name, Type type)
         {
+            if (type is StructType || type is EnumType)
+                type.SetSetting(TypeSettings.TypeDef, true);
             var def = type is TypeDef existing && existing.Name == name ? existing : new TypeDef(name, type);
             if (def != type)
                 def.CopySettings(type);
