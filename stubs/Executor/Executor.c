@@ -672,6 +672,68 @@ EXPORT int SetGlobalParameterStream(Variable *variable, const uint8_t *data)
 	return 1;
 }
 
+/* ---- .avdata files, as 018's DataHelper.CreateAvdataFile writes them: "AVDATA", a 16-bit format
+   number 1, the 32-bit version numbers 5, 4, 0, the type name's length in UTF-16 characters and the
+   name, the payload's length in bytes and the payload (the value in the Amr binary layout) ---- */
+
+enum { AVDATA_NAME = 6 + 2 + 3 * 4 + 4 };
+static wchar16 *avdataType;
+
+/* The name's length and the payload of a whole .avdata file in data; 0 when it holds none. */
+static int readAvdata(const uint8_t *data, int size, uint32_t *nameLength, const uint8_t **payload, uint32_t *payloadLength)
+{
+	if (!data || size < AVDATA_NAME + 4 || memcmp(data, "AVDATA", 6)) return 0;
+	memcpy(nameLength, data + AVDATA_NAME - 4, 4);
+	if (*nameLength > (uint32_t)(size - AVDATA_NAME - 4) / 2) return 0;
+	memcpy(payloadLength, data + AVDATA_NAME + *nameLength * 2, 4);
+	*payload = data + AVDATA_NAME + *nameLength * 2 + 4;
+	return *payloadLength <= (uint32_t)(size - AVDATA_NAME - 4 - *nameLength * 2);
+}
+EXPORT void *ReadAvdataFileType(const uint8_t *data, int size, const wchar16 *file)
+{
+	uint32_t n, length;
+	const uint8_t *payload;
+	(void)file;
+	if (!readAvdata(data, size, &n, &payload, &length)) return NULL;
+	free(avdataType);
+	avdataType = calloc(n + 1, 2);
+	memcpy(avdataType, data + AVDATA_NAME, n * 2);
+	return avdataType;
+}
+/* A copy of the payload (freed with FreeMemory) when the file holds a value of the type named. */
+EXPORT void *ReadAvdataFileData(const uint8_t *data, int size, const wchar16 *type, const wchar16 *file)
+{
+	uint32_t n, length, typeLength = 0;
+	const uint8_t *payload;
+	uint8_t *copy;
+	(void)file;
+	while (type && type[typeLength]) typeLength++;
+	if (!readAvdata(data, size, &n, &payload, &length) || n != typeLength || memcmp(data + AVDATA_NAME, type, n * 2)) return NULL;
+	copy = malloc(length ? length : 1);
+	memcpy(copy, payload, length);
+	return copy;
+}
+/* The compression level is not used: the payload is written as it is. */
+EXPORT int SaveAvdataToFile(const uint8_t *data, int size, const wchar16 *file, const wchar16 *type, int level)
+{
+	const uint16_t format = 1;
+	const int32_t version[3] = { 5, 4, 0 };
+	uint32_t n = 0, length = (uint32_t)size;
+	char *path;
+	FILE *f;
+	(void)level;
+	if (!data || size < 0) return 0;
+	while (type && type[n]) n++;
+	path = narrow(file);
+	f = fopen(path, "wb");
+	free(path);
+	if (!f) return 0;
+	fwrite("AVDATA", 1, 6, f); fwrite(&format, 2, 1, f); fwrite(version, 4, 3, f);
+	fwrite(&n, 4, 1, f); fwrite(type, 2, n, f);
+	fwrite(&length, 4, 1, f); fwrite(data, 1, length, f);
+	return fclose(f) == 0;
+}
+
 /* ---- data the stand-in does not hold: no filters, libraries, input streams or datasets ---- */
 
 EXPORT void *GetFiltersInfo(const wchar16 *library) { (void)library; return NULL; }
@@ -689,9 +751,6 @@ EXPORT int GetInstanceInputIndex(void *item, const wchar16 *name) { (void)item; 
 EXPORT int SetConstInputStream(int id, void *item, int index, void *v) { (void)id; (void)item; (void)index; (void)v; return 0; }
 EXPORT int AddVirtualOutput(int id, void *item, int index, const wchar16 *property) { (void)id; (void)item; (void)index; (void)property; return 0; }
 EXPORT void *ParseRValue(const char *text) { (void)text; return NULL; }
-EXPORT void *ReadAvdataFileData(void *data, int size, const wchar16 *type, const wchar16 *file) { (void)data; (void)size; (void)type; (void)file; return NULL; }
-EXPORT void *ReadAvdataFileType(void *data, int size, const wchar16 *file) { (void)data; (void)size; (void)file; return NULL; }
-EXPORT int SaveAvdataToFile(void *data, int size, const wchar16 *file, const wchar16 *type, int level) { (void)data; (void)size; (void)file; (void)type; (void)level; return 0; }
 EXPORT int AddChannelItem(const wchar16 *dataset, const wchar16 *channel, void *value) { (void)dataset; (void)channel; (void)value; return 0; }
 EXPORT int RemoveChannelItem(const wchar16 *dataset, const wchar16 *channel, int index) { (void)dataset; (void)channel; (void)index; return 0; }
 EXPORT int UpdateChannelItem(const wchar16 *dataset, const wchar16 *channel, void *value, int index) { (void)dataset; (void)channel; (void)value; (void)index; return 0; }

@@ -150,6 +150,28 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void AValueExportedToAnAvdataFileLoadsBackWithItsType()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(RuntimeTests).TypeHandle); // loads the engine
+            var type = Amr.Type.Env.GetType("Circle2D");
+            var circle = type.NewData().asStruct();
+            circle["Radius"] = new Amr.Float(2.5f);
+            string file = Path.GetTempFileName();
+            try
+            {
+                Assert.True(DataHelper.ExportToAvdataFile(file, circle, type, 1));
+                Assert.Equal(DataHelper.CreateAvdataFile(circle), File.ReadAllBytes(file));
+                Assert.True(DataHelper.TryGetTypeFromFile(file, out var read));
+                Assert.Equal(type, read);
+                Assert.Equal(circle, DataHelper.LoadFromFile(file, read));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void CopiedInstancesPasteBackWithTheirConnection()
         {
             var section = BuildDoublers();
