@@ -66,6 +66,10 @@ namespace HMI.Data.Converters
                 }
             }
 
+            // Conditional and optional values are judged by their item, as CheckConversionFrom does.
+            if (sourceData.TypeKind == Amr.TypeKind.Conditional || sourceData.TypeKind == Amr.TypeKind.Optional)
+                return ConvertFromAmr(sourceData.TypeKind == Amr.TypeKind.Conditional ? sourceData.asConditional().Value : sourceData.asOptional().Value, ref destinationData);
+
             string newString;
             switch (sourceData.TypeKind)
             {
