@@ -142,6 +142,7 @@ namespace ProgramTests
                 var code = string.Concat(results.Files.Select(f => Encoding.UTF8.GetString(f.Content)));
                 Assert.Contains("struct BoxSize", code);
                 Assert.Contains(".Width()", code);
+                Assert.DoesNotContain("atl::NIL", code);
             }
             finally
             {

@@ -359,7 +359,7 @@ namespace Amr
         public string GetFieldName(int index) => Fields[index].Name;
         public Type GetFieldType(int index) => Fields[index].Type;
         public string GetFieldTip(int index) => Fields[index].Tip;
-        public Struct GetFieldDefault(int index) => Fields[index].Default ?? WriteDataToRValue(new Null());
+        public Struct GetFieldDefault(int index) => Fields[index].Default ?? WriteDataToRValue(Fields[index].Type.NewData());
         public int IndexOf(string name) => Fields.FindIndex(f => f.Name == name);
 
         internal override Data Create(Type declared) => new Struct(declared, Fields.Select(f => f.Type.NewData()));
