@@ -299,17 +299,19 @@ namespace ZENLEVIO.Controls
             else
             {
                 var box = new TextBox { Bounds = bounds, Text = row.IsValueNil() ? "" : row.GetValueAsString(), Tag = row };
-                box.KeyDown += (s, e) =>
-                {
-                    if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
-                    {
-                        e.SuppressKeyPress = true;
-                        EndEdit(e.KeyCode == Keys.Enter);
-                    }
-                };
                 box.Leave += (s, e) => EndEdit(true);
                 editor = box;
             }
+            // Enter and Escape end the edit; taken as input keys, they do not reach the form's accept and cancel buttons.
+            editor.PreviewKeyDown += (s, e) => e.IsInputKey |= e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape;
+            editor.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+                {
+                    e.SuppressKeyPress = true;
+                    EndEdit(e.KeyCode == Keys.Enter);
+                }
+            };
             Controls.Add(editor);
             editor.Focus();
         }

@@ -358,20 +358,21 @@ namespace BravaRexKit
 		}
 
 		/// <summary>
-		/// Plain edge finding: the contours of the pixels darker than the mean.
+		/// Plain edge finding: the outlines of the pixels where the brightness changes across their
+		/// neighbours by at least edgeThreshold; the image's border is no edge.
 		/// </summary>
 		public static void FindEdges_Simple_Internal(Image inImage, float smoothingStdDev, float edgeThreshold, int minLength, IList<Path> outPaths)
 		{
-			float mean = 0f;
-			for (int y = 0; y < inImage.Height; y++)
-				for (int x = 0; x < inImage.Width; x++)
-					mean += Mean(inImage, x, y);
-			mean /= Math.Max(1, inImage.Width * inImage.Height);
-			using (var dark = new Region())
+			int w = inImage.Width, h = inImage.Height;
+			using (var edge = new Region())
 			{
-				ThresholdToRegion(inImage, null, mean - edgeThreshold, 0f, dark);
+				FromMask(w, h, (x, y) =>
+				{
+					float gx = Mean(inImage, Clamp(x + 1, w), y) - Mean(inImage, Clamp(x - 1, w), y), gy = Mean(inImage, x, Clamp(y + 1, h)) - Mean(inImage, x, Clamp(y - 1, h));
+					return Math.Sqrt(gx * gx + gy * gy) / 2 >= edgeThreshold;
+				}, edge);
 				var contours = new List<Path>();
-				RegionContours(dark, RegionContourMode.PixelCenters, RegionConnectivity.EightDirections, contours);
+				RegionContours(edge, RegionContourMode.PixelCenters, RegionConnectivity.EightDirections, contours);
 				outPaths.Clear();
 				foreach (var path in contours)
 				{
@@ -780,6 +781,11 @@ namespace BravaRexKit
 			var edges = new SafeList<Path>();
 			using (var template = new Image(Module1.GetObject<TemplateModel>(model.ToPointer()).Template))
 				FindEdges_Simple_Internal(template, 1f, edgeThreshold, 0, edges);
+			// The template is the roi's box cut out of the image: its edges go back to image coordinates.
+			Box box = new Box();
+			RegionBoundingBox(roi, ref box);
+			foreach (var path in edges)
+				AlignPath(path, new CoordinateSystem2D(new Point2D(box.X, box.Y)), false, path);
 			outEdges.Reset(edges);
 			return center;
 		}

@@ -128,11 +128,18 @@ namespace TemplateMatchingPlugin
 					SetRegion(new Rectangle(0, 0, img.Width, img.Height), false);
 		}
 
-		/// <summary>Shows the current values; called just before the window opens (the preview follows when it is shown).</summary>
+		/// <summary>Shows the current values and region; called just before the window opens (the preview follows when it is shown).</summary>
 		public void BeforeDialogShow()
 		{
 			if (referenceImage != null && (modelManager.Parameters.ImageData == null || firstPageAtLoad == "ReferenceImage"))
 				SetImage(referenceImage);
+			if (modelManager.Parameters.RegionData != null)
+				using (Region roi = BravaRex.Amr.Convert.ToRegion(modelManager.Parameters.RegionData, true))
+				{
+					var box = new Box();
+					SELRIREN.RegionBoundingBox(roi, ref box);
+					view.RegionBox = new Rectangle(box.X, box.Y, box.Width, box.Height);
+				}
 			dataManager.UpdateProperties(this, EventArgs.Empty);
 		}
 
