@@ -9,7 +9,10 @@
  * process), so a posted message reaches the window's WndProc. Console handles are the process's
  * terminal: output handle 1 writes to stdout, input handle 2 reads key presses from stdin.
  * LoadLibrary/GetProcAddress/FreeLibrary (filter libraries, ZENLEVIO.Common and mri) are dlopen/dlsym/dlclose.
+ * Window procedures (015's ItemDisableToolStripComboBox subclasses its combo box's drop-down list) have a managed
+ * half, WindowProcs.cs, built into Win32.Native.dll beside this library.
  */
+#define _GNU_SOURCE
 #include <dlfcn.h>
 #include <poll.h>
 #include <pthread.h>
@@ -39,7 +42,10 @@ static fn1 unbox;
 static pthread_mutex_t monoLock = PTHREAD_MUTEX_INITIALIZER;
 
 /* The methods are looked up per application domain: a test runner's domain has its own WinForms. */
-static struct { void *domain, *post, *wait; } methods[16];
+enum { SET_WINDOW_PROC, COMBO_LIST, COMBO_TOP_INDEX, CLIENT_RECT, PROCS };
+static const char *procNames[PROCS] = { "SetWindowProc", "ComboList", "ComboTopIndex", "GetClientRect" };
+typedef struct { void *domain, *post, *wait, *procs[PROCS]; int procsLoaded; } Methods;
+static Methods methods[16];
 
 static void *monoMethod(const char *assembly, const char *ns, const char *cls, const char *name, int args)
 {
@@ -61,11 +67,11 @@ static void monoInit(void)
 }
 
 /* Attaches the calling thread to the domain (a timer thread) and returns that domain's methods. */
-static int domainMethods(void *domain, void **post, void **wait)
+static Methods *domainMethods(void *domain)
 {
 	int i;
 	pthread_once(&monoOnce, monoInit);
-	if (!domainGet || !invoke) return 0;
+	if (!domainGet || !invoke) return NULL;
 	if (!domain) domain = domainGet();
 	else if (domainGet() != domain) threadAttach(domain);
 	pthread_mutex_lock(&monoLock);
@@ -75,18 +81,48 @@ static int domainMethods(void *domain, void **post, void **wait)
 		methods[i].post = monoMethod("System.Windows.Forms", "System.Windows.Forms", "XplatUI", "PostMessage", 4);
 		methods[i].wait = monoMethod("mscorlib", "System.Threading", "WaitHandle", "Wait_internal", 4);
 	}
-	if (i < 16) { *post = methods[i].post; *wait = methods[i].wait; }
 	pthread_mutex_unlock(&monoLock);
-	return i < 16;
+	return i < 16 ? &methods[i] : NULL;
 }
 
 /* Puts the message into the WinForms queue of the window's thread. */
 static int post(void *domain, void *hwnd, int msg, void *wparam, void *lparam)
 {
-	void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *result, *postMethod, *waitMethod;
-	if (!domainMethods(domain, &postMethod, &waitMethod) || !postMethod) return 0;
-	result = invoke(postMethod, NULL, args, &exc);
+	void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *result;
+	Methods *m = domainMethods(domain);
+	if (!m || !m->post) return 0;
+	result = invoke(m->post, NULL, args, &exc);
 	return !exc && result && *(uint8_t *)unbox(result);
+}
+
+/* Calls a method of WindowProcs (in Win32.Native.dll beside this library) with two pointer-sized arguments; each
+   returns a pointer-sized value, 0 when it fails. */
+static intptr_t callProc(int which, void *a, void *b)
+{
+	void *args[2] = { &a, &b }, *exc = NULL, *result, *c = NULL;
+	Methods *m = domainMethods(NULL);
+	Dl_info self;
+	char path[4096], *slash;
+	if (!m) return 0;
+	pthread_mutex_lock(&monoLock);
+	if (!m->procsLoaded && dladdr((void *)callProc, &self) && strlen(self.dli_fname) < sizeof path - 20) {
+		fn2 open = (fn2)dlsym(RTLD_DEFAULT, "mono_domain_assembly_open");
+		fn1 image = (fn1)dlsym(RTLD_DEFAULT, "mono_assembly_get_image");
+		fnClass fromName = (fnClass)dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		fn3 method = (fn3)dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+		void *assembly = NULL;
+		strcpy(path, self.dli_fname);
+		slash = strrchr(path, '/');
+		strcpy(slash ? slash + 1 : path, "Win32.Native.dll");
+		if (open) assembly = open(m->domain, path);
+		if (assembly) c = fromName(image(assembly), "Win32", "WindowProcs");
+		for (int i = 0; c && i < PROCS; i++) m->procs[i] = method(c, procNames[i], -1);
+		m->procsLoaded = 1;
+	}
+	pthread_mutex_unlock(&monoLock);
+	if (!m->procs[which]) return 0;
+	result = invoke(m->procs[which], NULL, args, &exc);
+	return exc || !result ? 0 : *(intptr_t *)unbox(result);
 }
 
 /* ---- user32: registered messages, posting, timers, system menu ---- */
@@ -212,15 +248,40 @@ EXPORT int EnableMenuItem(void *menu, unsigned item, unsigned enable)
 }
 
 /* Messages sent to a control. Mono's WinForms paints its controls itself, so WM_SETREDRAW (0x000B) has
-   nothing to suspend; its combo boxes have no native drop-down list, so CB_GETTOPINDEX (0x015B) is the
-   first item and GetComboBoxInfo finds no list window to hook. */
+   nothing to suspend; CB_GETTOPINDEX (0x015B) is the first item shown in the combo box's list. */
 EXPORT intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wparam, intptr_t lparam)
 {
-	(void)hwnd; (void)msg; (void)wparam; (void)lparam;
-	return 0;
+	(void)wparam; (void)lparam;
+	return msg == 0x015B ? callProc(COMBO_TOP_INDEX, hwnd, NULL) : 0;
 }
 EXPORT intptr_t SendMessageW(void *hwnd, unsigned msg, intptr_t wparam, intptr_t lparam) { return SendMessage(hwnd, msg, wparam, lparam); }
-EXPORT int GetComboBoxInfo(void *hwnd, void *info) { (void)hwnd; (void)info; return 0; }
+
+/* COMBOBOXINFO: the combo box and its drop-down list window; item and button rectangles and the edit are not kept. */
+typedef struct { int32_t size, item[4], button[4]; uint32_t buttonState; void *combo, *edit, *list; } ComboBoxInfo;
+EXPORT int GetComboBoxInfo(void *hwnd, ComboBoxInfo *info)
+{
+	void *list = (void *)callProc(COMBO_LIST, hwnd, NULL);
+	if (!list || !info) return 0;
+	info->combo = hwnd;
+	info->list = list;
+	return 1;
+}
+
+/* A window procedure set with GWLP_WNDPROC (-4) receives the window's messages; the previous one handed back hands
+   them to the control itself (WindowProcs.cs). Other values are not kept. */
+EXPORT intptr_t SetWindowLongPtrW(void *hwnd, int index, intptr_t value)
+{
+	return index == -4 ? callProc(SET_WINDOW_PROC, hwnd, (void *)value) : 0;
+}
+
+typedef intptr_t (*WindowProc)(void *, unsigned, intptr_t, intptr_t);
+EXPORT intptr_t CallWindowProc(WindowProc proc, void *hwnd, unsigned msg, intptr_t wparam, intptr_t lparam)
+{
+	return proc ? proc(hwnd, msg, wparam, lparam) : 0;
+}
+
+/* The client rectangle: left and top 0, right and bottom the client size. */
+EXPORT int GetClientRect(void *hwnd, int32_t *rect) { return rect && callProc(CLIENT_RECT, hwnd, rect); }
 
 /* ---- kernel32: the console is the terminal the process runs in ---- */
 
@@ -333,20 +394,19 @@ EXPORT int FlushConsoleInputBuffer(void *handle)
 EXPORT unsigned WaitForMultipleObjects(unsigned count, void **handles, int waitAll, unsigned timeout)
 {
 	unsigned elapsed = 0;
-	void *postMethod = NULL, *waitMethod = NULL;
+	Methods *m = domainMethods(NULL);
 	(void)waitAll;
-	domainMethods(NULL, &postMethod, &waitMethod);
 	for (;;) {
 		for (unsigned i = 0; i < count; i++) {
 			if (handles[i] == STD_INPUT) {
 				struct pollfd p = { 0, POLLIN, 0 };
 				if (poll(&p, 1, 0) > 0) return i;
-			} else if (waitMethod) {
+			} else if (m && m->wait) {
 				void *h = &handles[i], *exc = NULL;
 				int one = 1, ms = 0;
 				uint8_t all = 0;
 				void *args[4] = { h, &one, &all, &ms };
-				void *result = invoke(waitMethod, NULL, args, &exc);
+				void *result = invoke(m->wait, NULL, args, &exc);
 				if (!exc && result && *(int *)unbox(result) == 0) return i;
 			}
 		}

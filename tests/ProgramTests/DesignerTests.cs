@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -67,14 +68,8 @@ namespace ProgramTests
             Assert.Equal(2.5f, Amr.Type.CreateDataFromRValue(type, reported).asStruct()["X"].asReal().Value);
         }
 
-        /// <summary>
-        /// The edge-model designer, found by its data type, builds a model on the image handed in
-        /// with a parameter set in its grid, and writes that definition as PLUGINCONFIG.
-        /// </summary>
-        [Fact]
-        public void EdgeModelDesignerBuildsAndSavesItsDefinition()
+        private static Amr.Data TestImage()
         {
-            Amr.Data image;
             using (var bitmap = new Bitmap(40, 30))
             {
                 using (var g = Graphics.FromImage(bitmap))
@@ -83,28 +78,117 @@ namespace ProgramTests
                     g.FillRectangle(Brushes.White, 10, 8, 20, 14);
                 }
                 using (var img = new BravaRex.Image(bitmap))
-                    image = BravaRex.Amr.Convert.ToAmr(img, true);
+                    return BravaRex.Amr.Convert.ToAmr(img, true);
             }
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// The edge-model designer, found by its data type, builds a model on the image handed in
+        /// with a value typed into its grid and committed with Enter (the window stays open), and
+        /// writes that definition as PLUGINCONFIG; reopened with it, the designer shows its region.
+        /// </summary>
+        [Fact]
+        public void EdgeModelDesignerBuildsSavesAndReopensItsDefinition()
+        {
+            var image = TestImage();
+            var region = new Rectangle(5, 4, 30, 20);
             WelreVio.Data.DataHandlerManager.Instance.TryLoadFromFile(typeof(ModelManager).Assembly.Location);
+            Tuple<string, string, byte[]> config;
             using (var dialog = WelreVio.Data.DataHandlerManager.Instance.GetDialogEditor("EdgeModel"))
             {
                 dialog.SetResources(new List<WelreVio.Data.IDataResource> { new WelreVio.Data.BackgroundImageResource { Image = image } });
                 var window = ((TallaRo.Data.Dialogs.PluginDialogEditModel)dialog).Window;
-                var timer = new Timer { Interval = 100 };
+                var grid = window.Controls.OfType<SplitContainer>().Single().Panel2.Controls.OfType<PropertiesControl>().Single();
+                bool openAfterEnter = false;
+                int ticks = 0;
+                var timer = new Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
                 {
+                    if (ticks++ == 0)
+                    {
+                        Call(window, "SetRegion", region);
+                        Call(grid, "BeginEdit", Row(grid, "inEdgeMagnitudeThreshold"));
+                        var box = grid.Controls.OfType<TextBox>().Single();
+                        box.Text = "20";
+                        // Enter pressed in the cell: WM_KEYDOWN through the window's message loop
+                        typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.NonPublic | BindingFlags.Static)
+                            .Single(m => m.Name == "PostMessage" && m.GetParameters().Length == 4).Invoke(null, new object[] { box.Handle, 0x0100, (IntPtr)Keys.Enter, IntPtr.Zero });
+                        return;
+                    }
                     timer.Stop();
-                    Row(window.Controls.OfType<SplitContainer>().Single().Panel2.Controls.OfType<PropertiesControl>().Single(), "inEdgeMagnitudeThreshold").SetValueFromText("20");
-                    typeof(EditModelWindow).GetMethod("Accept", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
+                    openAfterEnter = window.Visible;
+                    Call(window, "Accept");
                 };
                 timer.Start();
                 Assert.Equal(DialogResult.OK, dialog.ShowDialog(null));
+                Assert.True(openAfterEnter);
                 Assert.NotNull(dialog.GetData());
 
-                var config = ((WelreVio.Data.IAttributeContainer)dialog).Attributes().Single();
+                config = ((WelreVio.Data.IAttributeContainer)dialog).Attributes().Single();
                 Assert.Equal("PLUGINCONFIG", config.Item1);
                 Assert.EndsWith(".EdgeModel.avconfig", config.Item2);
                 Assert.Contains("<EdgeMagnitudeThreshold>20</EdgeMagnitudeThreshold>", System.Text.Encoding.UTF8.GetString(config.Item3));
+            }
+            using (var dialog = WelreVio.Data.DataHandlerManager.Instance.GetDialogEditor("EdgeModel"))
+            {
+                ((WelreVio.Data.IAttributeContainer)dialog).SetAttribute(config.Item1, config.Item2, config.Item3);
+                var window = ((TallaRo.Data.Dialogs.PluginDialogEditModel)dialog).Window;
+                window.BeforeDialogShow();
+                var view = typeof(EditModelWindow).GetField("view", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+                Assert.Equal(region, view.GetType().GetProperty("RegionBox").GetValue(view));
+            }
+        }
+
+        /// <summary>The edge model's preview edges lie on the object's outline in image coordinates, not on the region's border.</summary>
+        [Fact]
+        public void EdgePreviewLiesOnTheObject()
+        {
+            var manager = new ModelManager(TMModelType.EdgeModel);
+            manager.Parameters.ImageData = TestImage().asStruct();
+            using (var roi = new BravaRex.Region())
+            {
+                BravaRexKit.SELRIREN.CreateRectangleRegion(new BravaRex.Rectangle2D(5, 4, 0, 30, 22), 40, 30, roi);
+                manager.Parameters.RegionData = BravaRex.Amr.Convert.ToAmr(roi, true).asStruct();
+            }
+            manager.GenerateNewModelData(true);
+            manager.WaitForFinishExecution();
+            var points = manager.ReleaseEdges().SelectMany(p => p.ToArray()).ToList();
+            Assert.NotEmpty(points);
+            Assert.All(points, p => Assert.True(p.X > 9 && p.X < 31 && p.Y > 7 && p.Y < 23 && !(p.X > 11 && p.X < 29 && p.Y > 9 && p.Y < 21), p.ToString()));
+        }
+
+        /// <summary>
+        /// A form holding 015's combo box opens; in its drop-down list a click on the disabled item
+        /// is dropped and a click on another item selects it, each time the list drops down.
+        /// </summary>
+        [Fact]
+        public void ComboBoxListSkipsItsDisabledItem()
+        {
+            var combo = new WelreVio.Controls.ItemDisableToolStripComboBox();
+            combo.Items.AddRange(new object[] { "Alpha", new WelreVio.Controls.ItemDisableToolStripComboBox.ItemWrapper<string>("Beta", true), "Gamma" });
+            using (var form = new Form())
+            {
+                var strip = new ToolStrip();
+                strip.Items.Add(combo);
+                form.Controls.Add(strip);
+                form.Show();
+                foreach (int pick in new[] { 2, 0 })
+                {
+                    int before = combo.SelectedIndex;
+                    combo.ComboBox.DroppedDown = true;
+                    var list = Control.FromHandle((IntPtr)Call(combo, "GetDropdownHandle"));
+                    foreach (int item in new[] { 1, pick })
+                    {
+                        var up = Message.Create(list.Handle, 0x0202, IntPtr.Zero, (IntPtr)((combo.ComboBox.ItemHeight * item + 2) << 16 | 5));
+                        list.WindowTarget.OnMessage(ref up);
+                        Assert.Equal(item == 1 ? before : pick, combo.SelectedIndex);
+                    }
+                }
             }
         }
 
