@@ -14,6 +14,7 @@ using TallaRo.Runtime;
 using WelreVio;
 using Xunit;
 using ZENLEVIO.Common;
+using ZENLEVIO.Common.ProgramExecutor;
 
 namespace ProgramTests
 {
@@ -176,7 +177,9 @@ namespace ProgramTests
             Assert.Equal(program, code);
             Assert.Equal(("5.4.1", "Inspection", "outImage", 7u), (version, macro, autoView, projectId.Value));
             Assert.True(Executor.SetProgramData(code));
-            Assert.True(Executor.CreateExecutionUnit("Inspection") >= 0);
+            var runner = new ProgramRunner();
+            runner.InitProgram(macro, ProgramAnalyzer.FromExecutor().GetWorkerMacrofilters());
+            Assert.StartsWith("Macrofilter Inspection: 1 items", ProgramAnalyzer.FromExecutor().DumpStatisticsToString(runner.StartupMacroName, false));
 
             File.WriteAllBytes(file, Encoding.UTF8.GetBytes(xml));
             Assert.Throws<InvalidDataException>(() => AVExeExtractor.ExtractExeFile(file, ref code, ref hmi, ref autoView, ref libraries, ref modules, ref version, ref macro, ref projectId));
@@ -216,6 +219,36 @@ namespace ProgramTests
             Assert.Null(CmdOptions.TryCreate<AveOptions>(new[] { "--program", "/no/such/project.avproj" }));
         }
 
+        [Fact]
+        public void TheHmisEditorButtonsOpenTheDesignerPluginsTheRuntimeLoads()
+        {
+            UserControlsLoader.AddSourceDir(AppDomain.CurrentDomain.BaseDirectory, false);
+            UserControlsLoader.AddPredefinedLibrary("HMI.ShapeDesigners.dll");
+            UserControlsLoader.Load();
+            AVEProgram.LoadDesignerPlugins(AppDomain.CurrentDomain.BaseDirectory);
+            var hmi = new XmlDocument();
+            hmi.LoadXml("<HMI><Controls><Control Type='HMI.ShapeDesigners.EdgeModelEditor' Name='model'/><Control Type='HMI.ShapeDesigners.CameraCalibrationEditor' Name='calibration'/></Controls></HMI>");
+            var panel = new RuntimePanel();
+            var services = new HMIServiceContainer();
+            services.AddService(typeof(IStateManager), new HMIStateManager(null, panel));
+            var options = new HMIGlobalOptions();
+            Loader.LoadHMI(hmi, panel, new HMIRuntimeDeserialization(panel, services, new ProgramAnalyzer("")), ref options);
+
+            var opened = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var window = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(f => f.Modal);
+                opened.Add(window?.GetType().Name);
+                window?.Close();
+            };
+            timer.Start();
+            foreach (var button in new[] { panel.Controls["model"], panel.Controls["calibration"] })
+                typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+            timer.Stop();
+            Assert.Equal(new[] { "EditModelWindow", "CalibrationWindow" }, opened);
+        }
+
         static byte[] Message(params object[] values)
         {
             byte[] body = ZENLEVIO.Common.Source.Serializer.Serialize(values.ToList());
@@ -238,8 +271,8 @@ namespace ProgramTests
         [Fact]
         public void ARemoteClientOnLoopbackFindsTheRuntimeLogsInReadsTheStatusAndRunsTheProgram()
         {
-            int runs = 0;
-            var remote = new RemoteControl(() => runs++, () => { }, () => { }, (out string text) => text = "", file => { })
+            int runs = 0, stops = 0;
+            var remote = new RemoteControl(() => runs++, () => { }, () => stops++, (out string text) => text = "", file => { })
             {
                 Password = "secret",
                 ApplicationStatus = ApplicationStatus.Loaded,
@@ -275,6 +308,25 @@ namespace ProgramTests
                     for (int i = 0; i < 100 && runs == 0; i++)
                         Thread.Sleep(20);
                     Assert.Equal(1, runs);
+                    stream.Write(Message(5), 0, 8);
+                    for (int i = 0; i < 100 && stops == 0; i++)
+                        Thread.Sleep(20);
+                    Assert.Equal(1, stops);
+
+                    // Remote control switched off (the first time with this client connected) and on again serves the next client.
+                    for (int cycle = 0; cycle < 5; cycle++)
+                    {
+                        remote.StopRemoteControl();
+                        remote.StartRemoteControl();
+                        using (var next = new TcpClient())
+                        {
+                            for (int i = 0; i < 50 && !next.Connected; i++)
+                                try { next.Connect(IPAddress.Loopback, 6342); } catch (SocketException) { Thread.Sleep(20); }
+                            next.GetStream().ReadTimeout = 5000;
+                            next.GetStream().Write(Message(21, "secret"), 0, Message(21, "secret").Length);
+                            Assert.Equal(new byte[] { 22, 0, 0, 0, 1 }, Receive(next.GetStream()));
+                        }
+                    }
                 }
             }
             finally

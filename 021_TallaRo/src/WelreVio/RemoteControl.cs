@@ -263,6 +263,9 @@ namespace WelreVio
                     if (_serverThread.IsAlive)
                     {
                         _serverThread.Interrupt();
+                        // once its client is closed the thread listens again: stopped when it has ended
+                        _serverThread.Join(1000);
+                        _listener.Stop();
                     }
                 }
                 catch (Exception)
@@ -290,6 +293,10 @@ namespace WelreVio
             private void AcceptConnection(IAsyncResult ar)
             {
                 var listener = (TcpListener)ar.AsyncState; // retrieve the object state (the listener we passed in the BeginAcceptTcpClient() overload)
+                if (listener != _listener)
+                {
+                    return; // an accept of a listener that StopServer closed, when listening has started again
+                }
 
                 try
                 {
@@ -419,8 +426,9 @@ namespace WelreVio
                         }
                     }
                 }
-                catch (ThreadInterruptedException)
+                catch (Exception e) when (e is ThreadInterruptedException || e is ObjectDisposedException || e is InvalidOperationException)
                 {
+                    // StopServer interrupts the thread or closes the listener under it
                 }
             }
 

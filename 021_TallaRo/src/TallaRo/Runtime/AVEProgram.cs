@@ -15,6 +15,8 @@ using ZENLEVIO.Forms;
 
 using HMI;
 
+using WelreVio.Data;
+
 using MessageBox = ZENLEVIO.Forms.MessageBox;
 
 namespace TallaRo.Runtime
@@ -296,6 +298,7 @@ namespace TallaRo.Runtime
                 UserControlsLoader.AddPredefinedLibrary(@"HMI.ShapeDesigners.dll");
                 UserControlsLoader.AddPredefinedLibrary(@"HMI.DeepLearning.dll");
                 UserControlsLoader.Load();
+                LoadDesignerPlugins(Application.StartupPath);
             }
 
             var context = new StudioRuntimeContext(options);
@@ -375,6 +378,16 @@ namespace TallaRo.Runtime
                 context.Dispose();
                 ZENLEVIO.Common.Executor.Release();
             }
+        }
+
+        /// <summary>
+        /// The designer plug-ins in the runtime's folder, which the HMI's editor buttons open through
+        /// DataHandlerManager; a missing file is skipped.
+        /// </summary>
+        internal static void LoadDesignerPlugins(string directory)
+        {
+            DataHandlerManager.Instance.TryLoadFromFile(Path.Combine(directory, @"Designers.dll"));
+            DataHandlerManager.Instance.TryLoadFromFile(Path.Combine(directory, @"TallaRo.Data.dll"));
         }
 
         private static void CreateAVSDirectories()

@@ -21,6 +21,7 @@ namespace TallaRo.Runtime
         public delegate void ProgramStoppedEventHandler(object sender, ProgramStoppedEventArgs e);
         public event ProgramStoppedEventHandler ProgramStopped;
         public double TotalTime { get; set; }
+        public string StartupMacroName { get; private set; }
         // private:
         private readonly object applicationStatusLocker = new object();  // zabezpiecza stan pracy programu
         /// <summary>
@@ -608,6 +609,7 @@ namespace TallaRo.Runtime
         public void InitProgram(string startupMacroName, IEnumerable<string> workerMacrofilters)
         {
             this.workers.Clear();
+            this.StartupMacroName = startupMacroName;
             // Throws before any worker is created when the main unit fails. A worker named like
             // the startup macro is skipped, so it is never run twice.
             this.mainUnitId = ZENLEVIO.Common.Executor.CreateExecutionUnit(startupMacroName, false);

@@ -8,13 +8,13 @@ namespace ZENLEVIO.Common.ProgramExecutor
     internal static class ProgramStatistics
     {
         /// <summary>
-        /// The filter statistics the engine keeps for the main macrofilter and the workers: per macrofilter its items,
-        /// and with full each item's statistics record.
+        /// The filter statistics the engine keeps for the start-up macrofilter and the workers: per macrofilter its
+        /// items, and with full each item's statistics record.
         /// </summary>
-        public static string DumpStatisticsToString(this ProgramAnalyzer programAnalyzer, bool full)
+        public static string DumpStatisticsToString(this ProgramAnalyzer programAnalyzer, string startupMacroName, bool full)
         {
             var sb = new StringBuilder();
-            foreach (string macroName in new[] { "Main" }.Concat(programAnalyzer.GetWorkerMacrofilters()))
+            foreach (string macroName in new[] { startupMacroName }.Concat(programAnalyzer.GetWorkerMacrofilters()).Distinct())
             {
                 int count = Executor.GetItemsCount(macroName, 0);
                 sb.AppendLine(string.Format("Macrofilter {0}: {1} items", macroName, count));

@@ -1623,7 +1623,7 @@ namespace TallaRo.Runtime
             sb.AppendLine("Total execution time: " + ((float)(runner.TotalTime * 1000)).ToString());
             sb.AppendLine();
 
-            sb.Append(programAnalyzer.DumpStatisticsToString(full));
+            sb.Append(programAnalyzer.DumpStatisticsToString(runner.StartupMacroName, full));
 
             data = sb.ToString();
 

@@ -168,7 +168,7 @@ namespace WelreVio.RemoteExecutor
             {
                 lock (_lockObject)
                 {
-                    _udpClient.BeginReceive(Receive, new object());
+                    _udpClient.BeginReceive(Receive, _udpClient);
                 }              
             }
             catch (Exception)
@@ -180,7 +180,7 @@ namespace WelreVio.RemoteExecutor
                     {
                         lock (_lockObject)
                         {
-                            _udpClient.BeginReceive(Receive, new object());
+                            _udpClient.BeginReceive(Receive, _udpClient);
                         }
                     }
                 }
@@ -218,6 +218,12 @@ namespace WelreVio.RemoteExecutor
         //callback function of the UDP
         private void Receive(IAsyncResult result)
         {
+            // the receive of a client that StopListening closed ends here, also when listening has started again
+            if (result.AsyncState != _udpClient)
+            {
+                return;
+            }
+
             if (_udpClient != null)
             {
                 if (_udpClient.Client != null)
