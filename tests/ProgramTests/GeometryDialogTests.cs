@@ -26,8 +26,8 @@ namespace ProgramTests
             WelreVio.Data.DataHandlerManager.Instance.TryLoadFromFile(Path.Combine(dir.FullName, "bin", "Designers.dll"));
         }
 
-        /// <summary>Once the dialog's window is open, draws on its canvas with the current tool (image points) and presses OK.</summary>
-        private static void OnDialog(Action<Form, Action<MouseButtons, int, int, int>> draw)
+        /// <summary>Once the dialog's window is open, draws on its canvas with the current tool (0 down, 1 up, 2 double click at image points) and presses OK.</summary>
+        private static void OnDialog(Action<Form, Action<int, int, int>> draw)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -37,10 +37,10 @@ namespace ProgramTests
                     return;
                 timer.Stop();
                 var canvas = All(window).OfType<ViewPanel>().SingleOrDefault();
-                draw(window, (button, kind, x, y) =>
+                draw(window, (kind, x, y) =>
                 {
                     var at = Point.Round(canvas.ShapeSpaceToView(new PointF(x, y)));
-                    var mouse = new MouseEventArgs(button, 1, at.X, at.Y, 0);
+                    var mouse = new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0);
                     if (kind == 0) canvas.CurrentTool.OnMouseDown(mouse);
                     else if (kind == 1) canvas.CurrentTool.OnMouseUp(mouse);
                     else canvas.CurrentTool.OnMouseDoubleClick(mouse);
@@ -69,7 +69,7 @@ namespace ProgramTests
                 OnDialog((dialog, mouse) =>
                 {
                     foreach (var corner in new[] { new Point(5, 5), new Point(30, 5), new Point(30, 25), Point.Empty, new Point(50, 30), new Point(70, 30), new Point(60, 55), Point.Empty })
-                        mouse(MouseButtons.Left, corner.IsEmpty ? 2 : 1, corner.X, corner.Y);
+                        mouse(corner.IsEmpty ? 2 : 1, corner.X, corner.Y);
                 });
                 Assert.Equal(DialogResult.OK, window.ShowDialog(null));
                 Assert.Equal(2, window.Paths.Count);
@@ -99,8 +99,8 @@ namespace ProgramTests
                 editor.BackgroundImage = new Bitmap(80, 60);
                 OnDialog((window, mouse) =>
                 {
-                    mouse(MouseButtons.Left, 0, 10, 8);
-                    mouse(MouseButtons.Left, 1, 40, 28);
+                    mouse(0, 10, 8);
+                    mouse(1, 40, 28);
                 });
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
                 var drawn = BravaRex.Amr.Convert.ToRectangle2D(AmrConverters.FindTo(typeof(AmrRectangle2D), Amr.Type.Env.GetType("Rectangle2D")).ConvertToDefaultAmr(editor.Value), true);
