@@ -85,8 +85,8 @@ namespace ProgramTests
         }
 
         /// <summary>
-        /// 001's Rectangle2D button opens the dialog on its background image; a rectangle dragged
-        /// there becomes the button's value.
+        /// 001's Rectangle2D and PathArray buttons open the dialog on their background image; a
+        /// rectangle dragged there becomes the first's value, a polygon an item of the second's.
         /// </summary>
         [Fact]
         public void RectangleDraggedFromTheHmiButtonBecomesItsValue()
@@ -105,6 +105,20 @@ namespace ProgramTests
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
                 var drawn = BravaRex.Amr.Convert.ToRectangle2D(AmrConverters.FindTo(typeof(AmrRectangle2D), Amr.Type.Env.GetType("Rectangle2D")).ConvertToDefaultAmr(editor.Value), true);
                 Assert.Equal(new[] { 10.0, 8, 30, 20 }, new[] { drawn.Origin.X, drawn.Origin.Y, drawn.Width, drawn.Height }.Select(v => Math.Round(v)));
+            }
+            // An array editor names its element type ("Path"); the polygon drawn is added to its array.
+            using (var editor = (ButtonDesinger<AmrPathArray>)Activator.CreateInstance(typeof(BasicAmrType).Assembly.GetType("HMI.ShapeDesigners.PathArrayEditor")))
+            {
+                editor.BackgroundImage = new Bitmap(80, 60);
+                OnDialog((window, mouse) =>
+                {
+                    mouse(1, 5, 5);
+                    mouse(1, 30, 5);
+                    mouse(1, 30, 25);
+                    mouse(2, 30, 25);
+                });
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
+                Assert.Equal(1, AmrConverters.FindTo(typeof(AmrPathArray), Amr.Type.Env.GetType("PathArray")).ConvertToDefaultAmr(editor.Value).asList().Count);
             }
         }
 

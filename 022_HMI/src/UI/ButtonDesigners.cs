@@ -111,7 +111,8 @@ namespace HMI.UI.Designers
 				if (container != null)
 					FillAdditionalAttributes(container);
 				Amr.Type type = Amr.Type.Env.GetType(typeName);
-				IAmrConverter converter = AmrConverters.FindTo(typeof(T), type);
+				// The array editors name their element type; their value converts to its array.
+				IAmrConverter converter = AmrConverters.FindTo(typeof(T), type) ?? AmrConverters.FindTo(typeof(T), Amr.Type.Env.GetType(typeName + "Array"));
 				dialog.SetData(value == null || converter == null ? null : converter.ConvertToDefaultAmr(value), windowTitle);
 				DialogResult result = dialog.ShowDialog(this);
 				AfterOpenPlugin(container);
