@@ -43,7 +43,7 @@ namespace ProgramTests
                     var mouse = new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0);
                     if (kind == 0) canvas.CurrentTool.OnMouseDown(mouse);
                     else if (kind == 1) canvas.CurrentTool.OnMouseUp(mouse);
-                    else canvas.CurrentTool.OnMouseDoubleClick(mouse);
+                    else { canvas.CurrentTool.OnMouseDoubleClick(mouse); canvas.CurrentTool.OnMouseUp(mouse); } // a double click ends with its mouse-up
                 });
                 All(window).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
             };

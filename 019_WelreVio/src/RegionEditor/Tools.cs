@@ -497,7 +497,12 @@ namespace TallaRo.Data.Dialogs.Tools
             {
                 return false;
             }
-            if (!Editing)
+            if (finishedByDoubleClick)
+            {
+                // The double click's own mouse-up, which comes after it, starts no new polygon.
+                finishedByDoubleClick = false;
+            }
+            else if (!Editing)
             {
                 StartEdition(NativePoint(e));
             }
@@ -509,9 +514,12 @@ namespace TallaRo.Data.Dialogs.Tools
             return true;
         }
 
+        private bool finishedByDoubleClick;
+
         public override bool OnMouseDoubleClick(MouseEventArgs e)
         {
             Finish();
+            finishedByDoubleClick = true;
             return true;
         }
 
