@@ -42,6 +42,18 @@ namespace DeepLearningService
 
     internal class Model
     {
+        private const int IterationPauseMs = 100;
+
+        /// <summary>
+        /// The settings the client sends in other units than it shows, with the factor that turns the
+        /// sent value back into the shown one: percents sent as fractions, minutes sent as seconds.
+        /// </summary>
+        private static readonly Dictionary<string, double> ShownUnits = new Dictionary<string, double>
+        {
+            ["aug.scale.min"] = 100, ["aug.scale.max"] = 100, ["aug.brightness"] = 100, ["aug.contrast"] = 100,
+            ["adv.maxjig"] = 100, ["adv.tilestride"] = 100, ["stop.training_time_s"] = 1 / 60.0,
+        };
+
         public static readonly ModelType[] Supported = { ModelType.FeatureDetection, ModelType.AnomalyDetection, ModelType.ObjectClassification, ModelType.InstanceSegmentation, ModelType.PointLocation, ModelType.ObjectLocation };
 
         public ModelType Type;
@@ -60,6 +72,7 @@ namespace DeepLearningService
         private Dictionary<string, ClassStats> accumulated;
         private int iteration, iterations, batch, batches, batchSize;
         private Stopwatch clock;
+        private long iterationEndMs;
         private long trainingTimeMs;
         private DateTime? trainingEnd;
         private ProgressTrainIteration lastIteration;
@@ -144,6 +157,11 @@ namespace DeepLearningService
                 return progress;
             }
 
+            // An iteration starts a pause after the last one, as a real service takes far longer: the
+            // client sends a request (a stop) only once the progress has paused for 50 ms.
+            if (batch == 0 && iteration > 0 && clock.ElapsedMilliseconds - iterationEndMs < IterationPauseMs)
+                return progress;
+
             var ids = trainIds.Skip(batch * batchSize).Take(batchSize).ToList();
             var fits = new List<double>();
             foreach (var id in ids)
@@ -166,6 +184,7 @@ namespace DeepLearningService
                 progress.Add(new ServerMessage { ProgressTrainIteration = lastIteration });
                 iteration++;
                 batch = 0;
+                iterationEndMs = clock.ElapsedMilliseconds;
                 if (iteration == iterations)
                     Finish(progress, TrainingStopReason.IterationCount);
             }
@@ -391,10 +410,13 @@ namespace DeepLearningService
             ["stop.training_time_s"] = new ConfigSchemaValue { ConfigInt = new ConfigSchemaInt { Def = 0, Min = 0, Max = 86400, Step = 1, IsOptional = true } },
         };
 
-        /// <summary>The configuration sent, and what the model learned: its classes and their mean intensities.</summary>
+        /// <summary>
+        /// The configuration sent, in the units the client shows (its model details compare them with
+        /// its own settings), and what the model learned: its classes and their mean intensities.
+        /// </summary>
         public Dictionary<string, ConfigValue> DescribeConfig()
         {
-            var result = Config.ToDictionary(c => c.Key, c => c.Value);
+            var result = Config.ToDictionary(c => c.Key, c => Shown(c.Key, c.Value));
             result["model_type"] = new ConfigValue { ConfigString = Type.ToString() };
             result["model_flavour"] = new ConfigValue { ConfigString = Flavour };
             result["samples"] = new ConfigValue { ConfigInt = Samples.Count };
@@ -403,14 +425,30 @@ namespace DeepLearningService
             return result;
         }
 
+        private static ConfigValue Shown(string key, ConfigValue value)
+        {
+            if (!ShownUnits.TryGetValue(key, out var factor))
+                return value;
+            switch (value.ConfigValueOneofCase)
+            {
+                case ConfigValue.ConfigValueOneofOneofCase.ConfigDouble:
+                    return new ConfigValue { ConfigDouble = Math.Round(value.ConfigDouble * factor, 6) };
+                case ConfigValue.ConfigValueOneofOneofCase.ConfigInt:
+                    return new ConfigValue { ConfigInt = (long)Math.Round(value.ConfigInt * factor) };
+                default:
+                    return value;
+            }
+        }
+
         public List<PostprocessingParam> PostprocessingParams() => Thresholds
             .Select(t => new PostprocessingParam { Id = new PostprocessingId { ClassName = t.Key, ParamName = "threshold" }, Param = new ConfigValue { ConfigInt = t.Value } }).ToList();
 
         public ResponseGetTrainStats TrainStats()
         {
             var r = new ResponseGetTrainStats { TrainingTimeMs = trainingTimeMs, LastIteration = lastIteration };
+            // The client reads the timestamp's seconds as a Windows file time.
             if (trainingEnd.HasValue)
-                r.TrainingEndTime = Timestamp.FromDateTime(trainingEnd.Value);
+                r.TrainingEndTime = new Timestamp { Seconds = trainingEnd.Value.ToFileTimeUtc() };
             var all = Samples.Keys.Where(id => Sets.ContainsKey(id) || trainIds?.Contains(id) == true).ToList();
             var validation = validationIds ?? new List<string>();
             switch (Type)

@@ -25,8 +25,13 @@ namespace DeepLearningService
         private static readonly Model model = new Model();
         private static byte[] trainingClient;
 
+        // The named mutexes 021's DlStartupService opens: held while the service runs, and once it serves.
+        private const string MutexAppName = @"Global\TallaRoDeepLearningServerApp";
+        private const string MutexReadyName = @"Global\TallaRoDeepLearningServerReady";
+
         private static int Main(string[] args)
         {
+            using (new System.Threading.Mutex(true, MutexAppName))
             using (socket = new RouterSocket())
             {
                 // A service that is closing may still hold the address for a moment.
@@ -43,6 +48,7 @@ namespace DeepLearningService
                     }
                 }
                 Console.WriteLine("service: listening on " + (args.Length > 0 ? args[0] : Address));
+                var ready = new System.Threading.Mutex(true, MutexReadyName);
                 bool running = true;
                 while (running)
                 {
@@ -69,6 +75,7 @@ namespace DeepLearningService
                             Send(trainingClient, progress);
                     }
                 }
+                ready.Dispose();
             }
             NetMQConfig.Cleanup(false);
             // NetMQ may leave a worker thread behind; the process ends with the session all the same.
