@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
+using TallaRo.Data.Dialogs.DeepLearning.Controls;
 using ZENLEVIO.Common;
 
 namespace TallaRo.Data.Dialogs.DeepLearning
@@ -17,26 +18,25 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     }
 
     /// <summary>
-    /// Shows the training as the service reports it: stage, iteration, scores and elapsed time, with
-    /// a button that asks to stop it; after the end the button closes the window.
+    /// Shows the training as the service reports it: stage, iteration, scores and elapsed time, the
+    /// scores and the loss of each iteration in the progress chart, with a button that asks to stop
+    /// it; after the end the button closes the window.
     /// </summary>
     internal class TrainingProgressForm : Form, ITrainingProgressForm
     {
         private readonly Label stageLabel = new Label { Dock = DockStyle.Top, Height = 22, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold) };
         private readonly Label detailsLabel = new Label { Dock = DockStyle.Top, Height = 60 };
-        private readonly ProgressBar progressBar = new ProgressBar { Dock = DockStyle.Top, Height = 20 };
-        private readonly ListBox history = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+        private readonly StoppableProgressBar progressBar = new StoppableProgressBar { Dock = DockStyle.Top, Height = 20 };
+        private readonly ProgressChartControl chart = new ProgressChartControl { Dock = DockStyle.Fill, AutoSize = false };
         private readonly Button stopButton = new Button { Dock = DockStyle.Bottom, Height = 30 };
         private readonly Timer clock = new Timer { Interval = 1000 };
         private readonly Stopwatch elapsed = new Stopwatch();
-        private readonly ScoreType scoreType;
         private readonly int? iterations;
-        private bool finished;
+        private bool finished, stopping;
         private string lastDetails = "";
 
         public TrainingProgressForm(ScoreType scoreType, int? iterations, bool resume, bool automaticTraining)
         {
-            this.scoreType = scoreType;
             this.iterations = iterations;
             Text = resume ? Translator.Tr("Resuming training") : Translator.Tr("Training");
             if (automaticTraining)
@@ -44,10 +44,19 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             StartPosition = FormStartPosition.CenterParent;
             ShowInTaskbar = false;
             MinimizeBox = false;
-            ClientSize = new Size(420, 320);
+            ClientSize = new Size(720, 560);
             Padding = new Padding(8);
             stopButton.Text = Translator.Tr("Stop training");
-            Controls.Add(history);
+            chart.SetScoreType(scoreType);
+            chart.TotalIteration = iterations;
+            chart.UpdateIterationCount(iterations.HasValue);
+            chart.TrainingPoints = new List<ProgressChartControl.PointD>();
+            chart.ValidationPoints = new List<ProgressChartControl.PointD>();
+            chart.GhostPoints = new List<ProgressChartControl.PointD>();
+            chart.LossPoints = new List<ProgressChartControl.PointD>();
+            chart.Retranslate();
+            chart.PrepareCharts();
+            Controls.Add(chart);
             Controls.Add(progressBar);
             Controls.Add(detailsLabel);
             Controls.Add(stageLabel);
@@ -61,6 +70,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 }
 
                 stopButton.Enabled = false;
+                stopping = true;
                 stageLabel.Text = Translator.Tr("Stopping...");
                 StopRequested?.Invoke(StopReason.UserCancelled);
             };
@@ -82,10 +92,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void Clear()
         {
-            history.Items.Clear();
+            chart.TrainingPoints.Clear();
+            chart.ValidationPoints.Clear();
+            chart.GhostPoints.Clear();
+            chart.LossPoints.Clear();
+            chart.Clear();
             progressBar.Value = 0;
             lastDetails = "";
-            finished = false;
+            finished = stopping = false;
             stopButton.Enabled = true;
             stopButton.Text = Translator.Tr("Stop training");
         }
@@ -100,8 +114,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void ParsePreviousResults(List<float> answer)
         {
+            if (answer.Count == 0)
+                return;
             for (int i = 0; i < answer.Count; i++)
-                history.Items.Add(string.Format(CultureInfo.InvariantCulture, "{0}: {1:F3} ({2})", i + 1, answer[i], Translator.Tr("previous")));
+                chart.GhostPoints.Add(new ProgressChartControl.PointD(i + 1, answer[i]));
+            chart.DisablePrevious();
+            chart.ShowGhostSeries();
+            chart.DelayedUpdateSeriesChart();
         }
 
         public void Disconnect()
@@ -120,17 +139,24 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
             stageLabel.Text = Translator.Tr(progressInfo.Stage.ToString());
             int current = progressInfo.Step?.Current ?? progressInfo.Phase.Current, total = progressInfo.Step?.Total ?? progressInfo.Phase.Total;
-            if (progressInfo.Type == AdvancementType.Iteration && iterations.HasValue && iterations.Value > 0)
+            // An iteration carries its scores; finalization and the inference after training come
+            // as steps of their own, and batches count within their iteration.
+            bool iteration = progressInfo.Type == AdvancementType.Iteration && (progressInfo.Training.HasValue || progressInfo.Validation.HasValue);
+            if (iteration && iterations.HasValue && iterations.Value > 0)
                 total = iterations.Value;
-            if (total > 0)
+            if (total > 0 && progressInfo.Type != AdvancementType.Batch)
             {
-                progressBar.Style = ProgressBarStyle.Continuous;
+                progressBar.Marquee = false;
                 progressBar.Value = Math.Max(0, Math.Min(100, 100 * current / total));
             }
 
             var parts = new List<string>();
-            if (progressInfo.Type == AdvancementType.Iteration)
+            if (iteration)
                 parts.Add(Translator.Tr("Iteration") + ": " + current + (total > 0 ? "/" + total : ""));
+            else if (progressInfo.Type == AdvancementType.Batch)
+                parts.Add(Translator.Tr("Iteration") + ": " + progressInfo.CurrentIteration + ", " + Translator.Tr("batch") + ": " + current + "/" + total);
+            else if (total > 0)
+                parts.Add(Translator.Tr("Step") + ": " + current + "/" + total);
             if (progressInfo.Training.HasValue)
                 parts.Add(Translator.Tr("Training score") + ": " + progressInfo.Training.Value.ToString("F3", CultureInfo.InvariantCulture));
             if (progressInfo.Validation.HasValue)
@@ -138,11 +164,18 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             if (progressInfo.Loss.HasValue)
                 parts.Add(Translator.Tr("Loss") + ": " + progressInfo.Loss.Value.ToString("F4", CultureInfo.InvariantCulture));
             lastDetails = string.Join(Environment.NewLine, parts);
-            if (progressInfo.Type == AdvancementType.Iteration && (progressInfo.Training.HasValue || progressInfo.Validation.HasValue))
+            if (iteration)
             {
-                history.Items.Add(string.Format(CultureInfo.InvariantCulture, "{0}: {1} {2:F3}", current, scoreType,
-                    progressInfo.Validation ?? progressInfo.Training));
-                history.TopIndex = history.Items.Count - 1;
+                if (progressInfo.Training.HasValue)
+                    chart.TrainingPoints.Add(new ProgressChartControl.PointD(current, progressInfo.Training.Value));
+                if (progressInfo.Validation.HasValue)
+                    chart.ValidationPoints.Add(new ProgressChartControl.PointD(current, progressInfo.Validation.Value));
+                chart.DelayedUpdateSeriesChart();
+            }
+            else if (progressInfo.Type == AdvancementType.Batch && progressInfo.Loss.HasValue && total > 0)
+            {
+                chart.LossPoints.Add(new ProgressChartControl.PointD(progressInfo.CurrentIteration - 1 + current / (double)total, progressInfo.Loss.Value));
+                chart.DelayedUpdateSeriesChart();
             }
 
             UpdateDetails();
@@ -151,13 +184,17 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void SetMarque(bool value)
         {
-            progressBar.Style = value ? ProgressBarStyle.Marquee : ProgressBarStyle.Continuous;
+            progressBar.Marquee = value;
         }
 
-        public void FinishWork(bool gracefulClosing)
+        /// <summary>
+        /// The controller passes whether an error ended the training; a training the user stopped
+        /// says so.
+        /// </summary>
+        public void FinishWork(bool errorOccurred)
         {
-            stageLabel.Text = gracefulClosing ? Translator.Tr("Training finished") : Translator.Tr("Training stopped");
-            if (gracefulClosing)
+            stageLabel.Text = errorOccurred ? Translator.Tr("Training failed") : stopping ? Translator.Tr("Training stopped") : Translator.Tr("Training finished");
+            if (!errorOccurred && !stopping)
                 progressBar.Value = 100;
             Finish();
         }
@@ -165,7 +202,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public void ShowError(string message)
         {
             stageLabel.Text = Translator.Tr("Training failed");
-            history.Items.Add(message);
+            lastDetails = message;
             Finish();
         }
 
@@ -174,7 +211,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             finished = true;
             clock.Stop();
             elapsed.Stop();
-            progressBar.Style = ProgressBarStyle.Continuous;
+            progressBar.Marquee = false;
             stopButton.Enabled = true;
             stopButton.Text = Translator.Tr("Close");
             UpdateDetails();
