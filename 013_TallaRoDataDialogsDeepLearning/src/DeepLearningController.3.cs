@@ -678,12 +678,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             automaticControlWindow.GenerateReportRequested += () => automaticControlWindow.ReportReportGenerated();
             automaticControlWindow.TrainingStartRequested += async () => await PerformTraining(false, new AdditionalTrainingOptions());
 
-            // Both a finished run and an error close the view with Abort. The resource name added
-            // first tells the caller which one happened.
+            // A finished run closes the view with OK, which keeps the trained model; an error closes
+            // it with Abort, which rolls the session back. The resource name added first tells the
+            // caller which one happened.
             automaticControlWindow.Finished += () =>
             {
                 ResourcesToReturn.Add(new CustomResource("FinishedCorrectly", true));
-                view.Close(DialogResult.Abort);
+                view.Close(DialogResult.OK);
             };
             automaticControlWindow.ErrorOccurred += () =>
             {

@@ -242,7 +242,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                     // Lists existing models newest-first by name, so First() is the model that was
                     // just trained.
                     var distinctModels = model.GetModelsList(false).Where(m => m.ModelExists).OrderBy(m => m.Name).Reverse().ToList();
-                    if (distinctModels.Count > 1)
+                    // An unattended run (the automatic control window) asks no one and keeps the new
+                    // model, which UpdateAfterTraining has selected.
+                    if (distinctModels.Count > 1 && automaticControlWindow == null)
                     {
                         // Compares the new model with the one selected before training. If that
                         // name is no longer in the list, the next newest model is used instead;
