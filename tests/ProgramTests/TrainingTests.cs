@@ -11,6 +11,8 @@ using TallaRo;
 using TallaRo.Data.Dialogs.DeepLearning;
 using TallaRo.Data.Dialogs.DeepLearning.Communication;
 using TallaRo.Data.Dialogs.DeepLearning.Config;
+using TallaRo.Data.Dialogs.DeepLearning.Config.Classification;
+using TallaRo.Data.Dialogs.DeepLearning.Windows;
 using TallaRo.DeepLearning.Communication.Requests;
 using Locomotive.CommunicationProtocol.Extensions;
 using Xunit;
@@ -48,11 +50,18 @@ namespace ProgramTests
             }
         }
 
+        private static int LastIteration(List<ProgressReceivedEventArgs> progress)
+        {
+            lock (progress)
+                return progress.Where(e => e.Progress.Type == AdvancementType.Iteration && e.Progress.Training.HasValue).Select(e => e.Progress.Step.Value.Current).DefaultIfEmpty(0).Max();
+        }
+
         /// <summary>
         /// The training job as the controller joins it: ServerCommunication connects to the service
         /// that ServiceHelper starts, TrainingManager trains on a classification config, reports
-        /// progress and the finish, saves the model and infers; once the service closes, the
-        /// client reports it offline.
+        /// progress and the finish, saves the model and infers; the model details show the
+        /// training's date and the settings as set; a long training stops within a few iterations
+        /// of the stop; once the service closes, the client reports it offline.
         /// </summary>
         [Fact]
         public void TrainingManagerTrainsSavesAndInfersThroughTheService()
@@ -72,6 +81,7 @@ namespace ProgramTests
                 var creator = new DeepLearningPluginCreator();
                 var controller = creator.CreateController((IDeepLearningPluginView)creator.CreateView(), server, helper);
                 var config = new ClassificationTrainingConfig { ModelDirectoryName = "v1" };
+                config.Flavor1.Iterations = 3;
                 config.Initialize(controller, folder, "model", TrainingMode.Classification);
                 config.AddClass(dark);
                 config.AddClass(bright);
@@ -84,7 +94,9 @@ namespace ProgramTests
                 CloseEventArgs closed = null;
                 var finished = new ManualResetEventSlim();
                 string error = null;
+                ObtainedModelInformation information = null;
                 server.ErrorOccurred += e => error = e;
+                server.PostTrainingModelInformationReceived += i => information = i;
                 manager.ExportPathRequested += (out FileInfo weaver, out FileInfo state) => { weaver = new FileInfo(config.ModelFile); state = config.ServiceStateFile; };
                 manager.ProgressReceived += e => { lock (progress) progress.Add(e); };
                 manager.TrainingFinished += e => { closed = e; finished.Set(); };
@@ -106,8 +118,27 @@ namespace ProgramTests
 
                 var fourth = Gray(config, folder, "x", 210, null);
                 var parameters = new InferRawRequestParameters(fourth, config);
-                server.InferRaw(parameters, CancellationToken.None).Wait(TimeSpan.FromSeconds(60));
+                // Awaited off the test's own context, which the wait blocks and the request's end resumes on.
+                Assert.True(System.Threading.Tasks.Task.Run(() => server.InferRaw(parameters, CancellationToken.None)).Wait(TimeSpan.FromSeconds(60)));
                 Assert.True(fourth.Confidences.Single(c => c.Class.Name == "bright").Value > fourth.Confidences.Single(c => c.Class.Name == "dark").Value);
+
+                var details = ServiceDetailsParser.Parse(information, config).Items;
+                Assert.InRange(DateTime.Parse(details.Single(i => i.Name == "Training date").StoredValue), DateTime.UtcNow.AddHours(-1), DateTime.UtcNow);
+                var scale = details.Single(i => i.Name == "Min. Scale [%]");
+                Assert.Equal(scale.CurrentValue, scale.StoredValue);
+
+                config.Flavor1.Iterations = 1000;
+                finished.Reset();
+                lock (progress)
+                    progress.Clear();
+                manager.StartTraining(config);
+                watch.Restart();
+                while (LastIteration(progress) < 3 && watch.Elapsed.TotalSeconds < 60)
+                    Thread.Sleep(10);
+                int stoppedAt = LastIteration(progress);
+                manager.StopTraining(StopReason.UserCancelled);
+                Assert.True(finished.Wait(TimeSpan.FromSeconds(60)));
+                Assert.InRange(LastIteration(progress), 3, stoppedAt + 5);
 
                 // The client makes no new connection after this one ends, so its worker cleans
                 // NetMQ's context up only once, at the disconnect, not under a later socket.
@@ -131,6 +162,30 @@ namespace ProgramTests
                 Registry.SetValue(key, DeepLearningLocator.RegistryValue, previous ?? "");
                 NetMQConfig.Cleanup(false);
                 try { Directory.Delete(folder, true); } catch (IOException) { }
+            }
+        }
+
+        /// <summary>
+        /// "Versions..." opens the models history window, whose chart draws a column for the score
+        /// of each version (Mono's own chart control throws as the window is made).
+        /// </summary>
+        [Fact]
+        public void ModelsHistoryWindowChartsTheScoresOfTheVersions()
+        {
+            using (var window = new ModelSelectorWindow())
+            using (var bitmap = new Bitmap(564, 400))
+            {
+                window.SetModels(new List<ModelDescription>
+                {
+                    new ModelDescription { Name = "1", Version = 1, Results = new ClassificationResults { Accuracy = 40 } },
+                    new ModelDescription { Name = "2", Version = 2, Results = new ClassificationResults { Accuracy = 90 } },
+                });
+                var chart = (System.Windows.Forms.DataVisualization.Charting.Chart)window.Controls.Find("scoresChart", true).Single();
+                Assert.Equal(new double[] { 40, 90 }, chart.Series[0].Points.Select(p => p.YValues[0]));
+                chart.DrawToBitmap(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+                // The columns are the chart's blue.
+                int blue = Enumerable.Range(0, bitmap.Width).Count(x => Enumerable.Range(0, bitmap.Height).Any(y => bitmap.GetPixel(x, y).B > 200 && bitmap.GetPixel(x, y).R < 100));
+                Assert.True(blue > 20);
             }
         }
     }

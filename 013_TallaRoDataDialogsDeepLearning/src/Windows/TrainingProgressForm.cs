@@ -137,7 +137,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 return;
             }
 
-            stageLabel.Text = Translator.Tr(progressInfo.Stage.ToString());
+            stageLabel.Text = stopping ? Translator.Tr("Stopping...") : Translator.Tr(progressInfo.Stage.ToString());
             int current = progressInfo.Step?.Current ?? progressInfo.Phase.Current, total = progressInfo.Step?.Total ?? progressInfo.Phase.Total;
             // An iteration carries its scores; finalization and the inference after training come
             // as steps of their own, and batches count within their iteration.

@@ -427,6 +427,9 @@ namespace DeepLearningService
 
         private static ConfigValue Shown(string key, ConfigValue value)
         {
+            // The client reads numbers and text: a flag goes as the text it shows.
+            if (value.ConfigValueOneofCase == ConfigValue.ConfigValueOneofOneofCase.ConfigBool)
+                return new ConfigValue { ConfigString = value.ConfigBool.ToString() };
             if (!ShownUnits.TryGetValue(key, out var factor))
                 return value;
             switch (value.ConfigValueOneofCase)
@@ -509,7 +512,7 @@ namespace DeepLearningService
             return result;
         }
 
-        /// <summary>The model file: a protocol Config holding the type, the metadata and every class's statistics.</summary>
+        /// <summary>The model file: a protocol Config holding the type, the metadata, the settings it was trained with and every class's statistics.</summary>
         public byte[] Save(ByteString newMetadata)
         {
             if (!newMetadata.IsEmpty)
@@ -522,6 +525,8 @@ namespace DeepLearningService
                 file.Map["class:" + c.Key] = new ConfigValue { ConfigString = string.Join(" ", c.Value.Values.Select(v => v.ToString("R", System.Globalization.CultureInfo.InvariantCulture))) };
             foreach (var t in Thresholds)
                 file.Map["threshold:" + t.Key] = new ConfigValue { ConfigInt = t.Value };
+            foreach (var c in Config)
+                file.Map["config:" + c.Key] = c.Value;
             file.Map["training_time_ms"] = new ConfigValue { ConfigInt = trainingTimeMs };
             if (trainingEnd.HasValue)
                 file.Map["training_end"] = new ConfigValue { ConfigInt = trainingEnd.Value.Ticks };
@@ -541,6 +546,8 @@ namespace DeepLearningService
                 stats[e.Key.Substring(6)] = new ClassStats { Values = e.Value.ConfigString.Split(' ').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray() };
             foreach (var e in file.Map.Where(e => e.Key.StartsWith("threshold:")))
                 Thresholds[e.Key.Substring(10)] = (int)e.Value.ConfigInt;
+            foreach (var e in file.Map.Where(e => e.Key.StartsWith("config:")))
+                Config[e.Key.Substring(7)] = e.Value;
             trainingTimeMs = file.Map.TryGetValue("training_time_ms", out var time) ? time.ConfigInt : 0;
             if (file.Map.TryGetValue("training_end", out var end))
                 trainingEnd = new DateTime(end.ConfigInt, DateTimeKind.Utc);
