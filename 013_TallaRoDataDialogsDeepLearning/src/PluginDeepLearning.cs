@@ -74,11 +74,12 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public DialogResult ShowDialog(Control owner)
         {
             Mutex mutex = null;
+            bool createdNew = false;
             Logger.Log("Openning Deep Learning editor");
             try
             {
                 //Do not allow running multiple instnaces of plugin
-                mutex = new Mutex(true, "Global\\TallaRoDeepLearningEditor", out var createdNew);
+                mutex = new Mutex(true, "Global\\TallaRoDeepLearningEditor", out createdNew);
                 // createdNew is false when another holder already owns the mutex, and the editor
                 // must not open a second time.
                 if (!createdNew)
@@ -105,8 +106,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             }
             finally
             {
-                // Disposing releases the handle in both the early-return and exception paths,
-                // letting a later call create the mutex again.
+                // The owner releases the mutex before disposing the handle, in both the normal and
+                // exception paths, letting a later call create the mutex again.
+                if (createdNew)
+                    mutex.ReleaseMutex();
                 mutex?.Dispose();
             }
         }

@@ -76,7 +76,7 @@ namespace ProgramTests
             var text = new ConfusionTableTextSerializer(table).Text;
             var read = new ConfusionTableTextSerializer { Text = text }.Value;
             Assert.Equal(new long[] { 7, 2, 9, 1 }, new[] { read.TruePositive, read.FalsePositive, read.TrueNegative, read.FalseNegative });
-            Assert.Null(new ConfusionTableTextSerializer { Text = "" }.Value);
+            Assert.Equal(0, new ConfusionTableTextSerializer { Text = "" }.Value.TruePositive);
         }
 
         [Fact]

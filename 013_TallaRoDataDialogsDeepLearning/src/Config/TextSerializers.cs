@@ -9,12 +9,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
 {
     /// <summary>
     /// Keeps a native value of the configuration and writes it to XML as text. A missing or
-    /// empty text reads back as no value.
+    /// empty text reads back as the empty value (Empty: none, unless a serializer has one).
     /// </summary>
     public abstract class TextSerializer<T> : IDisposable where T : class, IDisposable
     {
         protected TextSerializer()
         {
+            Value = Empty();
         }
 
         protected TextSerializer(T value)
@@ -32,9 +33,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             set
             {
                 Value?.Dispose();
-                Value = string.IsNullOrWhiteSpace(value) ? null : Read(value.Trim());
+                Value = string.IsNullOrWhiteSpace(value) ? Empty() : Read(value.Trim());
             }
         }
+
+        protected virtual T Empty() => null;
 
         protected abstract string Write(T value);
 
@@ -62,6 +65,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         public HistogramTextSerializer(Histogram value) : base(value)
         {
         }
+
+        protected override Histogram Empty() => new Histogram();
 
         protected override string Write(Histogram value)
         {
@@ -92,6 +97,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         public ConfusionTableTextSerializer(ConfusionTable value) : base(value)
         {
         }
+
+        protected override ConfusionTable Empty() => new ConfusionTable();
 
         protected override string Write(ConfusionTable value)
         {

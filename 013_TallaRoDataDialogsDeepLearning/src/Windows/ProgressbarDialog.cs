@@ -72,7 +72,17 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             Controls.Add(messageLabel);
             cancelButton.Click += (s, e) => OnCancel();
             timer.Tick += (s, e) => Poll();
-            Shown += (s, e) => { timer.Start(); Poll(); };
+            // Work that finished before the window was shown has nothing left to wait for.
+            Shown += (s, e) =>
+            {
+                if (finished)
+                {
+                    Close();
+                    return;
+                }
+                timer.Start();
+                Poll();
+            };
             FormClosing += (s, e) => e.Cancel = !finished;
         }
 

@@ -26,6 +26,8 @@ namespace ZENLEVIO.Controls
 
         public LoadFile()
         {
+            // The size comes first: anchored children keep their distances to the edges of the size they are added to.
+            Size = new Size(439, 22);
             nameBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             nameBox.Location = new Point(0, 0);
             nameBox.Size = new Size(408, 21);
@@ -38,7 +40,6 @@ namespace ZENLEVIO.Controls
             browseButton.Click += BrowseButton_Click;
             Controls.Add(nameBox);
             Controls.Add(browseButton);
-            Size = new Size(439, 22);
         }
 
         public Mode LoaderMode { get; set; }
