@@ -25,16 +25,19 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     /// </summary>
     internal class DeepLearningForm : Form, IDeepLearningPluginView
     {
-        private readonly ToolStrip toolStrip = new ToolStrip { LayoutStyle = ToolStripLayoutStyle.Flow };
-        private readonly ToolStripComboBox classCombo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly MenuStrip menuStrip = new MenuStrip();
+        private readonly ToolStrip toolStrip = new ToolStrip();
+        private readonly ClassesComboBox classCombo = new ClassesComboBox { Width = 130 };
         private readonly ToolStripComboBox setCombo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-        private readonly ListView elementsList = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
-        private readonly ImageList thumbnails = new ImageList { ImageSize = new Size(64, 54), ColorDepth = ColorDepth.Depth24Bit };
+        private readonly ElementsPresenterControl_DL elementsList = new ElementsPresenterControl_DL { Dock = DockStyle.Fill };
         private readonly PropertyGrid propertyGrid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
-        private readonly TextBox statisticsBox = new TextBox { Dock = DockStyle.Bottom, Multiline = true, ReadOnly = true, Height = 120, ScrollBars = ScrollBars.Vertical };
+        private readonly TextBox statisticsBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
         private readonly ToolStripStatusLabel serviceLabel = new ToolStripStatusLabel();
+        private readonly ToolStripStatusLabel modelLabel = new ToolStripStatusLabel();
         private readonly ToolStripStatusLabel changesLabel = new ToolStripStatusLabel();
+        private readonly ToolStripMenuItem versionsMenu = new ToolStripMenuItem(Translator.Tr("Versions"));
         private readonly List<ToolStripItem> trainingLockedItems = new List<ToolStripItem>();
+        private List<ModelDescription> models = new List<ModelDescription>();
         private TrainingConfig model;
         private ISamplesEditor editor;
         private List<AssociatedRoi> associatedRois = new List<AssociatedRoi>();
@@ -51,43 +54,82 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             AllowDrop = true;
             Icon = DLSettings.Instance.CustomIcon ?? Icon;
 
-            elementsList.SmallImageList = thumbnails;
-            elementsList.Columns.Add(Translator.Tr("Image"), 200);
-            elementsList.Columns.Add(Translator.Tr("Class"), 90);
-            elementsList.Columns.Add(Translator.Tr("Set"), 80);
-            elementsList.Columns.Add(Translator.Tr("Result"), 90);
-            elementsList.Columns.Add(Translator.Tr("Score"), 60);
-            elementsList.SelectedIndexChanged += (s, e) => OnListSelectionChanged();
+            var modelMenu = AddMenu(Translator.Tr("Model"));
+            openModelButton = AddItem(modelMenu, Translator.Tr("Open model..."), OpenOtherModel, true);
+            AddItem(modelMenu, Translator.Tr("Model details..."), () => ModelDetailsRequested?.Invoke(), false);
+            modelMenu.DropDownItems.Add(versionsMenu);
+            AddItem(modelMenu, Translator.Tr("Export project..."), () => ExportWholeProjectDataRequested?.Invoke(), false);
+            AddItem(modelMenu, Translator.Tr("Save report..."), () => SaveTrainingReportRequested?.Invoke(), false);
+            // The debug console opens only in trunk builds, so elsewhere its command is not offered.
+            AddItem(modelMenu, Translator.Tr("Debug console"), () => DebugRequested?.Invoke(), false).Visible = VersionInformation.IsTrunk;
+            UpdateModelsList(models);
+
+            var imagesMenu = AddMenu(Translator.Tr("Images"));
+            AddItem(imagesMenu, Translator.Tr("Add images..."), () => OpenAddImageDialogRequested?.Invoke(model?.CurrentClass), true);
+            AddItem(imagesMenu, Translator.Tr("Remove selected"), () => RemoveElementsRequested?.Invoke(SelectionManager.SelectedElements.ToList()), true);
+            imagesMenu.DropDownItems.Add(new ToolStripSeparator());
+            AddItem(imagesMenu, Translator.Tr("Previous image"), () => PreviousElementSelectionRequested?.Invoke(), false);
+            AddItem(imagesMenu, Translator.Tr("Next image"), () => NextElementSelectionRequested?.Invoke(), false);
+            AddItem(imagesMenu, Translator.Tr("Redraw thumbnail"), () => RedrawingThumbnailsRequested?.Invoke(), false);
+            AddItem(imagesMenu, Translator.Tr("Fix missing images..."), () => ChangeMultipleImagesPathsRequested?.Invoke(), true);
+
+            var trainingMenu = AddMenu(Translator.Tr("Training"));
+            AddItem(trainingMenu, Translator.Tr("Train"), () => TrainingStartRequested?.Invoke(new AdditionalTrainingOptions()), true);
+            AddItem(trainingMenu, Translator.Tr("Continue training"), () => TrainingContinueRequested?.Invoke(new AdditionalTrainingOptions()), true);
+            AddItem(trainingMenu, Translator.Tr("Infer all"), () => SolveAllElementsRequested?.Invoke(), true);
+            AddItem(trainingMenu, Translator.Tr("Infer selected"), () => SolveSelectedElementsRequested?.Invoke(), true);
+            AddItem(trainingMenu, Translator.Tr("Auto-assign sets"), () => AutoAssignSetsRequested?.Invoke(), true);
 
             AddButton(Translator.Tr("Add images..."), () => OpenAddImageDialogRequested?.Invoke(model?.CurrentClass), true);
             AddButton(Translator.Tr("Classes..."), () => Controller.OpenClassEditor(), true);
             toolStrip.Items.Add(new ToolStripLabel(Translator.Tr("Class") + ":"));
-            toolStrip.Items.Add(classCombo);
+            toolStrip.Items.Add(new ToolStripControlHost(classCombo));
             toolStrip.Items.Add(new ToolStripLabel(Translator.Tr("Set") + ":"));
             toolStrip.Items.Add(setCombo);
             setCombo.Items.AddRange(new object[] { TypeOfSet.Training, TypeOfSet.Validation, TypeOfSet.Test });
             classCombo.SelectedIndexChanged += (s, e) => ApplyClassToSelection();
             setCombo.SelectedIndexChanged += (s, e) => ApplySetToSelection();
-            AddButton(Translator.Tr("Auto-assign sets"), () => AutoAssignSetsRequested?.Invoke(), true);
             AddButton(Translator.Tr("Remove"), () => RemoveElementsRequested?.Invoke(SelectionManager.SelectedElements.ToList()), true);
             toolStrip.Items.Add(new ToolStripSeparator());
             AddButton(Translator.Tr("Train"), () => TrainingStartRequested?.Invoke(new AdditionalTrainingOptions()), true);
-            AddButton(Translator.Tr("Continue training"), () => TrainingContinueRequested?.Invoke(new AdditionalTrainingOptions()), true);
-            AddButton(Translator.Tr("Infer all"), () => SolveAllElementsRequested?.Invoke(), true);
             AddButton(Translator.Tr("Infer selected"), () => SolveSelectedElementsRequested?.Invoke(), true);
-            toolStrip.Items.Add(new ToolStripSeparator());
-            AddButton(Translator.Tr("Model details..."), () => ModelDetailsRequested?.Invoke(), false);
-            AddButton(Translator.Tr("Versions..."), () => OpenVersionDetailsRequested?.Invoke(), false);
-            AddButton(Translator.Tr("Export..."), () => ExportWholeProjectDataRequested?.Invoke(), false);
-            AddButton(Translator.Tr("Report..."), () => SaveTrainingReportRequested?.Invoke(), false);
-            AddButton(Translator.Tr("Debug"), () => DebugRequested?.Invoke(), false);
-            openModelButton = AddButton(Translator.Tr("Open model..."), OpenOtherModel, true);
+            AddButton(Translator.Tr("Infer all"), () => SolveAllElementsRequested?.Invoke(), true);
 
-            var left = new Panel { Dock = DockStyle.Left, Width = 320 };
-            left.Controls.Add(elementsList);
-            var right = new Panel { Dock = DockStyle.Right, Width = 280 };
-            right.Controls.Add(propertyGrid);
-            right.Controls.Add(statisticsBox);
+            // The thumbnail list asks for the changes of the images' selection, classes, sets,
+            // paths and filters; they are the view's requests.
+            elementsList.ChangeFilterRequested += f =>
+            {
+                if (!updatingSelection)
+                    ChangeFilterRequested?.Invoke(f);
+            };
+            elementsList.SelectElementRequested += (e, select) => SelectElementRequested?.Invoke(e, select);
+            elementsList.SelectMultipleElementsRequested += e => SelectMultipleElementsRequested?.Invoke(e);
+            elementsList.ChangePathRequested += e => ChangePathRequested?.Invoke(e);
+            elementsList.TransformPathsRequested += e => TransformPathsRequested?.Invoke(e);
+            elementsList.FirstVisibleElementChanged += e => FirstVisibleElementChanged?.Invoke(e as TrainingElement);
+            elementsList.ElementClassChangeRequested += (e, c) => ElementClassChangeRequested?.Invoke(e, c);
+            elementsList.ElementTypeOfSetChangeRequested += (e, t) => ElementTypeOfSetChangeRequested?.Invoke(e, t);
+            elementsList.OpenAddImagesDialogAndMarkRequested += c => OpenAddImageDialogRequested?.Invoke(c);
+            elementsList.OpenAddImagesAndMasksDialogRequested += () => OpenAddImagesAndMasksDialogRequested?.Invoke();
+            elementsList.ExportImagesAndMasksRequested += e => ExportImagesAndMasksRequested?.Invoke(e);
+            elementsList.ImportDataFromFiles += () => ImportDataFromFilesRequested?.Invoke();
+            elementsList.ImportDataFromFiles2 += () => ImportDataFromZillinRequested?.Invoke(null);
+            elementsList.ExportToZillin += () => ExportDataToZillinRequested?.Invoke();
+            elementsList.AdditionalFiltersRequested += f => AdditionalFilterRequested?.Invoke(f);
+            elementsList.AdditionalFiltersChanged += f => AdditionalFilterChanged?.Invoke(f);
+            elementsList.ReplaceMultipleImagesPathsRequested += () => ChangeMultipleImagesPathsRequested?.Invoke();
+            elementsList.MissingImagePanelVisible = false;
+
+            // The images' list on the left above the parameters and statistics; the current image's
+            // editor takes the rest of the window.
+            var left = new SplitContainer { Dock = DockStyle.Left, Width = 270, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel2 };
+            left.Panel1.Controls.Add(elementsList);
+            var tabs = new TabControl { Dock = DockStyle.Fill };
+            tabs.TabPages.Add(Translator.Tr("Parameters"));
+            tabs.TabPages.Add(Translator.Tr("Statistics"));
+            tabs.TabPages[0].Controls.Add(propertyGrid);
+            tabs.TabPages[1].Controls.Add(statisticsBox);
+            left.Panel2.Controls.Add(tabs);
             propertyGrid.PropertyValueChanged += (s, e) =>
             {
                 var result = ConfigPropertyChanged?.Invoke(e.ChangedItem.PropertyDescriptor.Name, e.ChangedItem.Value);
@@ -102,12 +144,15 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 if (!serviceLabel.Text.EndsWith(ServerStatus.Online.ToString()))
                     Controller.StartService();
             };
+            status.Items.Add(modelLabel);
             status.Items.Add(changesLabel);
 
-            Controls.Add(right);
             Controls.Add(left);
             Controls.Add(toolStrip);
+            Controls.Add(menuStrip);
             Controls.Add(status);
+            MainMenuStrip = menuStrip;
+            Load += (s, e) => left.SplitterDistance = left.Height - 260;
 
             DragEnter += (s, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
             DragDrop += (s, e) => AddImagesDragAndDropRequested?.Invoke(((string[])e.Data.GetData(DataFormats.FileDrop)).ToList());
@@ -119,6 +164,21 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                     DialogResult = result.Value;
             };
             FormClosed += (s, e) => WindowClosed?.Invoke(DialogResult);
+        }
+
+        private ToolStripMenuItem AddMenu(string text)
+        {
+            var menu = new ToolStripMenuItem(text);
+            menuStrip.Items.Add(menu);
+            return menu;
+        }
+
+        private ToolStripItem AddItem(ToolStripMenuItem menu, string text, Action action, bool lockedWhileTraining)
+        {
+            var item = menu.DropDownItems.Add(text, null, (s, e) => action());
+            if (lockedWhileTraining)
+                trainingLockedItems.Add(item);
+            return item;
         }
 
         private ToolStripItem AddButton(string text, Action action, bool lockedWhileTraining)
@@ -199,7 +259,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public DeepLearningController Controller { get; set; }
 
-        public ISelectionManagerReadOnly SelectionManager { get; set; }
+        public ISelectionManagerReadOnly SelectionManager
+        {
+            get { return elementsList.SelectionManager; }
+            set { elementsList.SelectionManager = value; }
+        }
 
         Control IDeepLearningPluginView.Form => this;
 
@@ -228,8 +292,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public IPathArrayEditorWindow CreatePathEditorWindow() => new PathEditorWindow();
         public IAutoControlWindow CreateAutoControlWindow() => new AutoControlWindow();
         public IClassesEditor CreateClassEditor(TrainingConfig config) => new ClassesEditor(config);
-        public IZillinImportDialog CreateZillinImportDialog() => throw new NotSupportedException(Translator.Tr("Importing from Zillin is not available yet."));
-        public IZillinExportDialog CreateZillinExportDialog() => throw new NotSupportedException(Translator.Tr("Exporting to Zillin is not available yet."));
+        public IZillinImportDialog CreateZillinImportDialog() => new ZillinImportDialog();
+        public IZillinExportDialog CreateZillinExportDialog() => new ZillinExportDialog();
         public IImagePathSelector CreateImagePathSelector(string path) => new ImagePathSelector(path);
         public IModelSelectorWindow CreateModelVersionSelector() => new ModelSelectorWindow();
 
@@ -249,6 +313,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             OnConfigParametersChanged();
             if (editor == null)
                 CreateEditor(config.Mode);
+            if (elementsList.Mode == TrainingMode.NotSet)
+            {
+                elementsList.ElementFactory = new ElementsPresenterControl_DL.DeepLearningViewElementFactory { TrainingMode = config.Mode };
+                elementsList.Mode = config.Mode;
+            }
+            elementsList.HasValidationSet = config.UsesValidationSet;
+            // The controller offers additional filters (actual and predicted classes) in these modes only.
+            elementsList.AdditionalFiltersEnabled = config.Mode == TrainingMode.Classification || config.Mode == TrainingMode.Supervised;
         }
 
         /// <summary>
@@ -294,9 +366,23 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 features.ToolChangeCommitted += () => MarkedRegionChangeRequested?.Invoke(features.GetCurrentLayer());
                 features.ImportButtonClicked += () => ImportMaskRequested?.Invoke();
                 features.ExportButtonClicked += t => ExportMaskRequested?.Invoke();
+                features.DisplayModeChanged += (s, e) => RegionViewModeChanged?.Invoke();
             }
             if (editor is IAnomalyDetectionEditor anomaly)
             {
+                // The labels apply to the selected images (a null list); "and go next" moves on to the next image.
+                anomaly.LabelAsGoodClicked += (s, e) => ElementClassChangeRequested?.Invoke(null, TrainingClass.TrueClass);
+                anomaly.LabelAsBadClicked += (s, e) => ElementClassChangeRequested?.Invoke(null, TrainingClass.FalseClass);
+                anomaly.LabelAsGoodAndGoNextRequested += () =>
+                {
+                    ElementClassChangeRequested?.Invoke(null, TrainingClass.TrueClass);
+                    NextElementSelectionRequested?.Invoke();
+                };
+                anomaly.LabelAsBadAndGoNextRequested += () =>
+                {
+                    ElementClassChangeRequested?.Invoke(null, TrainingClass.FalseClass);
+                    NextElementSelectionRequested?.Invoke();
+                };
                 anomaly.DefaultThresholdRequested += b => DefaultThresholdRequested?.Invoke(b);
                 anomaly.AreaChangeRequested += () => HeatmapAreaModified?.Invoke();
                 anomaly.OptimizeHeatmapThresholdForTestRequested += () => OptimizeHeatmapThresholdForTestRequested?.Invoke();
@@ -335,8 +421,12 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void UpdateClasses(int currentClass)
         {
+            updatingSelection = true;
             classCombo.Items.Clear();
-            classCombo.Items.AddRange(model.Classes.Cast<object>().ToArray());
+            classCombo.Items.AddRange(model.Classes.Select(c => (object)new ClassComboBoxItem(c.Name, c.AsColor)).ToArray());
+            updatingSelection = false;
+            elementsList.Classes = model.Classes;
+            UpdateFilters();
             if (editor is IClassManager classes)
             {
                 classes.ClearClasses(false);
@@ -464,13 +554,30 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             using (var dialog = new FolderBrowserDialog { Description = Translator.Tr("Folder containing the pluginconfig.xml file") })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
-                    Controller.ChangeModelPath(dialog.SelectedPath, false);
+                    ChangeModelPathRequested?.Invoke(dialog.SelectedPath);
             }
         }
 
         public void AutomaticTrainingFinished(float? overallScore, float? testsetScore, bool userCanceled, bool graceful) => RefreshElements();
 
-        public AutoMarkingOptions RequestAutoMarkThreshold(string fullPath, BravaRex.Image heatmap, AutoMarkingOptions currentOptions) => currentOptions;
+        /// <summary>
+        /// Shows the image with the heatmap's region at the chosen threshold and opening; null when
+        /// the user cancels.
+        /// </summary>
+        public AutoMarkingOptions RequestAutoMarkThreshold(string fullPath, BravaRex.Image heatmap, AutoMarkingOptions currentOptions)
+        {
+            using (var selector = new AutoMarkThresholdSelector { Heatmap = heatmap, BackgroundPath = fullPath })
+            {
+                if (currentOptions != null)
+                {
+                    selector.Threshold = currentOptions.Threshold;
+                    selector.Open = currentOptions.Open;
+                }
+                if (selector.ShowDialog(this) != DialogResult.OK)
+                    return null;
+                return new AutoMarkingOptions { Threshold = selector.Threshold, Open = selector.Open };
+            }
+        }
 
         public ViewHeatmapState GetVisibleHeatmapState() => editor?.GetVisibleHeatmapState() ?? new ViewHeatmapState();
 
@@ -503,23 +610,33 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void ParseWelcomeMessage(WelcomeMessage welcomeMessage) => serviceLabel.ToolTipText = welcomeMessage?.ToString();
 
+        /// <summary>
+        /// The model's versions: the current one in the status bar, every one in the Versions menu,
+        /// where a click opens the window that switches, compares and removes them.
+        /// </summary>
         public void UpdateModelsList(List<ModelDescription> getModelsList)
         {
+            models = getModelsList ?? new List<ModelDescription>();
+            var current = models.FirstOrDefault(m => m.IsCurrent);
+            modelLabel.Text = current == null ? "" : Translator.Tr("Model") + ": " + current.Name;
+            versionsMenu.DropDownItems.Clear();
+            foreach (var description in models.OrderByDescending(m => m.Version))
+            {
+                var item = (ToolStripMenuItem)versionsMenu.DropDownItems.Add(description.Name + " (" + description.SaveDate.ToString("g") + ")", null, (s, e) => OpenVersionDetailsRequested?.Invoke());
+                item.Checked = description.IsCurrent;
+            }
+            if (models.Any())
+                versionsMenu.DropDownItems.Add(new ToolStripSeparator());
+            versionsMenu.DropDownItems.Add(Translator.Tr("Manage versions..."), null, (s, e) => OpenVersionDetailsRequested?.Invoke());
         }
 
         public SynchronizationContext GetSynchronizationContext() => SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
 
-        public void ShowMissingImagesNotification(bool anyImageIsMissing)
-        {
-            if (anyImageIsMissing)
-                statisticsBox.Text = Translator.Tr("Some images are missing.") + Environment.NewLine + statisticsBox.Text;
-        }
+        public void ShowMissingImagesNotification(bool anyImageIsMissing) => elementsList.MissingImagePanelVisible = anyImageIsMissing;
 
         public void ClearAnnotations() => editor?.ClearAnnotations();
 
-        public void ClearAdditionalFilters()
-        {
-        }
+        public void ClearAdditionalFilters() => elementsList.ClearAdditionalFilters(false);
         #endregion
 
         private static string Describe(object statistics)
@@ -538,64 +655,53 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         }
 
         /// <summary>
-        /// Lists the elements that pass the filter, with their thumbnails, and selects the
-        /// selected ones.
+        /// Redraws the thumbnails of the elements that pass the filter and shows the current
+        /// one's class and set.
         /// </summary>
         private void RefreshElements()
         {
             if (model == null || SelectionManager == null)
                 return;
             updatingSelection = true;
-            elementsList.BeginUpdate();
-            elementsList.Items.Clear();
-            thumbnails.Images.Clear();
-            foreach (var element in SelectionManager.FilteredElements.OfType<TrainingElement>())
-            {
-                if (element.ThumbnailImageBase != null)
-                    thumbnails.Images.Add(element.FileName, new Bitmap(element.ThumbnailImage ?? element.ThumbnailImageBase));
-                var item = new ListViewItem(new[]
-                {
-                    element.FriendlyFileName,
-                    element.ActualClass?.Name ?? "",
-                    element.TypeOfSet.ToString(),
-                    element.Predicted?.Name ?? "",
-                    element.Score?.ToString("F2") ?? ""
-                })
-                { Tag = element, ImageKey = element.FileName };
-                elementsList.Items.Add(item);
-                item.Selected = SelectionManager.SelectedElements.Contains(element);
-            }
-
-            elementsList.EndUpdate();
+            elementsList.UpdateContents();
             var current = SelectionManager.CurrentElement as TrainingElement;
-            classCombo.SelectedItem = current?.ActualClass;
+            int classIndex = current == null ? -1 : model.Classes.FindIndex(c => c.Name == current.ActualClass?.Name);
+            classCombo.SelectedIndex = classIndex < classCombo.Items.Count ? classIndex : -1;
             setCombo.SelectedItem = current?.TypeOfSet;
             updatingSelection = false;
         }
 
-        private List<TrainingElement> SelectedListElements => elementsList.SelectedItems.Cast<ListViewItem>().Select(i => (TrainingElement)i.Tag).ToList();
-
-        private void OnListSelectionChanged()
+        /// <summary>
+        /// The filter box offers every image, the model's filters and the images of each class;
+        /// the chosen entry stays chosen while it is offered.
+        /// </summary>
+        private void UpdateFilters()
         {
-            if (updatingSelection)
-                return;
-            var selected = SelectedListElements;
-            if (selected.Count == 1)
-                SelectElementRequested?.Invoke(selected[0], true);
-            else if (selected.Count > 1)
-                SelectMultipleElementsRequested?.Invoke(new HashSet<IElement>(selected));
+            string chosen = elementsList.SelectedFilter?.Name;
+            updatingSelection = true;
+            elementsList.Filters.Clear();
+            elementsList.Filters.Add(new FilterComboBoxItem(Translator.Tr("All images"), null));
+            foreach (var filter in model.Filters)
+                elementsList.Filters.Add(new ElementsPresenterControl_DL.FilterComboBoxItem_DL(filter.Name, e => e != null && filter.Filter(e)));
+            foreach (var name in model.Classes.Select(c => c.Name))
+                elementsList.Filters.Add(new ElementsPresenterControl_DL.FilterComboBoxItem_DL(Translator.Tr("Class") + ": " + name, e => e?.ActualClass?.Name == name));
+            var item = elementsList.Filters.Cast<FilterComboBoxItem>().FirstOrDefault(f => f.Name == chosen);
+            elementsList.SelectedFilter = item ?? (FilterComboBoxItem)elementsList.Filters[0];
+            updatingSelection = false;
+            if (chosen != null && item == null)
+                ChangeFilterRequested?.Invoke(null);
         }
 
         private void ApplyClassToSelection()
         {
-            if (!updatingSelection && classCombo.SelectedItem is TrainingClass trainingClass && SelectedListElements.Count > 0)
-                ElementClassChangeRequested?.Invoke(SelectedListElements, trainingClass);
+            if (!updatingSelection && classCombo.SelectedIndex >= 0 && elementsList.SelectedElements.Count > 0)
+                ElementClassChangeRequested?.Invoke(elementsList.SelectedElements, model.Classes[classCombo.SelectedIndex]);
         }
 
         private void ApplySetToSelection()
         {
-            if (!updatingSelection && setCombo.SelectedItem is TypeOfSet set && SelectedListElements.Count > 0)
-                ElementTypeOfSetChangeRequested?.Invoke(SelectedListElements, set);
+            if (!updatingSelection && setCombo.SelectedItem is TypeOfSet set && elementsList.SelectedElements.Count > 0)
+                ElementTypeOfSetChangeRequested?.Invoke(elementsList.SelectedElements, set);
         }
     }
 }

@@ -320,6 +320,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 importButton.Image = Resources.import2;
                 importButton.ToolTipText = Translator.Tr("Import...");
                 exportButton.ToolTipText = Translator.Tr("Export...");
+                importButton.Text = Translator.Tr("Import");
+                exportButton.Text = Translator.Tr("Export");
                 // Classification shares the add-and-mark path with the unsupervised modes. Only
                 // classification also offers importing objects from files.
                 if (mode == TrainingMode.Unsupervised || mode == TrainingMode.Unsupervised2 || mode == TrainingMode.Classification)

@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using BravaRex;
 using TallaRo.Data.Dialogs.DeepLearning;
@@ -104,6 +107,55 @@ namespace ProgramTests
             Assert.Equal(12, scratch.Shapes.Single().GetRegion(10, 10).Area);
             Assert.True(sets.Single(set => set.ClassName == "Status").Shapes.Single().GetBool());
             File.Delete(path);
+        }
+
+        class FailingCreator : IDeepLearningPluginCreator
+        {
+            public IDeepLearningPluginView CreateView() => throw new InvalidOperationException("no view");
+            public IServerCommunication CreateServerCommunication() => null;
+            public IServiceHelper CreateServiceHelper() => null;
+            public DeepLearningController CreateController(IDeepLearningPluginView view, IServerCommunication communication, IServiceHelper service) => null;
+        }
+
+        /// <summary>
+        /// Once a run of the editor ends, the name that keeps a second editor out is free again.
+        /// </summary>
+        [Fact]
+        public void TheEditorMayOpenAgainAfterARunEnds()
+        {
+            var plugin = new PluginDeepLearning { PluginCreator = new FailingCreator() };
+            Assert.Throws<InvalidOperationException>(() => plugin.ShowDialog(null));
+            using (var mutex = new Mutex(true, "Global\\TallaRoDeepLearningEditor", out bool createdNew))
+            {
+                Assert.True(createdNew);
+                mutex.ReleaseMutex();
+            }
+        }
+
+        [Fact]
+        public void ProgressWindowOfWorkFinishedBeforeItIsShownClosesAtOnce()
+        {
+            using (var dialog = new ProgressbarDialog("title", "message", "canceling", true))
+            using (var timer = new System.Windows.Forms.Timer { Interval = 3000 })
+            {
+                bool timedOut = false;
+                timer.Tick += (s, e) => { timedOut = true; dialog.Close(); };
+                timer.Start();
+                dialog.Finish();
+                dialog.ShowDialog();
+                Assert.False(timedOut);
+            }
+        }
+
+        [Fact]
+        public void FolderBoxOfTheStartWindowKeepsItsBrowseButtonInside()
+        {
+            using (var loadFile = new ZENLEVIO.Controls.LoadFile { Size = new System.Drawing.Size(442, 22) })
+            {
+                var button = loadFile.Controls.OfType<Button>().Single();
+                Assert.Equal(442, button.Right);
+                Assert.Equal(button.Left, loadFile.Controls.OfType<ComboBox>().Single().Right);
+            }
         }
     }
 }

@@ -47,5 +47,27 @@ namespace ProgramTests
                 Assert.IsType<RectangleObjectData>(requested);
             }
         }
+
+        /// <summary>
+        /// A new Feature Detection model and a new Anomaly Detection 2 model are restored as opening
+        /// restores them and show their parameters and statistics in the main window.
+        /// </summary>
+        [Fact]
+        public void NewFeatureDetectionAndAnomalyDetection2ModelsOpenInTheMainWindow()
+        {
+            foreach (var mode in new[] { TrainingMode.Supervised, TrainingMode.Unsupervised2 })
+            {
+                var view = (IDeepLearningPluginView)new DeepLearningPluginCreator().CreateView();
+                using ((Form)view)
+                {
+                    var model = ConfigurationFactory.CreateEmptyObject(mode);
+                    model.LocationDir = "model";
+                    model.Mode = mode;
+                    model.PostLoadingModelRestore();
+                    view.SetConfig(model);
+                    view.ShowGeneralStatistics(model.GetGeneralStatistics());
+                }
+            }
+        }
     }
 }

@@ -94,6 +94,29 @@ public class ElementsPresenter : FlowLayoutPanel
     /// </summary>
     public void RequestImagesPathTransform() => parent.RequestPathsTransform(parent.SelectionManager.SelectedElements.ToList());
 
+    /// <summary>
+    /// After a scroll the owner hears which element is now the first one in sight, so its
+    /// thumbnail can be made first.
+    /// </summary>
+    protected override void OnScroll(ScrollEventArgs se)
+    {
+        base.OnScroll(se);
+        ReportFirstVisible();
+    }
+
+    protected override void OnMouseWheel(MouseEventArgs e)
+    {
+        base.OnMouseWheel(e);
+        ReportFirstVisible();
+    }
+
+    private void ReportFirstVisible()
+    {
+        var first = tiles.FirstOrDefault(t => t.Bottom > 0);
+        if (first?.Element != null)
+            parent.ReportFirstVisible(first.Element);
+    }
+
     protected override bool IsInputKey(Keys keyData) => keyData == Keys.Space || base.IsInputKey(keyData);
 
     protected override void OnKeyDown(KeyEventArgs e)

@@ -25,6 +25,7 @@ public class ElementsPresenterControl : UserControl
     public event Action<HashSet<IElement>> SelectMultipleElementsRequested;
     public event Action<IElement> ChangePathRequested;
     public event Action<List<IElement>> TransformPathsRequested;
+    public event Action<IElement> FirstVisibleElementChanged;
 
     public ElementsPresenterControl()
     {
@@ -34,22 +35,35 @@ public class ElementsPresenterControl : UserControl
         filterComboBox.AutoSize = false;
         filterComboBox.Width = TallaRo.Controls.HighDPIHelper.Rescale(200);
         filterComboBox.SelectedIndexChanged += (s, e) =>
-            ChangeFilterRequested?.Invoke((filterComboBox.SelectedItem as FilterComboBoxItem)?.Filter);
+        {
+            // Emptying the box chooses nothing, so asks for nothing.
+            if (filterComboBox.SelectedIndex >= 0)
+                ChangeFilterRequested?.Invoke((filterComboBox.SelectedItem as FilterComboBoxItem)?.Filter);
+        };
         toolStrip2.Items.Add(filterLabel);
         toolStrip2.Items.Add(filterComboBox);
-        toolStrip2.Dock = DockStyle.Fill;
         toolStrip2.GripStyle = toolStrip1.GripStyle = ToolStripGripStyle.Hidden;
         toolStripContainer.Dock = DockStyle.Fill;
         toolStripContainer.TopToolStripPanel.Controls.Add(toolStrip1);
-        toolStripContainer.BottomToolStripPanel.Controls.Add(toolStrip2);
+        toolStrip2.Dock = DockStyle.Bottom;
         toolStripContainer.ContentPanel.Controls.Add(elementsPresenter);
         Controls.Add(toolStripContainer);
+        Controls.Add(toolStrip2);
     }
 
     /// <summary>
     /// The filters the filter box offers; choosing one asks for its filter.
     /// </summary>
     public ComboBox.ObjectCollection Filters => filterComboBox.Items;
+
+    /// <summary>
+    /// The entry chosen in the filter box; choosing one asks for its filter.
+    /// </summary>
+    public FilterComboBoxItem SelectedFilter
+    {
+        get { return filterComboBox.SelectedItem as FilterComboBoxItem; }
+        set { filterComboBox.SelectedItem = value; }
+    }
 
     /// <summary>
     /// Creates the tiles; the owner sets it before the first update.
@@ -78,6 +92,8 @@ public class ElementsPresenterControl : UserControl
     internal void RequestPathChange(IElement element) => ChangePathRequested?.Invoke(element);
 
     internal void RequestPathsTransform(List<IElement> elements) => TransformPathsRequested?.Invoke(elements);
+
+    internal void ReportFirstVisible(IElement element) => FirstVisibleElementChanged?.Invoke(element);
 
     /// <summary>
     /// A label whose tooltip is set as a property.

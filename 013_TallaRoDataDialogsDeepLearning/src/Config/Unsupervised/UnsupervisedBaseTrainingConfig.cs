@@ -271,10 +271,25 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 TrainingImagesStatistics = ComputeSetStatistics(Elements.Where(e => e.TypeOfSet == TypeOfSet.Training)),
                 ValidationImagesStatistics = ComputeSetStatistics(Elements.Where(e => e.TypeOfSet == TypeOfSet.Validation)),
                 TestImagesStatistics = ComputeSetStatistics(Elements.Where(e => e.TypeOfSet == TypeOfSet.Test)),
+                AllHeatmapStatistics = ComputeHeatmapStatistics(Elements),
+                TestSetHeatmapStatistics = ComputeHeatmapStatistics(Elements.Where(e => e.TypeOfSet == TypeOfSet.Test)),
                 T1 = T1,
                 T2 = T2,
                 HeatmapsAreEnabled = UsesHeatmaps
             };
+        }
+
+        /// <summary>
+        /// Precision, recall and F1 of the marked areas of the images' heatmaps, from the areas'
+        /// confusion tables added up; none while no area is scored.
+        /// </summary>
+        private static HeatmapGeneralStatistics ComputeHeatmapStatistics(IEnumerable<TrainingElement> elements)
+        {
+            var tables = elements.OfType<UnsupervisedTrainingElement>().SelectMany(e => e.HeatmapAreas).Select(a => a.ConfusionTable?.ConfusionTable).Where(t => t != null).ToList();
+            if (tables.Count == 0)
+                return new HeatmapGeneralStatistics();
+            using (var sum = new ConfusionTable { TruePositive = tables.Sum(t => t.TruePositive), FalsePositive = tables.Sum(t => t.FalsePositive), TrueNegative = tables.Sum(t => t.TrueNegative), FalseNegative = tables.Sum(t => t.FalseNegative) })
+                return new HeatmapGeneralStatistics { Precision = sum.Precision, Recall = sum.Recall, F1 = sum.F1Score };
         }
 
         private ConfusionMatrixStatisticsForSet ComputeSetStatistics(IEnumerable<TrainingElement> elements)
