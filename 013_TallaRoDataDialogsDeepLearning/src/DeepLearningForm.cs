@@ -37,7 +37,6 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         private readonly ToolStripStatusLabel changesLabel = new ToolStripStatusLabel();
         private readonly ToolStripMenuItem versionsMenu = new ToolStripMenuItem(Translator.Tr("Versions"));
         private readonly List<ToolStripItem> trainingLockedItems = new List<ToolStripItem>();
-        private List<ModelDescription> models = new List<ModelDescription>();
         private TrainingConfig model;
         private ISamplesEditor editor;
         private List<AssociatedRoi> associatedRois = new List<AssociatedRoi>();
@@ -62,7 +61,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             AddItem(modelMenu, Translator.Tr("Save report..."), () => SaveTrainingReportRequested?.Invoke(), false);
             // The debug console opens only in trunk builds, so elsewhere its command is not offered.
             AddItem(modelMenu, Translator.Tr("Debug console"), () => DebugRequested?.Invoke(), false).Visible = VersionInformation.IsTrunk;
-            UpdateModelsList(models);
+            modelMenu.DropDownItems.Add(new ToolStripSeparator());
+            ((ToolStripMenuItem)AddItem(modelMenu, Translator.Tr("Close"), Close, false)).ShortcutKeys = Keys.Alt | Keys.F4;
+            UpdateModelsList(new List<ModelDescription>());
 
             var imagesMenu = AddMenu(Translator.Tr("Images"));
             AddItem(imagesMenu, Translator.Tr("Add images..."), () => OpenAddImageDialogRequested?.Invoke(model?.CurrentClass), true);
@@ -616,7 +617,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         /// </summary>
         public void UpdateModelsList(List<ModelDescription> getModelsList)
         {
-            models = getModelsList ?? new List<ModelDescription>();
+            var models = getModelsList ?? new List<ModelDescription>();
             var current = models.FirstOrDefault(m => m.IsCurrent);
             modelLabel.Text = current == null ? "" : Translator.Tr("Model") + ": " + current.Name;
             versionsMenu.DropDownItems.Clear();

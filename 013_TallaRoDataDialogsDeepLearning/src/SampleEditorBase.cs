@@ -620,6 +620,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
       toolStrip.Items.Add(addRoiButton);
       addRoiButton.Visible = false;
       roiSeparator3.Visible = false;
+      // Where the strip is narrow, the ROI's own commands stay on it and the others go to its
+      // overflow first.
+      foreach (var item in new ToolStripItem[] { roiShapeLabel, roiRectangleButton, roiEllipseButton, roiLabel, roiResetButton, roiSetRoiToAll })
+        item.Overflow = ToolStripItemOverflow.Never;
 
       // The first shape added was the dashed rectangle, so the rectangle starts hidden until a tab
       // or an ROI shows it.
@@ -1225,6 +1229,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
       autoLabelButton.Click += (sender, args) => { OnAutoMarkRequested(false); };
       autoLabelButton.ToolTipText = Translator.Tr(
           "Use already trained model to automatically label current images.");
+      autoLabelButton.Overflow = ToolStripItemOverflow.Never;
       toolStrip.Items.Add(autoLabelButton);
       VisibilityManager.AddItem(autoLabelButton, tab);
       VisibilityManager.AddItem(autoMarkSeparator, tab);
@@ -1261,6 +1266,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
       var dropDownItem = autoLabelSplit.DropDownItems.Add(Translator.Tr("Configure") + "...");
       dropDownItem.Click += (sender, args) => { OnAutoMarkRequested(true); };
       autoLabelButton = autoLabelSplit;
+      autoLabelButton.Overflow = ToolStripItemOverflow.Never;
       toolStrip.Items.Add(autoLabelButton);
       VisibilityManager.AddItem(autoLabelButton, tab);
       VisibilityManager.AddItem(autoMarkSeparator, tab);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -49,6 +50,24 @@ public class ElementsPresenterControl : UserControl
         toolStripContainer.ContentPanel.Controls.Add(elementsPresenter);
         Controls.Add(toolStripContainer);
         Controls.Add(toolStrip2);
+    }
+
+    /// <summary>
+    /// Mono's table layout of tool strips puts their items outside their cells, so the filter strip
+    /// stacks its items and the filter box takes the width the others leave.
+    /// </summary>
+    protected override void OnLoad(EventArgs e)
+    {
+        base.OnLoad(e);
+        toolStrip2.LayoutStyle = ToolStripLayoutStyle.HorizontalStackWithOverflow;
+        toolStrip2.Resize += (s, a) => FitFilterBox();
+        FitFilterBox();
+    }
+
+    private void FitFilterBox()
+    {
+        int others = toolStrip2.Items.Cast<ToolStripItem>().Where(i => i != filterComboBox).Sum(i => i.Width + i.Margin.Horizontal);
+        filterComboBox.Width = Math.Max(50, toolStrip2.DisplayRectangle.Width - others - filterComboBox.Margin.Horizontal - 4);
     }
 
     /// <summary>
