@@ -69,5 +69,55 @@ namespace ProgramTests
                 }
             }
         }
+
+        /// <summary>
+        /// Auto Label's "Configure..." asks the main window for the threshold and opening of the
+        /// automatic labels: it shows the threshold selector and hands back what is chosen there.
+        /// </summary>
+        [Fact]
+        public void AutoLabelOptionsAreChosenInTheThresholdSelector()
+        {
+            var view = (IDeepLearningPluginView)new DeepLearningPluginCreator().CreateView();
+            using ((Form)view)
+            using (var timer = new Timer { Interval = 500 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var selector = Application.OpenForms.OfType<TallaRo.Data.Dialogs.DeepLearning.Windows.AutoMarkThresholdSelector>().FirstOrDefault();
+                    if (selector == null)
+                        return;
+                    timer.Stop();
+                    selector.Threshold = 90;
+                    All(selector).OfType<Button>().Single(b => b.Text == "Save && Label").PerformClick();
+                };
+                timer.Start();
+                var options = view.RequestAutoMarkThreshold(null, new BravaRex.Image(40, 30, PlainType.UInt8, 1), new AutoMarkingOptions { Threshold = 128, Open = 2 });
+                Assert.Equal(90, options.Threshold);
+                Assert.Equal(2, options.Open);
+            }
+        }
+
+        /// <summary>
+        /// After training, the feature detection config replaces its confusion tables and disposes
+        /// the old ones; the statistics the main window shows next are those of the new tables.
+        /// </summary>
+        [Fact]
+        public void FeatureDetectionStatisticsFollowTheTablesThatReplaceDisposedOnes()
+        {
+            var view = (IDeepLearningPluginView)new DeepLearningPluginCreator().CreateView();
+            using ((Form)view)
+            {
+                var model = ConfigurationFactory.CreateEmptyObject(TrainingMode.Supervised);
+                model.LocationDir = "model";
+                model.Mode = TrainingMode.Supervised;
+                view.SetConfig(model);
+                var before = new SupervisedGeneralStatistics { TrainedClasses = model.TrainedClasses, ConfusionMatrix = new ConfusionTable(), TestSetConfusionMatrix = new ConfusionTable() };
+                view.ShowGeneralStatistics(before);
+                before.ConfusionMatrix.Dispose();
+                before.TestSetConfusionMatrix.Dispose();
+                view.ShowGeneralStatistics(new SupervisedGeneralStatistics { TrainedClasses = model.TrainedClasses, ConfusionMatrix = new ConfusionTable { TruePositive = 5, FalsePositive = 5 }, TestSetConfusionMatrix = new ConfusionTable() });
+                Assert.Contains(All((Form)view).OfType<Label>(), l => l.Text == "50.0");
+            }
+        }
     }
 }

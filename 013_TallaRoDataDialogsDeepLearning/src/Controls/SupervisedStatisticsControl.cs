@@ -45,17 +45,23 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
 
         public event Action<int> ToleranceChanged;
 
-        private ConfusionTable wholeSet, testSet;
+        private float?[] wholeSet = new float?[3], testSet = new float?[3];
 
-        public void SetWholeSet(ConfusionTable table) { wholeSet = table; UpdateTable(); }
+        public void SetWholeSet(ConfusionTable table) { wholeSet = Rates(table); UpdateTable(); }
 
-        public void SetTraining(ConfusionTable table) { testSet = table; UpdateTable(); }
+        public void SetTraining(ConfusionTable table) { testSet = Rates(table); UpdateTable(); }
+
+        /// <summary>
+        /// Precision, recall and F1 in percent, read when the table is handed over: the config
+        /// disposes a table when it replaces it.
+        /// </summary>
+        private static float?[] Rates(ConfusionTable table) => new[] { table?.Precision * 100, table?.Recall * 100, table?.F1Score * 100 };
 
         private void UpdateTable()
         {
-            table.Set("precision", wholeSet?.Precision * 100, testSet?.Precision * 100);
-            table.Set("recall", wholeSet?.Recall * 100, testSet?.Recall * 100);
-            table.Set("f1", wholeSet?.F1Score * 100, testSet?.F1Score * 100);
+            table.Set("precision", wholeSet[0], testSet[0]);
+            table.Set("recall", wholeSet[1], testSet[1]);
+            table.Set("f1", wholeSet[2], testSet[2]);
         }
 
         public void SetCurrent(ConfusionTable current)

@@ -35,6 +35,7 @@ public class ElementsPresenterControl : UserControl
         filterComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
         filterComboBox.AutoSize = false;
         filterComboBox.Width = TallaRo.Controls.HighDPIHelper.Rescale(200);
+        filterComboBox.MaxDropDownItems = 20;
         filterComboBox.SelectedIndexChanged += (s, e) =>
         {
             // Emptying the box chooses nothing, so asks for nothing.

@@ -20,6 +20,7 @@ public class ViewElement : Panel
     protected readonly List<Label> labels = new List<Label>();
     protected readonly Label nameLabel = new Label();
     protected readonly ThumbnailPictureBox thumbnailPictureBox = new ThumbnailPictureBox();
+    private Image shownThumbnail;
 
     public ViewElement(ElementsPresenter parent, ViewModeType viewMode)
     {
@@ -78,10 +79,40 @@ public class ViewElement : Panel
         var trainingElement = element as TrainingElement;
         nameLabel.Text = trainingElement?.FriendlyFileName ?? element?.ToString();
         nameLabel.ForeColor = GetForeColor();
-        thumbnailPictureBox.Image = trainingElement?.ThumbnailImage ?? trainingElement?.ThumbnailImageBase;
+        ShowThumbnail(trainingElement?.ThumbnailImage ?? trainingElement?.ThumbnailImageBase);
         BackColor = IsSelected() ? SystemColors.Highlight : SystemColors.Control;
         foreach (var label in labels)
             label.BringToFront();
+    }
+
+    /// <summary>
+    /// The tile shows its own copy of the element's thumbnail, since the element's is replaced and
+    /// disposed when the thumbnail is redrawn (on other threads too); a thumbnail disposed before
+    /// it is copied leaves the tile empty until the next update.
+    /// </summary>
+    private void ShowThumbnail(Image source)
+    {
+        if (ReferenceEquals(source, shownThumbnail))
+            return;
+        shownThumbnail = source;
+        var old = thumbnailPictureBox.Image;
+        try
+        {
+            thumbnailPictureBox.Image = source == null ? null : new Bitmap(source);
+        }
+        catch (ArgumentException)
+        {
+            thumbnailPictureBox.Image = null;
+            shownThumbnail = null;
+        }
+        old?.Dispose();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+            thumbnailPictureBox.Image?.Dispose();
+        base.Dispose(disposing);
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         public ImagesWithMasksSelectorDialog()
         {
             Text = Translator.Tr("Add images with masks");
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new Size(560, 260);
             table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));

@@ -63,7 +63,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 progressBar.Style = ProgressBarStyle.Marquee;
             cancelButton.Text = Translator.Tr("Cancel");
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             MinimizeBox = MaximizeBox = ControlBox = false;
             ClientSize = new Size(360, 100);
             Padding = new Padding(8);
