@@ -44,6 +44,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows
             Controls.Add(fileSelector);
             Controls.Add(new Label { Text = Translator.Tr("File") + ":", Dock = DockStyle.Top, Height = 20 });
             Controls.Add(buttons);
+            // Docked from the bottom up, so the tab order is set to read from the top down.
+            var order = new Control[] { fileSelector, datasetBox, annotatorBox, exportImagesBox, navigateBox, buttons };
+            for (int i = 0; i < order.Length; i++)
+                order[i].TabIndex = i;
         }
 
         public string FileName => fileSelector.FileName;

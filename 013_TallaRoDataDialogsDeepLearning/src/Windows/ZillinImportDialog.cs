@@ -25,7 +25,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows
         private readonly LoadFile imagesSelector = new LoadFile { LoaderMode = LoadFile.Mode.FolderBrowse, Dock = DockStyle.Top };
         private readonly CheckBox existingSettingsBox = new CheckBox { Text = Translator.Tr("Update annotations of the images already imported"), Dock = DockStyle.Top, Height = 28 };
         private readonly CheckedListBox dataSetsList = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
-        private readonly TableLayoutPanel directoriesTable = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 4, AutoScroll = true };
+        private readonly TableLayoutPanel directoriesTable = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 4, AutoSize = true };
         private readonly ComboBox questionsBox = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly CheckBox skipPassFailBox = new CheckBox { Text = Translator.Tr("Import without pass/fail labels"), Dock = DockStyle.Top, Height = 28 };
         private readonly TextBox summaryBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
@@ -222,6 +222,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows
             // Docked to the top in reverse, so the page reads from its first control down.
             foreach (var control in Enumerable.Reverse(pages[index]))
                 page.Controls.Add(control);
+            for (int i = 0; i < pages[index].Length; i++)
+                pages[index][i].TabIndex = i;
             backButton.Enabled = index > 0;
             nextButton.Enabled = index < 4;
             finishButton.Enabled = index == 4 && Check(CanFinish);
