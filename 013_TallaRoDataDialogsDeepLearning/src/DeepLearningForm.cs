@@ -62,7 +62,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             // The debug console opens only in trunk builds, so elsewhere its command is not offered.
             AddItem(modelMenu, Translator.Tr("Debug console"), () => DebugRequested?.Invoke(), false).Visible = VersionInformation.IsTrunk;
             modelMenu.DropDownItems.Add(new ToolStripSeparator());
-            ((ToolStripMenuItem)AddItem(modelMenu, Translator.Tr("Close"), Close, false)).ShortcutKeys = Keys.Alt | Keys.F4;
+            AddItem(modelMenu, Translator.Tr("Close"), Close, false);
             UpdateModelsList(new List<ModelDescription>());
 
             var imagesMenu = AddMenu(Translator.Tr("Images"));

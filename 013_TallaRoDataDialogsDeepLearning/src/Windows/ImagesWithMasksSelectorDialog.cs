@@ -15,7 +15,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     /// </summary>
     internal class ImagesWithMasksSelectorDialog : Form, IImagesWithMasksSelectorDialog
     {
-        private readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, AutoScroll = true };
+        private readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 3, AutoSize = true };
         private readonly List<TextBox> folderBoxes = new List<TextBox>();
         private List<string> classes = new List<string>();
 
