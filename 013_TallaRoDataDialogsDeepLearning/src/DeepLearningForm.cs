@@ -355,6 +355,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             editor.UpdateAlgorithmSpecificSettingsRequested += settings => AlgorithmSettingsUpdateRequested?.Invoke(settings);
             editor.GenerateReportClicked += () => SaveTrainingReportRequested?.Invoke();
             editor.UpdateViewRequested += () => ViewRefreshRequested?.Invoke();
+            editor.OpenGridSearchClicked += () => Controller.ShowAutomaticTrainingWindow();
             if (editor is IClassificationEditor classification)
             {
                 classification.ClassesEditorButtonPressed += openClassEditor;
@@ -558,7 +559,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             }
         }
 
-        public void AutomaticTrainingFinished(float? overallScore, float? testsetScore, bool userCanceled, bool graceful) => RefreshElements();
+        public void AutomaticTrainingFinished(float? overallScore, float? testsetScore, bool userCanceled, bool graceful)
+        {
+            RefreshElements();
+            gridSearch?.ReportRowFinished(overallScore, testsetScore, userCanceled, graceful);
+        }
 
         /// <summary>
         /// Shows the image with the heatmap's region at the chosen threshold and opening; null when
@@ -583,14 +588,35 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public ViewImageState GetVisibleImageState() => editor?.GetVisibleImageState() ?? new ViewImageState();
 
-        public void ReportAutomaticTrainingProblem(string errorMessage) => statisticsBox.AppendText(errorMessage + Environment.NewLine);
+        public void ReportAutomaticTrainingProblem(string errorMessage)
+        {
+            statisticsBox.AppendText(errorMessage + Environment.NewLine);
+            gridSearch?.ReportProblem(errorMessage);
+        }
 
         public void CancelAutomaticTraining(bool userCanceled)
         {
+            gridSearch?.CancelRun(userCanceled);
         }
 
+        private GridSearchForm_DL gridSearch;
+
+        /// <summary>
+        /// The automatic training (grid search) window of this model, opened once; its rows train
+        /// as the Train command does.
+        /// </summary>
         public void AutomaticTrainingShowWindow()
         {
+            if (gridSearch == null || gridSearch.IsDisposed)
+            {
+                gridSearch = new GridSearchForm_DL();
+                gridSearch.Init(GetSynchronizationContext(), model);
+                gridSearch.JoinController(Controller, options => TrainingStartRequested?.Invoke(options));
+                gridSearch.OpenReportRequested += NavigateToFile;
+                gridSearch.OpenModelRequested += path => ChangeModelPathRequested?.Invoke(path);
+                gridSearch.Show(this);
+            }
+            gridSearch.Activate();
         }
 
         /// <summary>

@@ -142,6 +142,62 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows {
 			PerformLayout();
 		}
 
+		private DeepLearningController controller;
+
+		private string rowModelPath;
+
+		/// <summary>
+		/// Joins the window to the model's controller: the grid saved with the model comes back,
+		/// each row is trained by train (the editor's Train command) with the row's parameters on the
+		/// model and the controller's automatic training on, and the grid is saved with the model
+		/// after a run and when the window closes.
+		/// </summary>
+		internal void JoinController(DeepLearningController controller, Action<AdditionalTrainingOptions> train) {
+			this.controller = controller;
+			DeserializeFromString(controller.GetAutomaticTrainingConfig());
+			BeforeTrainingStarted += () => true;
+			ImportDataRequested += row => ((DLBaseParameter)row).ImportFromFacade(controller.GetModelFacade(), true);
+			IterationStarted += () => {
+				rowModelPath = Path.Combine(Directory, DateTime.Now.ToString("yyyyMMddHHmmssff"));
+				ApplyParameters(controller.GetModelFacade());
+				controller.InitAutomaticTraining(StoreModels, StoreReports, rowModelPath, Directory);
+				train(GetAdditionalTrainingOptions());
+			};
+			IterationFinished += () => {
+				controller.DisableAutomaticTraining();
+				controller.StoreAutomaticConfig(SerializeToString());
+			};
+			FormClosed += (s, e) => controller.StoreAutomaticConfig(SerializeToString());
+		}
+
+		/// <summary>
+		/// The end of the current row's training: its scores, and the model and report stored under
+		/// the row's name when the training kept a model.
+		/// </summary>
+		internal void ReportRowFinished(float? overallScore, float? testSetScore, bool userCanceled, bool graceful) {
+			SetScore(overallScore);
+			SetScoreForTestSet(testSetScore);
+			if (graceful) {
+				controller.StoreAutomaticResult(StoreReports, StoreModels, rowModelPath, Directory);
+				if (StoreModels)
+					SetModelPath(rowModelPath);
+				if (StoreReports)
+					SetReportFile(Path.Combine(Directory, Path.GetFileName(rowModelPath) + ".html"));
+			}
+			if (userCanceled)
+				CancelRun(true);
+			else
+				ReportFinish();
+		}
+
+		/// <summary>
+		/// Ends the run at the current row, which fails, and turns the automatic training off.
+		/// </summary>
+		internal void CancelRun(bool userCanceled) {
+			ReportCancel(userCanceled);
+			controller.DisableAutomaticTraining();
+		}
+
 		internal AdditionalTrainingOptions GetAdditionalTrainingOptions() {
 			AdditionalTrainingOptions additionalTrainingOptions = new AdditionalTrainingOptions();
 			// Index 0 is "All Images"; any other selection means the test images.
