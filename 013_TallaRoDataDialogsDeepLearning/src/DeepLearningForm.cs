@@ -448,6 +448,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void ThumbnailUpdated(bool force)
         {
+            // Before the window has its handle the thumbnail thread cannot invoke it; the list
+            // shows the thumbnails when it is first painted.
+            if (!IsHandleCreated)
+                return;
             if (InvokeRequired)
                 BeginInvoke((Action)(() => ThumbnailUpdated(force)));
             else
