@@ -20,10 +20,7 @@ namespace ProgramTests
         /// <summary>The designer plug-in, loaded from bin/ as the editor and the runtime load it beside their exe.</summary>
         private static void LoadDesigners()
         {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln")))
-                dir = dir.Parent;
-            WelreVio.Data.DataHandlerManager.Instance.TryLoadFromFile(Path.Combine(dir.FullName, "bin", "Designers.dll"));
+            WelreVio.Data.DataHandlerManager.Instance.TryLoadFromFile(Path.Combine(TrainingTests.BuildRoot(), "bin", "Designers.dll"));
         }
 
         /// <summary>Once the dialog's window is open, draws on its canvas with the current tool (0 down, 1 up, 2 double click at image points) and presses OK.</summary>

@@ -35,10 +35,7 @@ namespace ProgramTests
             string folder = Path.Combine(Path.GetTempPath(), "gridsearch-" + Guid.NewGuid().ToString("N"));
             string search = Path.Combine(folder, "search");
             Directory.CreateDirectory(folder);
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln")))
-                dir = dir.Parent;
-            Registry.SetValue(key, DeepLearningLocator.RegistryValue, Path.Combine(dir.FullName, "bin"));
+            Registry.SetValue(key, DeepLearningLocator.RegistryValue, Path.Combine(TrainingTests.BuildRoot(), "bin"));
             var creator = new DeepLearningPluginCreator();
             var view = creator.CreateView();
             var server = creator.CreateServerCommunication();
@@ -124,11 +121,7 @@ namespace ProgramTests
             {
                 controller.Dispose();
                 // Ends the service it started; the client no longer connects.
-                using (var socket = new NetMQ.Sockets.DealerSocket(">tcp://127.0.0.1:31337"))
-                {
-                    socket.SendFrame(new Locomotive.CommunicationProtocol.ClientMessage { Close = new Locomotive.CommunicationProtocol.CommandClose() }.SerializeToBytes());
-                    socket.TryReceiveFrameBytes(TimeSpan.FromSeconds(2), out _);
-                }
+                TrainingTests.CloseService();
                 NetMQConfig.Cleanup(false);
                 Registry.SetValue(key, DeepLearningLocator.RegistryValue, previous ?? "");
                 try { Directory.Delete(folder, true); } catch (IOException) { }

@@ -21,7 +21,7 @@ namespace ProgramTests
 {
     public class TrainingTests
     {
-        private static string BuildRoot()
+        internal static string BuildRoot()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "Program.sln")))
@@ -41,7 +41,7 @@ namespace ProgramTests
             return new TrainingElement { FileName = name + ".png", OriginalImagePath = path, ImageSize = new Size(32, 32), ActualClass = @class, Parent = config };
         }
 
-        private static void CloseService()
+        internal static void CloseService()
         {
             using (var socket = new NetMQ.Sockets.DealerSocket(">tcp://127.0.0.1:31337"))
             {
