@@ -11,6 +11,8 @@ using TallaRo.Data.Dialogs.DeepLearning.Config;
 using TallaRo.Data.Dialogs.DeepLearning.Importers;
 using TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin;
 using Xunit;
+using IOException = System.IO.IOException;
+using Path = System.IO.Path;
 
 namespace ProgramTests
 {
@@ -155,6 +157,55 @@ namespace ProgramTests
                 var button = loadFile.Controls.OfType<Button>().Single();
                 Assert.Equal(442, button.Right);
                 Assert.Equal(button.Left, loadFile.Controls.OfType<ComboBox>().Single().Right);
+            }
+        }
+
+        /// <summary>
+        /// Two images of one file name from two folders, not copied into the model, keep apart in
+        /// every file written per image: the Zillin export copies both, their sample ids, masks
+        /// and prepared images differ, and their names stay after the model is saved and read.
+        /// </summary>
+        [Fact]
+        public void ImagesOfOneNameFromTwoFoldersKeepTheirOwnFiles()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "samename-" + Guid.NewGuid().ToString("N"));
+            var creator = new DeepLearningPluginCreator();
+            var controller = creator.CreateController(creator.CreateView(), creator.CreateServerCommunication(), creator.CreateServiceHelper());
+            try
+            {
+                var config = new SupervisedTrainingConfig();
+                config.Initialize(controller, folder, "model", TrainingMode.Supervised);
+                Directory.CreateDirectory(config.FullLocationDir);
+                controller.CreateThumbnailLoader();
+                var feature = new TrainingClass { Name = "Feature1" };
+                config.AddClass(feature);
+                var elements = new[] { 230, 20 }.Select(level =>
+                {
+                    string path = Path.Combine(folder, "cam" + level, "x.png");
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    using (var bitmap = new System.Drawing.Bitmap(16, 16))
+                    {
+                        using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                            g.Clear(System.Drawing.Color.FromArgb(level, level, level));
+                        bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    config.ImportImage(path, false, path, out var element, out _);
+                    return element;
+                }).ToArray();
+
+                Assert.NotEqual(elements[0].GetLocomotiveId(), elements[1].GetLocomotiveId());
+                Assert.NotEqual(config.GenerateMaskPath(elements[0], feature), config.GenerateMaskPath(elements[1], feature));
+                Assert.NotEqual(elements[0].PreprocessedPath, elements[1].PreprocessedPath);
+                Assert.True(controller.ExportDataToZillin_Internal(Path.Combine(folder, "export.json"), "set", true, "me"));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "datasets", "set")).Length);
+                config.ExportConfiguration(folder, "saved.xml");
+                var read = TrainingConfig.DeserializeConfig(File.ReadAllBytes(Path.Combine(folder, "saved.xml")), TrainingMode.Supervised, null);
+                Assert.Equal(elements.Select(e => e.UniqueName), read.Elements.Select(e => e.UniqueName));
+            }
+            finally
+            {
+                controller.Dispose();
+                try { Directory.Delete(folder, true); } catch (IOException) { }
             }
         }
     }

@@ -6,6 +6,7 @@ using TallaRo.Data.Dialogs;
 using TallaRo.Data.Dialogs.Tools;
 using Xunit;
 using Image = BravaRex.Image;
+using Region = BravaRex.Region;
 
 namespace ProgramTests
 {
@@ -50,6 +51,28 @@ namespace ProgramTests
                 {
                     Assert.True(region.Empty);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A region given to a layer that was painted on (an image's stored region, an undo state)
+        /// replaces the strokes both in what the layer holds and in what it shows.
+        /// </summary>
+        [Fact]
+        public void RegionImportedIntoAPaintedLayerReplacesWhatItShows()
+        {
+            using (var layer = new RegionShape(10, 10))
+            using (var stored = new Region(10, 10, new[] { new PointRun(0, 9, 10) }))
+            using (var shown = new Bitmap(10, 10))
+            {
+                layer.DrawShape((g, brush) => g.FillRectangle(brush, 0, 0, 5, 5), false);
+                layer.Import(stored);
+                using (var g = Graphics.FromImage(shown))
+                    layer.Paint(g);
+                using (var region = layer.ExportRegion())
+                    Assert.Equal(10, region.Area);
+                Assert.Equal(0, shown.GetPixel(2, 2).A);
+                Assert.NotEqual(0, shown.GetPixel(2, 9).A);
             }
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Path = System.IO.Path;
@@ -96,8 +97,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         [XmlIgnore]
         public TrainingClass TrainedClass { get; set; }
 
+        /// <summary>
+        /// The element's region of the model's current class, which the editor edits.
+        /// </summary>
         [XmlIgnore]
-        public MarkedRegion CurrentMarkedRegion { get; set; }
+        public MarkedRegion CurrentMarkedRegion => Regions.FirstOrDefault(r => r.Class != null && r.Class == Parent?.CurrentClass);
 
         /// <summary>
         /// True for elements read from the stored configuration, whose files must be kept on removal.
@@ -135,10 +139,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         }
 
         /// <summary>
-        /// Name shared by all elements of one image.
+        /// Name shared by all elements of one image. A copied image's name is already unique; an
+        /// external one keeps only its bare file name, so it gets the start of its content hash
+        /// as the suffix a copy would have.
         /// </summary>
         [XmlIgnore]
-        public string UniqueName => FileName;
+        public string UniqueName => !HasExternalImage || FileHash == null ? FileName
+            : Path.ChangeExtension(FileName, BitConverter.ToString(FileHash, 0, 4).Replace("-", "").ToLowerInvariant() + Path.GetExtension(FileName));
 
         /// <summary>
         /// The image's name as the user gave it, without the suffix added when it was copied.
@@ -151,7 +158,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         /// </summary>
         [XmlIgnore]
         public string PreprocessedPath => Path.Combine(Parent.PreprocessedImagesDir,
-            Path.GetFileNameWithoutExtension(FileName) + (string.IsNullOrEmpty(PhonyId) ? "" : "_" + PhonyId) + ".png");
+            Path.GetFileNameWithoutExtension(UniqueName) + (string.IsNullOrEmpty(PhonyId) ? "" : "_" + PhonyId) + ".png");
 
         /// <summary>
         /// False when the image file is missing.

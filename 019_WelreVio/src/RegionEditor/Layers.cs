@@ -13,22 +13,21 @@ namespace TallaRo.Data.Dialogs.Generic
     /// </summary>
     public static class RegionRenderer
     {
+        /// <summary>
+        /// Sets the region's pixels to the colour. Drawn through Graphics, not written through
+        /// LockBits: under libgdiplus a bitmap that was drawn on shows no pixels written that way.
+        /// </summary>
         public static void Draw(Bitmap bitmap, Region region, Color color)
         {
-            var pixels = Read(bitmap);
-            int argb = color.ToArgb();
-            foreach (var run in region.ToArray())
+            using (var g = Graphics.FromImage(bitmap))
+            using (var brush = new SolidBrush(color))
             {
-                if (run.Y < 0 || run.Y >= bitmap.Height)
+                g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
+                foreach (var run in region.ToArray())
                 {
-                    continue;
-                }
-                for (int x = Math.Max(0, run.X); x < Math.Min(bitmap.Width, run.X + run.Length); x++)
-                {
-                    pixels[run.Y * bitmap.Width + x] = argb;
+                    g.FillRectangle(brush, run.X, run.Y, run.Length, 1);
                 }
             }
-            Write(bitmap, pixels);
         }
 
         /// <summary>
@@ -68,16 +67,6 @@ namespace TallaRo.Data.Dialogs.Generic
             }
             bitmap.UnlockBits(data);
             return pixels;
-        }
-
-        private static void Write(Bitmap bitmap, int[] pixels)
-        {
-            var data = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
-            for (int y = 0; y < bitmap.Height; y++)
-            {
-                Marshal.Copy(pixels, y * bitmap.Width, data.Scan0 + y * data.Stride, bitmap.Width);
-            }
-            bitmap.UnlockBits(data);
         }
     }
 }
