@@ -27,13 +27,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            var cancel = new Button { Text = Translator.Tr("Cancel"), DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = Translator.Tr("&OK") };
-            ok.Click += (s, e) => Accept();
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
-            AcceptButton = ok;
-            CancelButton = cancel;
+            var buttons = DialogButtons.Create(this, Translator.Tr("&OK"), Accept);
             Controls.Add(table);
             Controls.Add(buttons);
         }

@@ -25,14 +25,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             ClientSize = new Size(480, 150);
             Padding = new Padding(10);
 
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            var cancel = new Button { Text = Translator.Tr("Cancel"), DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = Translator.Tr("&OK") };
-            ok.Click += (s, e) => Accept();
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            var buttons = DialogButtons.Create(this, Translator.Tr("&OK"), Accept);
 
             Controls.Add(nameTextBox);
             Controls.Add(new Label { Text = Translator.Tr("Model name") + ":", Dock = DockStyle.Top, Height = 20 });

@@ -27,13 +27,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows
             MinimizeBox = MaximizeBox = false;
             ClientSize = new Size(480, 230);
             Padding = new Padding(10);
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            var cancel = new Button { Text = Translator.Tr("Cancel"), DialogResult = DialogResult.Cancel };
-            var ok = new Button { Text = Translator.Tr("&Export") };
-            ok.Click += (s, e) => Accept();
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
-            AcceptButton = ok;
-            CancelButton = cancel;
+            var buttons = DialogButtons.Create(this, Translator.Tr("&Export"), Accept);
 
             Controls.Add(navigateBox);
             Controls.Add(exportImagesBox);
