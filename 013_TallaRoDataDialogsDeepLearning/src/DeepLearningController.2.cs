@@ -441,6 +441,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             var directory = Path.Combine(Path.GetDirectoryName(path), "datasets");
 
             Directory.CreateDirectory(directory);
+            var copied = new HashSet<string>();
 
             foreach (var element in model.Elements)
             {
@@ -457,8 +458,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 {
                     string sourcePath = Path.Combine(exportDir, shortNames[element]);
                     // Copying does not overwrite, so exporting again into the same folder fails at
-                    // the first image that already exists.
-                    File.Copy(element.FullPath, sourcePath);
+                    // the first image that already exists. An extra element of an image shares its
+                    // file, which this export has already written.
+                    if (copied.Add(sourcePath))
+                        File.Copy(element.FullPath, sourcePath);
                 }
                 catch (Exception e)
                 {

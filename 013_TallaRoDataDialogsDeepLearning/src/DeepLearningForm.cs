@@ -357,6 +357,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             editor.GenerateReportClicked += () => SaveTrainingReportRequested?.Invoke();
             editor.UpdateViewRequested += () => ViewRefreshRequested?.Invoke();
             editor.OpenGridSearchClicked += () => Controller.ShowAutomaticTrainingWindow();
+            if (editor is IClassManager classManager)
+                classManager.SelectedClassChanged += name => model.ChangeClass(name);
             if (editor is IClassificationEditor classification)
             {
                 classification.ClassesEditorButtonPressed += openClassEditor;
@@ -412,7 +414,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         public void FillPlugin()
         {
-            UpdateClasses(model.CurrentClassIndex);
+            // A model just opened has no current class yet; the controller makes the first one current.
+            UpdateClasses(Math.Max(model.CurrentClassIndex, 0));
             RefreshElements();
         }
 

@@ -208,5 +208,59 @@ namespace ProgramTests
                 try { Directory.Delete(folder, true); } catch (IOException) { }
             }
         }
+
+        /// <summary>
+        /// An image that the model holds twice, as the import of an index file adds it, is copied
+        /// once by the Zillin export; the export dialog answers an empty file name with its
+        /// message and stays open.
+        /// </summary>
+        [Fact]
+        public void ZillinExportCopiesAnImageHeldTwiceOnceAndRefusesAnEmptyFileName()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "twice-" + Guid.NewGuid().ToString("N"));
+            var creator = new DeepLearningPluginCreator();
+            var view = (IDeepLearningPluginView)creator.CreateView();
+            var controller = creator.CreateController(view, creator.CreateServerCommunication(), creator.CreateServiceHelper());
+            try
+            {
+                var config = new ClassificationTrainingConfig();
+                config.Initialize(controller, folder, "model", TrainingMode.Classification);
+                Directory.CreateDirectory(config.FullLocationDir);
+                controller.CreateThumbnailLoader();
+                config.AddClass(new TrainingClass { Name = "dark" });
+                foreach (int level in new[] { 20, 230 })
+                {
+                    string path = Path.Combine(folder, level + ".png");
+                    using (var bitmap = new System.Drawing.Bitmap(8, 8))
+                    {
+                        bitmap.SetPixel(0, 0, System.Drawing.Color.FromArgb(level, level, level));
+                        bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    config.ImportImage(path, false, path, out var element, out _);
+                    config.CreatePhonyElement(element, null);
+                }
+
+                // A message box, which the export shows on an error and the dialog on wrong
+                // settings, is counted and closed.
+                int boxes = 0;
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                using (var dialog = (Form)view.CreateZillinExportDialog())
+                {
+                    timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { boxes++; f.Close(); });
+                    timer.Start();
+                    Assert.True(controller.ExportDataToZillin_Internal(Path.Combine(folder, "export.json"), "set", true, "me"));
+                    Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "datasets", "set")).Length);
+                    Assert.Equal(0, boxes);
+                    dialog.GetType().GetMethod("Accept", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, null);
+                    Assert.Equal(1, boxes);
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
+                }
+            }
+            finally
+            {
+                controller.Dispose();
+                try { Directory.Delete(folder, true); } catch (IOException) { }
+            }
+        }
     }
 }

@@ -119,5 +119,32 @@ namespace ProgramTests
                 Assert.Contains(All((Form)view).OfType<Label>(), l => l.Text == "50.0");
             }
         }
+
+        /// <summary>
+        /// A model that opens with classes shows its first class in the annotation editor's class
+        /// box, and a class picked there becomes the model's current class, the one the next
+        /// stroke or point goes into.
+        /// </summary>
+        [Fact]
+        public void AnOpenedModelShowsItsFirstClassInTheEditorAndTakesThePickedOne()
+        {
+            foreach (var mode in new[] { TrainingMode.Supervised, TrainingMode.PointLocalization })
+            {
+                var view = (IDeepLearningPluginView)new DeepLearningPluginCreator().CreateView();
+                using ((Form)view)
+                {
+                    var model = ConfigurationFactory.CreateEmptyObject(mode);
+                    model.LocationDir = "model";
+                    model.Mode = mode;
+                    model.Classes.AddRange(new[] { new TrainingClass { Name = "First" }, new TrainingClass { Name = "Second" } });
+                    view.SetConfig(model);
+                    view.FillPlugin();
+                    var box = All((Form)view).OfType<TallaRo.Data.Dialogs.DeepLearning.SampleEditor.ClassSelectorPanel>().Single().Controls.OfType<ComboBox>().Single();
+                    Assert.Equal("First", box.SelectedItem);
+                    box.SelectedIndex = 1;
+                    Assert.Equal("Second", model.CurrentClass.Name);
+                }
+            }
+        }
     }
 }

@@ -56,8 +56,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows
 
         private void Accept()
         {
-            string folder = Path.GetDirectoryName(FileName.Trim());
-            if (FileName.Trim().Length == 0 || string.IsNullOrEmpty(folder) || !Directory.Exists(folder) || DatasetName.Length == 0)
+            string folder = FileName.Trim().Length == 0 ? null : Path.GetDirectoryName(FileName.Trim());
+            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder) || DatasetName.Length == 0)
             {
                 ZENLEVIO.Forms.MessageBox.Show(this, Text, Translator.Tr("Invalid export settings"),
                     Translator.Tr("Choose a file in an existing folder and name the data set."), MessageBoxButtons.OK, MessageBoxIcon.Warning);
