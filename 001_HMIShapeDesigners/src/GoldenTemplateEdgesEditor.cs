@@ -19,9 +19,9 @@ namespace HMI.ShapeDesigners
         #region Variables
 
         /// <summary>
-        /// Stays null until Alignment is set; FillAdditionalResources calls IsDefault on it.
+        /// Holds a default coordinate system until Alignment is set; FillAdditionalResources calls IsDefault on it.
         /// </summary>
-        private AmrCoordinateSystem2D alignment;
+        private AmrCoordinateSystem2D alignment = new AmrCoordinateSystem2D();
 
         #endregion
 
