@@ -86,7 +86,7 @@ namespace HMI.ShapeDesigners
             resources.Add(abs);
 
             // inAlignment
-            if (alignment.IsDefault())
+            if (alignment == null || alignment.IsDefault())
             {
                 // Absolute is preselected only when no alignment was supplied.
                 abs.IsDefault = true;
