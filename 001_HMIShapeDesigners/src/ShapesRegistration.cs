@@ -313,7 +313,7 @@ namespace HMI.ShapeDesigners
                 {
                     // Region and Path inside a ShapeRegion reuse the struct summaries above, so a
                     // Path member reads "Path[n]" without the union name in front of it.
-                    if (u.TypeName == "Region" || u.TypeName == "Path")
+                    if (us.TypeName == "Region" || us.TypeName == "Path")
                         return StructToText(us);
                     // A hidden member shows only its union type name, which keeps hidden content
                     // out of the summary in the same way as for plain structs.
