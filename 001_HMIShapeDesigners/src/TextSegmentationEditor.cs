@@ -28,7 +28,7 @@ namespace HMI.ShapeDesigners
 
         private AmrRectangle2D roi;
         /// <summary>
-        /// Starts as null and is set only through RoiAlignment; FillAdditionalResources reads it
+        /// Starts as a default coordinate system and is set only through RoiAlignment; FillAdditionalResources reads it
         /// directly.
         /// </summary>
         private AmrCoordinateSystem2D roiAlignment;
@@ -40,6 +40,7 @@ namespace HMI.ShapeDesigners
         {
 
             roi = new AmrRectangle2D();
+            roiAlignment = new AmrCoordinateSystem2D();
         }
 
         #region Properties
