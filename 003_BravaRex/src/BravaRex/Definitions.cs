@@ -971,10 +971,9 @@ public partial struct BarcodeGradingDiagnostic
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Equals(BarcodeGradingDiagnostic other)
     {
-        // A null description throws NullReferenceException on this side. A null description on the
-        // other side compares unequal.
+        // A null description on either side is compared as null; two null descriptions are equal.
         return ((((Enum)(BarcodeGradingError)m_gradingError).Equals((Enum)other.m_gradingError) == 
-            true) && (m_description.Equals(other.m_description) == true));
+            true) && (string.Equals(m_description, other.m_description) == true));
     }
 
     /// <summary>
@@ -1003,8 +1002,8 @@ public partial struct BarcodeGradingDiagnostic
     public override int GetHashCode()
     {
         int retval;
-        // A null description throws here, so a default instance cannot be hashed.
-        retval = ((int)(((Enum)(BarcodeGradingError)m_gradingError).GetHashCode() ^ m_description.GetHashCode()));
+        // A null description contributes zero, so a default instance can be hashed.
+        retval = ((int)(((Enum)(BarcodeGradingError)m_gradingError).GetHashCode() ^ (m_description == null ? 0 : m_description.GetHashCode())));
         return retval;
     }
 
@@ -1052,9 +1051,8 @@ public partial struct BarcodeGradingDiagnostic
         [return: MarshalAs(UnmanagedType.U1)]
         get
         {
-            // The default instance has a null description, so this comparison throws unless this
-            // instance's description is non-null. The throw comes from the equality check, not the
-            // getter itself.
+            // The default instance has a null description, which the equality check compares
+            // as null.
             return this.Equals(Default);
         }
     }
@@ -1070,8 +1068,7 @@ public partial struct BarcodeGradingDiagnostic
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool operator ==(BarcodeGradingDiagnostic lhs, BarcodeGradingDiagnostic rhs)
     {
-        // String == accepts null on both sides, so this operator works on default values where
-        // Equals throws.
+        // String == accepts null on both sides, so this operator works on default values.
         return ((lhs.m_gradingError == rhs.m_gradingError) && (lhs.m_description == rhs.m_description));
     }
 
