@@ -684,7 +684,10 @@ m_score = score;
 
 public Circle2D Circle
 {
-
+get
+{
+return m_circle;
+}
 set
 {
 m_circle = value;
@@ -695,7 +698,10 @@ m_circle = value;
 
 public Point2D Center
 {
-
+get
+{
+return m_center;
+}
 set
 {
 m_center = value;
@@ -706,7 +712,10 @@ m_center = value;
 
 public float Score
 {
-
+get
+{
+return m_score;
+}
 set
 {
 m_score = value;
