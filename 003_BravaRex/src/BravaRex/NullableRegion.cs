@@ -40,10 +40,11 @@ namespace BravaRex
             {
                 throw new ArgumentNullException("value");
             }
-            // Stores the native region reference itself in the slot; the managed obj field is not
-            // updated here.
+            // Stores the native region reference itself in the slot and keeps the managed obj field
+            // in step with it.
             var ref1 = ((NativeRegionHandle)newValue).GetNativeRef();
             *(long*)(optional) = (long)ref1;
+            obj = newValue;
             GC.KeepAlive(this);
         }
 
