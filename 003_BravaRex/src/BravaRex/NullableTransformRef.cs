@@ -16,6 +16,7 @@ namespace BravaRex
         public unsafe NullableTransformRef( NativeInterop.NativeRecord40A* optional )
         {
             m_nullableRef = optional;
+            HasValue = optional != null;
             // The wrapper is created as a non-owner over the record's address, so disposing it
             // never releases the record.
             obj = new ImageValueCoordinateTransform( (selriren.ImageValueCoordinateTransform*) optional, false );
