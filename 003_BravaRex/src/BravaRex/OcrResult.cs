@@ -29,41 +29,45 @@ namespace BravaRex {
 
         private Rectangle2D m_box;
 
-        /// <summary> Sets the struct field Box.</summary>
+        /// <summary> Gets or sets the struct field Box.</summary>
         ///
         /// <value> `Rectangle2D`.</value>
         ///
         public Rectangle2D Box {
+            get { return m_box; }
             set { m_box = value; }
         }
 
         private string m_value;
 
-        /// <summary> Sets the struct field Value.</summary>
+        /// <summary> Gets or sets the struct field Value.</summary>
         ///
         /// <value> `System.String`.</value>
         ///
         public string Value {
+            get { return m_value; }
             set { m_value = value; }
         }
 
         private float m_score;
 
-        /// <summary> Sets the struct field Score.</summary>
+        /// <summary> Gets or sets the struct field Score.</summary>
         ///
         /// <value> `System.Single`.</value>
         ///
         public float Score {
+            get { return m_score; }
             set { m_score = value; }
         }
 
         private float m_contrast;
 
-        /// <summary> Sets the struct field Contrast.</summary>
+        /// <summary> Gets or sets the struct field Contrast.</summary>
         ///
         /// <value> `System.Single`.</value>
         ///
         public float Contrast {
+            get { return m_contrast; }
             set { m_contrast = value; }
         }
 
@@ -89,9 +93,9 @@ namespace BravaRex {
         [return: MarshalAs(UnmanagedType.U1)]
         public bool Equals(OcrResult other) {
             if (other==null) return false;
-            // A null m_value throws NullReferenceException here. The floats use Single.Equals, so
+            // A null m_value equals only another null m_value. The floats use Single.Equals, so
             // NaN equals NaN.
-            var r = m_box.Equals(other.m_box) && m_value.Equals(other.m_value) && m_score.Equals(other.m_score) && m_contrast.Equals(other.m_contrast);
+            var r = m_box.Equals(other.m_box) && string.Equals(m_value, other.m_value) && m_score.Equals(other.m_score) && m_contrast.Equals(other.m_contrast);
             GC.KeepAlive(this);
             return r;
         }
@@ -110,8 +114,8 @@ namespace BravaRex {
         /// <remarks>Creates a 32-bit hash from the contents of the struct</remarks>
         public override int GetHashCode() {
             // XOR makes the hash ignore field order, and equal fields cancel each other out. A
-            // null m_value throws here.
-            var hash = m_box.GetHashCode() ^ m_value.GetHashCode() ^ m_score.GetHashCode() ^ m_contrast.GetHashCode();
+            // null m_value hashes as 0.
+            var hash = m_box.GetHashCode() ^ (m_value == null ? 0 : m_value.GetHashCode()) ^ m_score.GetHashCode() ^ m_contrast.GetHashCode();
             GC.KeepAlive(this); return hash;
         }
 
