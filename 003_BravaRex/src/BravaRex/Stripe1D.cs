@@ -9,8 +9,8 @@ namespace BravaRex
     using byte_t = System.Byte;
 
     /// <summary>
-    /// Plain value holder: equality and hashing compare every field, and the properties are
-    /// write-only, so values are read back only through the fields.
+    /// Plain value holder: equality and hashing compare every field, and the properties
+    /// read and write those fields.
     /// </summary>
     [DebuggerDisplay("Width={Width}, Magnitude={Magnitude}, Position1={Position1}, Position2={Position2}")]
     public class Stripe1D
@@ -114,6 +114,10 @@ namespace BravaRex
         /// </summary>
         public BravaRex.Point2D Point1
         {
+            get
+            {
+                return m_point1;
+            }
             set
             {
                 m_point1 = value;
@@ -125,6 +129,10 @@ namespace BravaRex
         /// </summary>
         public BravaRex.Point2D Point2
         {
+            get
+            {
+                return m_point2;
+            }
             set
             {
                 m_point2 = value;
@@ -136,6 +144,10 @@ namespace BravaRex
         /// </summary>
         public float Width
         {
+            get
+            {
+                return m_width;
+            }
             set
             {
                 m_width = value;
@@ -147,6 +159,10 @@ namespace BravaRex
         /// </summary>
         public float Magnitude
         {
+            get
+            {
+                return m_magnitude;
+            }
             set
             {
                 m_magnitude = value;
@@ -158,6 +174,10 @@ namespace BravaRex
         /// </summary>
         public BravaRex.Polarity Polarity
         {
+            get
+            {
+                return m_polarity;
+            }
             set
             {
                 m_polarity = value;
@@ -169,6 +189,10 @@ namespace BravaRex
         /// </summary>
         public float Position1
         {
+            get
+            {
+                return m_position1;
+            }
             set
             {
                 m_position1 = value;
@@ -180,6 +204,10 @@ namespace BravaRex
         /// </summary>
         public float Position2
         {
+            get
+            {
+                return m_position2;
+            }
             set
             {
                 m_position2 = value;
