@@ -93,6 +93,7 @@ namespace BravaRex
         /// </summary>
         public double XOffset
         {
+            get { return m_xOffset; }
             set
             {
                 m_xOffset = value;
@@ -104,6 +105,7 @@ namespace BravaRex
         /// </summary>
         public double XScale
         {
+            get { return m_xScale; }
             set
             {
                 m_xScale = value;
@@ -115,6 +117,7 @@ namespace BravaRex
         /// </summary>
         public double YOffset
         {
+            get { return m_yOffset; }
             set
             {
                 m_yOffset = value;
@@ -126,6 +129,7 @@ namespace BravaRex
         /// </summary>
         public double YScale
         {
+            get { return m_yScale; }
             set
             {
                 m_yScale = value;
