@@ -125,6 +125,7 @@ namespace BravaRex
             {
                 m_width = value;
             }
+            get { return m_width; }
             
         }
         /// <summary>
@@ -136,6 +137,7 @@ namespace BravaRex
             {
                 m_height = value;
             }
+            get { return m_height; }
             
         }
         /// <summary>
@@ -147,6 +149,7 @@ namespace BravaRex
             {
                 m_type = value;
             }
+            get { return m_type; }
             
         }
         /// <summary>
@@ -158,6 +161,7 @@ namespace BravaRex
             {
                 m_xOffset = value;
             }
+            get { return m_xOffset; }
             
         }
         /// <summary>
@@ -169,6 +173,7 @@ namespace BravaRex
             {
                 m_xScale = value;
             }
+            get { return m_xScale; }
             
         }
         /// <summary>
@@ -180,6 +185,7 @@ namespace BravaRex
             {
                 m_yOffset = value;
             }
+            get { return m_yOffset; }
             
         }
         /// <summary>
@@ -191,6 +197,7 @@ namespace BravaRex
             {
                 m_yScale = value;
             }
+            get { return m_yScale; }
             
         }
         /// <summary>
@@ -202,6 +209,7 @@ namespace BravaRex
             {
                 m_zOffset = value;
             }
+            get { return m_zOffset; }
             
         }
         /// <summary>
@@ -213,6 +221,7 @@ namespace BravaRex
             {
                 m_zScale = value;
             }
+            get { return m_zScale; }
             
         }
     }
