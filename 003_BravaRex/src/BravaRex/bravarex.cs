@@ -110,7 +110,7 @@ public partial class FittingMap : FittingMapBase
         }
         // Both wrappers are kept alive past the native call so the finalizer cannot release either
         // pointer while native code still reads it.
-        bool __local_return__ = ((bool)(NativeModule.TestFittingMapEqual(this.GetNativeRef(), other.GetNativeRef())));
+        bool __local_return__ = ((this.GetNativePtr() == null) || (other.GetNativePtr() == null)) ? (this.GetNativePtr() == other.GetNativePtr()) : ((bool)(NativeModule.TestFittingMapEqual(this.GetNativeRef(), other.GetNativeRef())));
         GC.KeepAlive(this);
         GC.KeepAlive(other);
         GC.KeepAlive(this);
