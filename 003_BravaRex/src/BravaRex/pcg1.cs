@@ -222,7 +222,7 @@ namespace BravaRex
 			}
 			selriren.TensorFormat* lhs = GetNativeRef();
 			selriren.TensorFormat* rhs = other.GetNativeRef();
-			bool res = NativeMethods.TestTensorFormatEqual(lhs, rhs);
+			bool res = (lhs == null || rhs == null) ? lhs == rhs : NativeMethods.TestTensorFormatEqual(lhs, rhs);
 			GC.KeepAlive(this);
 			GC.KeepAlive(other);
 			GC.KeepAlive(this);
