@@ -734,9 +734,9 @@ partial class Module1
         int index = 0;
         if (index < palette.Entries.Length)
         {
-            bool isGray;
+            bool isGray = true;
             int grayValue;
-            bool hasAlpha;
+            bool hasAlpha = false;
             do
             {
                 int alphaValue;
@@ -748,7 +748,7 @@ partial class Module1
                 {
                     alphaValue = 1;
                 }
-                hasAlpha = alphaValue != 0;
+                hasAlpha |= alphaValue != 0;
                 if (palette.Entries[index].R == palette.Entries[index].G && palette.Entries[index].G == palette.Entries[index].B)
                 {
                     grayValue = 1;
@@ -757,9 +757,9 @@ partial class Module1
                 {
                     grayValue = 0;
                 }
-                isGray = grayValue != 0;
-                // The loop exits early only when one entry is both translucent and colored, since
-                // nothing can change the result after that. Otherwise it runs to the end.
+                isGray &= grayValue != 0;
+                // The loop exits early only once both a translucent and a colored entry were seen,
+                // since nothing can change the result after that. Otherwise it runs to the end.
                 if (hasAlpha && !isGray)
                 {
                     break;
@@ -767,8 +767,8 @@ partial class Module1
                 index++;
             }
             while (index < palette.Entries.Length);
-            // These flags hold only the last visited entry, not an aggregate over all entries.
-            // Without an early exit, the decision rests on the final palette entry alone.
+            // These flags aggregate over all visited entries.
+            // The decision rests on every palette entry, not the final one alone.
             if (hasAlpha)
             {
                 return 4;
