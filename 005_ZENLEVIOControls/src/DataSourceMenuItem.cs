@@ -78,9 +78,9 @@ namespace ZENLEVIO.Controls
             if (dotId != -1 && isLabeled)
             {
                 hasDot = true;
-                // The first part drops the character just before the dot and gains a trailing
-                // space; a dot at index 0 would give a negative length and throw.
-                firstPart = firstPart.Substring(0, dotId - 1) + " ";
+                // The first part is the text before the dot with a trailing space; a dot at
+                // index 0 leaves just the space.
+                firstPart = firstPart.Substring(0, dotId) + " ";
                 // The second part is the whole text with a space inserted before the dot, so its
                 // measured width takes in the gap.
                 secondPart = secondPart.Insert(dotId, " ");
