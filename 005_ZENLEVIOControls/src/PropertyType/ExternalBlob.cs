@@ -161,7 +161,7 @@ namespace ZENLEVIO.Controls.PropertyType
             ParentController.SuspendRedrawing();
             Value.AssignFrom(Amr.Type.WriteDataToRValue(DefaultData));
             this.LiteralUnion = Value["Literal"].asUnion();
-            unpackData();
+            unpackedData = null;
             UpdateControl();
             ParentController.UpdateData(GetRootProperty(), ChangeReason.DefaultValueSet, GetFullName());
             Invalidate();
