@@ -117,14 +117,16 @@ namespace HMI.Data.Converters
 
         private float stringToFloat(object data)
         {
-            // The float and double parses use the current culture, unlike the invariant formatting
+            // The float and double parses use the invariant culture, matching the invariant formatting
             // in ConvertFromAmr.
-            return float.TryParse((string)data, out float value) ? value : 0.0f;
+            return float.TryParse((string)data, NumberStyles.Float | NumberStyles.AllowThousands,
+                CultureInfo.InvariantCulture, out float value) ? value : 0.0f;
         }
 
         private double stringToDouble(object data)
         {
-            return double.TryParse((string)data, out double value) ? value : 0.0;
+            return double.TryParse((string)data, NumberStyles.Float | NumberStyles.AllowThousands,
+                CultureInfo.InvariantCulture, out double value) ? value : 0.0;
         }
 
         public void ConvertToAmr(object sourceData, ref Amr.Data destinationData)
