@@ -58,7 +58,7 @@ namespace HMI.DeepLearning
         public bool DisableChangingLocation { get; set; }
 
         [HMIBrowsable(true)]
-        [HMIPortProperty(HMIPortDirection.Output)]
+        [HMIPortProperty(HMIPortDirection.Input)]
         [Category("Editor")]
         [DefaultValue(false)]
         [Description("Selects language of the editor.")]
