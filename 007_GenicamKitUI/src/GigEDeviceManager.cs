@@ -72,7 +72,7 @@ namespace GenicamKit.UI
         /// <summary>
         /// Mode enumeration defines what kind of task this window is expected to fulfill.
         /// </summary>
-        private PluginMode mode = PluginMode.StandAlone;
+        private PluginMode mode = PluginMode.None;
 
         /// <summary>
         /// Time in miliseconds to refresh device list when the first device enumeration is being done after opening
@@ -165,8 +165,8 @@ namespace GenicamKit.UI
 
             TranslateWindow();
 
-            // The field already holds StandAlone, so this call returns early and leaves the labels
-            // and both group boxes as the designer and TranslateWindow set them.
+            // The field starts as None, so this call applies the stand-alone labels, buttons and
+            // identify box visibility.
             SetPluginMode(PluginMode.StandAlone);
 
             // The firewall box starts visible, so hiding it here also shrinks the form and its
