@@ -63,11 +63,11 @@ namespace GenicamKit.UI.Tools.FirmwareUpdater
     public override void Flush() => this.stream.Flush();
 
     /// <summary>
-    /// Reads are passed through with the caller's count and are not cut at the window end.
+    /// Reads are passed through with the caller's count cut at the window end.
     /// </summary>
-    public override int Read(byte[] buffer, int offset, int count) => this.stream.Read(buffer, offset, count);
+    public override int Read(byte[] buffer, int offset, int count) => this.stream.Read(buffer, offset, (int)Math.Min(count, Math.Max(0, this.windowSize - this.Position)));
 
-    public override int ReadByte() => this.stream.ReadByte();
+    public override int ReadByte() => this.Position >= this.windowSize ? -1 : this.stream.ReadByte();
 
     public override long Seek(long offset, SeekOrigin origin)
     {
