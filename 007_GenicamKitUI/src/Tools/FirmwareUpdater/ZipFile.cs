@@ -417,9 +417,15 @@ namespace GenicamKit.UI.Tools.FirmwareUpdater
         this.file.Seek(entry.FileDataOffset, SeekOrigin.Begin);
         using (var defStream = new DeflateStream(this.file, CompressionMode.Decompress, true))
         {
-          // A single Read must return the full uncompressed size or the data counts as corrupt.
-          if (defStream.Read(data, 0, (int)entry.UncompressedSize) != entry.UncompressedSize)
-            throw new InvalidZipFormatException();
+          // Reads repeat until the full uncompressed size is filled; an early end counts as corrupt.
+          int total = 0;
+          while (total < data.Length)
+          {
+            int read = defStream.Read(data, total, data.Length - total);
+            if (read <= 0)
+              throw new InvalidZipFormatException();
+            total += read;
+          }
         }
       }
       else
