@@ -348,7 +348,7 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
 
         /// <summary>
         /// Clears earlier board detections before searching again. A cancelled search yields null,
-        /// which takes neither error branch here.
+        /// which refreshes the view and returns false without a message.
         /// </summary>
         public bool RequestFindBoardsForCalibration()
         {
@@ -389,7 +389,7 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
             RequestElementData(false);
             UpdateGeneralStatistics();
             view.UpdateImagesList();
-            return true;
+            return result == true;
 
             void Cancel(CancelEventHandlerArgs cancel)
             {
