@@ -105,6 +105,7 @@ namespace TallaRo.Data
 					|| Math.Abs(Parameters.SmoothingStdDev) < 0.001f)
 				{
 					outImage.Reset(inImage);
+					return;
 				}
 				try
 				{
@@ -577,6 +578,11 @@ namespace TallaRo.Data
 			{
 				_grayModel.Dispose();
 				_grayModel = null;
+			}
+			if (_grayModel2 != null)
+			{
+				_grayModel2.Dispose();
+				_grayModel2 = null;
 			}
 		}
 		protected virtual void Dispose(bool disposing)
