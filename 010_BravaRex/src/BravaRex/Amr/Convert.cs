@@ -21,7 +21,7 @@ namespace BravaRex.Amr
             {
                 // CreateBitmap is only reached for a valid image. An invalid one yields null
                 // rather than an empty bitmap.
-                return image.Valid ? image.CreateBitmap() : null;
+                return image != null && image.Valid ? image.CreateBitmap() : null;
             }
         }
 
@@ -35,7 +35,7 @@ namespace BravaRex.Amr
         {
             using (var image = ToImage(data))
             {
-                if (!image.Valid)
+                if (image == null || !image.Valid)
                     return null;
 
                 // The size is taken from the decoded image, not from the record fields, so Region
