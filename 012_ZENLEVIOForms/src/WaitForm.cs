@@ -100,6 +100,12 @@ namespace ZENLEVIO.Forms
 
         public void SetStyle(ProgressBarStyle newStyle)
         {
+            if (this.UI.InvokeRequired)
+            {
+                this.UI.BeginInvoke((MethodInvoker) (() => { SetStyle(newStyle); }));
+                return;
+            }
+
             this.UI.ProgressBar.Style = newStyle;
         }
 
