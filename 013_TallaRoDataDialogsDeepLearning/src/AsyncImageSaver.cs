@@ -65,7 +65,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         /// </summary>
         private void WaitForAllImagesToSave()
         {
-            while (!queue.IsEmpty)
+            while (!queue.IsEmpty && worker.IsAlive)
             {
                 Thread.Sleep(20);
             }
