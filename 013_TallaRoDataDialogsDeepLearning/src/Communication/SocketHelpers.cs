@@ -21,7 +21,15 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
 
             // Loops until all 4 bytes arrive, because Receive may return fewer bytes. It uses
             // machine byte order through BitConverter.
-            for (int received = 0; received < buffer.Length; received += socket.Receive(buffer, received, buffer.Length - received, SocketFlags.None)) ;
+            for (int received = 0; received < buffer.Length; )
+            {
+                int count = socket.Receive(buffer, received, buffer.Length - received, SocketFlags.None);
+                if (count == 0)
+                {
+                    throw new EndOfStreamException("Connection closed before int was received.");
+                }
+                received += count;
+            }
             return BitConverter.ToInt32(buffer, 0);
         }
 
@@ -126,6 +134,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
                 {
                     int toRead = (int)Math.Min(part.Length, length - stream.Length);
                     int count = socket.Receive(part, 0, toRead, SocketFlags.None);
+                    if (count == 0)
+                    {
+                        throw new EndOfStreamException("Connection closed before chunk was received.");
+                    }
                     stream.Write(part, 0, count);
                     // The whole chunk is limited to one minute.
                     if (watch.Elapsed.TotalMinutes > 1)
