@@ -454,8 +454,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         }
 
         /// <summary>
-        /// Pairs ground truth from the last training with predictions at the same index in
-        /// LastTrainedObjects; elements that took no part in the last training are skipped.
+        /// Pairs ground truth from the last training with predictions at the element's position in
+        /// Elements; elements that took no part in the last training are skipped.
         /// </summary>
         protected override AveragePrecisionResults ComputeOverallMeanAveragePrecision(IEnumerable<TrainingElement> elements)
         {
@@ -466,7 +466,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                     .Select(index =>
                     {
                         var groundTruths = LastTrainedObjects[index].Objects.Cast<ObjectMask>().ToList();
-                        var predictedBoxes = PredictedObjects[index].Objects.Cast<ObjectMask>().ToList();
+                        var predictedBoxes = PredictedObjects[Elements.IndexOf(LastTrainedObjects[index].Element)].Objects.Cast<ObjectMask>().ToList();
                         return new ObjectDetectionStatsUtils<ObjectMask>.ImageObjects() { GroundTruthObjects = groundTruths, PredictedObjects = predictedBoxes };
                     }).ToList();     
             return statsUtils.ComputeMeanAveragePrecision(imageObjectsPairList);
@@ -482,14 +482,15 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             var elementIndex = Elements.IndexOf(element);
             if (elementIndex == -1)
                 return;
-            if (elementIndex >= LastTrainedObjects.Count)
+            var lastTrained = LastTrainedObjects.FirstOrDefault(o => o.Element == element);
+            if (lastTrained == null)
                 return;
-            var groundTruths = LastTrainedObjects[elementIndex].Objects.Cast<ObjectMask>().ToList();
+            var groundTruths = lastTrained.Objects.Cast<ObjectMask>().ToList();
             var predictedBoxes = PredictedObjects[elementIndex].Objects.Cast<ObjectMask>().ToList();
             var stats = new InstanceSegmentationStatsUtils(TrainedClasses.Select(c => c.Name).ToList());
             var imageObjectsPairList = new List<ObjectDetectionStatsUtils<ObjectMask>.ImageObjects>() { new ObjectDetectionStatsUtils<ObjectMask>.ImageObjects()
             { GroundTruthObjects = groundTruths, PredictedObjects = predictedBoxes} };
-            LastTrainedObjects[elementIndex].MeanAveragePrecision = stats.ComputeMeanAveragePrecision(imageObjectsPairList);
+            lastTrained.MeanAveragePrecision = stats.ComputeMeanAveragePrecision(imageObjectsPairList);
         }
         /// <summary>
         /// Precision results are cleared before the class list changes, because they depend on the

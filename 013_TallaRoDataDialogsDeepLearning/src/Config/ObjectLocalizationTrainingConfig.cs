@@ -166,16 +166,15 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
         {
             var statsUtils = new ObjectLocalizationStatsUtils(TrainedClasses.Select(c => c.Name).ToList());
 
-            // Elements with no last-trained entry are left out. The index found in
-            // LastTrainedObjects is also used for PredictedObjects, so both lists must share one
-            // order.
+            // Elements with no last-trained entry are left out. Ground truth is looked up by
+            // element, and predictions by the element's position in Elements.
             List<ObjectDetectionStatsUtils<RectangleObject>.ImageObjects> imageObjects = elements
-                .Select(el => LastTrainedObjects.FindIndex(o => o.Element == el))
-                .Where(index => index > -1)
-                .Select(index =>
+                .Select(el => new { Trained = LastTrainedObjects.FirstOrDefault(o => o.Element == el), PredictedIndex = Elements.IndexOf(el) })
+                .Where(x => x.Trained != null && x.PredictedIndex > -1)
+                .Select(x =>
                 {
-                    var groundTruth = LastTrainedObjects[index].Objects.Cast<RectangleObject>().ToList();
-                    var predicted = PredictedObjects[index].Objects.Cast<RectangleObject>().ToList();
+                    var groundTruth = x.Trained.Objects.Cast<RectangleObject>().ToList();
+                    var predicted = PredictedObjects[x.PredictedIndex].Objects.Cast<RectangleObject>().ToList();
 
                     return new ObjectDetectionStatsUtils<RectangleObject>.ImageObjects
                     {
@@ -196,12 +195,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             if (elementIndex == -1)
                 return;
 
-            // LastTrainedObjects may be shorter than Elements. Its index is assumed to line up
-            // with Elements, so only in-range indexes are used.
-            if (elementIndex >= LastTrainedObjects.Count)
+            // LastTrainedObjects may be shorter than Elements or in another order, so its entry
+            // is looked up by element.
+            var lastTrained = LastTrainedObjects.FirstOrDefault(o => o.Element == element);
+            if (lastTrained == null)
                 return;
 
-            List<RectangleObject> groundTruth = LastTrainedObjects[elementIndex].Objects.Cast<RectangleObject>().ToList();
+            List<RectangleObject> groundTruth = lastTrained.Objects.Cast<RectangleObject>().ToList();
             List<RectangleObject> predicted = PredictedObjects[elementIndex].Objects.Cast<RectangleObject>().ToList();
 
             var statsUtils = new ObjectLocalizationStatsUtils(TrainedClasses.Select(c => c.Name).ToList());
@@ -217,7 +217,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 },
             };
 
-            LastTrainedObjects[elementIndex].MeanAveragePrecision = statsUtils.ComputeMeanAveragePrecision(imageObjects);
+            lastTrained.MeanAveragePrecision = statsUtils.ComputeMeanAveragePrecision(imageObjects);
         }
 
         internal override bool IsShapeCompatible(IImportedShape s)

@@ -187,8 +187,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             {
                 return;
             }
-            // LastTrainedObjects is indexed in step with PredictedObjects, so the index found here
-            // is also used for the predictions.
+            // Predictions are read at the element's position in Elements.
             var index = LastTrainedObjects.FindIndex(o => o.Element == element);
             if (index == -1)
             {
@@ -196,7 +195,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             }
 
             var actualPoints = LastTrainedObjects[index].Objects.Cast<LocationObject>().ToList();
-            var predictedPoints = PredictedObjects[index].Objects.Cast<LocationObject>().ToList();
+            var predictedPoints = PredictedObjects[Elements.IndexOf(element)].Objects.Cast<LocationObject>().ToList();
 
             var classNames = Classes.Select(c => c.Name).ToList();
             // The matching distance grows with downsampling: FeatureSize 8 with Downsample 2 gives
@@ -226,7 +225,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             var list = elements.Select(el => LastTrainedObjects.FindIndex(o => o.Element == el)).Where(index => index > -1).Select(index =>
             {
                 var actualPoints = LastTrainedObjects[index].Objects.Cast<LocationObject>().ToList();
-                var predictedPoints = PredictedObjects[index].Objects.Cast<LocationObject>().ToList();
+                var predictedPoints = PredictedObjects[Elements.IndexOf(LastTrainedObjects[index].Element)].Objects.Cast<LocationObject>().ToList();
 
                 return new ObjectDetectionStatsUtils<LocationObject>.ImageObjects
                 {
