@@ -80,7 +80,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                     {
                         Point = new Location(fullX, fullY),
                         Score = point.Score,
-                        Class = TrainedClasses.First(tc => tc.Name == point.ClassName)
+                        Class = TrainedClasses.FirstOrDefault(tc => tc.Name == point.ClassName)
                     };
 
                     if (predictedObject.Class == null)
@@ -163,7 +163,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                         {
                             Point = new Location((int)p.X, (int)p.Y),
                             Score = (float)score,
-                            Class = TrainedClasses.First(tc => tc.Name == classname)
+                            Class = TrainedClasses.FirstOrDefault(tc => tc.Name == classname)
                         };
 
                         if (predictedObject.Class == null)
@@ -474,10 +474,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             foreach (var f in existingFiles.Where(f => f.exists))
             {
                 var imageWithPoints = new ImageWithPoints(f.fullPath);
-                var exportedName = Path.GetFileName(f.fullPath);
-                // Entries are matched to an image by file name only, so rows naming the same file
-                // through different subfolders all land on the first image with that name.
-                foreach (var csvEntry in csvEntries.Where(l => l.FileName == exportedName))
+                // Entries are matched to an image by their path resolved against the CSV's folder,
+                // so rows naming the file through a subfolder still land on that image.
+                foreach (var csvEntry in csvEntries.Where(l => Path.Combine(basePath, l.FileName) == f.fullPath))
                 {
                     imageWithPoints.PointsList.Add(new ImageWithPoints.ClassPointPair(FindClassByName(csvEntry.ClassName), new LocationObjectData(csvEntry.X, csvEntry.Y)));
                 }
