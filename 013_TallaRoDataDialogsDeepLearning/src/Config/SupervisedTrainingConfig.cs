@@ -483,8 +483,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                     stats.NegativeHistogramCorrected.Add(serializedNegativeHistogram);
 
                     // Per-class heatmap histograms do not depend on the tolerance level, so they
-                    // are taken only from the first pass. They are paired with Classes by
-                    // position, which assumes dHist follows the order of Classes.
+                    // are taken only from the first pass. They are paired with TrainedClasses by
+                    // position, the class order the heatmaps were produced for.
                     if (j == 0)
                     {
                         
@@ -493,7 +493,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
 
                         foreach (var h in dHist)
                         {
-                            string className = this.Classes[index].Name;
+                            string className = this.TrainedClasses[index].Name;
                             stats.HeatmapsHistograms.Pairs.Add(Tuple.Create(className, h));
                             index++;
                         }
@@ -541,14 +541,17 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 }
             }
 
-            // Both sums call DetectFeaturesStats on every element with no null check, unlike the
-            // loop above, which skips elements whose stats are null.
-            var sumOfPositives = Elements.Sum(e => e.DetectFeaturesStats().ConfusionTable.ConditionPositive);
-            var sumOfNegatives = Elements.Sum(e => e.DetectFeaturesStats().ConfusionTable.ConditionNegative);
+            // Like the loop above, both sums skip elements whose stats are null.
+            var sumOfPositives = Elements.Sum(e => e.DetectFeaturesStats()?.ConfusionTable.ConditionPositive ?? 0);
+            var sumOfNegatives = Elements.Sum(e => e.DetectFeaturesStats()?.ConfusionTable.ConditionNegative ?? 0);
 
             foreach (var e in Elements)
             {
-                var c = e.DetectFeaturesStats().ConfusionTable;
+                var c = e.DetectFeaturesStats()?.ConfusionTable;
+                if (c == null)
+                {
+                    continue;
+                }
                 // Both sums are integer counts, so the division truncates before the cast. For
                 // example, 7 positives over 2 elements gives 3, not 3.5. An empty Elements list
                 // divides by zero.
