@@ -159,9 +159,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 lastTrained.Element = element;
                 foreach (var obj in lastTrained.Objects)
                 {
-                    // Unlike the other lists, there is no fallback here, so an unmatched class
-                    // name leaves Class null.
-                    obj.Class = (from f in TrainedClasses where f.Name == obj.ClassNameKey select f).FirstOrDefault();
+                    // As with the other lists, an unmatched class name falls back to
+                    // TrainingClass.None.
+                    obj.Class = (from f in TrainedClasses where f.Name == obj.ClassNameKey select f).FirstOrDefault() ?? TrainingClass.None;
                     obj.Parent = lastTrained;
                 }
             }
