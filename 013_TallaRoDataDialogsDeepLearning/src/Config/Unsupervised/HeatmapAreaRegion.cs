@@ -61,7 +61,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised
         }
 
         /// <summary>
-        /// Compares the hit histogram with an empty histogram at threshold t. The temporary table
+        /// Compares the hit histogram with the miss histogram at threshold t. The temporary table
         /// is copied before it is disposed, so the caller owns the result.
         /// </summary>
         public ExtendedConfusionTable ComputeScoreforThreshold(float t)
@@ -70,7 +70,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised
             {
                 using (var tempConfusionTable = new ConfusionTable())
                 {
-                    BravaRexKit.SELRIREN.TableOfConfusion_Histograms(HitHistogram.Value, hist, t, tempConfusionTable);
+                    BravaRexKit.SELRIREN.TableOfConfusion_Histograms(HitHistogram.Value, MissHistogram.Value ?? hist, t, tempConfusionTable);
                     return new ExtendedConfusionTable(new ConfusionTable(tempConfusionTable));
                 }
             }
