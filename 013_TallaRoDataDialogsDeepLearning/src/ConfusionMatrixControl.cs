@@ -411,11 +411,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 graphics.DrawRectangle(SystemPens.ControlDark, new Rectangle(cellBounds.X - 1, cellBounds.Y, cellBounds.Width, cellBounds.Height - 1));
 
                 var textSize = GetPreferredSize(graphics, cellStyle, rowIndex, this.Size);
-                // When the text is taller than the capped row, only the first 8 characters and an
-                // ellipsis are drawn.
+                // When the text is taller than the capped row, only at most the first 8 characters
+                // and an ellipsis are drawn.
                 if (textSize.Height > cellBounds.Height)
                 {
-                    str = str.Substring(0, 8) + "...";
+                    str = str.Substring(0, Math.Min(8, str.Length)) + "...";
                 }
 
                 // Draw the cell text
