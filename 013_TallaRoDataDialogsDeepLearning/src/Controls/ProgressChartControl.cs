@@ -383,7 +383,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
                 // In free view the window starts at the committed offset plus any drag still in
                 // progress, clamped so that at least one iteration stays inside the total.
                 minimalValueToShow = Math.Min(this.FiniteTotalIterations - 1, this.freeViewOffset + this.previewOffset);
-                chartArea.AxisX.Minimum = Math.Min(this.FiniteTotalIterations, this.freeViewOffset + this.previewOffset);
+                chartArea.AxisX.Minimum = minimalValueToShow;
                 chartArea.AxisX.Maximum = Math.Min(this.FiniteTotalIterations, minimalValueToShow + (int)Math.Ceiling(this.FreeViewZoom));
             }
             else
