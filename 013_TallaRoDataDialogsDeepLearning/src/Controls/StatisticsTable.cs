@@ -50,7 +50,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
             RowStyles.Add(new RowStyle());
             // SourceControl is the label the menu was opened on, since every value and description
             // label shares this one menu.
-            contextMenuStrip.Items.Add(Translator.Tr("Copy")).Click += (sender, args) => { Clipboard.SetText(contextMenuStrip.SourceControl.Text); };
+            contextMenuStrip.Items.Add(Translator.Tr("Copy")).Click += (sender, args) =>
+            {
+                if (!string.IsNullOrEmpty(contextMenuStrip.SourceControl.Text))
+                    Clipboard.SetText(contextMenuStrip.SourceControl.Text);
+            };
             contextMenuStrip.Items.Add(Translator.Tr("Copy row")).Click += (sender, args) =>
             {
                 // Header labels have no Tag, so "Copy row" does nothing on them.
