@@ -275,7 +275,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 }
             }
 
-            dialog.DataSets = project.DataSets.Select(ds => ds.Name);
+            if (!dialog.UseExistingSettings)
+                dialog.DataSets = project.DataSets.Select(ds => ds.Name);
 
             return true;
         }
