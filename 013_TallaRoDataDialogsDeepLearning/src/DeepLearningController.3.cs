@@ -45,7 +45,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             selectionManager = new SelectionManager(model);
             selectionManager.CurrentElementChanged += element => OnCurrentElementChanged(element);
             ServerListener = server ?? new ServerCommunication();
-            TrainingManager = new TrainingManager(server);
+            TrainingManager = new TrainingManager(ServerListener);
 
             // For training requests, every element is serialized, because the filter always
             // accepts.
