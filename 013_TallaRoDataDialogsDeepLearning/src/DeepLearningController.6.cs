@@ -188,7 +188,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
           worker.DoWork += (sender, args) =>
           {
-            TrainingManager.SolveElements(solveRequest);
+            try
+            {
+              TrainingManager.SolveElements(solveRequest);
+            }
+            catch (Exception ex)
+            {
+              error = ex.Message;
+            }
           };
 
           worker.RunWorkerAsync();
@@ -325,9 +332,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning
     {
       using (IOpenFileDialog ofd = view.CreateOpenFileDialog())
       {
-        // For example, allowed types "bmp" and "png" give the pattern "bmp;*png"; each type after
-        // the first gets a ";*" prefix.
-        ofd.Filter = string.Format("{0}|{1}",
+        // For example, allowed types "bmp" and "png" give the pattern "*bmp;*png"; every type gets
+        // a "*" prefix.
+        ofd.Filter = string.Format("{0}|*{1}",
                                    Translator.Tr("Images"),
                                    string.Join(";*", AllowedImageFileTypes));
         if (ofd.ShowDialog() != DialogResult.OK)
