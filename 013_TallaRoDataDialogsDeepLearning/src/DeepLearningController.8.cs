@@ -149,6 +149,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                             progress.Finish();
                         }));
                     }
+                    catch
+                    {
+                        view.Form.Invoke((MethodInvoker)(() => progress.Finish()));
+                        throw;
+                    }
                     finally
                     {
                         // Each sample's Roi is disposed even when the request throws, because the
@@ -285,7 +290,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                         bw.RunWorkerAsync();
                         progress.ShowDialog();
                         // prevent disposal of IDisposable objects
-                        while (bw.IsBusy);
+                        while (bw.IsBusy)
+                        {
+                            Application.DoEvents();
+                            Thread.Sleep(10);
+                        }
                         // A failed, cancelled or throwing save gives null, so callers never get a
                         // path to a partial report.
                         if (!success) return null;
@@ -395,7 +404,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             {
                 // The 15-character tail must hold "_" followed by digits, so a repeated rename
                 // does not stack timestamps, e.g. "Part_20240101120000" becomes "Part_<now>".
-                if (Regex.IsMatch(name.Substring(name.Length - digitsToCut), @"_[0-9]+"))
+                if (Regex.IsMatch(name.Substring(name.Length - digitsToCut), @"^_[0-9]+$"))
                 {
                     name = name.Substring(0, name.Length - digitsToCut);
                 }
