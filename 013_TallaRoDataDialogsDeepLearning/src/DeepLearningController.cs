@@ -388,9 +388,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             if (!useExisting)
             {
                 var distinctClasses = validClasses.Distinct().ToList();
-                // Colors are taken per entry of the list with duplicates, so this list can be
-                // longer than distinctClasses; a class missing from the schema gets a null color.
-                var colorsForClasses = validClasses.Select(vc => project.Schema.FirstOrDefault(s => s.Name == vc)?.Color).ToList();
+                // Colors are taken per entry of distinctClasses, so both lists line up; a class
+                // missing from the schema gets a null color.
+                var colorsForClasses = distinctClasses.Select(vc => project.Schema.FirstOrDefault(s => s.Name == vc)?.Color).ToList();
 
                 model.ImportClassesFromZillin(distinctClasses, colorsForClasses);
             }

@@ -2235,8 +2235,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config {
 
             for (var i = 0; i < validClasses.Count; i++) {
                 var name = validClasses[i];
-                // Colors are matched to classes by index, but after Distinct a class can shift to
-                // a lower index, so it may get the color that belonged to a removed duplicate.
+                // Colors are matched to classes by index, so the caller gives one color per
+                // distinct class.
                 var color = colors[i];
                 // With no given color, the suggested colors repeat in a cycle. Example: with 8
                 // suggested colors, class 9 (index 8) gets the first color.
