@@ -14,8 +14,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
 		public FrameRectangle(IDisplay display, Color frame, Color shadow) : base(display)
 		{
-			shadowPen = new Pen(Display.ShadowPen.Color, Display.ShadowPen.Width);
-			linePen = new Pen(Display.ShapePen.Color, Display.ShapePen.Width);
+			shadowPen = new Pen(shadow, Display.ShadowPen.Width);
+			linePen = new Pen(frame, Display.ShapePen.Width);
 		}
 
 		public override void Paint(PaintEventArgs e)
