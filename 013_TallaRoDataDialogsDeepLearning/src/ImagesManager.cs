@@ -61,12 +61,12 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 {
                     var image = new Image();
                     SELRIREN.LoadImage(path, false, image);
-                    // Once more than three entries exist, the last one's image is disposed but the
-                    // entry stays in the list. A later lookup of that entry sees IsDisposed and
-                    // removes it.
+                    // Once more than three entries exist, the oldest entry's image is disposed and
+                    // the entry is removed from the list.
                     if (imagesBuffer.Count > 3)
                     {
-                        imagesBuffer.Last()?.Image.Dispose();
+                        imagesBuffer[0]?.Image.Dispose();
+                        imagesBuffer.RemoveAt(0);
                     }
                     imagesBuffer.Add(new CachedImage(path, image, fileInfo.LastWriteTime));
                     return new Image(image);
