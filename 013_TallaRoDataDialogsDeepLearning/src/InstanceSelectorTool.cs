@@ -105,8 +105,12 @@ class InstanceSelectorTool : ToolBase
         if (e.Button == MouseButtons.Left)
         {
             var objectUnderCursor = GetObjectUnderCursor?.Invoke(e.X, e.Y);
-            // Throws if no handler is attached, because the invocation result is null.
-            if (objectUnderCursor.Any())
+            // A null result, including when no handler is attached, leaves the event unhandled.
+            if (objectUnderCursor == null)
+            {
+                return false;
+            }
+            else if (objectUnderCursor.Any())
             {
                 objectUnderdoubleClick = objectUnderCursor.First();
                 return true;
