@@ -246,12 +246,12 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 Color selectedColor = dialog.Color;
                 // Pure black and white are nudged by one level, keeping class colors off those two
                 // values.
-                if (selectedColor == Color.Black)
+                if (selectedColor.ToArgb() == Color.Black.ToArgb())
                 {
                     selectedColor = Color.FromArgb(1, 1, 1);
                 }
 
-                if (selectedColor == Color.White)
+                if (selectedColor.ToArgb() == Color.White.ToArgb())
                 {
                     selectedColor = Color.FromArgb(254, 254, 254);
                 }
