@@ -211,7 +211,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             {
                 try
                 {
-                    var reader = new Amr.Reader(bp, int.MaxValue);
+                    var reader = new Amr.Reader(bp, bytes.Length);
                     var val = Amr.Type.Env.GetType("ShapeRegionArray").ReadDataFromBinary(reader);
                     var list = new System.Collections.Generic.List<ShapeRegion>();
                     BravaRex.Amr.Convert.ToShapeRegionList(val, true, list);
