@@ -1183,7 +1183,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         if (roi.CurrentType == RoiShape.Type.Rectangle) {
           assocShape = new AssociatedRoiShape(canvas, color, shadowColor, associatedRoi) {
           };
-          assocShape.Import(roi.Ellipse);
+          assocShape.Import(roi.Rectangle);
         } else if (roi.CurrentType == RoiShape.Type.None) {
           assocShape = new AssociatedRoiShape(canvas, color, shadowColor, associatedRoi) {
           };
