@@ -348,9 +348,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                     ok = false;
                     if (TryConnect("tcp://127.0.0.1:31337"))
                     {
-                        // disconnectWait is reset for each live session, but nothing in this class
-                        // sets it again, so WaitForDisconnect returns true only before the first
-                        // successful connect.
+                        // disconnectWait is reset for each live session and set again by
+                        // DisconnectClient when the session ends.
                         disconnectWait.Reset();
                         // Clears the flag set by the monitor callback of the previous socket so
                         // that a stale disconnect does not end the new session at once.
@@ -405,6 +404,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
             ClearStatus();
             ClearRequests();
+            disconnectWait.Set();
             // When the monitor has already been released, the socket is left as is; a later call
             // therefore does no teardown.
             if (monitor == null)
