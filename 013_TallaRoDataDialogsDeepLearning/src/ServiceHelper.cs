@@ -85,9 +85,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 return null;
             }
 
-            // Only processes named "service" are searched, so a running "server.exe" is never
-            // found.
-            Process[] serviceProcesses = Process.GetProcessesByName("service");
+            // Processes are searched by the name of the resolved executable.
+            string processName = Path.GetFileNameWithoutExtension(expectedPath);
+            Process[] serviceProcesses = Process.GetProcessesByName(processName);
+            bool rescanned = false;
 
             for (int i = 0; i < serviceProcesses.Length; i++)
             {
@@ -104,8 +105,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                     // If Service process lifetime is too short, process.MainModule could be null from the beginning
                     // but Get() returned Process description
                     // Wait for some time, recall Get() and start iteration from the beginning
+                    if (rescanned)
+                    {
+                        continue;
+                    }
+                    rescanned = true;
                     Thread.Sleep(50);
-                    serviceProcesses = Process.GetProcessesByName("service");
+                    serviceProcesses = Process.GetProcessesByName(processName);
                     // Set to -1 so the loop increment restarts the scan at index 0 over the fresh
                     // list.
                     i = -1;
