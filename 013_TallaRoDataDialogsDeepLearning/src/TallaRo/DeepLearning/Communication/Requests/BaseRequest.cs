@@ -106,7 +106,7 @@ namespace TallaRo.DeepLearning.Communication.Requests
                     {
                         Name = device.GpuInformation.Name,
                         ComputeCapability = device.GpuInformation.ComputeCapability.ToString(),
-                        Id = cpuCount
+                        Id = gpuCount
                     };
                     welcomeMessage.Devices.Add(gpu);
                     gpuCount++;
