@@ -187,7 +187,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters
               {
                 try
                 {
-                  SetValue(property.Name, Enum.Parse(dynamicProp.GetType(), value as string));
+                  SetValue(property.Name, Enum.Parse(dynamicProp.Type, value as string));
                 }
                 catch { }
               }
