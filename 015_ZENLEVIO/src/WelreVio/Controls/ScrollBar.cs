@@ -89,6 +89,7 @@ namespace WelreVio.Controls
           // painting never divides by zero.
           if( maximum <= minimum + largeChange )
             maximum = minimum + largeChange + 1;
+          Value = this.value;
           Invalidate();
         }
       }
@@ -112,6 +113,7 @@ namespace WelreVio.Controls
           // Lowers minimum instead, keeping the same range of at least 1.
           if( minimum >= maximum - largeChange )
             minimum = maximum - largeChange - 1;
+          Value = this.value;
           Invalidate();
         }
       }
@@ -134,6 +136,7 @@ namespace WelreVio.Controls
           largeChange = value;
           if( maximum <= minimum + largeChange )
             maximum = minimum + largeChange + 1;
+          Value = this.value;
           Invalidate();
         }
       }
@@ -280,9 +283,9 @@ namespace WelreVio.Controls
         double largeChangeDouble = largeChange;
         double rangeDouble = range;
 
-        // Thumb length is largeChange squared over the full span, but never under 30 pixels; with
-        // largeChange 10 and range 90 it is 1, so 30 is used.
-        trackPadWidth = Math.Max( minimumPadWidth, (int)Math.Round( largeChangeDouble * largeChangeDouble / ( largeChangeDouble + rangeDouble ) ) );
+        // Thumb length is the track length times largeChange over the full span, but never under 30
+        // pixels; with largeChange 10 and range 90 on a 200 track it is 20, so 30 is used.
+        trackPadWidth = Math.Max( minimumPadWidth, (int)Math.Round( trackLength * largeChangeDouble / ( largeChangeDouble + rangeDouble ) ) );
         // Position is proportional to value; with a track of 200, thumb 30 and value 45 of 90,
         // that is 85.
         trackPadPos = (int)Math.Round( ( trackLength - trackPadWidth ) * ( (double)pos / (double)range ) );
