@@ -470,8 +470,9 @@ namespace TallaRo.MRI
 			Log.Instance.SetDirectory(executorSite.LogsDirectory);
 			Log.Instance.SetWritingToFile(true);
 			Log.Instance.Clear();
-			// The log handler is attached only the first time the queue is created. A later
-			// initialization just empties the queue, so LogItemAdded is never subscribed twice.
+			// The log handler is attached when the queue is created. A later initialization
+			// empties the queue and attaches the handler again, removing it first so
+			// LogItemAdded is never subscribed twice.
 			if (logMessages == null)
 			{
 				logMessages = new Queue<LogItem>();
@@ -480,6 +481,8 @@ namespace TallaRo.MRI
 			else
 			{
 				logMessages.Clear();
+				Log.Instance.ItemAdded -= LogItemAdded;
+				Log.Instance.ItemAdded += LogItemAdded;
 			}
 			
 			// LogInitialized is set before Initialize runs so that TryWriteMessage can already
@@ -583,6 +586,7 @@ namespace TallaRo.MRI
 		  	catch
 		  	{
 		    	Unload();
+		    	throw;
 		  	}
 
 		    var pr = ProgramLoadResult.Ok;
