@@ -8,5 +8,5 @@ namespace WelreVio.CodeGeneration
     /// <summary>
     /// The most specific version part that must match, from Major down; values are the bit positions of versionMatch.
     /// </summary>
-    public enum VersionRestriction { Revision, Minor, Build, Major }
+    public enum VersionRestriction { Revision, Build, Minor, Major }
 }

@@ -270,8 +270,8 @@ namespace WelreVio.CodeGeneration
         }
 
         private static int versionMatch(Version v1, Version v2) => (v1.Major == v2.Major ? 8 : 0) |
-                                                                   (v1.Build == v2.Build ? 4 : 0) |
-                                                                   (v1.Minor == v2.Minor ? 2 : 0) |
+                                                                   (v1.Minor == v2.Minor ? 4 : 0) |
+                                                                   (v1.Build == v2.Build ? 2 : 0) |
                                                                    (v1.Revision == v2.Revision ? 1 : 0);
 
         /// <summary>
