@@ -373,7 +373,9 @@ namespace WelreVio.CodeGeneration
                     // relative to that folder.
                     var environmentVariable = $"VS{version.Major}0COMNTOOLS";
                     var executablePath = (from name in new string[] { "devenv.exe", "vcexpress.exe", "wdexpress.exe" }
-                                          let path = System.IO.Path.Combine(Environment.GetEnvironmentVariable(environmentVariable),
+                                          let toolsPath = Environment.GetEnvironmentVariable(environmentVariable)
+                                          where toolsPath != null
+                                          let path = System.IO.Path.Combine(toolsPath,
                                                                             "..",
                                                                             "IDE",
                                                                             name)
@@ -397,7 +399,7 @@ namespace WelreVio.CodeGeneration
                             ServicePack = servicePack,
                             EnvironmentVariable = environmentVariable,
                             ExecutablePath = executablePath,
-                            InstallationPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(executablePath, "..", "..")),
+                            InstallationPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(executablePath, "..", "..", "..")),
                             MsBuild = msbuild
                         };
 
