@@ -256,8 +256,9 @@ namespace WelreVio.CodeGeneration
             StringBuilder sb = new StringBuilder(value.Length + 3);
             sb.Append('u');
             sb.Append('\"');
-            foreach (char c in value)
+            for (int i = 0; i < value.Length; ++i)
             {
+                char c = value[i];
                 switch (c)
                 {
                     case '\"': sb.Append("\\\""); continue;
@@ -274,6 +275,11 @@ namespace WelreVio.CodeGeneration
                     c >= '\x2070' && c <= '\xd7ff')
                 {
                     sb.Append(c);
+                }
+                else if (char.IsSurrogatePair(value, i))
+                {
+                    sb.AppendFormat("\\U{0:x8}", char.ConvertToUtf32(value, i));
+                    ++i;
                 }
                 else
                 {
@@ -470,6 +476,11 @@ namespace WelreVio.CodeGeneration
 
         private static bool HasBlobs(Amr.Data data, bool nonEmptyOnly)
         {
+            if (data == null)
+            {
+                return false;
+            }
+
             switch (data.TypeKind)
             {
                 case TypeKind.None:
