@@ -271,6 +271,7 @@ namespace WelreVio.CodeGeneration
                                     PrecedingCode));
                             }
 
+                            dataSource.AddConsumer(this);
                             functionArguments[i] = dataSource;
                             if (outputPropertiesCreator != null)
                                 outputPropertiesCreator.SetDataSource(output, dataSource);
