@@ -351,15 +351,22 @@ namespace WelreVio.CodeGeneration
             string constraint;
             if (attrib.Limit != null && !string.IsNullOrEmpty(attrib.Limit.Value))
             {
-                // For an array status the array-level limit is skipped entirely and does not fall
-                // through to the element limit.
+                // For an array status the array-level limit is skipped and only the element limit,
+                // if any, is used.
                 if (arrayStatus)
                 {
                     // Array element status doesnt include limit constraint of the array itself.
-                    return;
-                }
+                    if (attrib.ElementLimit == null || string.IsNullOrEmpty(attrib.ElementLimit.Value))
+                    {
+                        return;
+                    }
 
-                constraint = attrib.Limit.Value;
+                    constraint = attrib.ElementLimit.Value;
+                }
+                else
+                {
+                    constraint = attrib.Limit.Value;
+                }
             }
             else if (attrib.ElementLimit != null && !string.IsNullOrEmpty(attrib.ElementLimit.Value))
             {
