@@ -355,7 +355,7 @@ namespace WelreVio
             if (instanceInput == null && end == null)
                 return Array.Empty<PortPath>();
 
-            var program = instanceInput?.ParentProgram ?? end.ParentProgram;
+            var program = input.ParentProgram;
 
             List<PortPath> portPathes = new List<PortPath>();
 
@@ -382,10 +382,11 @@ namespace WelreVio
             }
 
             // A private global parameter is offered only to inputs in the module that owns it.
-            foreach (var global in program.AllGlobalParameters)
-                if (global.Access != GlobalParameterAccess.Private || global.ParentModule == input.ParentModule)
-                    if (CheckTypeCompatibility(global.DataType))
-                        portPathes.Add(PortPath.Create(global));
+            if (program != null)
+                foreach (var global in program.AllGlobalParameters)
+                    if (global.Access != GlobalParameterAccess.Private || global.ParentModule == input.ParentModule)
+                        if (CheckTypeCompatibility(global.DataType))
+                            portPathes.Add(PortPath.Create(global));
 
             IEnumerable<FilterInstance> instancesWithInitialization;
             if (variant != null)
