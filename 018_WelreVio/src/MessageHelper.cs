@@ -97,9 +97,9 @@ namespace WelreVio
             macro.GetDependentsAfterModuleAccessChange(newParentModule, newAccess, out dependentsInstances, out dependentsPublicMacros,
                                         out dependentsPublicGlobals, out dependentsPublicQueues);
 
-            // Queue dependents do not count here, so queues alone never produce a message, while
-            // they are still listed when other dependents exist.
-            bool anyDependency = dependentsInstances.Count > 0 || dependentsPublicMacros.Count > 0 || dependentsPublicGlobals.Count > 0;
+            // Queue dependents produce a message only when the module changes, as SetModule refuses them.
+            bool anyDependency = dependentsInstances.Count > 0 || dependentsPublicMacros.Count > 0 || dependentsPublicGlobals.Count > 0 ||
+                                 (macro.ParentModule != newParentModule && dependentsPublicQueues.Count > 0);
             if(!anyDependency)
                 return null;
 
