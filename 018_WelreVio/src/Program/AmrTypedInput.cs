@@ -81,6 +81,7 @@ namespace WelreVio.Program
         protected AmrTypedInput(AmrTypedInput stencil)
             : base(stencil)
         {
+            pinType = stencil.pinType;
             dataType = stencil.dataType;
             // Deep copies keep the new port from sharing mutable data with the stencil. The
             // stencil's defaultData must not be null here.
