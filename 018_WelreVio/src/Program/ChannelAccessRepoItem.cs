@@ -95,7 +95,7 @@ namespace WelreVio.Program
         /// </summary>
         public void SetChannel(ChannelInfo channel, DataSetInfo parentDataSet)
         {
-            ChangeService.BeginTransaction();
+            ChangeService?.BeginTransaction();
             try
             {
                 if (Instance != null)
@@ -106,7 +106,7 @@ namespace WelreVio.Program
             }
             finally
             {
-                ChangeService.EndTransaction();
+                ChangeService?.EndTransaction();
             }
         }
 
