@@ -479,6 +479,11 @@ namespace WelreVio.Program
 			{
 				flags &= ~(ModeFlags.Singleton | ModeFlags.ArrayWithOptionals);
 			}
+			// An item-nillable array kind replaces a pure array
+			if ((flags & ModeFlags.ArrayPure) != 0 && (flags & (ModeFlags.ArrayWithConditionals | ModeFlags.ArrayWithOptionals)) != 0)
+			{
+				flags &= ~ModeFlags.ArrayPure;
+			}
 			// Conditional and optional flags must not be combined
 			if ((flags & (ModeFlags.Conditional | ModeFlags.Optional)) == (ModeFlags.Conditional | ModeFlags.Optional))
 			{
