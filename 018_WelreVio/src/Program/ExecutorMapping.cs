@@ -98,7 +98,7 @@ namespace WelreVio.Program
                 if (filterInstance.ParentVariant.Structure != VariantStructure.ErrorHandler && !parentSection.IsAcquire)
                     ++resultIndex;
 
-                if (parentSection.IsFinalize)
+                if (parentSection.IsFinalize && filterInstance.ParentVariant.Structure != VariantStructure.ErrorHandler)
                     ++resultIndex;
             }
 
