@@ -1045,7 +1045,7 @@ namespace WelreVio.Program
                 return;
             }
 
-            foreach (FilterInstanceInput input in ParentFilter.Inputs.Where(input => input.IsAligned))
+            foreach (FilterInstanceInput input in ParentFilter.Inputs.Where(input => input.IsAligned && input.DefaultAlignmentPortName == name))
             {
                 var basePortOutdatedData = input.outdatedInputDataDetails;
                 if (explicitInputEditorAlignments != null && explicitInputEditorAlignments.ContainsKey(input.name))
