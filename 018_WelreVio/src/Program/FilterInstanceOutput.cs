@@ -253,6 +253,10 @@ namespace WelreVio.Program
 				// repository item and is not bound on the port.
 				if (HasChannel && parent.FilterType.FilterKind != WelreVio.Repository.FilterKind.ChannelAccessBlock)
 				{
+					if (!CanBindOfflineChannels || IsChannelBoundInNonAcquireSection || IsChannelReused)
+					{
+						return true;
+					}
 					ChannelInfo channelInfo;
 					if (ParentMacro.DataSet.HasChannel(this.Channel, out channelInfo))
 					{
