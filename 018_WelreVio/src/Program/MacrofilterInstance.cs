@@ -301,7 +301,7 @@ namespace WelreVio.Program
                     var macrofilterInstance = instance as MacrofilterInstance;
                     if (macrofilterInstance != null && !IsGhostInstance)
                         macrofilterInstance.MacrofilterClass.RemoveInstance(macrofilterInstance);
-                    RemoveRepoItem(label, i, false);
+                    RemoveRepoItem(label, i + InitializeSectionInstances.Count, false);
                 }
             }
             Variants[label].RemoveAll(instances);
