@@ -1174,7 +1174,7 @@ namespace WelreVio.Program
                     return;
                 }
                 var labelSource = Connection.SourcePort.GetLabelSource();
-                if (!IsConnected)
+                if (!IsConnected || labelSource == null)
                 {
                     return;
                 }

@@ -1707,7 +1707,7 @@ namespace WelreVio.Program
                             if (output != null && output.IsConnected)
                             {
                                 var labelSource = DataSourceHelper.GetLabelSource(output.Connection.SourcePort);
-                                if (!labelSource.HasLabel)
+                                if (labelSource != null && !labelSource.HasLabel)
                                     labelSource.DataSourceLabel = attr.Value;
                                 output.Connection.UseLabel();
                             }
@@ -1716,7 +1716,7 @@ namespace WelreVio.Program
                             if (endPort != null && endPort.IsConnected)
                             {
                                 var labelSource = DataSourceHelper.GetLabelSource(endPort.Connection.SourcePort);
-                                if (!labelSource.HasLabel)
+                                if (labelSource != null && !labelSource.HasLabel)
                                     labelSource.DataSourceLabel = attr.Value;
                                 endPort.Connection.UseLabel();
                             }

@@ -2507,17 +2507,17 @@ internal bool IsConnectionInOtherVariant(Connection con)
         {
             foreach (var output in Outputs.Where(o => o.IsConnected))
             {
-                if (DataSourceHelper.GetLabelSource(output.Connection.SourcePort).DataSourceLabel == name && output.Connection.SourcePort.Name != portName)
+                if (DataSourceHelper.GetLabelSource(output.Connection.SourcePort)?.DataSourceLabel == name && output.Connection.SourcePort.Name != portName)
                     return false;
             }
             foreach (var output in RegisterEndPorts.Where(o => o.IsConnected))
             {
-                if (DataSourceHelper.GetLabelSource(output.Connection.SourcePort).DataSourceLabel == name && output.Connection.SourcePort.Name != portName)
+                if (DataSourceHelper.GetLabelSource(output.Connection.SourcePort)?.DataSourceLabel == name && output.Connection.SourcePort.Name != portName)
                     return false;
             }
             foreach (var output in EndPortProperties.Where(o => o.IsConnected))
             {
-                if (DataSourceHelper.GetLabelSource(output.Connection.SourcePort).DataSourceLabel == name && output.Connection.SourcePort.Name != portName)
+                if (DataSourceHelper.GetLabelSource(output.Connection.SourcePort)?.DataSourceLabel == name && output.Connection.SourcePort.Name != portName)
                     return false;
             }
            return true;
@@ -2563,7 +2563,7 @@ internal bool IsConnectionInOtherVariant(Connection con)
                         ILabelablePort sourceOutput = DataSourceHelper.GetLabelSource(portOutput.Connection.SourcePort);
                         // The saved label is applied only when the source has none, so existing
                         // labels win over saved ones.
-                        if (a.Type == AttributeType.Hidden && portOutput.IsConnected && !sourceOutput.HasLabel && !string.IsNullOrEmpty(a.Value))
+                        if (a.Type == AttributeType.Hidden && portOutput.IsConnected && sourceOutput != null && !sourceOutput.HasLabel && !string.IsNullOrEmpty(a.Value))
                         {
                             sourceOutput.DataSourceLabel = a.Value;
                         }
@@ -2579,7 +2579,7 @@ internal bool IsConnectionInOtherVariant(Connection con)
                     if (portRegisterEndPort != null)
                     {
                         ILabelablePort sourceRegister = DataSourceHelper.GetLabelSource(portRegisterEndPort.Connection.SourcePort);
-                        if (a.Type == AttributeType.Hidden && portRegisterEndPort.IsConnected && !sourceRegister.HasLabel && !string.IsNullOrEmpty(a.Value))
+                        if (a.Type == AttributeType.Hidden && portRegisterEndPort.IsConnected && sourceRegister != null && !sourceRegister.HasLabel && !string.IsNullOrEmpty(a.Value))
                         {
                             sourceRegister.DataSourceLabel = a.Value;
                         }
@@ -2594,7 +2594,7 @@ internal bool IsConnectionInOtherVariant(Connection con)
                     if (portEndPortProperty != null)
                     {
                         ILabelablePort sourceProperty = DataSourceHelper.GetLabelSource(portEndPortProperty.Connection.SourcePort);
-                        if (a.Type == AttributeType.Hidden && portEndPortProperty.IsConnected && !sourceProperty.HasLabel && !string.IsNullOrEmpty(a.Value))
+                        if (a.Type == AttributeType.Hidden && portEndPortProperty.IsConnected && sourceProperty != null && !sourceProperty.HasLabel && !string.IsNullOrEmpty(a.Value))
                         {
                             sourceProperty.DataSourceLabel = a.Value;
                         }
