@@ -1048,7 +1048,7 @@ namespace WelreVio.Program
         {
             get
             {
-                var instance = Extract<FilterInstance>(ProgramElementType.FilterInstance);
+                var instance = Extract<FilterInstance>(ProgramElementType.FilterInstance, ProgramElementType.CommentBlock);
                 if (instance.FilterType.FilterKind != FilterKind.CommentBlock)
                     throw new ProgramElementTypeException(string.Format("Cannot convert instance of '{0}' kind to {1} instance.", instance.FilterType.FilterKind, FilterKind.CommentBlock));
                 return instance;
