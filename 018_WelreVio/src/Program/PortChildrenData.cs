@@ -163,9 +163,9 @@ namespace WelreVio.Program
                     // and 12.
                     for (var i = 0; i < match.Groups[3].Captures.Count; ++i)
                     {
-                        // An index above 32767 does not fit Int16 and throws, which clears all
+                        // An index above 2147483647 does not fit Int32 and throws, which clears all
                         // indices and logs a warning instead.
-                        indices.Add(Convert.ToInt16(match.Groups[3].Captures[i].Value));
+                        indices.Add(Convert.ToInt32(match.Groups[3].Captures[i].Value));
                     }
                 }
                 catch
