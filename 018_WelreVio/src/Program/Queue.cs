@@ -148,8 +148,8 @@ namespace WelreVio.Program
     public bool IsExpandedByDefault { get; set; }
 
     /// <summary>
-    /// defaultValue is accepted but not stored, so DefaultData stays null and IsMandatory stays
-    /// false for every port built here.
+    /// defaultValue is stored as DefaultData, and IsMandatory stays false for every port built
+    /// here.
     /// </summary>
     public QueueRepoInput(string name, string tip, PinDataType type, Data defaultValue)
     {
@@ -157,6 +157,7 @@ namespace WelreVio.Program
       this.Property = PortPropertyName.Empty;
       this.Tip = tip;
       this.Type = type;
+      this.DefaultData = defaultValue;
     }
 
     /// <summary>
