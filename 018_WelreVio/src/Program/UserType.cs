@@ -136,9 +136,15 @@ namespace WelreVio.Program
         /// </summary>
         public bool Contains(string typeName, bool recursive = true)
         {
+            return Contains(typeName, recursive, new HashSet<string>());
+        }
+
+        private bool Contains(string typeName, bool recursive, HashSet<string> visited)
+        {
             // Only structs can contain other types, so an enum always returns false.
             if (string.IsNullOrWhiteSpace(typeName)) { return false; }
             if (!(Kind == Amr.TypeKind.Struct)) { return false; }
+            if (!visited.Add(Name)) { return false; }
             Amr.StructType t = Type.GetRootType().asStructType();
             if (t.FieldCount == 0) { return false; }
             for (int i = 0; i < t.FieldCount; i++)
@@ -151,7 +157,7 @@ namespace WelreVio.Program
                     if (recursive)
                     {
                         UserType nested = UserTypeRepository.GetUserType(core);
-                        if (nested != null && nested.Contains(typeName)) { return true; }
+                        if (nested != null && nested.Contains(typeName, true, visited)) { return true; }
                     }
                 }
                 catch { }
@@ -423,12 +429,12 @@ namespace WelreVio.Program
                     {
                         foreach (ExpressionInput input in exprInst.Inputs)
                         {
-                            PinDataType type = input.Type;
+                            PinDataType type = input.Type.GetCoreType();
                             test(type, input);
                         }
                         foreach (ExpressionOutput output in exprInst.Outputs)
                         {
-                            PinDataType type = output.Type;
+                            PinDataType type = output.Type.GetCoreType();
                             test(type, output);
                         }
                     }
