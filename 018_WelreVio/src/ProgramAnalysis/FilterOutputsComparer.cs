@@ -43,6 +43,10 @@ namespace WelreVio.ProgramAnalysis
 			{
 				return xPortIndex.CompareTo(yPortIndex);
 			}
+			if (x.IsVirtual != y.IsVirtual)
+			{
+				return x.IsVirtual ? 1 : -1;
+			}
 			if (x.Property == y.Property)
 			{
 				return 0;
