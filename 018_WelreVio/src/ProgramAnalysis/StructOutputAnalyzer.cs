@@ -44,11 +44,11 @@ namespace WelreVio.ProgramAnalysis
 						break;
 					}
 
-					// With skipHidden, a hidden property stops the search early and the walk
-					// descends into that property instead of the intended one.
+					// With skipHidden, a hidden property that does not match is passed over and
+					// the search goes on.
 					if (skipHidden && pe.Current.IsHidden)
 					{
-						break;
+						continue;
 					}
 				}
 
@@ -112,7 +112,7 @@ namespace WelreVio.ProgramAnalysis
 
 					if (skipHidden && pe.Current.IsHidden)
 					{
-						break;
+						continue;
 					}
 				}
 			}
