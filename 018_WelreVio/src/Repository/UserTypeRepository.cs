@@ -357,8 +357,8 @@ namespace WelreVio.Repository
                 VerificationContext.AddUserType(type.Name, DataHelper.SerializeAmr(Type.WriteTypeToData(type.Type)));
                 Type.Env.AddTypeDef(type.Name, type.Type);
             }
-            // The stored list keeps the caller's order, not the sorted order.
-            _types.AddRange(types);
+            // The stored list keeps the sorted order.
+            _types.AddRange(sortedTypes);
         }
 
         /// <summary>
@@ -544,7 +544,7 @@ namespace WelreVio.Repository
         private static void RefreshExpressionsEnvironment()
         {
             // The context is rebuilt from scratch in list order. This relies on _types holding
-            // dependencies before the types that use them, which Add(IEnumerable) does not ensure.
+            // dependencies before the types that use them, which Add(IEnumerable) keeps.
             VerificationContext.RemoveUserTypes();
             foreach (UserType type in _types)
             {
