@@ -93,7 +93,7 @@ namespace TallaRo.CommandLine
 
             if (SupportsConfigurationFile(this.GetType()))
             {
-                var configOption = new Regex(@"((-?-|/)config)|(-cfg)", RegexOptions.Compiled);
+                var configOption = new Regex(@"^(((-?-|/)config)|(-cfg))$", RegexOptions.Compiled);
                 // The config path is the token after the first argument matching the config
                 // pattern; a trailing config flag with no value leaves configIndex out of range
                 // and the file is skipped.
@@ -554,11 +554,11 @@ namespace TallaRo.CommandLine
                     throw new ArgumentException($"Unrecognized argument '{arguments[0]}'");
                 }
 
-                // Inline values are not removed from the missing list, so a required option given
-                // as --name=value is still reported missing.
+                // Inline values given as --name=value are taken from the same token.
                 if (match.Groups["value"].Success)
                 {
                     SetOption(optionProperty, namedOption, match.Groups["value"].Value, Directory.GetCurrentDirectory());
+                    missingRequiredOptions.Remove(namedOption);
                     arguments.RemoveAt(0);
                     loadedOptions.Add(namedOption);
                 }
@@ -670,17 +670,16 @@ namespace TallaRo.CommandLine
                 });
 
                 var optionMatch = ConfigurationFileOptionRegex.Match(line);
-                if (optionMatch.Success)
+                var matchedProperty = optionMatch.Success
+                    ? NamedOptionProperties.FirstOrDefault(p => p.GetCustomAttributes(typeof(NamedOptionAttribute), false).OfType<NamedOptionAttribute>().First().Name.Equals(optionMatch.Groups["name"].Value, StringComparison.InvariantCultureIgnoreCase))
+                    : null;
+                if (matchedProperty != null)
                 {
                     finishOption();
-                    // The lambda sets optionAttribute as a side effect; if nothing matches, it
-                    // keeps the last attribute checked while optionProperty is null, so the pair
-                    // check below discards the line's value and continuation lines are dropped.
-                    optionProperty = NamedOptionProperties.FirstOrDefault(p =>
-                    {
-                        optionAttribute = p.GetCustomAttributes(typeof(NamedOptionAttribute), false).OfType<NamedOptionAttribute>().First();
-                        return optionAttribute.Name.Equals(optionMatch.Groups["name"].Value, StringComparison.InvariantCultureIgnoreCase);
-                    });
+                    // Only a line starting with a known option name starts a new option; any
+                    // other line continues the current value.
+                    optionProperty = matchedProperty;
+                    optionAttribute = matchedProperty.GetCustomAttributes(typeof(NamedOptionAttribute), false).OfType<NamedOptionAttribute>().First();
 
                     if (optionAttribute != null && optionProperty != null)
                     {
@@ -717,7 +716,7 @@ namespace TallaRo.CommandLine
                 !string.Equals(option.Name, ConfigurationOptionName) &&
                 !string.Equals(option.Name, "help") &&
                 GetOptionProperty(option).CanRead &&
-                (!option.HasPathValue || (!option.LoadFileToString && !string.IsNullOrWhiteSpace(GetOptionProperty(option).GetValue(this) as string)));
+                (!option.HasPathValue || (!option.LoadFileToString && !string.IsNullOrWhiteSpace(FormatValue(GetOptionProperty(option).GetValue(this)))));
         }
 
         public void SaveConfigurationFile(string path)
@@ -966,9 +965,9 @@ namespace TallaRo.CommandLine
                         }
                         else if (propertyInfo.PropertyType.Equals(typeof(string[])))
                         {
-                            // An empty array yields a null entry so Aggregate does not throw,
+                            // A null or empty array yields a null entry so Aggregate does not throw,
                             // producing an empty line after the name.
-                            builder.AppendLine((propertyInfo.GetValue(this) as string[]).DefaultIfEmpty().Aggregate((s1, s2) => s1 + "," + s2));
+                            builder.AppendLine(((propertyInfo.GetValue(this) as string[]) ?? new string[0]).DefaultIfEmpty().Aggregate((s1, s2) => s1 + "," + s2));
                         }
                         else
                         {
