@@ -9,8 +9,8 @@ using Microsoft.Win32;
 namespace TallaRo.Runtime
 {
     /// <summary>
-    /// Serialized to the user settings file; SetAsWindowsShell has no setter attribute but is
-    /// public read/write, so it is serialized as well.
+    /// Serialized to the user settings file; SetAsWindowsShell is written as before, but the
+    /// stored value is not applied on load, because the registry decides the shell state.
     /// </summary>
     [XmlRoot("Settings")]
     public class AVESettings
@@ -131,6 +131,7 @@ namespace TallaRo.Runtime
             this.StartupServicesList = new List<StartupService>();
         }
 
+        [XmlIgnore]
         public bool SetAsWindowsShell
         {
             get
@@ -148,6 +149,13 @@ namespace TallaRo.Runtime
                 // leaves the property at the real state.
                 this.SetWindowsShell(value);
             }
+        }
+
+        [XmlElement("SetAsWindowsShell")]
+        public bool StoredSetAsWindowsShell
+        {
+            get { return this._isWindowsShell; }
+            set { }
         }
 
         public bool IsDlInstalled
