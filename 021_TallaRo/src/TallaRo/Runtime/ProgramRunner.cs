@@ -545,13 +545,16 @@ namespace TallaRo.Runtime
                             }
                         }
 
-                        if ((status.IsProgramIterationFinished && ApplicationStatus == ApplicationStatus.IterationStep)
-                            || ApplicationStatus == ApplicationStatus.Pausing)
+                        lock (this.applicationStatusLocker)
                         {
-                            // Reset comes before the status change, so a RunProgram that sets the
-                            // event after seeing InfiniteLoopPaused is not erased by it.
-                            this.mainThreadEvent.Reset();
-                            ApplicationStatus = ApplicationStatus.InfiniteLoopPaused;
+                            if ((status.IsProgramIterationFinished && ApplicationStatus == ApplicationStatus.IterationStep)
+                                || ApplicationStatus == ApplicationStatus.Pausing)
+                            {
+                                // Reset comes before the status change, so a RunProgram that sets the
+                                // event after seeing InfiniteLoopPaused is not erased by it.
+                                this.mainThreadEvent.Reset();
+                                ApplicationStatus = ApplicationStatus.InfiniteLoopPaused;
+                            }
                         }
 
                         // Blocks while paused; RunProgram or StopProgram sets the event to wake
