@@ -83,7 +83,8 @@ namespace TallaRo.Runtime
 
         public static void Save()
         {
-            // Save does not create SettingsDirectory, so writing fails when the folder is missing.
+            // Save creates SettingsDirectory when the folder is missing.
+            Directory.CreateDirectory(SettingsDirectory);
             using (StreamWriter writer = new StreamWriter(SettingsFile))
             {
                 Serializer.Serialize(writer, Settings);
