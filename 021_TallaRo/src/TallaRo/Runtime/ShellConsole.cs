@@ -398,7 +398,7 @@ namespace TallaRo.Runtime
 
         /// <summary>
         /// Virtual-key codes of Ctrl presses not yet released; a down event adds one entry and an
-        /// up event removes one.
+        /// up event removes all of them.
         /// </summary>
         List<ushort> pressedKeys;
 
@@ -432,7 +432,7 @@ namespace TallaRo.Runtime
                         if (key.IsKeyDown)
                             pressedKeys.Add(key.VirtualKeyCode);
                         else 
-                            pressedKeys.Remove(key.VirtualKeyCode);
+                            pressedKeys.RemoveAll(k => k == key.VirtualKeyCode);
 
                     }
                     else if(key.IsKeyDown && key.VirtualKeyCode == 67)
@@ -604,7 +604,13 @@ namespace TallaRo.Runtime
                 uint written;
 #pragma warning restore 0168
                 // Length is in characters, not bytes: "ab" gives 2 + 2 = 4 for the text and CR LF.
-                ShellConsole.WriteConsole(this.bufferHandle, value + "\r\n", (uint)(value.Length + 2), out written, IntPtr.Zero);
+                ShellConsole.WriteConsole(this.bufferHandle, value + "\r\n", (uint)((value == null ? 0 : value.Length) + 2), out written, IntPtr.Zero);
+            }
+
+            public override void Write(char value)
+            {
+                uint written;
+                ShellConsole.WriteConsole(this.bufferHandle, value.ToString(), 1, out written, IntPtr.Zero);
             }
 
             public ConsoleBufferWriter(IntPtr bufferHandle)
