@@ -96,7 +96,7 @@ namespace TallaRo.Runtime.StartupServices
                     // polls Ready. The process's exit state is never checked in that case, because
                     // no process was started.
                     var wasAlreadyRunning = IsAlreadyRunning;
-                    Stopwatch.Start();
+                    Stopwatch.Restart();
 
                     if (!wasAlreadyRunning)
                     {
