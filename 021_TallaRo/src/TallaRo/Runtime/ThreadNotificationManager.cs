@@ -202,8 +202,14 @@ namespace TallaRo.Runtime
                     slot = notifications.Dequeue();
                     ++numProcessedNotifications;
                 }
-                notificationCallback(slot.Arg);
-                slot.NotifyEnd();
+                try
+                {
+                    notificationCallback(slot.Arg);
+                }
+                finally
+                {
+                    slot.NotifyEnd();
+                }
             }
         }
 
