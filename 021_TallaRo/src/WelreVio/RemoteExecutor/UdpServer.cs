@@ -168,7 +168,7 @@ namespace WelreVio.RemoteExecutor
             {
                 lock (_lockObject)
                 {
-                    _udpClient.BeginReceive(Receive, _udpClient);
+                    _udpClient?.BeginReceive(Receive, _udpClient);
                 }              
             }
             catch (Exception)
@@ -178,6 +178,7 @@ namespace WelreVio.RemoteExecutor
                     StopListening();
                     if (CreateUdpClient())
                     {
+                        IsListeningStarted = true;
                         lock (_lockObject)
                         {
                             _udpClient.BeginReceive(Receive, _udpClient);
@@ -224,9 +225,10 @@ namespace WelreVio.RemoteExecutor
                 return;
             }
 
-            if (_udpClient != null)
+            var udpClient = _udpClient;
+            if (udpClient != null)
             {
-                if (_udpClient.Client != null)
+                if (udpClient.Client != null)
                 {
                     try
                     {
