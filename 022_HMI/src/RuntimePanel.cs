@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -40,8 +41,9 @@ namespace HMI
 
 		public void Add(IComponent component, string name)
 		{
-			if (components.Any(c => c.Site != null && c.Site.Name == name))
+			if (name != null && components.Any(c => c.Site != null && c.Site.Name == name))
 				throw new ArgumentException(String.Format("Component with name \"{0}\" already exists in the container", name));
+			component.Site = new HMIRuntimeDeserialization.RuntimeSite(component, name, new ServiceContainer(), this);
 			components.Add(component);
 		}
 
