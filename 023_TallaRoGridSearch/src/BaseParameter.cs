@@ -64,8 +64,8 @@ namespace TallaRo.GridSearch
             {
                 this.stepValue = Convert.ToDouble(step);
             }
-            // A trailing '?' makes the expected type nullable, so it must equal the mapped name of
-            // a boxed nullable value, e.g. "Integer?".
+            // A trailing '?' makes the expected type nullable, e.g. "Integer?"; a boxed nullable
+            // value reports its underlying type, so the '?' is ignored when comparing.
             if (g["nillable"].Success) this.expectedType += "?";
             isValid = true ;
         }
@@ -99,7 +99,7 @@ namespace TallaRo.GridSearch
 
             // The comparison is exact and case-sensitive, so "integer<...>" in a definition never
             // matches "Integer".
-            if (this.expectedType != amrType)
+            if (this.expectedType.TrimEnd('?') != amrType)
             {
                 error = Translator.Tr("Type mismatch. Expected {0} but got {1}.",
                     this.expectedType, amrType);
@@ -130,7 +130,7 @@ namespace TallaRo.GridSearch
                 double mod = left % stepValue.Value;
                 // A tolerance of 0.001 lets values that differ from an exact step only by
                 // floating-point rounding pass the divisibility test.
-                if (Math.Abs(mod) > 0.001)
+                if (Math.Abs(mod) > 0.001 && Math.Abs(stepValue.Value - Math.Abs(mod)) > 0.001)
                 {
                     error = Translator.Tr("Value {0} is not divisable by expected step value {1}.",
                         t2, stepValue);
