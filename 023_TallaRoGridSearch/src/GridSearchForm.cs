@@ -544,6 +544,8 @@ namespace TallaRo.GridSearch
             index = id;
             this[index].StartTime = DateTime.Now;
             this[index].EndTime = null;
+            this[index].Status = Status.None;
+            this[index].Message = "";
             iterationStart = DateTime.Now;
             IterationStarted?.Invoke();
         }
@@ -1221,7 +1223,7 @@ namespace TallaRo.GridSearch
         /// </summary>
         private void ShowReport()
         {
-            if (parametersGrid.RowCount > 1 && parametersGrid.SelectedCells.Count > 0)
+            if (parametersGrid.RowCount > 1 && parametersGrid.SelectedCells.Count > 0 && parametersGrid.SelectedCells[0].RowIndex < list.Count)
             {
                 BaseParameter p = this[parametersGrid.SelectedCells[0].RowIndex];
                 OpenReportRequested?.Invoke(p.ReportFile);
@@ -1230,7 +1232,7 @@ namespace TallaRo.GridSearch
         
         private void SelectModel()
         {
-            if (parametersGrid.RowCount > 1 && parametersGrid.SelectedCells.Count > 0)
+            if (parametersGrid.RowCount > 1 && parametersGrid.SelectedCells.Count > 0 && parametersGrid.SelectedCells[0].RowIndex < list.Count)
             {
                 BaseParameter p = this[parametersGrid.SelectedCells[0].RowIndex];
                 OpenModelRequested?.Invoke(p.ModelPath);
@@ -1918,7 +1920,7 @@ namespace TallaRo.GridSearch
         /// </summary>
         private void OpenModelDirectory()
         {
-            if (parametersGrid.RowCount > 1 && parametersGrid.SelectedCells.Count > 0)
+            if (parametersGrid.RowCount > 1 && parametersGrid.SelectedCells.Count > 0 && parametersGrid.SelectedCells[0].RowIndex < list.Count)
             {
                 BaseParameter p = this[parametersGrid.SelectedCells[0].RowIndex];
                 if (System.IO.Directory.Exists(p.ModelPath))
