@@ -313,6 +313,7 @@ namespace TallaRo.Controls
                 await Publish(tipDetails, TimeSpan.FromMilliseconds(delay));
             };
             control.MouseLeave += (sender, e) => {
+                setCurrentControlTip(ToolTipDetails<T>.Empty);
                 Clear();
             };
         }
