@@ -140,5 +140,24 @@ namespace ProgramTests
                 Assert.Equal("OcrModel(Blob[3])", editor.Value.GetText());
             }
         }
+
+        /// <summary>001's golden template and text segmentation buttons open their dialog while no alignment is connected.</summary>
+        [Fact]
+        public void ModelButtonsOpenWithoutAlignment()
+        {
+            LoadDesigners();
+            foreach (var converter in new GeometricShapesProvidier().GetCustomConverters())
+                AmrConverters.Add(converter);
+            foreach (var name in new[] { "GoldenTemplateEdgesEditor", "GoldenTemplateIntensityEditor", "TextSegmentationEditor" })
+            {
+                using (var editor = (Control)Activator.CreateInstance(typeof(BasicAmrType).Assembly.GetType("HMI.ShapeDesigners." + name)))
+                {
+                    bool shown = false;
+                    OnDialog((window, mouse) => shown = true);
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
+                    Assert.True(shown, name);
+                }
+            }
+        }
     }
 }

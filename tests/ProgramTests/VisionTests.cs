@@ -56,6 +56,21 @@ namespace ProgramTests
             }
         }
 
+        /// <summary>An indexed bitmap whose palette has a colored entry before gray ones loads as a color image.</summary>
+        [Fact]
+        public void IndexedBitmapWithColoredPaletteEntryLoadsAsColor()
+        {
+            using (var bitmap = new Bitmap(2, 1, System.Drawing.Imaging.PixelFormat.Format8bppIndexed))
+            {
+                var palette = bitmap.Palette;
+                for (int i = 0; i < palette.Entries.Length; i++)
+                    palette.Entries[i] = i == 0 ? Color.Red : Color.FromArgb(i, i, i);
+                bitmap.Palette = palette;
+                using (var image = new Image(bitmap))
+                    Assert.Equal(3, image.Depth);
+            }
+        }
+
         [Fact]
         public void ImageAndRegionReadBackEqualThroughSerializer()
         {
