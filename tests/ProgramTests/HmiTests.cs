@@ -195,6 +195,23 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void TextWrittenToARealReadsItsDecimalPointOnACommaLocale()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Data real = Type.Env.NewData("Real");
+                AmrConverters.FindTo(typeof(string), real.Type).ConvertToAmr("1.5", ref real);
+                Assert.Equal(1.5f, real.asFloat().Value);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void ProgramControllerReportsStartAndStopOnlyWhenExecutionChanges()
         {
             var controller = new ProgramControllersManager(new Host());
