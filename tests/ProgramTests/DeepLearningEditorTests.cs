@@ -135,6 +135,19 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void ImageSaverWhoseSaveFailedStillDisposes()
+        {
+            var saver = new AsyncImageSaver();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "missing", "a.png");
+            saver.EnqueImage(new BravaRex.Image(4, 3, PlainType.UInt8, 1), path);
+            for (int i = 0; i < 250 && saver.ExceptionMessage == null; i++)
+                Thread.Sleep(20);
+            Assert.NotNull(saver.ExceptionMessage);
+            saver.EnqueImage(new BravaRex.Image(4, 3, PlainType.UInt8, 1), path);
+            Assert.True(System.Threading.Tasks.Task.Run(() => saver.Dispose()).Wait(5000));
+        }
+
+        [Fact]
         public void ProgressWindowOfWorkFinishedBeforeItIsShownClosesAtOnce()
         {
             using (var dialog = new ProgressbarDialog("title", "message", "canceling", true))

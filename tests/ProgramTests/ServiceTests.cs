@@ -39,6 +39,28 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void ReadingAnIntFromAConnectionClosedEarlyFails()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port))
+                {
+                    using (var server = listener.AcceptSocket())
+                        server.Send(new byte[] { 1, 2 });
+                    var read = System.Threading.Tasks.Task.Run(() => TallaRo.Data.Dialogs.DeepLearning.Communication.SocketHelpers.ReadInt(client.Client));
+                    Assert.True(((System.Threading.Tasks.Task)read).ContinueWith(t => { }).Wait(5000));
+                    Assert.IsType<EndOfStreamException>(read.Exception?.InnerException);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void ServiceHelperStartsTheServiceOfTheRegisteredInstallFolder()
         {
             string key = @"HKEY_CURRENT_USER\" + DeepLearningLocator.RegistryKey;
