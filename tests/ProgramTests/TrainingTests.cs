@@ -108,6 +108,15 @@ namespace ProgramTests
                     Thread.Sleep(100);
                 Assert.Equal(ServerStatus.Online, server.Status);
 
+                // A machine with a CPU and a GPU: each kind of device is numbered from 0.
+                WelcomeMessage welcome = null;
+                server.WelcomeMessageReceived += m => { if (m.Devices.OfType<Gpu>().Any()) welcome = m; };
+                var machine = new Locomotive.CommunicationProtocol.Information { LocomotiveVersion = new Locomotive.CommunicationProtocol.LocomotiveVersion { BranchVersion = new Locomotive.CommunicationProtocol.Version() }, DevicesInformation = new Locomotive.CommunicationProtocol.DevicesInformation() };
+                machine.DevicesInformation.AvailableDevices.Add(new Locomotive.CommunicationProtocol.DeviceInformation { CpuInformation = new Locomotive.CommunicationProtocol.CpuInformation { Name = "cpu" } });
+                machine.DevicesInformation.AvailableDevices.Add(new Locomotive.CommunicationProtocol.DeviceInformation { GpuInformation = new Locomotive.CommunicationProtocol.GpuInformation { Name = "gpu", ComputeCapability = new Locomotive.CommunicationProtocol.Version { Major = 8 } } });
+                new GetInformationRequest(server).ProcessAnswer(new Locomotive.CommunicationProtocol.ServerMessage { GetInfo = new Locomotive.CommunicationProtocol.ResponseGetInformation { Information = machine } }.SerializeToBytes());
+                Assert.Equal(0, welcome.Devices.OfType<Gpu>().Single().Id);
+
                 manager.StartTraining(config);
                 Assert.True(finished.Wait(TimeSpan.FromSeconds(120)));
                 Assert.True(!closed.ErrorOccurred, error);
