@@ -125,6 +125,29 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void CodeGeneratorWritesACharacterOutsideTheBasicPlaneAsOneUniversalName()
+        {
+            var section = BuildDoublers();
+            var echo = new ExpressionRepoItem();
+            echo.AddInput("inText", new PinDataType("String"), false, null);
+            echo.AddOutput("outText", new PinDataType("String"), "inText", null, true);
+            section.AddInstanceAt(echo, null, -1, false, PortVisibilityLevel.Any).FindInput("inText").DefaultData = new Amr.String("a\U0001F600");
+            var results = CodeGenerator.Generate(section.ParentProgram, new CodeGenSettings { ProgramName = "Echo", EnableExpressionsOptimization = false, OutputPath = Path.GetTempPath() });
+            var code = string.Concat(results.Files.Select(f => Encoding.UTF8.GetString(f.Content)));
+            Assert.Contains("u\"a\\U0001f600\"", code);
+        }
+
+        [Fact]
+        public void AQueuePopBlockWaitsItsDeclaredDefaultTime()
+        {
+            var section = BuildDoublers();
+            var queue = new QueuePort(section.ParentModule, "Numbers", new PinDataType("Integer"), null, 10);
+            section.ParentProgram.AddExternal(queue);
+            var pop = section.AddInstanceAt(new QueuePop_TimeoutRepoItem(queue), null, -1, false, PortVisibilityLevel.Any);
+            Assert.Equal(new Amr.Int(500), pop.FindInput("inTimeout").DefaultData);
+        }
+
+        [Fact]
         public void CodeGeneratorDeclaresAUserStructAndReadsItsMemberThroughTheAccessor()
         {
             var program = BuildDoublers().ParentProgram;
