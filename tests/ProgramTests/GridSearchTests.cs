@@ -127,5 +127,18 @@ namespace ProgramTests
                 try { Directory.Delete(folder, true); } catch (IOException) { }
             }
         }
+
+        /// <summary>
+        /// A row's nullable stopping condition ("Integer<1,30000>?") holding a value in its range
+        /// is valid, so the grid search can start with it.
+        /// </summary>
+        [Fact]
+        public void ARowWithANullableStoppingConditionSetIsValid()
+        {
+            var row = new LRParameters();
+            row.SetValue("MaximumIterationsWithoutImprovement", (int?)50);
+            string message = null;
+            Assert.True(row.IsValid(ref message, null), message);
+        }
     }
 }
