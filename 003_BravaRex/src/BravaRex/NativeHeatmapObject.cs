@@ -121,12 +121,12 @@ namespace BravaRex
             }
         }
         /// <summary>
-        /// When A_0 is false, the pointer is released but the object is not marked disposed.
+        /// When disposing is false, the pointer is released but the object is not marked disposed.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 disposed = true;
                 ReleaseNative();

@@ -126,12 +126,12 @@ namespace BravaRex
             }
         }
         /// <summary>
-        /// When A_0 is false, the pointer is released but the disposed flag is not set.
+        /// When disposing is false, the pointer is released but the disposed flag is not set.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 disposed = true;
                 ReleaseNative();

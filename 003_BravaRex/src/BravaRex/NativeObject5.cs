@@ -102,9 +102,9 @@ namespace BravaRex
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // On the explicit path the instance is marked disposed, so later calls throw.
                 disposed = true;

@@ -100,10 +100,10 @@ namespace BravaRex
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Managed members may only be touched on an explicit Dispose, not from the finalizer.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

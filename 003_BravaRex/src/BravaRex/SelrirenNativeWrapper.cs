@@ -272,8 +272,8 @@ namespace selriren {
         /// Releases the native data held by the given matrix.
         /// </summary>
         [SpecialName]
-        public static unsafe void ReleaseData(Matrix* A_0) {
-			Module1.amr((NativeInterop.NativeRecord16A*)A_0);
+        public static unsafe void ReleaseData(Matrix* matrix) {
+			Module1.amr((NativeInterop.NativeRecord16A*)matrix);
         }
     }
 }

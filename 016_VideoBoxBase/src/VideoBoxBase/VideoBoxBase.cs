@@ -62,19 +62,19 @@ namespace VideoBoxBase
         /// Init runs only after the base handle exists, because the renderer needs a window to
         /// attach to.
         /// </summary>
-        protected override void OnHandleCreated(EventArgs A_0)
+        protected override void OnHandleCreated(EventArgs e)
         {
-            base.OnHandleCreated(A_0);
+            base.OnHandleCreated(e);
             Init();
         }
 
         /// <summary>
         /// Cleanup runs before the base call, while the window handle is still valid.
         /// </summary>
-        protected override void OnHandleDestroyed(EventArgs A_0)
+        protected override void OnHandleDestroyed(EventArgs e)
         {
             Cleanup();
-            base.OnHandleDestroyed(A_0);
+            base.OnHandleDestroyed(e);
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
