@@ -1152,25 +1152,25 @@ namespace CppModuleErrors
 
         public override string ToString()
         {
-            string text;
+            string innerText;
             // Either exception may be null. A missing one shows up as an empty section between its
             // markers rather than making ToString throw.
             if (InnerException != null)
             {
-                text = InnerException.ToString();
+                innerText = InnerException.ToString();
             }
             else
             {
-                text = string.Empty;
+                innerText = string.Empty;
             }
-            string text2;
+            string nestedText;
             if (NestedException != null)
             {
-                text2 = NestedException.ToString();
+                nestedText = NestedException.ToString();
             }
             else
             {
-                text2 = string.Empty;
+                nestedText = string.Empty;
             }
             // Each slot is replaced by an empty string when its source is null, so the format
             // always gets four non-null arguments. The order matches the placeholders: type name,
@@ -1179,8 +1179,8 @@ namespace CppModuleErrors
             {
                 GetType(),
                 (Message != null) ? Message : string.Empty,
-                (text != null) ? text : string.Empty,
-                (text2 != null) ? text2 : string.Empty
+                (innerText != null) ? innerText : string.Empty,
+                (nestedText != null) ? nestedText : string.Empty
             };
             string result = string.Format(formatString, args);
             GC.KeepAlive(this);

@@ -172,20 +172,16 @@ public struct Pixel
 	{
 		// Each component uses the current culture's float formatting, so the decimal separator may
 		// vary.
-		string text = this.x.ToString();
-		string text2 = this.y.ToString();
-		string text3 = this.z.ToString();
-		string text4 = this.w.ToString();
 		return string.Concat(new string[]
 		{
 			"Pixel(X=",
-			text,
+			this.x.ToString(),
 			", Y=",
-			text2,
+			this.y.ToString(),
 			", Z=",
-			text3,
+			this.z.ToString(),
 			", W=",
-			text4,
+			this.w.ToString(),
 			")"
 		});
 	}

@@ -224,22 +224,22 @@ namespace BravaRex
                 return false;
             }
 
-            NativeSurfaceHandle obj1 = other as NativeSurfaceHandle;
+            NativeSurfaceHandle otherSurface = other as NativeSurfaceHandle;
 
-            if (obj1 == null)
+            if (otherSurface == null)
                 return false;
             
             // Two handles that both hold null pointers are equal; a null pointer on one side only
             // is unequal.
-            if (GetNativePtr() == null && obj1.GetNativePtr() == null)
+            if (GetNativePtr() == null && otherSurface.GetNativePtr() == null)
             {
                 GC.KeepAlive(this);
                 return true;
             }
-            else if (GetNativePtr() != null && obj1.GetNativePtr() != null)
+            else if (GetNativePtr() != null && otherSurface.GetNativePtr() != null)
             {
                 selriren.Surface* lhs = GetNativeRef();
-                bool ret = Module1.selrirenEquals(lhs, obj1.GetNativeRef());
+                bool ret = Module1.selrirenEquals(lhs, otherSurface.GetNativeRef());
                 GC.KeepAlive(this);
                 return ret;
             }
