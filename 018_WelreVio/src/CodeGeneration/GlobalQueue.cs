@@ -57,7 +57,6 @@ namespace WelreVio.CodeGeneration
                 //switch to avdata file load
                 avdataInitFileName = queue.Name + ".init.avdata";
 
-                // Bugfix for MantisBT issue 4233: 
                 // Avoid resource name duplication
                 int numSuffix = 1;
                 // If a resource with the same name already exists, ignoring case, a numeric suffix
