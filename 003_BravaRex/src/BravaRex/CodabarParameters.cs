@@ -51,11 +51,10 @@ public partial class CodabarParameters
 		{
 			result = false;
 		}
-		bool result2 = result;
 		// Keeps this object reachable until the comparison finishes, the same pattern the
 		// native-backed types use.
 		GC.KeepAlive(this);
-		return result2;
+		return result;
 	}
 
 	public override bool Equals(object obj)
@@ -83,13 +82,13 @@ public partial class CodabarParameters
 	{
 		bool mod16CheckDigitVerification = this.m_mod16CheckDigitVerification;
 		bool transmitCodabarCheckDigit = this.m_transmitCodabarCheckDigit;
-		int hashCode = this.m_codabarStripMode.GetHashCode() ^ this.m_startStopCharacters.GetHashCode();
-		int hashCode2 = this.m_securityLevel.GetHashCode() ^ hashCode;
-		int hashCode3 = this.m_length.GetHashCode() ^ hashCode2;
-		int hashCode4 = transmitCodabarCheckDigit.GetHashCode() ^ hashCode3;
-		int num = mod16CheckDigitVerification.GetHashCode() ^ hashCode4;
+		int hashWithStartStopCharacters = this.m_codabarStripMode.GetHashCode() ^ this.m_startStopCharacters.GetHashCode();
+		int hashWithSecurityLevel = this.m_securityLevel.GetHashCode() ^ hashWithStartStopCharacters;
+		int hashWithLength = this.m_length.GetHashCode() ^ hashWithSecurityLevel;
+		int hashWithTransmitCodabarCheckDigit = transmitCodabarCheckDigit.GetHashCode() ^ hashWithLength;
+		int hash = mod16CheckDigitVerification.GetHashCode() ^ hashWithTransmitCodabarCheckDigit;
 		GC.KeepAlive(this);
-		return num;
+		return hash;
 	}
 
 	public BarcodeLength? Length

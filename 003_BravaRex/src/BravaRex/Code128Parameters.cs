@@ -70,15 +70,15 @@ public partial struct Code128Parameters
 		int iSBTConcatenationRedundancy = this.m_iSBTConcatenationRedundancy;
 		bool emulateUCC128 = this.m_emulateUCC128;
 		bool ignoreCode128FNC = this.m_ignoreCode128FNC4;
-		int hashCode = this.m_iSBTConcatenation.GetHashCode();
-		int hashCode2 = this.m_length.GetHashCode();
+		int iSBTConcatenationHash = this.m_iSBTConcatenation.GetHashCode();
+		int lengthHash = this.m_length.GetHashCode();
 		// XOR of all seven field hashes. Equal booleans cancel out, so settings that differ only
 		// in which flags are on may share a hash. Equal values always share one.
-		int num = ignoreCode128FNC.GetHashCode() ^ (hashCode ^ hashCode2);
-		int num2 = emulateUCC128.GetHashCode() ^ num;
-		int num3 = iSBTConcatenationRedundancy.GetHashCode() ^ num2;
-		int num4 = iSBT128.GetHashCode() ^ num3;
-		return gS128.GetHashCode() ^ num4;
+		int hashWithIgnoreCode128FNC = ignoreCode128FNC.GetHashCode() ^ (iSBTConcatenationHash ^ lengthHash);
+		int hashWithEmulateUCC128 = emulateUCC128.GetHashCode() ^ hashWithIgnoreCode128FNC;
+		int hashWithISBTConcatenationRedundancy = iSBTConcatenationRedundancy.GetHashCode() ^ hashWithEmulateUCC128;
+		int hashWithISBT128 = iSBT128.GetHashCode() ^ hashWithISBTConcatenationRedundancy;
+		return gS128.GetHashCode() ^ hashWithISBT128;
 	}
 
 	/// <summary>

@@ -51,9 +51,8 @@ public partial class CodeDetectionParameters
 		{
 			result = false;
 		}
-		bool result2 = result;
 		GC.KeepAlive(this);
-		return result2;
+		return result;
 	}
 
 	public override bool Equals(object obj)
@@ -81,14 +80,14 @@ public partial class CodeDetectionParameters
 		int contrastThreshold = this.m_contrastThreshold;
 		float minModuleSize = this.m_minModuleSize;
 		float maxModuleSize = this.m_maxModuleSize;
-		int hashCode = this.m_detectionMethod.GetHashCode();
-		int hashCode2 = this.m_decodeStrategy.GetHashCode();
-		int num = maxModuleSize.GetHashCode() ^ (hashCode ^ hashCode2);
-		int num2 = minModuleSize.GetHashCode() ^ num;
-		int num3 = contrastThreshold.GetHashCode() ^ num2;
-		int num4 = allowRectangularCodes.GetHashCode() ^ num3;
+		int detectionMethodHash = this.m_detectionMethod.GetHashCode();
+		int decodeStrategyHash = this.m_decodeStrategy.GetHashCode();
+		int hashWithMaxModuleSize = maxModuleSize.GetHashCode() ^ (detectionMethodHash ^ decodeStrategyHash);
+		int hashWithMinModuleSize = minModuleSize.GetHashCode() ^ hashWithMaxModuleSize;
+		int hashWithContrastThreshold = contrastThreshold.GetHashCode() ^ hashWithMinModuleSize;
+		int hash = allowRectangularCodes.GetHashCode() ^ hashWithContrastThreshold;
 		GC.KeepAlive(this);
-		return num4;
+		return hash;
 	}
 
 	public CodeDecodeStrategy DecodeStrategy

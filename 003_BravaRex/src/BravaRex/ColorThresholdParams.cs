@@ -85,15 +85,15 @@ namespace BravaRex
 			float chromaAmount = this.m_chromaAmount;
 			float maxDifference = this.m_maxDifference;
 			float hysteresis = this.m_hysteresis;
-			int hashCode = this.m_rgbColor.GetHashCode();
+			int rgbColorHash = this.m_rgbColor.GetHashCode();
 			// The hash XORs the same four fields Equals checks, so equal objects hash alike. XOR
 			// ignores field order: chroma 1 with max difference 2 hashes like chroma 2 with max
 			// difference 1.
-			int num = hysteresis.GetHashCode() ^ hashCode;
-			int num2 = maxDifference.GetHashCode() ^ num;
-			int num3 = chromaAmount.GetHashCode() ^ num2;
+			int hashWithHysteresis = hysteresis.GetHashCode() ^ rgbColorHash;
+			int hashWithMaxDifference = maxDifference.GetHashCode() ^ hashWithHysteresis;
+			int hash = chromaAmount.GetHashCode() ^ hashWithMaxDifference;
 			GC.KeepAlive(this);
-			return num3;
+			return hash;
 		}
 
 		public float ChromaAmount

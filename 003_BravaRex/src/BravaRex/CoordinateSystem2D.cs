@@ -54,10 +54,10 @@ namespace BravaRex
 		{
 			float angle = this.m_angle;
 			float scale = this.m_scale;
-			int hashCode = this.m_origin.GetHashCode();
-			int num = scale.GetHashCode() ^ hashCode;
+			int originHash = this.m_origin.GetHashCode();
+			int hashWithScale = scale.GetHashCode() ^ originHash;
 			// The XOR hash uses the same three fields as Equals.
-			return angle.GetHashCode() ^ num;
+			return angle.GetHashCode() ^ hashWithScale;
 		}
 
 		public override string ToString()

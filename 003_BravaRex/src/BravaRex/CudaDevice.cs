@@ -87,15 +87,15 @@ namespace BravaRex
 			long freeMemory = this.m_freeMemory;
 			int index = this.m_index;
 			// Calling GetHashCode on a null name or compute capability throws.
-			int hashCode = this.m_computeCapability.GetHashCode();
-			int hashCode2 = this.m_name.GetHashCode();
-			int num = hashCode ^ hashCode2;
-			int num2 = index.GetHashCode() ^ num;
-			int num3 = freeMemory.GetHashCode() ^ num2;
+			int computeCapabilityHash = this.m_computeCapability.GetHashCode();
+			int nameHash = this.m_name.GetHashCode();
+			int hashWithName = computeCapabilityHash ^ nameHash;
+			int hashWithIndex = index.GetHashCode() ^ hashWithName;
+			int hashWithFreeMemory = freeMemory.GetHashCode() ^ hashWithIndex;
 			// long.GetHashCode folds the high and low 32 bits together.
-			int num4 = totalMemory.GetHashCode() ^ num3;
+			int hash = totalMemory.GetHashCode() ^ hashWithFreeMemory;
 			GC.KeepAlive(this);
-			return num4;
+			return hash;
 		}
 
 		public string ComputeCapability

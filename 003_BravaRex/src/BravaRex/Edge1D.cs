@@ -44,11 +44,11 @@ namespace BravaRex
          bool result;
          if (m_point.Equals(other.m_point))
          {
-            float num = m_magnitude;
-            if (num.Equals(other.m_magnitude) && m_transition.Equals(other.m_transition))
+            float magnitude = m_magnitude;
+            if (magnitude.Equals(other.m_magnitude) && m_transition.Equals(other.m_transition))
             {
-               float num2 = m_position;
-               result = num2.Equals(other.m_position);
+               float position = m_position;
+               result = position.Equals(other.m_position);
             }
             else
             {
@@ -90,11 +90,11 @@ namespace BravaRex
       /// </summary>
       public override int GetHashCode()
       {
-         float num = m_magnitude;
-         float num2 = m_position;
-         int num3 = m_transition.GetHashCode() ^ m_point.GetHashCode();
-         int num4 = num2.GetHashCode() ^ num3;
-         return num.GetHashCode() ^ num4;
+         float magnitude = m_magnitude;
+         float position = m_position;
+         int hashWithPoint = m_transition.GetHashCode() ^ m_point.GetHashCode();
+         int hashWithPosition = position.GetHashCode() ^ hashWithPoint;
+         return magnitude.GetHashCode() ^ hashWithPosition;
       }
 
       public override string ToString()

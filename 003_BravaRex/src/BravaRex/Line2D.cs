@@ -29,7 +29,7 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public bool Equals(Line2D other)
       {
-         int num2;
+         int equal;
       
          if (this.m_a.Equals(other.m_a))
          {
@@ -39,14 +39,14 @@ namespace BravaRex
                var c = this.m_c;
                if (c.Equals(other.m_c))
                {
-                  num2 = 1;
-                  return ((byte)num2 != 0) ? true : false;
+                  equal = 1;
+                  return ((byte)equal != 0) ? true : false;
                }
             }
          }
 
-         num2 = 0;
-         return ((byte)num2 != 0) ? true : false;
+         equal = 0;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
@@ -77,8 +77,8 @@ namespace BravaRex
       public override int GetHashCode()
       {
          var a = this.m_a;
-         var num = this.m_c.GetHashCode() ^ this.m_b.GetHashCode();
-         return a.GetHashCode() ^ num;
+         var hashWithB = this.m_c.GetHashCode() ^ this.m_b.GetHashCode();
+         return a.GetHashCode() ^ hashWithB;
       }
 
       public override string ToString()
@@ -133,19 +133,19 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public static bool operator ==(Line2D lhs, Line2D rhs)
       {
-         int num2;
+         int equal;
          // Widening to double keeps the comparison exact. Any NaN component makes the result
          // false.
          if ((double)lhs.m_a == (double)rhs.m_a && (double)lhs.m_b == (double)rhs.m_b && (double)lhs.m_c == (double)rhs.m_c)
          {
-            num2 = 1;
+            equal = 1;
          }
          else
          {
-            num2 = 0;
+            equal = 0;
          }
 
-         return ((byte)num2 != 0) ? true : false;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]

@@ -41,7 +41,7 @@ namespace BravaRex
          }
 
 
-         int num2 = 0;
+         int equal = 0;
          // All six fields must match. float.Equals lets NaN match NaN here.
          if (this.m_x.Equals(other.m_x))
          {
@@ -60,7 +60,7 @@ namespace BravaRex
                         var deltaZ = this.m_deltaZ;
                         if (deltaZ.Equals(other.m_deltaZ))
                         {
-                           num2 = 1;
+                           equal = 1;
                         }
                      }
                   }
@@ -70,7 +70,7 @@ namespace BravaRex
 
          // Keeps the instance reachable through the end of the comparison.
          GC.KeepAlive(this);
-         return ((byte)num2 != 0) ? true : false;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
@@ -105,11 +105,11 @@ namespace BravaRex
          // The hash is built from mutable fields. Changing a setter after the instance is put in a
          // hash set or dictionary key changes its hash. XOR also makes (1,2,3,0,0,0) and
          // (3,2,1,0,0,0) collide.
-         var num = deltaZ.GetHashCode() ^ deltaY.GetHashCode();
-         var num2 = deltaX.GetHashCode() ^ num;
-         var num3 = z.GetHashCode() ^ num2;
-         var num4 = y.GetHashCode() ^ num3;
-         var result = x.GetHashCode() ^ num4;
+         var hashWithDeltaY = deltaZ.GetHashCode() ^ deltaY.GetHashCode();
+         var hashWithDeltaX = deltaX.GetHashCode() ^ hashWithDeltaY;
+         var hashWithZ = z.GetHashCode() ^ hashWithDeltaX;
+         var hashWithY = y.GetHashCode() ^ hashWithZ;
+         var result = x.GetHashCode() ^ hashWithY;
          GC.KeepAlive(this);
          return result;
       }

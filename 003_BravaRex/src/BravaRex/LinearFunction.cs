@@ -35,7 +35,7 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public bool Equals(LinearFunction other)
       {
-         int num2;
+         int equal;
       
          // float.Equals lets NaN equal NaN, while operator == rejects it. Otherwise the two agree.
          if (this.m_a.Equals(other.m_a))
@@ -43,13 +43,13 @@ namespace BravaRex
             var b = this.m_b;
             if (b.Equals(other.m_b))
             {
-               num2 = 1;
-               return ((byte)num2 != 0) ? true : false;
+               equal = 1;
+               return ((byte)equal != 0) ? true : false;
             }
          }
 
-         num2 = 0;
-         return ((byte)num2 != 0) ? true : false;
+         equal = 0;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
@@ -133,18 +133,18 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public static bool operator ==(LinearFunction lhs, LinearFunction rhs)
       {
-         int num2;
+         int equal;
          // Exact comparison. Any NaN field makes the functions unequal here.
          if ((double)lhs.m_a == (double)rhs.m_a && (double)lhs.m_b == (double)rhs.m_b)
          {
-            num2 = 1;
+            equal = 1;
          }
          else
          {
-            num2 = 0;
+            equal = 0;
          }
 
-         return ((byte)num2 != 0) ? true : false;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]

@@ -36,7 +36,7 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public bool Equals(LocalBlindness other)
       {
-         int num2;
+         int equal;
          // Nullable equality makes two null radii equal and a null radius unequal to any value.
          // Present values use float.Equals, so NaN matches NaN.
          if (this.m_radius.Equals(other.m_radius))
@@ -47,14 +47,14 @@ namespace BravaRex
                var fuzziness = this.m_fuzziness;
                if (fuzziness.Equals(other.m_fuzziness))
                {
-                  num2 = 1;
-                  return ((byte)num2 != 0) ? true : false;
+                  equal = 1;
+                  return ((byte)equal != 0) ? true : false;
                }
             }
          }
 
-         num2 = 0;
-         return ((byte)num2 != 0) ? true : false;
+         equal = 0;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
@@ -79,11 +79,11 @@ namespace BravaRex
 
       public override int GetHashCode()
       {
-         var num = this.m_threshold;
-         var b = this.m_fuzziness;
+         var threshold = this.m_threshold;
+         var fuzziness = this.m_fuzziness;
          // A null radius hashes to 0, the same as a radius of 0f. The two still compare unequal.
-         var num2 = this.m_radius.GetHashCode() ^ b.GetHashCode();
-         return num.GetHashCode() ^ num2;
+         var hashWithFuzziness = this.m_radius.GetHashCode() ^ fuzziness.GetHashCode();
+         return threshold.GetHashCode() ^ hashWithFuzziness;
       }
 
       public override string ToString()
@@ -153,19 +153,19 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public static bool operator ==(LocalBlindness lhs, LocalBlindness rhs)
       {
-         int num2;
+         int equal;
          // The radius uses Nullable.Equals, so a NaN radius matches here. A NaN threshold or
          // fuzziness still makes == false.
          if (lhs.m_radius.Equals(rhs.m_radius) && (double)lhs.m_threshold == (double)rhs.m_threshold && (double)lhs.m_fuzziness == (double)rhs.m_fuzziness)
          {
-            num2 = 1;
+            equal = 1;
          }
          else
          {
-            num2 = 0;
+            equal = 0;
          }
 
-         return ((byte)num2 != 0) ? true : false;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]

@@ -53,7 +53,7 @@ namespace BravaRex
          }
 
 
-         int num2 = 0;
+         int equal = 0;
          // Directory text is compared ordinally and case-sensitively. Two null device kinds count
          // as equal.
          if (this.m_modelDirectory.Equals(other.m_modelDirectory) && this.m_deviceType.Equals(other.m_deviceType))
@@ -61,12 +61,12 @@ namespace BravaRex
             var deviceIndex = this.m_deviceIndex;
             if (deviceIndex.Equals(other.m_deviceIndex))
             {
-               num2 = 1;
+               equal = 1;
             }
          }
 
          GC.KeepAlive(this);
-         return ((byte)num2 != 0) ? true : false;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
@@ -93,11 +93,11 @@ namespace BravaRex
 
       public override int GetHashCode()
       {
-         var num = this.m_deviceIndex;
+         var deviceIndex = this.m_deviceIndex;
          // Built from settable fields. A setter call after insertion into a hash set changes the
          // hash.
-         var num2 = this.m_modelDirectory.GetHashCode() ^ this.m_deviceType.GetHashCode();
-         var result = num.GetHashCode() ^ num2;
+         var hashWithDeviceType = this.m_modelDirectory.GetHashCode() ^ this.m_deviceType.GetHashCode();
+         var result = deviceIndex.GetHashCode() ^ hashWithDeviceType;
          GC.KeepAlive(this);
          return result;
       }

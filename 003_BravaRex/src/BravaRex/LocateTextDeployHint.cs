@@ -37,7 +37,7 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public bool Equals(LocateTextDeployHint other)
       {
-         int num2;
+         int equal;
       
          // All three fields must match. InputSize takes part even though the debugger display
          // omits it.
@@ -50,14 +50,14 @@ namespace BravaRex
                // float.Equals lets a NaN width scale match another NaN, unlike operator ==.
                if (widthScale.Equals(other.m_widthScale))
                {
-                  num2 = 1;
-                  return ((byte)num2 != 0) ? true : false;
+                  equal = 1;
+                  return ((byte)equal != 0) ? true : false;
                }
             }
          }
 
-         num2 = 0;
-         return ((byte)num2 != 0) ? true : false;
+         equal = 0;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
@@ -81,12 +81,12 @@ namespace BravaRex
 
       public override int GetHashCode()
       {
-         var c = this.m_charHeight;
+         var charHeight = this.m_charHeight;
          var widthScale = this.m_widthScale;
          // The XOR combination ignores which field a hash came from, so swapped equal hashes
          // collide. Equal hints still hash alike.
-         var num = this.m_inputSize.GetHashCode() ^ widthScale.GetHashCode();
-         return c.GetHashCode() ^ num;
+         var hashWithWidthScale = this.m_inputSize.GetHashCode() ^ widthScale.GetHashCode();
+         return charHeight.GetHashCode() ^ hashWithWidthScale;
       }
 
       public override string ToString()
@@ -153,19 +153,19 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public static bool operator ==(LocateTextDeployHint lhs, LocateTextDeployHint rhs)
       {
-         int num2;
+         int equal;
          // Size and int use their own ==, and the float is compared exactly. A NaN width scale
          // therefore makes this false.
          if (lhs.m_inputSize == rhs.m_inputSize && lhs.m_charHeight == rhs.m_charHeight && (double)lhs.m_widthScale == (double)rhs.m_widthScale)
          {
-            num2 = 1;
+            equal = 1;
          }
          else
          {
-            num2 = 0;
+            equal = 0;
          }
 
-         return ((byte)num2 != 0) ? true : false;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]

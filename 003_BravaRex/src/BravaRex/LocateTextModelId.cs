@@ -69,19 +69,19 @@ namespace BravaRex
          }
 
 
-         int num2 = 0;
+         int equal = 0;
          // All four fields must match, and the directory is checked first.
          if (this.m_modelDirectory.Equals(other.m_modelDirectory) && this.m_pretrainedModel.Equals(other.m_pretrainedModel) && this.m_deviceType.Equals(other.m_deviceType))
          {
             var deviceIndex = this.m_deviceIndex;
             if (deviceIndex.Equals(other.m_deviceIndex))
             {
-               num2 = 1;
+               equal = 1;
             }
          }
 
          GC.KeepAlive(this);
-         return ((byte)num2 != 0) ? true : false;
+         return ((byte)equal != 0) ? true : false;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]
@@ -106,12 +106,12 @@ namespace BravaRex
 
       public override int GetHashCode()
       {
-         var num = this.m_deviceIndex;
+         var deviceIndex = this.m_deviceIndex;
          // The hash uses settable fields. Changing one after the instance is used as a key changes
          // its hash.
-         var num2 = this.m_pretrainedModel.GetHashCode() ^ this.m_modelDirectory.GetHashCode();
-         var num3 = this.m_deviceType.GetHashCode() ^ num2;
-         var result = num.GetHashCode() ^ num3;
+         var hashWithModelDirectory = this.m_pretrainedModel.GetHashCode() ^ this.m_modelDirectory.GetHashCode();
+         var hashWithDeviceType = this.m_deviceType.GetHashCode() ^ hashWithModelDirectory;
+         var result = deviceIndex.GetHashCode() ^ hashWithDeviceType;
          GC.KeepAlive(this);
          return result;
       }

@@ -26,23 +26,23 @@ public struct Pixel
 		{
 			throw new ArgumentNullException("elements");
 		}
-		int num = elements.Length;
+		int count = elements.Length;
 		// Accepts 1 to 4 elements. Components not supplied stay 0 from this(). For example, {10,
 		// 20} gives X=10, Y=20, Z=0, W=0.
-		if (num != 0 && num <= 4)
+		if (count != 0 && count <= 4)
 		{
 			this.x = elements[0];
-			if (num > 1)
+			if (count > 1)
 			{
 				this.y = elements[1];
 			}
-			if (num > 2)
+			if (count > 2)
 			{
 				this.z = elements[2];
 			}
 			// W is set only for a full four-element array. A three-element array therefore leaves
 			// W at 0, unlike the named colours, which use 255.
-			if (num == 4)
+			if (count == 4)
 			{
 				this.w = elements[3];
 			}
@@ -155,17 +155,17 @@ public struct Pixel
 	/// </summary>
 	public override int GetHashCode()
 	{
-		float num = this.x;
-		float num2 = this.y;
-		float num3 = this.z;
-		float num4 = this.w;
-		int hashCode = num4.GetHashCode();
-		int hashCode2 = num3.GetHashCode();
-		int num5 = hashCode ^ hashCode2;
-		int hashCode3 = num2.GetHashCode();
-		int num6 = hashCode3 ^ num5;
-		int hashCode4 = num.GetHashCode();
-		return hashCode4 ^ num6;
+		float x = this.x;
+		float y = this.y;
+		float z = this.z;
+		float w = this.w;
+		int wHash = w.GetHashCode();
+		int zHash = z.GetHashCode();
+		int hashWithZ = wHash ^ zHash;
+		int yHash = y.GetHashCode();
+		int hashWithY = yHash ^ hashWithZ;
+		int xHash = x.GetHashCode();
+		return xHash ^ hashWithY;
 	}
 
 	public override string ToString()
