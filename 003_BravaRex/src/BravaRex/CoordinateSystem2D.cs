@@ -66,10 +66,10 @@ namespace BravaRex
 			object[] array = new object[5];
 			Point2D origin = this.m_origin;
 			array[0] = origin;
-			ValueType valueType = this.m_angle;
-			array[1] = valueType;
-			ValueType valueType2 = this.m_scale;
-			array[2] = valueType2;
+			ValueType angle = this.m_angle;
+			array[1] = angle;
+			ValueType scale = this.m_scale;
+			array[2] = scale;
 			float x = this.m_origin.X;
 			array[3] = x;
 			float y = this.m_origin.Y;

@@ -52,11 +52,11 @@ namespace BravaRex
         {
 			get
 			{
-				float[] array2 = this.m_viewable.ToArray();
-				object[] array = new object[array2.Length];
-				for (int i = 0; i < array2.Length; i++)
+				float[] values = this.m_viewable.ToArray();
+				object[] array = new object[values.Length];
+				for (int i = 0; i < values.Length; i++)
 				{
-					array[i] = array2[i];
+					array[i] = values[i];
 				}
 				GC.KeepAlive(this);
 				return array;

@@ -30,8 +30,8 @@ internal partial class NativeIntList : System.Collections.Generic.IList<int> {
 	[return: MarshalAs(UnmanagedType.U1)]
 	public virtual bool Contains(int value) {
 		int native = IndexOf(value);
-		int n0 = native != -1 ? 1 : 0;
-		return n0 != 0;
+		int found = native != -1 ? 1 : 0;
+		return found != 0;
 	}
 
 	public virtual unsafe System.Collections.Generic.IEnumerator<int> GetEnumerator() {

@@ -42,8 +42,8 @@ namespace BravaRex
             }
             // Stores the native region reference itself in the slot and keeps the managed obj field
             // in step with it.
-            var ref1 = ((NativeRegionHandle)newValue).GetNativeRef();
-            *(long*)(optional) = (long)ref1;
+            var regionRef = ((NativeRegionHandle)newValue).GetNativeRef();
+            *(long*)(optional) = (long)regionRef;
             obj = newValue;
             GC.KeepAlive(this);
         }

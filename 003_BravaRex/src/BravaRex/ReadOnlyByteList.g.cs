@@ -36,10 +36,10 @@ internal partial class NativeByteList : IList<byte>
 
 	public virtual bool Remove(byte value)
 	{
-		int num = this.IndexOf(value);
-		if (num >= 0 && num < this.Count)
+		int index = this.IndexOf(value);
+		if (index >= 0 && index < this.Count)
 		{
-			this.RemoveAt(num);
+			this.RemoveAt(index);
 			return true;
 		}
 		return false;

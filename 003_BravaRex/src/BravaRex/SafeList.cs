@@ -100,15 +100,15 @@ namespace BravaRex
 		{
 			// Every item is disposed before the list is emptied, so Clear ends the life of all
 			// items it held.
-			int num = 0;
+			int index = 0;
 			if (0 < Count)
 			{
 				do
 				{
-					OnBeforeRemove(num);
-					num++;
+					OnBeforeRemove(index);
+					index++;
 				}
-				while (num < Count);
+				while (index < Count);
 			}
 			innerList.Clear();
 			GC.KeepAlive(this);
@@ -152,10 +152,10 @@ namespace BravaRex
 		public virtual bool Remove(T item)
 		{
 			// Uses reference or Equals lookup; only the first match is removed and disposed.
-			int num = innerList.IndexOf(item);
-			if (num >= 0 && num < Count)
+			int index = innerList.IndexOf(item);
+			if (index >= 0 && index < Count)
 			{
-				RemoveAt(num);
+				RemoveAt(index);
 				return true;
 			}
 			return false;
