@@ -67,9 +67,9 @@ namespace BravaRex
 			this.AssertDisposed();
 			if (rhs.IsDataOwner)
 			{
-				selriren.COMModel* nativeRef = rhs.GetNativeRef();
-				selriren.COMModel* nativeRef2 = this.GetNativeRef();
-				Module1.CopyCOMModel(nativeRef, nativeRef2);
+				selriren.COMModel* rhsRef = rhs.GetNativeRef();
+				selriren.COMModel* thisRef = this.GetNativeRef();
+				Module1.CopyCOMModel(rhsRef, thisRef);
 			}
 			else
 			{

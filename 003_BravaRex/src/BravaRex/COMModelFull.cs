@@ -67,9 +67,9 @@ namespace BravaRex
 			this.AssertDisposed();
 			if (rhs.IsDataOwner)
 			{
-				selriren.COMModelFull* nativeRef = rhs.GetNativeRef();
-				selriren.COMModelFull* nativeRef2 = this.GetNativeRef();
-				Module1.CopyCOMModelFull(nativeRef, nativeRef2);
+				selriren.COMModelFull* rhsRef = rhs.GetNativeRef();
+				selriren.COMModelFull* thisRef = this.GetNativeRef();
+				Module1.CopyCOMModelFull(rhsRef, thisRef);
 			}
 			else
 			{

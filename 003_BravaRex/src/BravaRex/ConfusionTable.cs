@@ -87,9 +87,9 @@ namespace BravaRex
 			this.AssertDisposed();
 			if (rhs.IsDataOwner)
 			{
-				selriren.ConfusionTable* nativeRef = rhs.GetNativeRef();
-				selriren.ConfusionTable* nativeRef2 = this.GetNativeRef();
-				Module1.aem(nativeRef2, nativeRef);
+				selriren.ConfusionTable* rhsRef = rhs.GetNativeRef();
+				selriren.ConfusionTable* thisRef = this.GetNativeRef();
+				Module1.aem(thisRef, rhsRef);
 			}
 			else
 			{

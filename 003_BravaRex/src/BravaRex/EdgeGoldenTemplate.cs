@@ -218,9 +218,9 @@ namespace BravaRex
             else if (GetNativePtr() != null && handle.GetNativePtr() != null)
             {
                selriren.EdgeGoldenTemplate* nativeRef = GetNativeRef();
-               bool flag = Module1.agu(nativeRef, handle.GetNativeRef());
+               bool equal = Module1.agu(nativeRef, handle.GetNativeRef());
                GC.KeepAlive(this);
-               result = flag;
+               result = equal;
             }
             else
             {
@@ -275,12 +275,12 @@ namespace BravaRex
          else
          {
             selriren.EdgeGoldenTemplate* nativeRef = GetNativeRef();
-            selriren.EdgeGoldenTemplate* nativeRef2 = other.GetNativeRef();
-            bool flag = Module1.agu(nativeRef, nativeRef2);
+            selriren.EdgeGoldenTemplate* otherNativeRef = other.GetNativeRef();
+            bool equal = Module1.agu(nativeRef, otherNativeRef);
             GC.KeepAlive(this);
             GC.KeepAlive(other);
             GC.KeepAlive(this);
-            result = flag;
+            result = equal;
          }
 
          return (byte)(result ? 1u : 0u) != 0;

@@ -26,9 +26,9 @@ namespace BravaRex
          selriren.EdgeModel* ptr = this.ptr;
          if (ptr != null && isDataOwner)
          {
-            selriren.EdgeModel* ptr2 = ptr;
-            Module1.DestructEdgeModel(ptr2);
-            Module1.delete(ptr2, 8u);
+            selriren.EdgeModel* toFree = ptr;
+            Module1.DestructEdgeModel(toFree);
+            Module1.delete(toFree, 8u);
          }
 
          this.ptr = null;
@@ -209,9 +209,9 @@ namespace BravaRex
             else if (GetNativePtr() != null && handle.GetNativePtr() != null)
             {
                selriren.EdgeModel* nativeRef = GetNativeRef();
-               bool flag = Module1.TestEdgeModelEqual(nativeRef, handle.GetNativeRef());
+               bool equal = Module1.TestEdgeModelEqual(nativeRef, handle.GetNativeRef());
                GC.KeepAlive(this);
-               result = flag;
+               result = equal;
             }
             else
             {
@@ -259,11 +259,11 @@ namespace BravaRex
          else
          {
             selriren.EdgeModel* nativeRef = GetNativeRef();
-            bool flag = Module1.TestEdgeModelEqual(nativeRef, other.GetNativeRef());
+            bool equal = Module1.TestEdgeModelEqual(nativeRef, other.GetNativeRef());
             GC.KeepAlive(this);
             GC.KeepAlive(other);
             GC.KeepAlive(this);
-            result = flag;
+            result = equal;
          }
 
          return (byte)(result ? 1u : 0u) != 0;
@@ -305,9 +305,9 @@ namespace BravaRex
          AssertDisposed();
          if (rhs.IsDataOwner)
          {
-            selriren.EdgeModel* nativeRef = rhs.GetNativeRef();
-            selriren.EdgeModel* nativeRef2 = GetNativeRef();
-            Module1.CopyEdgeModel(nativeRef, nativeRef2);
+            selriren.EdgeModel* rhsRef = rhs.GetNativeRef();
+            selriren.EdgeModel* thisRef = GetNativeRef();
+            Module1.CopyEdgeModel(rhsRef, thisRef);
          }
          else
          {

@@ -29,11 +29,11 @@ namespace BravaRex
          else
          {
             selriren.EdgeModel2* nativeRef = GetNativeRef();
-            bool flag = Module1.TestEdgeModel2Equal(nativeRef, other.GetNativeRef());
+            bool equal = Module1.TestEdgeModel2Equal(nativeRef, other.GetNativeRef());
             GC.KeepAlive(this);
             GC.KeepAlive(other);
             GC.KeepAlive(this);
-            result = flag;
+            result = equal;
          }
 
          return (byte)(result ? 1u : 0u) != 0;
@@ -75,9 +75,9 @@ namespace BravaRex
          AssertDisposed();
          if (rhs.IsDataOwner)
          {
-            selriren.EdgeModel2* nativeRef = rhs.GetNativeRef();
-            selriren.EdgeModel2* nativeRef2 = GetNativeRef();
-            Module1.CopyEdgeModel2(nativeRef, nativeRef2);
+            selriren.EdgeModel2* rhsRef = rhs.GetNativeRef();
+            selriren.EdgeModel2* thisRef = GetNativeRef();
+            Module1.CopyEdgeModel2(rhsRef, thisRef);
          }
          else
          {

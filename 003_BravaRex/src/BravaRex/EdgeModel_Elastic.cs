@@ -27,9 +27,9 @@ namespace BravaRex
          selriren.EdgeModel_Elastic* ptr = this.ptr;
          if (ptr != null && isDataOwner)
          {
-            selriren.EdgeModel_Elastic* ptr2 = ptr;
-            Module1.DestructEdgeModel_Elastic(ptr2);
-            Module1.delete(ptr2, 8u);
+            selriren.EdgeModel_Elastic* toFree = ptr;
+            Module1.DestructEdgeModel_Elastic(toFree);
+            Module1.delete(toFree, 8u);
          }
 
          this.ptr = null;
@@ -210,9 +210,9 @@ namespace BravaRex
             else if (GetNativePtr() != null && handle.GetNativePtr() != null)
             {
                selriren.EdgeModel_Elastic* nativeRef = GetNativeRef();
-               bool flag = Module1.TestEdgeModel_ElasticEqual(nativeRef, handle.GetNativeRef());
+               bool equal = Module1.TestEdgeModel_ElasticEqual(nativeRef, handle.GetNativeRef());
                GC.KeepAlive(this);
-               result = flag;
+               result = equal;
             }
             else
             {
@@ -260,11 +260,11 @@ namespace BravaRex
          else
          {
             selriren.EdgeModel_Elastic* nativeRef = GetNativeRef();
-            bool flag = Module1.TestEdgeModel_ElasticEqual(nativeRef, other.GetNativeRef());
+            bool equal = Module1.TestEdgeModel_ElasticEqual(nativeRef, other.GetNativeRef());
             GC.KeepAlive(this);
             GC.KeepAlive(other);
             GC.KeepAlive(this);
-            result = flag;
+            result = equal;
          }
 
          return (byte)(result ? 1u : 0u) != 0;
@@ -306,9 +306,9 @@ namespace BravaRex
          AssertDisposed();
          if (rhs.IsDataOwner)
          {
-            selriren.EdgeModel_Elastic* nativeRef = rhs.GetNativeRef();
-            selriren.EdgeModel_Elastic* nativeRef2 = GetNativeRef();
-            Module1.CopyEdgeModel_Elastic(nativeRef, nativeRef2);
+            selriren.EdgeModel_Elastic* rhsRef = rhs.GetNativeRef();
+            selriren.EdgeModel_Elastic* thisRef = GetNativeRef();
+            Module1.CopyEdgeModel_Elastic(rhsRef, thisRef);
          }
          else
          {

@@ -26,18 +26,18 @@ namespace BravaRex
 				return false;
 			}
 			selriren.GrayGoldenTemplate* nativePtr = base.GetNativePtr();
-			selriren.GrayGoldenTemplate* nativePtr2 = handle.GetNativePtr();
+			selriren.GrayGoldenTemplate* otherNativePtr = handle.GetNativePtr();
 			// Two null pointers count as equal; a null pointer never equals a non-null one.
-			if (nativePtr == null && nativePtr2 == null)
+			if (nativePtr == null && otherNativePtr == null)
 			{
 				GC.KeepAlive(this);
 				return true;
 			}
-			if (nativePtr != null && nativePtr2 != null)
+			if (nativePtr != null && otherNativePtr != null)
 			{
-				selriren.GrayGoldenTemplate* ptr = base.GetNativeRef();
-				selriren.GrayGoldenTemplate* ptr2 = handle.GetNativeRef();
-				bool result = Module1.TestGrayGoldenTemplateEqual(ptr, ptr2);
+				selriren.GrayGoldenTemplate* nativeRef = base.GetNativeRef();
+				selriren.GrayGoldenTemplate* otherNativeRef = handle.GetNativeRef();
+				bool result = Module1.TestGrayGoldenTemplateEqual(nativeRef, otherNativeRef);
 				GC.KeepAlive(this);
 				return result;
 			}

@@ -34,13 +34,13 @@ namespace BravaRex
 			}
 			else
 			{
-				selriren.GrayGoldenTemplate* ptr = base.GetNativeRef();
-				selriren.GrayGoldenTemplate* ptr2 = other.GetNativeRef();
-				bool flag = Module1.TestGrayGoldenTemplateEqual(ptr, ptr2);
+				selriren.GrayGoldenTemplate* nativeRef = base.GetNativeRef();
+				selriren.GrayGoldenTemplate* otherNativeRef = other.GetNativeRef();
+				bool equal = Module1.TestGrayGoldenTemplateEqual(nativeRef, otherNativeRef);
 				GC.KeepAlive(this);
 				GC.KeepAlive(other);
 				GC.KeepAlive(this);
-				result = flag;
+				result = equal;
 			}
 			return result;
 		}

@@ -26,18 +26,18 @@ namespace BravaRex
 				return false;
 			}
 			selriren.GrayModel* nativePtr = base.GetNativePtr();
-			selriren.GrayModel* nativePtr2 = handle.GetNativePtr();
+			selriren.GrayModel* otherNativePtr = handle.GetNativePtr();
 			// Two null pointers count as equal; a null pointer never equals a non-null one.
-			if (nativePtr == null && nativePtr2 == null)
+			if (nativePtr == null && otherNativePtr == null)
 			{
 				GC.KeepAlive(this);
 				return true;
 			}
-			if (nativePtr != null && nativePtr2 != null)
+			if (nativePtr != null && otherNativePtr != null)
 			{
-				selriren.GrayModel* ptr = base.GetNativeRef();
-				selriren.GrayModel* ptr2 = handle.GetNativeRef();
-				bool result = Module1.TestGrayModelEqual(ptr, ptr2);
+				selriren.GrayModel* nativeRef = base.GetNativeRef();
+				selriren.GrayModel* otherNativeRef = handle.GetNativeRef();
+				bool result = Module1.TestGrayModelEqual(nativeRef, otherNativeRef);
 				GC.KeepAlive(this);
 				return result;
 			}

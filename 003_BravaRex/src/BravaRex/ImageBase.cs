@@ -26,19 +26,19 @@ namespace BravaRex
 				return false;
 			}
 			selriren.Image* nativePtr = base.GetNativePtr();
-			selriren.Image* nativePtr2 = handle.GetNativePtr();
+			selriren.Image* otherNativePtr = handle.GetNativePtr();
 			// Two handles holding null pointers count as equal; one null and one non-null are
 			// never equal.
-			if (nativePtr == null && nativePtr2 == null)
+			if (nativePtr == null && otherNativePtr == null)
 			{
 				GC.KeepAlive(this);
 				return true;
 			}
-			if (nativePtr != null && nativePtr2 != null)
+			if (nativePtr != null && otherNativePtr != null)
 			{
-				selriren.Image* ptr = base.GetNativeRef();
-				selriren.Image* ptr2 = handle.GetNativeRef();
-				bool result = Module1.TestImageEqual(ptr, ptr2);
+				selriren.Image* nativeRef = base.GetNativeRef();
+				selriren.Image* otherNativeRef = handle.GetNativeRef();
+				bool result = Module1.TestImageEqual(nativeRef, otherNativeRef);
 				GC.KeepAlive(this);
 				return result;
 			}

@@ -17,10 +17,10 @@ namespace BravaRex
         /// </summary>
         private void ReleaseNative()
         {
-            selriren.LensDistortion* ptr2 = ptr;
-            if (ptr2 != null && isDataOwner)
+            selriren.LensDistortion* current = ptr;
+            if (current != null && isDataOwner)
             {
-                Module1.delete(ptr2, (ulong)48);
+                Module1.delete(current, (ulong)48);
             }
             ptr = null;
         }

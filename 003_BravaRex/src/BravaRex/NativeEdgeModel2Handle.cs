@@ -25,9 +25,9 @@ namespace BravaRex
          selriren.EdgeModel2* ptr = this.ptr;
          if (ptr != null && isDataOwner)
          {
-            selriren.EdgeModel2* ptr2 = ptr;
-            Module1.DestructEdgeModel2(ptr2);
-            Module1.delete(ptr2, 8u);
+            selriren.EdgeModel2* toFree = ptr;
+            Module1.DestructEdgeModel2(toFree);
+            Module1.delete(toFree, 8u);
          }
 
          this.ptr = null;
@@ -203,9 +203,9 @@ namespace BravaRex
             else if (GetNativePtr() != null && handle.GetNativePtr() != null)
             {
                selriren.EdgeModel2* nativeRef = GetNativeRef();
-               bool flag = Module1.TestEdgeModel2Equal(nativeRef, handle.GetNativeRef());
+               bool equal = Module1.TestEdgeModel2Equal(nativeRef, handle.GetNativeRef());
                GC.KeepAlive(this);
-               result = flag;
+               result = equal;
             }
             else
             {

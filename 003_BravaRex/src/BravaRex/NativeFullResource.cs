@@ -48,9 +48,9 @@ namespace BravaRex
 				selriren.COMModelFull* ptr = this.ptr;
 				if (ptr != null && this.isDataOwner)
 				{
-					selriren.COMModelFull* ptr2 = ptr;
-					Module1.DestructCOMModelFull(ptr2);
-					Module1.delete((void*)ptr2, 8UL);
+					selriren.COMModelFull* toFree = ptr;
+					Module1.DestructCOMModelFull(toFree);
+					Module1.delete((void*)toFree, 8UL);
 				}
 				this.ptr = null;
 			}

@@ -66,10 +66,10 @@ internal class NativeIntEnumerator : System.Collections.Generic.IEnumerator<int>
 		if(arrayOwner) {
 			NativeInterop.NativeMoObject* pointer = nativeArray;
 			if(pointer != null) {
-				NativeInterop.NativeMoObject* pointer2 = nativeArray;
-				Module1.ati(pointer2);
+				NativeInterop.NativeMoObject* toFree = nativeArray;
+				Module1.ati(toFree);
 				// Runs the destructor first, then releases the 16 bytes.
-				Module1.delete(pointer2, (ulong)16);
+				Module1.delete(toFree, (ulong)16);
 			}
 		}
 		// Cleared even when not owned, so a second dispose cannot free twice.

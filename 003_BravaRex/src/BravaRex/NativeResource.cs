@@ -24,9 +24,9 @@ namespace BravaRex
 				selriren.COMModel* ptr = this.ptr;
 				if (ptr != null && this.isDataOwner)
 				{
-					selriren.COMModel* ptr2 = ptr;
-					Module1.DestructCOMModel(ptr2);
-					Module1.delete((void*)ptr2, 8UL);
+					selriren.COMModel* toFree = ptr;
+					Module1.DestructCOMModel(toFree);
+					Module1.delete((void*)toFree, 8UL);
 				}
 				this.ptr = null;
 			}

@@ -24,9 +24,9 @@ public abstract class NativeTensorHandle2 : IDisposable {
 		// A borrowed or already-cleared pointer is only forgotten, never freed, so a second call
 		// does nothing.
 		if(pointer != null && isDataOwner) {
-			selriren.Tensor* pointer2 = ptr;
-			Module1.asq(pointer2);
-			Module1.delete(pointer2, (ulong)64);
+			selriren.Tensor* toFree = ptr;
+			Module1.asq(toFree);
+			Module1.delete(toFree, (ulong)64);
 		}
 		ptr = null;
 	}

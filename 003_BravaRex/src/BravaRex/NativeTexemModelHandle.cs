@@ -23,11 +23,11 @@ public abstract class NativeTexemModelHandle : IDisposable {
 		// A borrowed or null pointer is only cleared, never freed, so a repeated free does
 		// nothing.
 		if(pointer != null && isDataOwner) {
-			selriren.TexemModel* pointer2 = ptr;
-			Module1.DestructTexemModel(pointer2);
+			selriren.TexemModel* toFree = ptr;
+			Module1.DestructTexemModel(toFree);
 			// The native destructor runs before its 8 bytes are released; reversing the order
 			// would destroy freed memory.
-			Module1.delete(pointer2, (ulong)8);
+			Module1.delete(toFree, (ulong)8);
 		}
 		ptr = null;
 	}

@@ -16,10 +16,10 @@ namespace BravaRex
         /// </summary>
         private void ReleaseNative()
         {
-            selriren.PinholeCameraModel* ptr2 = ptr;
-            if (ptr2 != null && isDataOwner)
+            selriren.PinholeCameraModel* current = ptr;
+            if (current != null && isDataOwner)
             {
-                Module1.delete(ptr2, (ulong)80);
+                Module1.delete(current, (ulong)80);
             }
             ptr = null;
         }

@@ -16,10 +16,10 @@ namespace BravaRex
         /// </summary>
         private void ReleaseNative()
         {
-            selriren.TelecentricCameraModel* ptr2 = ptr;
-            if (ptr2 != null && isDataOwner)
+            selriren.TelecentricCameraModel* current = ptr;
+            if (current != null && isDataOwner)
             {
-                Module1.delete(ptr2, (ulong)72);
+                Module1.delete(current, (ulong)72);
             }
             ptr = null;
         }
