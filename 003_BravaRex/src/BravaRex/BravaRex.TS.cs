@@ -258,19 +258,19 @@ namespace BravaRex
 			// The field hashes are combined with XOR, so equal objects always hash alike. Swapping
 			// two enum values between fields can give the same hash, but that is only a collision,
 			// not an error.
-			var tmp5 = m_edgeTracker.GetHashCode() ^ m_outlineStrategy.GetHashCode();
-			var tmp4 = m_pyramidStrategy.GetHashCode() ^ tmp5;
-			var tmp3 = m_detectionMethod.GetHashCode() ^ tmp4;
+			var hashWithOutlineStrategy = m_edgeTracker.GetHashCode() ^ m_outlineStrategy.GetHashCode();
+			var hashWithPyramidStrategy = m_pyramidStrategy.GetHashCode() ^ hashWithOutlineStrategy;
+			var hashWithDetectionMethod = m_detectionMethod.GetHashCode() ^ hashWithPyramidStrategy;
 			// A null nullable contributes a hash of zero, so an unset UseSuperRes and any value
 			// hashing to zero give the same term.
-			var tmp2 = m_useSuperRes.GetHashCode() ^ tmp3;
-			var tmp1 = m_finderTradeoff.GetHashCode() ^ tmp2;
-			var tmp0 = tmpContrastPerturbations.GetHashCode() ^ tmp1;
-			var tmp = tmpContrastThreshold.GetHashCode() ^ tmp0;
+			var hashWithUseSuperRes = m_useSuperRes.GetHashCode() ^ hashWithDetectionMethod;
+			var hashWithFinderTradeoff = m_finderTradeoff.GetHashCode() ^ hashWithUseSuperRes;
+			var hashWithContrastPerturbations = tmpContrastPerturbations.GetHashCode() ^ hashWithFinderTradeoff;
+			var hash = tmpContrastThreshold.GetHashCode() ^ hashWithContrastPerturbations;
 
 			GC.KeepAlive(this);
 
-			return tmp;
+			return hash;
 		}
 
 		public int ContrastPerturbations
@@ -421,13 +421,13 @@ namespace BravaRex
 		public override int GetHashCode()
 		{
 			var tmpGS1Datamatrix = m_gS1Datamatrix;
-			var tmp2 = m_dPMMode.GetHashCode() ^ m_inverseDatamatrix.GetHashCode();
-			var tmp1 = m_mirrorImages.GetHashCode() ^ tmp2;
+			var hashWithInverseDatamatrix = m_dPMMode.GetHashCode() ^ m_inverseDatamatrix.GetHashCode();
+			var hashWithMirrorImages = m_mirrorImages.GetHashCode() ^ hashWithInverseDatamatrix;
 			// The bool hash is 1 for true and 0 for false. GS1Datamatrix therefore only flips the
 			// lowest bit of the combined hash.
-			var tmp = tmpGS1Datamatrix.GetHashCode() ^ tmp1;
+			var hash = tmpGS1Datamatrix.GetHashCode() ^ hashWithMirrorImages;
 
-			return tmp;
+			return hash;
 		}
 
 		public override string ToString()
@@ -578,12 +578,12 @@ namespace BravaRex
 			var tmpDeviceIndex = m_deviceIndex;
 			// A null model directory throws here, so instances meant for hashed collections need a
 			// directory set.
-			var tmp = m_modelDirectory.GetHashCode() ^ m_deviceType.GetHashCode();
-			var tmp3 = tmpDeviceIndex.GetHashCode() ^ tmp;
+			var hashWithDeviceType = m_modelDirectory.GetHashCode() ^ m_deviceType.GetHashCode();
+			var hash = tmpDeviceIndex.GetHashCode() ^ hashWithDeviceType;
 
 			GC.KeepAlive(this);
 
-			return tmp3;
+			return hash;
 		}
 
 		public int DeviceIndex
@@ -692,12 +692,12 @@ namespace BravaRex
 		public override int GetHashCode()
 		{
 			var tmpDeviceIndex = m_deviceIndex;
-			var tmp = m_modelDirectory.GetHashCode() ^ m_deviceType.GetHashCode();
-			var tmp3 = tmpDeviceIndex.GetHashCode() ^ tmp;
+			var hashWithDeviceType = m_modelDirectory.GetHashCode() ^ m_deviceType.GetHashCode();
+			var hash = tmpDeviceIndex.GetHashCode() ^ hashWithDeviceType;
 
 			GC.KeepAlive(this);
 
-			return tmp3;
+			return hash;
 		}
 
 		public int DeviceIndex
@@ -804,12 +804,12 @@ namespace BravaRex
 		public override int GetHashCode()
 		{
 			var tmpDeviceIndex = m_deviceIndex;
-			var tmp = m_modelDirectory.GetHashCode() ^ m_deviceType.GetHashCode();
-			var tmp3 = tmpDeviceIndex.GetHashCode() ^ tmp;
+			var hashWithDeviceType = m_modelDirectory.GetHashCode() ^ m_deviceType.GetHashCode();
+			var hash = tmpDeviceIndex.GetHashCode() ^ hashWithDeviceType;
 
 			GC.KeepAlive(this);
 
-			return tmp3;
+			return hash;
 		}
 
 		public int DeviceIndex
@@ -939,18 +939,18 @@ namespace BravaRex
 			var tmpThickness = m_thickness;
 			var tmpFilled = m_filled;
 			var tmpPointSize = m_pointSize;
-			var tmp4 = m_drawingMode.GetHashCode() ^ m_pointShape.GetHashCode();
-			var tmp3 = tmpPointSize.GetHashCode() ^ tmp4;
-			var tmp2 = tmpFilled.GetHashCode() ^ tmp3;
-			var tmp1 = tmpThickness.GetHashCode() ^ tmp2;
+			var hashWithPointShape = m_drawingMode.GetHashCode() ^ m_pointShape.GetHashCode();
+			var hashWithPointSize = tmpPointSize.GetHashCode() ^ hashWithPointShape;
+			var hashWithFilled = tmpFilled.GetHashCode() ^ hashWithPointSize;
+			var hashWithThickness = tmpThickness.GetHashCode() ^ hashWithFilled;
 			// float.GetHashCode is taken from the bit pattern. 0.0f and -0.0f compare equal yet
 			// may hash differently, so signed zeros in these fields can split equal styles across
 			// hash buckets.
-			var tmp0 = tmpOpacity.GetHashCode() ^ tmp1;
+			var hash = tmpOpacity.GetHashCode() ^ hashWithThickness;
 
 			GC.KeepAlive(this);
 
-			return tmp0;
+			return hash;
 		}
 
 		public DrawingMode DrawingMode
@@ -1113,14 +1113,14 @@ namespace BravaRex
 			var tmpHysteresis = m_hysteresis;
 			// Polarity and method are XORed first, so two instances with those two values swapped
 			// hash alike whenever the enum values are interchangeable.
-			var tmp3 = m_method.GetHashCode() ^ m_polarity.GetHashCode();
-			var tmp2 = m_radius.GetHashCode() ^ tmp3;
-			var tmp1 = tmpHysteresis.GetHashCode() ^ tmp2;
-			var tmp0 = tmpThreshold.GetHashCode() ^ tmp1;
+			var hashWithPolarity = m_method.GetHashCode() ^ m_polarity.GetHashCode();
+			var hashWithRadius = m_radius.GetHashCode() ^ hashWithPolarity;
+			var hashWithHysteresis = tmpHysteresis.GetHashCode() ^ hashWithRadius;
+			var hash = tmpThreshold.GetHashCode() ^ hashWithHysteresis;
 
 			GC.KeepAlive(this);
 
-			return tmp0;
+			return hash;
 		}
 
 		public int Hysteresis

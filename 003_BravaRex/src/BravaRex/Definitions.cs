@@ -84,15 +84,15 @@ public partial struct Rectangle2D
     public override int GetHashCode()
     {
         int retval;
-        float data3;
-        float data2;
-        float data1;
-        data3 = m_angle;
-        data2 = m_width;
-        data1 = m_height;
+        float angle;
+        float width;
+        float height;
+        angle = m_angle;
+        width = m_width;
+        height = m_height;
         // An XOR of the field hashes. Identical fields cancel, so for example a width equal to the
         // height contributes nothing.
-        retval = ((int)((m_origin.GetHashCode() ^ data1.GetHashCode() ^ data2.GetHashCode()) ^ data3.GetHashCode()));
+        retval = ((int)((m_origin.GetHashCode() ^ height.GetHashCode() ^ width.GetHashCode()) ^ angle.GetHashCode()));
         return retval;
     }
 
@@ -102,15 +102,15 @@ public partial struct Rectangle2D
     /// <returns>A System.String that represents the current value.</returns>
     public override string ToString()
     {
-        float data3;
-        float data2;
-        float data1;
-        data3 = m_angle;
-        data2 = m_width;
-        data1 = m_height;
+        float angle;
+        float width;
+        float height;
+        angle = m_angle;
+        width = m_width;
+        height = m_height;
         // The origin is printed whole first and then again as separate X and Y values. Field order
         // in the output is origin, angle, width, height, X, Y.
-        return String.Format("{0}, {1}, {2}, {3}, {4}, {5}", m_origin, data3, data2, data1, m_origin.X, m_origin.Y);
+        return String.Format("{0}, {1}, {2}, {3}, {4}, {5}", m_origin, angle, width, height, m_origin.X, m_origin.Y);
     }
 
     /// <summary>
@@ -494,15 +494,15 @@ public partial struct BarcodeDetectionParams
     public override int GetHashCode()
     {
         int retval;
-        float data3;
-        int data2;
-        int data1;
-        data3 = m_minEdgeStrength;
-        data2 = m_scanWidth;
-        data1 = m_readingScanCount;
+        float minEdgeStrength;
+        int scanWidth;
+        int readingScanCount;
+        minEdgeStrength = m_minEdgeStrength;
+        scanWidth = m_scanWidth;
+        readingScanCount = m_readingScanCount;
         // Example: a readingScanCount of 5 and a scanWidth of 5 have equal hashes, which cancel,
         // leaving only the edge-strength hash.
-        retval = ((int)((data1.GetHashCode() ^ data2.GetHashCode() ^ data3.GetHashCode())));
+        retval = ((int)((readingScanCount.GetHashCode() ^ scanWidth.GetHashCode() ^ minEdgeStrength.GetHashCode())));
         return retval;
     }
 
@@ -512,13 +512,13 @@ public partial struct BarcodeDetectionParams
     /// <returns>A System.String that represents the current value.</returns>
     public override string ToString()
     {
-        float data3;
-        int data2;
-        int data1;
-        data3 = m_minEdgeStrength;
-        data2 = m_scanWidth;
-        data1 = m_readingScanCount;
-        return String.Format("{0}, {1}, {2}", data1, data2, data3);
+        float minEdgeStrength;
+        int scanWidth;
+        int readingScanCount;
+        minEdgeStrength = m_minEdgeStrength;
+        scanWidth = m_scanWidth;
+        readingScanCount = m_readingScanCount;
+        return String.Format("{0}, {1}, {2}", readingScanCount, scanWidth, minEdgeStrength);
     }
 
     /// <summary>
@@ -1013,11 +1013,11 @@ public partial struct BarcodeGradingDiagnostic
     /// <returns>A System.String that represents the current value.</returns>
     public override string ToString()
     {
-        string data2;
-        BarcodeGradingError data1;
-        data2 = m_description;
-        data1 = m_gradingError;
-        return String.Format("{0}, {1}", data1, data2);
+        string description;
+        BarcodeGradingError gradingError;
+        description = m_description;
+        gradingError = m_gradingError;
+        return String.Format("{0}, {1}", gradingError, description);
     }
 
     /// <summary>
@@ -1170,13 +1170,13 @@ public partial struct BarcodeLength
     public override int GetHashCode()
     {
         int retval;
-        int data2;
-        int data1;
-        data2 = m_minLength;
-        data1 = m_maxLength;
+        int minLength;
+        int maxLength;
+        minLength = m_minLength;
+        maxLength = m_maxLength;
         // XOR makes the hash symmetric, so (2, 5) and (5, 2) hash the same, and a range whose
         // minimum equals its maximum hashes to zero.
-        retval = ((int)((data2.GetHashCode() ^ data1.GetHashCode())));
+        retval = ((int)((minLength.GetHashCode() ^ maxLength.GetHashCode())));
         return retval;
     }
 
@@ -1186,12 +1186,12 @@ public partial struct BarcodeLength
     /// <returns>A System.String that represents the current value.</returns>
     public override string ToString()
     {
-        int data2;
-        int data1;
-        data2 = m_maxLength;
-        data1 = m_minLength;
-        // Printed as minimum, then maximum, the reverse of the local variable naming.
-        return String.Format("{0}, {1}", data1, data2);
+        int maxLength;
+        int minLength;
+        maxLength = m_maxLength;
+        minLength = m_minLength;
+        // Printed as minimum, then maximum.
+        return String.Format("{0}, {1}", minLength, maxLength);
     }
 
     /// <summary>
