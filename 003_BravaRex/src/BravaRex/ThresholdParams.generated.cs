@@ -55,14 +55,14 @@ namespace BravaRex
         {
             // The hash XORs the hashes of all five fields, so any two objects equal under Equals
             // always hash alike.
-            int hashCantThreshold = m_threshold.GetHashCode();
-            int hashCantHysteresis = m_hysteresis.GetHashCode();
-            int hashCantMethod = m_method.GetHashCode();
-            int hashCantPolarity = m_polarity.GetHashCode();
-            int hashCantSmall  = hashCantMethod ^ hashCantPolarity;
-            int hashCantBig    = m_radius.GetHashCode() ^ hashCantSmall;
-            int hashCantResult = hashCantHysteresis ^ hashCantBig;
-            int result = hashCantThreshold ^ hashCantResult;
+            int thresholdHash = m_threshold.GetHashCode();
+            int hysteresisHash = m_hysteresis.GetHashCode();
+            int methodHash = m_method.GetHashCode();
+            int polarityHash = m_polarity.GetHashCode();
+            int hashWithPolarity = methodHash ^ polarityHash;
+            int hashWithRadius = m_radius.GetHashCode() ^ hashWithPolarity;
+            int hashWithHysteresis = hysteresisHash ^ hashWithRadius;
+            int result = thresholdHash ^ hashWithHysteresis;
             GC.KeepAlive(this);
              return result;
         }

@@ -47,12 +47,12 @@ namespace BravaRex
         }
         public override int GetHashCode()
         {
-            int hashCantTranslateZ = m_translateZ.GetHashCode();
-            int hashCantTranslateY = m_translateY.GetHashCode();
-            int hashCantTranslateX = m_translateX.GetHashCode();
+            int translateZHash = m_translateZ.GetHashCode();
+            int translateYHash = m_translateY.GetHashCode();
+            int translateXHash = m_translateX.GetHashCode();
             // XOR is order-independent, so the three axis hashes combine without any weighting.
-            int hashCantF1 = hashCantTranslateZ ^ hashCantTranslateY;
-            int result = hashCantTranslateX ^ hashCantF1;
+            int hashWithTranslateY = translateZHash ^ translateYHash;
+            int result = translateXHash ^ hashWithTranslateY;
             GC.KeepAlive(this);
              return result;
         }

@@ -50,12 +50,11 @@ namespace BravaRex
         }
         public override int GetHashCode()
         {
-            int hashCantDeviceIndex = m_deviceIndex.GetHashCode();
+            int deviceIndexHash = m_deviceIndex.GetHashCode();
             // Calling GetHashCode on a null model file throws, so the model file must be set
             // before the object is hashed or placed in a hash-based collection.
-            int hashCantF1 = m_modelFile.GetHashCode() ^ m_deviceType.GetHashCode();
-            int hashCantF2 = hashCantDeviceIndex ^ hashCantF1;
-            int result = hashCantF2;
+            int hashWithDeviceType = m_modelFile.GetHashCode() ^ m_deviceType.GetHashCode();
+            int result = deviceIndexHash ^ hashWithDeviceType;
             GC.KeepAlive(this);
              return result;
         }
