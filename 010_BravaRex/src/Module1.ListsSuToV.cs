@@ -95,18 +95,18 @@ for ( var i = 0; i < c; i++ )
 {
 if ( i < collection.Count )
 {
-var value2 = collection[i];
+var existing = collection[i];
 // A null entry in the list is replaced by a fresh instance so that Read always has an object to
 // fill.
-value = value2 ?? new TranslationLimits3D();
+value = existing ?? new TranslationLimits3D();
 Serializer.Read( reader.NativeReader.ToPointer(), ref value );
 collection[i] = value;
 }
 else
 {
 // Items past the end of the list are read by bot and appended.
-var value2 = Module1.bot( reader );
-collection.Add( value2 );
+var appended = Module1.bot( reader );
+collection.Add( appended );
 }
 }
 }
@@ -142,15 +142,15 @@ for ( var i = 0; i < c; i++ )
 {
 if ( i < collection.Count )
 {
-var value2 = collection[i];
-value = value2 ?? new TransformLimits3D();
+var existing = collection[i];
+value = existing ?? new TransformLimits3D();
 Serializer.Read( reader.NativeReader.ToPointer(), ref value );
 collection[i] = value;
 }
 else
 {
-var value2 = Module1.bos( reader );
-collection.Add( value2 );
+var appended = Module1.bos( reader );
+collection.Add( appended );
 }
 }
 }
@@ -186,15 +186,15 @@ for ( var i = 0; i < c; i++ )
 {
 if ( i < collection.Count )
 {
-var value2 = collection[i];
-value = value2 ?? new ThresholdParams();
+var existing = collection[i];
+value = existing ?? new ThresholdParams();
 Serializer.Read( reader.NativeReader.ToPointer(), ref value );
 collection[i] = value;
 }
 else
 {
-var value2 = Module1.bor( reader );
-collection.Add( value2 );
+var appended = Module1.bor( reader );
+collection.Add( appended );
 }
 }
 }
@@ -520,15 +520,15 @@ for ( var i = 0; i < c; i++ )
 {
 if ( i < collection.Count )
 {
-var value2 = collection[i];
-value = value2 ?? new TelecentricCameraBasicParams();
+var existing = collection[i];
+value = existing ?? new TelecentricCameraBasicParams();
 Serializer.Read( reader.NativeReader.ToPointer(), ref value );
 collection[i] = value;
 }
 else
 {
-var value2 = Module1.boj( reader );
-collection.Add( value2 );
+var appended = Module1.boj( reader );
+collection.Add( appended );
 }
 }
 }
@@ -605,15 +605,15 @@ for ( var i = 0; i < c; i++ )
 {
 if ( i < collection.Count )
 {
-var value2 = collection[i];
-value = value2 ?? new SurfaceStripe1D();
+var existing = collection[i];
+value = existing ?? new SurfaceStripe1D();
 Serializer.Read( reader.NativeReader.ToPointer(), ref value );
 collection[i] = value;
 }
 else
 {
-var value2 = Module1.boh( reader );
-collection.Add( value2 );
+var appended = Module1.boh( reader );
+collection.Add( appended );
 }
 }
 }
@@ -731,15 +731,15 @@ for ( var i = 0; i < c; i++ )
 {
 if ( i < collection.Count )
 {
-var value2 = collection[i];
-value = value2 ?? new SurfaceFormat();
+var existing = collection[i];
+value = existing ?? new SurfaceFormat();
 Serializer.Read( reader.NativeReader.ToPointer(), ref value );
 collection[i] = value;
 }
 else
 {
-var value2 = Module1.boe( reader );
-collection.Add( value2 );
+var appended = Module1.boe( reader );
+collection.Add( appended );
 }
 }
 }
@@ -856,15 +856,15 @@ for ( var i = 0; i < c; i++ )
 {
 if ( i < collection.Count )
 {
-var value2 = collection[i];
-value = value2 ?? new SurfaceCoordinatesFormat();
+var existing = collection[i];
+value = existing ?? new SurfaceCoordinatesFormat();
 Serializer.Read( reader.NativeReader.ToPointer(), ref value );
 collection[i] = value;
 }
 else
 {
-var value2 = Module1.bob( reader );
-collection.Add( value2 );
+var appended = Module1.bob( reader );
+collection.Add( appended );
 }
 }
 }

@@ -17,24 +17,24 @@ namespace BravaRex.Amr
         public static void ToCharacterFeaturesList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<CharacterFeatures> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
             // The cast relies on BinaryMode having 0 for the mode chosen by deepCopy false and 1
             // for deepCopy true. Reordering that enum would swap the two modes for every pointer
             // overload here.
-            BinaryMode nM = (BinaryMode)v1;
+            BinaryMode mode = (BinaryMode)modeNumber;
             // An IntPtr carries no length, so int.MaxValue is passed as the reader's limit. The
             // memory at data must stay valid and hold a complete serialized value until the read
             // returns.
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -71,18 +71,18 @@ namespace BravaRex.Amr
         public static CharacterSample ToCharacterSample(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             CharacterSample functionReturnValue;
             bool fail = false;
             try
@@ -133,18 +133,18 @@ namespace BravaRex.Amr
         public static void ToCharacterSampleList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<CharacterSample> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -177,18 +177,18 @@ namespace BravaRex.Amr
         public static Circle2D ToCircle2D(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             Circle2D functionReturnValue;
             bool fail = false;
             try
@@ -232,18 +232,18 @@ namespace BravaRex.Amr
         public static void ToCircle2DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<Circle2D> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -271,18 +271,18 @@ namespace BravaRex.Amr
         public static Circle3D ToCircle3D(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             Circle3D functionReturnValue;
             bool fail = false;
             try
@@ -325,18 +325,18 @@ namespace BravaRex.Amr
         public static void ToCircle3DList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<Circle3D> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -364,18 +364,18 @@ namespace BravaRex.Amr
         public static CircleFittingField ToCircleFittingField(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             CircleFittingField functionReturnValue;
             bool fail = false;
             try
@@ -418,18 +418,18 @@ namespace BravaRex.Amr
         public static void ToCircleFittingFieldList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<CircleFittingField> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -457,18 +457,18 @@ namespace BravaRex.Amr
         public static ClassConfidence ToClassConfidence(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             ClassConfidence functionReturnValue;
             bool fail = false;
             try
@@ -511,18 +511,18 @@ namespace BravaRex.Amr
         public static void ToClassConfidenceList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<ClassConfidence> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -550,18 +550,18 @@ namespace BravaRex.Amr
         public static ClassifiedRectangle ToClassifiedRectangle(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             ClassifiedRectangle functionReturnValue;
             bool fail = false;
             try
@@ -604,18 +604,18 @@ namespace BravaRex.Amr
         public static void ToClassifiedRectangleList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<ClassifiedRectangle> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -643,18 +643,18 @@ namespace BravaRex.Amr
         public static ClassifyObjectModelId ToClassifyObjectModelId(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             ClassifyObjectModelId functionReturnValue;
             bool fail = false;
             try
@@ -697,18 +697,18 @@ namespace BravaRex.Amr
         public static void ToClassifyObjectModelIdList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<ClassifyObjectModelId> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -736,18 +736,18 @@ namespace BravaRex.Amr
         public static CodabarParameters ToCodabarParameters(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             CodabarParameters functionReturnValue;
             bool fail = false;
             try
@@ -790,18 +790,18 @@ namespace BravaRex.Amr
         public static void ToCodabarParametersList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<CodabarParameters> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -829,18 +829,18 @@ namespace BravaRex.Amr
         public static Code128Parameters ToCode128Parameters(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             Code128Parameters functionReturnValue;
             bool fail = false;
             try
@@ -883,18 +883,18 @@ namespace BravaRex.Amr
         public static void ToCode128ParametersList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<Code128Parameters> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -922,18 +922,18 @@ namespace BravaRex.Amr
         public static CodeDetectionParameters ToCodeDetectionParameters(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             CodeDetectionParameters functionReturnValue;
             bool fail = false;
             try
@@ -976,18 +976,18 @@ namespace BravaRex.Amr
         public static void ToCodeDetectionParametersList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<CodeDetectionParameters> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -1015,18 +1015,18 @@ namespace BravaRex.Amr
         public static ColorThresholdParams ToColorThresholdParams(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             ColorThresholdParams functionReturnValue;
             bool fail = false;
             try
@@ -1069,18 +1069,18 @@ namespace BravaRex.Amr
         public static void ToColorThresholdParamsList(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy, IList<ColorThresholdParams> collection)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             bool fail = false;
             try
             {
@@ -1109,18 +1109,18 @@ namespace BravaRex.Amr
         public static COMModel ToCOMModel(IntPtr data, [MarshalAs(UnmanagedType.U1)] bool deepCopy)
         {
             BinaryReader milBB = null;
-            int v1;
+            int modeNumber;
             if (!deepCopy)
             {
-                v1 = 0;
+                modeNumber = 0;
             }
             else
             {
-                v1 = 1;
+                modeNumber = 1;
             }
 
-            BinaryMode nM = (BinaryMode)v1;
-            var withBlock = new BinaryReader(data, nM, int.MaxValue);
+            BinaryMode mode = (BinaryMode)modeNumber;
+            var withBlock = new BinaryReader(data, mode, int.MaxValue);
             COMModel functionReturnValue;
             bool fail = false;
             try
