@@ -218,20 +218,20 @@ namespace GenicamKit
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsCacheable()
         {
-            int num;
+            int cacheable;
             // Only the WriteThrough and WriteAround cache modes count as cacheable; every other
             // mode, including any added later, falls to false through the default branch.
             switch (GetCacheMode())
             {
                 default:
-                    num = 0;
+                    cacheable = 0;
                     break;
                 case CacheMode.WriteThrough:
                 case CacheMode.WriteAround:
-                    num = 1;
+                    cacheable = 1;
                     break;
             }
-            return (byte)num != 0;
+            return (byte)cacheable != 0;
         }
 
         public IList<Node> Selectors
@@ -328,8 +328,8 @@ namespace GenicamKit
             // Reports "1" while the command is still running (IsDone is false) and "0" once it has
             // finished. This is the reverse of what a reader might expect from the method name
             // IsDone.
-            int num = (!IsDone() ? 1 : 0);
-            string result = num.ToString();
+            int runningDigit = (!IsDone() ? 1 : 0);
+            string result = runningDigit.ToString();
             GC.KeepAlive(this);
             return result;
         }
@@ -340,18 +340,17 @@ namespace GenicamKit
 
         public override string GetString()
         {
-            int num;
+            int valueDigit;
             // Formats the boolean as "1" or "0" rather than "True" or "False".
             if (!GetValue())
             {
-                num = 0;
+                valueDigit = 0;
             }
             else
             {
-                num = 1;
+                valueDigit = 1;
             }
-            int num2 = num;
-            string result = num2.ToString();
+            string result = valueDigit.ToString();
             GC.KeepAlive(this);
             return result;
         }
