@@ -134,8 +134,8 @@ namespace GenicamKit
             Node node = PeekNode(name);
             if (node == null)
             {
-                string text = global::Module1.adi(name);
-                throw new ApplicationException($"Node {text} is not present in device description.");
+                string nodeName = global::Module1.adi(name);
+                throw new ApplicationException($"Node {nodeName} is not present in device description.");
             }
             GC.KeepAlive(this);
             return node;
@@ -951,14 +951,14 @@ namespace GenicamKit
 
         private string IpToString(uint ip)
         {
-            object[] obj = new object[4]
+            object[] octets = new object[4]
             {
                 ip >> 24,
                 (ip >> 16) & 0xFF,
                 (ip >> 8) & 0xFF,
                 ip & 0xFF
             };
-            string result = string.Format("{0}.{1}.{2}.{3}", obj);
+            string result = string.Format("{0}.{1}.{2}.{3}", octets);
             GC.KeepAlive(this);
             return result;
         }

@@ -103,8 +103,8 @@ namespace GenicamKit
 
         public unsafe Node GetNode(string name)
         {
-            fixed (sbyte* text = System.Text.Encoding.ASCII.GetBytes(name + "\0").Select(b => (sbyte)b).ToArray())
-                return GetNode(text);
+            fixed (sbyte* asciiName = System.Text.Encoding.ASCII.GetBytes(name + "\0").Select(b => (sbyte)b).ToArray())
+                return GetNode(asciiName);
         }
 
         public unsafe GenFileAccess FileAccess => m_FileAccess ?? (m_FileAccess = new GenFileAccess(this, Native.New<IGenFileAccess>(Set)));
