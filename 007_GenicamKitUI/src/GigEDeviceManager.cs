@@ -947,14 +947,14 @@ namespace GenicamKit.UI
 
             if (allowSettingsChange)
             {
-                ToolStripMenuItem item = new ToolStripMenuItem(Translator.Tr("Application Transport Settings..."));
-                ToolStripMenuItem item2 = new ToolStripMenuItem(Translator.Tr("Open GenICam XML Files Directory"));
-                item.Click += itemSettings_Click;
-                item2.Click += itemGenicamDir_Click;
+                ToolStripMenuItem settingsItem = new ToolStripMenuItem(Translator.Tr("Application Transport Settings..."));
+                ToolStripMenuItem genicamDirItem = new ToolStripMenuItem(Translator.Tr("Open GenICam XML Files Directory"));
+                settingsItem.Click += itemSettings_Click;
+                genicamDirItem.Click += itemGenicamDir_Click;
 
                 menu.Items.Add(new ToolStripSeparator());
-                menu.Items.Add(item);
-                menu.Items.Add(item2);
+                menu.Items.Add(settingsItem);
+                menu.Items.Add(genicamDirItem);
             }
 
             // Opens the menu just below the button's left edge, lined up with the dropdown arrow
