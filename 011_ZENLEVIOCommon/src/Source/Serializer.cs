@@ -33,12 +33,12 @@ namespace ZENLEVIO.Common.Source
                 case int i: writer.Write(i); break;
                 case uint u: writer.Write(u); break;
                 case byte b: writer.Write(b); break;
-                case bool flag: writer.Write(flag); break;
+                case bool boolean: writer.Write(boolean); break;
                 case null: writer.Write(-1); break;
                 case string s:
-                    byte[] text = Encoding.UTF8.GetBytes(s);
-                    writer.Write(text.Length);
-                    writer.Write(text);
+                    byte[] utf8 = Encoding.UTF8.GetBytes(s);
+                    writer.Write(utf8.Length);
+                    writer.Write(utf8);
                     break;
                 case byte[] bytes:
                     writer.Write(bytes.Length);
