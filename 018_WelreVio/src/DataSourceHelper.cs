@@ -206,10 +206,10 @@ namespace WelreVio
         public static string CreateUniqueLabelName(this IEnumerable<MacrofilterVariant> variants, string baseName)
         {
             string result = baseName;
-            int num = 2;
+            int suffixNumber = 2;
             while (ContainsLabel(variants, result))
             {
-                result = String.Format("{0}{1}", baseName, num++);
+                result = String.Format("{0}{1}", baseName, suffixNumber++);
             }
 
             return result;

@@ -56,8 +56,8 @@ namespace WelreVio.Program
         {
             if (!System.Enum.TryParse(data["Name"].asString().Value, out AttributeType type))
                 return null;
-            var data2 = HasDataField(data) ? data["Data"] : null;
-            return new Attribute(type, data["Parameter"].asString().Value, data["Value"].asString().Value) { Data = data2 == null || data2.IsNil ? null : data2.CloneDepth() };
+            var dataField = HasDataField(data) ? data["Data"] : null;
+            return new Attribute(type, data["Parameter"].asString().Value, data["Value"].asString().Value) { Data = dataField == null || dataField.IsNil ? null : dataField.CloneDepth() };
         }
 
         private static bool HasDataField(Amr.Struct data)

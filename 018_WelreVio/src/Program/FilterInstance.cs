@@ -800,14 +800,14 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 					i--;
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception inputException)
 			{
 				if (!restoreFromErrors)
 				{
 					throw;
 				}
-				string message2 = string.Format(Translator.Tr("Unable to initialize input \"{0}\" of filter \"{1}\" instantiated in macrofilter \"{2}\". {3} Connection or input value may be lost."), portName, ShortLocationDescription, ParentSection, ex2.Message);
-				Log.Instance.WriteMessage(LogLevel.Error, message2);
+				string inputFailureMessage = string.Format(Translator.Tr("Unable to initialize input \"{0}\" of filter \"{1}\" instantiated in macrofilter \"{2}\". {3} Connection or input value may be lost."), portName, ShortLocationDescription, ParentSection, inputException.Message);
+				Log.Instance.WriteMessage(LogLevel.Error, inputFailureMessage);
 			}
 		}
 		List<PortPropertyName> statusStatsPorts = new List<PortPropertyName>();
@@ -822,8 +822,8 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			string outputPortName = string.Format("{0}.{1}", outputBaseName, portPropertyName.ToString());
 			if (definedPorts.Contains(outputPortName))
 			{
-				string message3 = string.Format(Translator.Tr("Output \"{0}\" of filter \"{1}\" is defined more than once. Redefinition skipped."), outputPortName, filterType.Name);
-				Log.Instance.WriteMessage(LogLevel.Error, message3);
+				string duplicateOutputMessage = string.Format(Translator.Tr("Output \"{0}\" of filter \"{1}\" is defined more than once. Redefinition skipped."), outputPortName, filterType.Name);
+				Log.Instance.WriteMessage(LogLevel.Error, duplicateOutputMessage);
 				continue;
 			}
 			try
@@ -845,14 +845,14 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 					}
 				}
 			}
-			catch (Exception ex3)
+			catch (Exception outputException)
 			{
 				if (!restoreFromErrors)
 				{
 					throw;
 				}
-				string message4 = string.Format(Translator.Tr("Unable to initialize output \"{0}\" of filter \"{1}\" instantiated in macrofilter \"{2}\". {3} Outgoing connections may be lost."), outputPortName, filterType.Name, ParentSection.ShortLocationDescription, ex3.Message);
-				Log.Instance.WriteMessage(LogLevel.Error, message4);
+				string outputFailureMessage = string.Format(Translator.Tr("Unable to initialize output \"{0}\" of filter \"{1}\" instantiated in macrofilter \"{2}\". {3} Outgoing connections may be lost."), outputPortName, filterType.Name, ParentSection.ShortLocationDescription, outputException.Message);
+				Log.Instance.WriteMessage(LogLevel.Error, outputFailureMessage);
 			}
 		}
 		foreach (PortPropertyName item in statusStatsPorts)
@@ -1082,13 +1082,13 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 		Amr.List attributeList = instance["Attributes"].asList();
 		if (storeAttributes)
 		{
-			foreach (FilterInstanceInput input2 in inputs)
+			foreach (FilterInstanceInput input in inputs)
 			{
-				input2.WriteAttributes(attributeList);
+				input.WriteAttributes(attributeList);
 			}
-			foreach (FilterInstanceOutput output2 in outputs)
+			foreach (FilterInstanceOutput output in outputs)
 			{
-				output2.WriteAttributes(attributeList);
+				output.WriteAttributes(attributeList);
 			}
 		}
 		else
@@ -1098,9 +1098,9 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 				AttributeType.LimitedPort,
 				AttributeType.LimitedPortArrayElement
 			};
-			foreach (FilterInstanceOutput output3 in outputs)
+			foreach (FilterInstanceOutput output in outputs)
 			{
-				foreach (Attribute attribute in output3.Attributes)
+				foreach (Attribute attribute in output.Attributes)
 				{
 					if (limitedAttributes.Contains(attribute.Type))
 					{
@@ -1577,19 +1577,19 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 				}
 			}
 		}
-		foreach (FilterInstanceInput input2 in filterInstance.Inputs)
+		foreach (FilterInstanceInput input in filterInstance.Inputs)
 		{
-			input2.ReadAttributesAfterPaste(descr["Attributes"].asList());
-			PortAttributesContainer.RecreateUniqueNames(input2);
+			input.ReadAttributesAfterPaste(descr["Attributes"].asList());
+			PortAttributesContainer.RecreateUniqueNames(input);
 		}
-		foreach (FilterInstanceOutput output2 in filterInstance.Outputs)
+		foreach (FilterInstanceOutput output in filterInstance.Outputs)
 		{
-			output2.ReadAttributesAfterPaste(descr["Attributes"].asList());
-			PortAttributesContainer.RecreateUniqueNames(output2);
+			output.ReadAttributesAfterPaste(descr["Attributes"].asList());
+			PortAttributesContainer.RecreateUniqueNames(output);
 		}
-		foreach (FilterInstanceOutput output3 in filterInstance.Outputs)
+		foreach (FilterInstanceOutput output in filterInstance.Outputs)
 		{
-			output3.DataSourceLabel = "";
+			output.DataSourceLabel = "";
 		}
 		return filterInstance;
 	}
@@ -1679,9 +1679,9 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 		}
 		foreach (FilterInstanceOutput output in Outputs)
 		{
-			foreach (IProgramProblem issue2 in output.GetIssues(levels))
+			foreach (IProgramProblem issue in output.GetIssues(levels))
 			{
-				yield return issue2;
+				yield return issue;
 			}
 		}
 	}
@@ -2748,10 +2748,10 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 					if (propertyInput.InputType is FilterRepoZombieInput && ChangeService != null && ChangeService.IsUndoEngineActive)
 					{
 						string oldName = (oldInputNames.ContainsKey(expandedInput) ? (oldInputNames[expandedInput] + "." + portProperty) : propertyInput.Name);
-						InstanceInputDezombiedUndoAction undoAction2 = new InstanceInputDezombiedUndoAction(propertyInput, oldName);
+						InstanceInputDezombiedUndoAction propertyInputUndoAction = new InstanceInputDezombiedUndoAction(propertyInput, oldName);
 						propertyInput.ResyncPinType(virtualRepoInput, TypeParam);
 						changed = true;
-						ChangeService.UndoEngine.AddUndoAction(undoAction2);
+						ChangeService.UndoEngine.AddUndoAction(propertyInputUndoAction);
 					}
 					else if (propertyInput.ResyncPinType(virtualRepoInput, TypeParam))
 					{
@@ -2878,10 +2878,10 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			}
 			else if (newOutputs[i].OutputType is FilterRepoZombieOutput && ChangeService != null && ChangeService.IsUndoEngineActive)
 			{
-				InstanceOutputDezombiedUndoAction undoAction3 = new InstanceOutputDezombiedUndoAction(newOutputs[i], newOutputs[i].Name, newOutputs[i].IsStatusPort || newOutputs[i].IsStatisticsPort);
+				InstanceOutputDezombiedUndoAction outputUndoAction = new InstanceOutputDezombiedUndoAction(newOutputs[i], newOutputs[i].Name, newOutputs[i].IsStatusPort || newOutputs[i].IsStatisticsPort);
 				newOutputs[i].ResyncPinType(repoOutput);
 				changed = true;
-				ChangeService.UndoEngine.AddUndoAction(undoAction3);
+				ChangeService.UndoEngine.AddUndoAction(outputUndoAction);
 			}
 			else if (newOutputs[i].ResyncPinType(repoOutput))
 			{
@@ -3008,10 +3008,10 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 				if (movedOutput.OutputType is FilterRepoZombieOutput && ChangeService != null && ChangeService.IsUndoEngineActive)
 				{
 					string oldName = (oldOutputNames.ContainsKey(newBaseOutput) ? (oldOutputNames[newBaseOutput] + "." + movedProperty.ToString()) : movedOutput.Name);
-					InstanceOutputDezombiedUndoAction undoAction4 = new InstanceOutputDezombiedUndoAction(movedOutput, oldName, movedOutput.IsStatusPort || movedOutput.IsStatisticsPort);
+					InstanceOutputDezombiedUndoAction movedOutputUndoAction = new InstanceOutputDezombiedUndoAction(movedOutput, oldName, movedOutput.IsStatusPort || movedOutput.IsStatisticsPort);
 					movedOutput.ResyncPinType(virtualRepoOutput);
 					changed = true;
-					ChangeService.UndoEngine.AddUndoAction(undoAction4);
+					ChangeService.UndoEngine.AddUndoAction(movedOutputUndoAction);
 				}
 				else if (movedOutput.ResyncPinType(virtualRepoOutput))
 				{

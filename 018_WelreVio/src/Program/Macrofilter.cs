@@ -4080,9 +4080,9 @@ namespace WelreVio.Program
             
             foreach (var global in module.ParentProgram.Externals)
             {
-                var global2 = global as GlobalParameterPort;
-                if (global2 != null && !oldExternals.Contains(global2))
-                    module.ChangeService.OnGlobalParameterAdded(global2);
+                var globalParameter = global as GlobalParameterPort;
+                if (globalParameter != null && !oldExternals.Contains(globalParameter))
+                    module.ChangeService.OnGlobalParameterAdded(globalParameter);
             }
 
             module.ParentProgram.AddMacrofilter(macro);
