@@ -138,14 +138,14 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             var suggestedColor = TrainingClass.SuggestedColors[classIndex];
             mClass.Color = new Pixel(suggestedColor.R, suggestedColor.G, suggestedColor.B, 255);
 
-            // First free name tries suffix "1", then "1", "2", "3"... since num lags suffix; e.g.
+            // First free name tries suffix "1", then "1", "2", "3"... since suffixNumber lags suffix; e.g.
             // with Class1 taken the result is Class2.
             string suffix = "1";
-            int num = 1;
+            int suffixNumber = 1;
             while (model.Config.Classes.Any(c => c.Name == $"{model.Config.NewClassNameTemplate}{suffix}"))
             {
-                suffix = $"{num}";
-                ++num;
+                suffix = $"{suffixNumber}";
+                ++suffixNumber;
             }
             
             mClass.Name = $"{model.Config.NewClassNameTemplate}{suffix}";

@@ -497,16 +497,16 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
 				//	Threshold values - top part
 				int threshold1Pixel = ThresholdToPixel(parent.Histogram1.Threshold);
-				string text1 = parent.Histogram1.Threshold.ToString("N2");
-				Size textSize1 = TextRenderer.MeasureText(text1, Font);
+				string threshold1Text = parent.Histogram1.Threshold.ToString("N2");
+				Size textSize1 = TextRenderer.MeasureText(threshold1Text, Font);
 				Point textPosition1 = new Point(threshold1Pixel - textSize1.Width / 2, 0);
 				// Keeps the label inside the control even when the threshold is at an edge.
 				textPosition1.X = Math.Max(0, Math.Min(Width - textSize1.Width - 1, textPosition1.X));
 				Rectangle textRect1 = new Rectangle(textPosition1, textSize1);
 
 				int threshold2Pixel = ThresholdToPixel(parent.Histogram2.Threshold);
-				string text2 = parent.Histogram2.Threshold.ToString("N2");
-				Size textSize2 = TextRenderer.MeasureText(text2, Font);
+				string threshold2Text = parent.Histogram2.Threshold.ToString("N2");
+				Size textSize2 = TextRenderer.MeasureText(threshold2Text, Font);
 				Point textPosition2 = new Point(threshold2Pixel - textSize2.Width / 2, 0);
 				textPosition2.X = Math.Max(0, Math.Min(Width - textSize2.Width - 1, textPosition2.X));
 				Rectangle textRect2 = new Rectangle(textPosition2, textSize2);
@@ -531,7 +531,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 				{
 					g.DrawRectangle(parent.Histogram1.BorderPen, textRect1);
 				}
-				g.DrawString(text1, Font, textBrush, textRect1.Location);
+				g.DrawString(threshold1Text, Font, textBrush, textRect1.Location);
 
 				g.FillRectangle(textBackgroundBrush, textRect2);
 				if (!Enabled)
@@ -542,7 +542,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 				{
 					g.DrawRectangle(parent.Histogram2.BorderPen, textRect2);
 				}
-				g.DrawString(text2, Font, textBrush, textRect2.Location);
+				g.DrawString(threshold2Text, Font, textBrush, textRect2.Location);
 
 				//	Visible range values - bottom part
 				string minString = parent.VisibleMinimum.ToString("N2");

@@ -1076,9 +1076,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
 
             // Uses the set the element had at training time when one is known, so elements moved
             // between sets afterwards are still judged by their training split.
-            var stats2 = ComputeStatistics(Elements.Where(e => (e.TrainedTypeOfSet ?? e.TypeOfSet) == TypeOfSet.Test));
-            results.TestAccuracy = stats2.Accuracy * 100;
-            results.TestEntropy = stats2.AverageEntropy;
+            var testStats = ComputeStatistics(Elements.Where(e => (e.TrainedTypeOfSet ?? e.TypeOfSet) == TypeOfSet.Test));
+            results.TestAccuracy = testStats.Accuracy * 100;
+            results.TestEntropy = testStats.AverageEntropy;
 
             return results;
         }

@@ -51,15 +51,15 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             ConfusionTable = new ExtendedConfusionTable();
             // Items may be null. Each one is disposed before the list is emptied, because
             // List.Clear alone would not free them.
-            foreach (HistogramTextSerializer item in PositiveHistogramCorrected)
+            foreach (HistogramTextSerializer histogram in PositiveHistogramCorrected)
             {
-                item?.Dispose();
+                histogram?.Dispose();
             }
 
             PositiveHistogramCorrected.Clear();
-            foreach (HistogramTextSerializer item2 in NegativeHistogramCorrected)
+            foreach (HistogramTextSerializer histogram in NegativeHistogramCorrected)
             {
-                item2?.Dispose();
+                histogram?.Dispose();
             }
 
             NegativeHistogramCorrected.Clear();

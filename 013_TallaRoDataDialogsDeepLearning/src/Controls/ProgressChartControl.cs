@@ -494,9 +494,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
             // callers always receive display values after GetValue, whichever branch runs.
             if (points.Count < 500)
             {
-                var list1 = points.Select(p => new PointD(p.X, GetValue(p.Y))).ToList();
+                var displayPoints = points.Select(p => new PointD(p.X, GetValue(p.Y))).ToList();
                 points.Clear();
-                points.AddRange(list1);
+                points.AddRange(displayPoints);
                 return;
             }
             // Only the first 90% of the points, rounded down to a whole hundred, is reduced once
@@ -779,18 +779,18 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
             // One wheel notch zooms by a factor of 1.1, clamped to 1 through the total. The
             // unrounded count is kept separately, so repeated small steps add up instead of being
             // lost to integer rounding in the up-down control.
-            var value = -mouseEventArgs.Delta / (double)SystemInformation.MouseWheelScrollDelta;
+            var notches = -mouseEventArgs.Delta / (double)SystemInformation.MouseWheelScrollDelta;
             if (View == ViewMode.LastIterations)
             {
-                this.visibleIterationsPreciseNumber *= Math.Pow(1.1, value);
+                this.visibleIterationsPreciseNumber *= Math.Pow(1.1, notches);
                 this.visibleIterationsPreciseNumber = Math.Max(1.0, Math.Min(this.FiniteTotalIterations, this.visibleIterationsPreciseNumber));
                 this.visibleIterationsNumber.Value = (decimal)this.visibleIterationsPreciseNumber;
             }
             if (View == ViewMode.FreeView)
             {
-                var value2 = this.FreeViewZoom * Math.Pow(1.1, value);
-                value2 = Math.Max(1.0, Math.Min(this.FiniteTotalIterations, value2));
-                this.FreeViewZoom = value2;
+                var zoom = this.FreeViewZoom * Math.Pow(1.1, notches);
+                zoom = Math.Max(1.0, Math.Min(this.FiniteTotalIterations, zoom));
+                this.FreeViewZoom = zoom;
                 DelayedUpdateSeriesChart();
             }
         }
