@@ -62,7 +62,7 @@ internal static unsafe selriren.LensDistortion* GetLensDistortionNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeObjectBase4)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.LabeledPoint2D ReadLabeledPoint2D(selriren.LabeledPoint2D* value,
@@ -88,7 +88,7 @@ internal static unsafe selriren.KNNModel* GetKnnModelNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.Interval ReadInterval(selriren.Interval* value,
@@ -162,7 +162,7 @@ internal static unsafe selriren.Image* GetImageNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeImageHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.HoughCircle ReadHoughCircle(selriren.HoughCircle* value,
@@ -211,7 +211,7 @@ internal static unsafe selriren.Histogram* GetHistogramNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeHandleBase2)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.Heatmap* GetHeatmapNative(
@@ -221,7 +221,7 @@ internal static unsafe selriren.Heatmap* GetHeatmapNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeHeatmapObject)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.Hash ReadHash(selriren.Hash* value,
@@ -263,7 +263,7 @@ internal static unsafe selriren.GrayModel2* GetGrayModel2Native(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeObject4)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.GrayModel* GetGrayModelNative(
@@ -273,7 +273,7 @@ internal static unsafe selriren.GrayModel* GetGrayModelNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeGrayModelHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.GrayGoldenTemplate* GetGrayGoldenTemplateNative(
@@ -283,7 +283,7 @@ internal static unsafe selriren.GrayGoldenTemplate* GetGrayGoldenTemplateNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeGoldenTemplateHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.GoProfile* GetGoProfileNative(
@@ -293,7 +293,7 @@ internal static unsafe selriren.GoProfile* GetGoProfileNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeProfileBase)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.GoPointPlot* GetGoPointPlotNative(
@@ -303,7 +303,7 @@ internal static unsafe selriren.GoPointPlot* GetGoPointPlotNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativePointPlotBase)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.GoldenTemplate2Model* GetGoldenTemplate2ModelNative(
@@ -313,7 +313,7 @@ internal static unsafe selriren.GoldenTemplate2Model* GetGoldenTemplate2ModelNat
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeObjectBase3)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.Gap1D ReadGap1D(selriren.Gap1D* value,
@@ -428,7 +428,7 @@ internal static unsafe selriren.EdgeModel2* GetEdgeModel2Native(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeEdgeModel2Handle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.EdgeModel_Elastic* GetEdgeModelElasticNative(
@@ -438,7 +438,7 @@ internal static unsafe selriren.EdgeModel_Elastic* GetEdgeModelElasticNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeElasticHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.EdgeModel* GetEdgeModelNative(
@@ -448,7 +448,7 @@ internal static unsafe selriren.EdgeModel* GetEdgeModelNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeEdgeModelHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.EdgeGoldenTemplate* GetEdgeGoldenTemplateNative(
@@ -458,7 +458,7 @@ internal static unsafe selriren.EdgeGoldenTemplate* GetEdgeGoldenTemplateNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeHandleBase)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.Edge1D ReadEdge1D(selriren.Edge1D* value,
@@ -578,7 +578,7 @@ internal static unsafe selriren.DataMatrixCodeParams* GetDataMatrixCodeParamsNat
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeMatrixHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.DataMatrix ReadDataMatrix(selriren.DataMatrix* value,
@@ -594,7 +594,7 @@ internal static unsafe selriren.DataCode* GetDataCodeNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeCodeHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.CudaDevice ReadCudaDevice(selriren.CudaDevice* value,
@@ -626,7 +626,7 @@ internal static unsafe selriren.ConfusionTable* GetConfusionTableNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeTableResource)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.COMModelFull* GetComModelFullNative(
@@ -636,7 +636,7 @@ internal static unsafe selriren.COMModelFull* GetComModelFullNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeFullResource)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe selriren.COMModel* GetComModelNative(
@@ -646,7 +646,7 @@ internal static unsafe selriren.COMModel* GetComModelNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeResource)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.ColorThresholdParams ReadColorThresholdParams(selriren.ColorThresholdParams* value,
@@ -799,7 +799,7 @@ internal static unsafe selriren.CharacterSample* GetCharacterSampleNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeSampleHandle)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.CharacterFeatures ReadCharacterFeatures(selriren.CharacterFeatures* value,
@@ -828,7 +828,7 @@ internal static unsafe selriren.ByteBuffer* GetByteBufferNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeByteBufferBase)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.Box3D ReadBox3D(selriren.Box3D* value,
@@ -912,7 +912,7 @@ internal static unsafe selriren.BarcodeGrades* GetBarcodeGradesNative(
     {
         throw new System.ArgumentNullException("value");
     }
-    return ((BravaRex.NativeGradesObject)value).GetNativeRef();
+    return value.GetNativeRef();
 }
 
 internal static unsafe BravaRex.BarcodeDetectionParams ReadBarcodeDetectionParams(selriren.BarcodeDetectionParams* value,

@@ -150,7 +150,7 @@ partial class Module1
         if (angle < 0f)
         {
             float turns = (0f - angle) / 360f;
-            *ioAngle = (float)((float)(int)(double)ceilf(turns) * 360.0 + angle);
+            *ioAngle = (float)((int)(double)ceilf(turns) * 360.0 + angle);
         }
         else
         {
@@ -158,7 +158,7 @@ partial class Module1
             // 720 becomes 0. The whole-turn count goes through an int cast, so angles whose turn
             // count exceeds the int range do not wrap correctly.
             float turns = angle / 360f;
-            *ioAngle = (float)(angle - (float)(int)(double)floorf(turns) * 360.0);
+            *ioAngle = (float)(angle - (int)(double)floorf(turns) * 360.0);
         }
     }
 
@@ -343,7 +343,7 @@ partial class Module1
             {
                 throw new ArgumentNullException("value");
             }
-            *(long*)self = (long)((BravaRex.NativeRegionHandle)region).GetNativeRef();
+            *(long*)self = (long)region.GetNativeRef();
             return self;
         }
         *(long*)self = 0L;
@@ -360,7 +360,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeRegionHandle)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe void ReleaseHistogram(selriren.Histogram* self)
@@ -512,7 +512,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTransformHandle)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe BravaRex.ImageLocationCoordinateTransform WrapImageLocationTransform(selriren.ImageLocationCoordinateTransform* value, [MarshalAs(UnmanagedType.U1)] bool unusedFlag)
@@ -551,7 +551,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.AnyCameraHandle)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe selriren.Matrix* GetMatrixNative(BravaRex.Matrix value)
@@ -560,7 +560,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeMatrixHandle2)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe void ResetKzObject(NativeInterop.NativeKzObject* self)
@@ -834,7 +834,7 @@ partial class Module1
     internal static unsafe byte* ExchangeBytePointers(byte** _Val, byte** _New_val)
     {
         byte* result = *_Val;
-        *_Val = (byte*)(*_New_val);
+        *_Val = *_New_val;
         return result;
     }
 
@@ -1117,7 +1117,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeThresholdingHandle)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe selriren.TextSegmentationMethod* GetTextSegmentationMethodNative(BravaRex.TextSegmentationMethod value)
@@ -1126,7 +1126,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeSegmentationHandle)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe selriren.TextSegmentation* GetTextSegmentationNative(BravaRex.TextSegmentation value)
@@ -1135,7 +1135,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeSegmentationBase)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe selriren.TexemModel* GetTexemModelNative(BravaRex.TexemModel value)
@@ -1144,7 +1144,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTexemModelHandle)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe selriren.TensorFormat* GetTensorFormatNative(BravaRex.TensorFormat value)
@@ -1153,7 +1153,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTensorHandle)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe selriren.Tensor* GetTensorNative(BravaRex.Tensor value)
@@ -1162,7 +1162,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTensorHandle2)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe selriren.TelecentricCameraModel* GetTelecentricCameraModelNative(BravaRex.TelecentricCameraModel value)
@@ -1171,7 +1171,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeTelecentricModelBase)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe BravaRex.TelecentricCameraBasicParams WrapTelecentricCameraBasicParams(selriren.TelecentricCameraBasicParams* value, [MarshalAs(UnmanagedType.U1)] bool unusedFlag)
@@ -1196,7 +1196,7 @@ partial class Module1
         {
             throw new ArgumentNullException("value");
         }
-        return ((BravaRex.NativeModelHandle2)value).GetNativeRef();
+        return value.GetNativeRef();
     }
 
     internal static unsafe BravaRex.SurfaceStripe1D WrapSurfaceStripe1D(selriren.SurfaceStripe1D* value, [MarshalAs(UnmanagedType.U1)] bool unusedFlag)

@@ -19,7 +19,7 @@ using System.Runtime.Versioning;
             if (current != null && isDataOwner) {
                 // The size argument must match the native allocation for this type; a mismatch
                 // corrupts the native heap.
-                selriren.global_.delete((void*)current, 112UL);
+                selriren.global_.delete(current, 112UL);
             }
             // Cleared even when not owned, so any later use finds null instead of a stale address.
             ptr = null;
@@ -41,7 +41,7 @@ using System.Runtime.Versioning;
             // Frees the old block only when it was owned, differs from the new one and is
             // non-null. Reassigning the same pointer therefore never frees live memory.
             if (isDataOwner && previous != new_ptr && previous != null) {
-                selriren.global_.delete((void*)previous, 112UL);
+                selriren.global_.delete(previous, 112UL);
             }
             // Set after the release, so the old owner flag decides whether the old block is freed.
             isDataOwner = owner;
@@ -93,7 +93,7 @@ using System.Runtime.Versioning;
                 unsafe {
                     // Gives the raw address without transferring ownership; it is invalid once
                     // this object is disposed or finalized.
-                    handle = new IntPtr((void*)ptr);
+                    handle = new IntPtr(ptr);
                 }
                 GC.KeepAlive(this);
                 return handle;

@@ -18,14 +18,14 @@ public partial class CharacterSample : SampleBase
     {
         // Two nulls count as equal. A null left side never calls an instance method, so it cannot
         // throw.
-        return ((((object) lhs) == null) ? (((object) rhs) == null) : lhs.Equals(rhs));
+        return ((lhs == null) ? (rhs == null) : lhs.Equals(rhs));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Equals(CharacterSample other)
     {
         AssertDisposed();
-        if (((object) other) == null)
+        if (other == null)
             return false;
 
         unsafe

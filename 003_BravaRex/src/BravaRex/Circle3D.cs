@@ -16,13 +16,13 @@ public partial class Circle3D
     public static bool Equals(Circle3D lhs, Circle3D rhs)
     {
         // Two nulls compare equal, and null never equals a non-null instance.
-        return ((((object) lhs) == null) ? (((object) rhs) == null) : lhs.Equals(rhs));
+        return ((lhs == null) ? (rhs == null) : lhs.Equals(rhs));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Equals(Circle3D other)
     {
-        if (((object) other) == null)
+        if (other == null)
             return false;
 
         // Float Equals is used here, so NaN radii compare equal. The == operator would say NaN is

@@ -19,13 +19,13 @@ public partial class ClassifiedRectangle
     public static bool Equals(ClassifiedRectangle lhs, ClassifiedRectangle rhs)
     {
         // Two nulls count as equal, and a null left side returns without throwing.
-        return ((((object) lhs) == null) ? (((object) rhs) == null) : lhs.Equals(rhs));
+        return ((lhs == null) ? (rhs == null) : lhs.Equals(rhs));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Equals(ClassifiedRectangle other)
     {
-        if (((object) other) == null)
+        if (other == null)
             return false;
 
         // A null m_className makes this throw. Scores are compared with float Equals, so NaN

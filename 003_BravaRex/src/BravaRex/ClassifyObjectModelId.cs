@@ -19,13 +19,13 @@ public partial class ClassifyObjectModelId
     public static bool Equals(ClassifyObjectModelId lhs, ClassifyObjectModelId rhs)
     {
         // Two nulls compare equal. A null left side never dereferences.
-        return ((((object) lhs) == null) ? (((object) rhs) == null) : lhs.Equals(rhs));
+        return ((lhs == null) ? (rhs == null) : lhs.Equals(rhs));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Equals(ClassifyObjectModelId other)
     {
-        if (((object) other) == null)
+        if (other == null)
             return false;
 
         // A null directory throws. Nullable Equals makes two unset device types equal.

@@ -16,7 +16,7 @@ public partial class CodabarParameters
     /// </summary>
 	public CodabarParameters(BarcodeLength? length, BarcodeSecurityLevel securityLevel, BarcodeStartStopCharacters startStopCharacters, CodabarStripMode codabarStripMode, bool mod16CheckDigitVerification, bool transmitCodabarCheckDigit)
 	{
-		this.m_length = ((BarcodeLength?)length);
+		this.m_length = length;
 		this.m_securityLevel = securityLevel;
 		this.m_startStopCharacters = startStopCharacters;
 		this.m_codabarStripMode = codabarStripMode;

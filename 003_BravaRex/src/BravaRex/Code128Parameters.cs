@@ -18,7 +18,7 @@ public partial struct Code128Parameters
 	{
 		this.m_gS128 = gS128;
 		this.m_iSBT128 = iSBT128;
-		this.m_length = ((BarcodeLength?)length);
+		this.m_length = length;
 		this.m_iSBTConcatenationRedundancy = iSBTConcatenationRedundancy;
 		this.m_emulateUCC128 = emulateUCC128;
 		this.m_iSBTConcatenation = iSBTConcatenation;

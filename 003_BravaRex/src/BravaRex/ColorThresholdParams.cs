@@ -51,7 +51,7 @@ namespace BravaRex
 			bool result;
 			// float.Equals treats NaN as equal to NaN, so two instances with NaN in the same field
 			// still compare equal.
-			if (this.m_rgbColor.Equals((object)other.m_rgbColor) && this.m_chromaAmount.Equals(other.m_chromaAmount) && this.m_maxDifference.Equals(other.m_maxDifference) && this.m_hysteresis.Equals(other.m_hysteresis))
+			if (this.m_rgbColor.Equals(other.m_rgbColor) && this.m_chromaAmount.Equals(other.m_chromaAmount) && this.m_maxDifference.Equals(other.m_maxDifference) && this.m_hysteresis.Equals(other.m_hysteresis))
 			{
 				result = true;
 			}

@@ -126,7 +126,7 @@ namespace BravaRex
 		public static bool operator ==(CoordinateSystem2D lhs, CoordinateSystem2D rhs)
 		{
 			// The origin is compared with the Point2D operator and the floats as doubles.
-			return lhs.m_origin == rhs.m_origin && (double)lhs.m_angle == (double)rhs.m_angle && (double)lhs.m_scale == (double)rhs.m_scale;
+			return lhs.m_origin == rhs.m_origin && (double)lhs.m_angle == rhs.m_angle && (double)lhs.m_scale == rhs.m_scale;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

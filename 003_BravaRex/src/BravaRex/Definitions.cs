@@ -92,7 +92,7 @@ public partial struct Rectangle2D
         height = m_height;
         // An XOR of the field hashes. Identical fields cancel, so for example a width equal to the
         // height contributes nothing.
-        retval = ((int)((m_origin.GetHashCode() ^ height.GetHashCode() ^ width.GetHashCode()) ^ angle.GetHashCode()));
+        retval = ((m_origin.GetHashCode() ^ height.GetHashCode() ^ width.GetHashCode()) ^ angle.GetHashCode());
         return retval;
     }
 
@@ -305,8 +305,8 @@ public partial class Barcode
         // A null text throws NullReferenceException here, because string.Equals is called on this
         // instance's field. The enums are boxed and compared by value.
         bool __local_return__ = (((m_position.Equals(other.m_position) 
-                        && m_text.Equals(other.m_text)) && ((Enum)(BarcodeFormat)m_format).Equals((Enum)other.m_format)) 
-                            && ((Enum)(Polarity)m_polarity).Equals((Enum)other.m_polarity));
+                        && m_text.Equals(other.m_text)) && m_format.Equals(other.m_format)) 
+                            && m_polarity.Equals(other.m_polarity));
         GC.KeepAlive(this);
         return __local_return__;
     }
@@ -340,8 +340,8 @@ public partial class Barcode
         int retval;
         // A null text also throws here. Because of the XOR, equal format and polarity hash values
         // cancel each other out.
-        retval = ((int)((m_position.GetHashCode() ^ m_text.GetHashCode() 
-                        ^ ((Enum)(BarcodeFormat)m_format).GetHashCode() ^ ((Enum)(Polarity)m_polarity).GetHashCode())));
+        retval = (((m_position.GetHashCode() ^ m_text.GetHashCode() 
+                        ^ m_format.GetHashCode() ^ m_polarity.GetHashCode())));
         GC.KeepAlive(this);
         return retval;
     }
@@ -502,7 +502,7 @@ public partial struct BarcodeDetectionParams
         readingScanCount = m_readingScanCount;
         // Example: a readingScanCount of 5 and a scanWidth of 5 have equal hashes, which cancel,
         // leaving only the edge-strength hash.
-        retval = ((int)((readingScanCount.GetHashCode() ^ scanWidth.GetHashCode() ^ minEdgeStrength.GetHashCode())));
+        retval = (readingScanCount.GetHashCode() ^ scanWidth.GetHashCode() ^ minEdgeStrength.GetHashCode());
         return retval;
     }
 
@@ -685,7 +685,7 @@ public abstract partial class NativeGradesObject : IDisposable
         get
         {
             AssertDisposed();
-            IntPtr __local_return__ = new IntPtr(((void*)(ptr)));
+            IntPtr __local_return__ = new IntPtr(ptr);
             GC.KeepAlive(this);
             return __local_return__;
         }
@@ -810,7 +810,7 @@ public abstract class BarcodeGradesBase : NativeGradesArcBase
         }
         if (((this.GetNativePtr() != null) && (otherAsBase.GetNativePtr() != null)))
         {
-            bool __local_return__ = ((bool)(NativeModule.TestBarcodeGradesEqual(this.GetNativeRef(), otherAsBase.GetNativeRef())));
+            bool __local_return__ = (NativeModule.TestBarcodeGradesEqual(this.GetNativeRef(), otherAsBase.GetNativeRef()));
             GC.KeepAlive(this);
             return __local_return__;
         }
@@ -829,7 +829,7 @@ public abstract class BarcodeGradesBase : NativeGradesArcBase
         int retval;
         // The hash uses only the type, which is consistent with content-based native equality but
         // puts every instance in the same bucket.
-        retval = ((int)(GetType().GetHashCode()));
+        retval = (GetType().GetHashCode());
         GC.KeepAlive(this);
         return retval;
     }
@@ -869,7 +869,7 @@ public partial class BarcodeGrades : BarcodeGradesBase
             return false;
         }
         // Both wrappers are kept alive until the native comparison returns.
-        bool __local_return__ = ((bool)(NativeModule.TestBarcodeGradesEqual(this.GetNativeRef(), other.GetNativeRef())));
+        bool __local_return__ = (NativeModule.TestBarcodeGradesEqual(this.GetNativeRef(), other.GetNativeRef()));
         GC.KeepAlive(this);
         GC.KeepAlive(other);
         GC.KeepAlive(this);
@@ -972,7 +972,7 @@ public partial struct BarcodeGradingDiagnostic
     public bool Equals(BarcodeGradingDiagnostic other)
     {
         // A null description on either side is compared as null; two null descriptions are equal.
-        return ((((Enum)(BarcodeGradingError)m_gradingError).Equals((Enum)other.m_gradingError) == 
+        return ((m_gradingError.Equals(other.m_gradingError) == 
             true) && (string.Equals(m_description, other.m_description) == true));
     }
 
@@ -1003,7 +1003,7 @@ public partial struct BarcodeGradingDiagnostic
     {
         int retval;
         // A null description contributes zero, so a default instance can be hashed.
-        retval = ((int)(((Enum)(BarcodeGradingError)m_gradingError).GetHashCode() ^ (m_description == null ? 0 : m_description.GetHashCode())));
+        retval = (m_gradingError.GetHashCode() ^ (m_description == null ? 0 : m_description.GetHashCode()));
         return retval;
     }
 
@@ -1176,7 +1176,7 @@ public partial struct BarcodeLength
         maxLength = m_maxLength;
         // XOR makes the hash symmetric, so (2, 5) and (5, 2) hash the same, and a range whose
         // minimum equals its maximum hashes to zero.
-        retval = ((int)((minLength.GetHashCode() ^ maxLength.GetHashCode())));
+        retval = (minLength.GetHashCode() ^ maxLength.GetHashCode());
         return retval;
     }
 
@@ -1282,7 +1282,7 @@ internal class NullableString : INullable<string>
         {
             // An empty value throws instead of returning null, so a caller must test HasValue
             // first.
-            if (((bool)(this.HasValue)) == false)
+            if (this.HasValue == false)
             {
                 throw (new InvalidOperationException("Cannot get a value from an empty NullableRef"));
             }

@@ -170,7 +170,7 @@ namespace BravaRex
       [return: MarshalAs(UnmanagedType.U1)]
       public static bool operator ==(Edge1D lhs, Edge1D rhs)
       {
-         return (byte)((!(lhs.m_point == rhs.m_point) || (double)lhs.m_magnitude != (double)rhs.m_magnitude || lhs.m_transition != rhs.m_transition || (double)lhs.m_position != (double)rhs.m_position) ? 0u : 1u) != 0;
+         return (byte)((!(lhs.m_point == rhs.m_point) || (double)lhs.m_magnitude != rhs.m_magnitude || lhs.m_transition != rhs.m_transition || (double)lhs.m_position != rhs.m_position) ? 0u : 1u) != 0;
       }
 
       [return: MarshalAs(UnmanagedType.U1)]

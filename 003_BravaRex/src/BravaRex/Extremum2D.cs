@@ -33,7 +33,7 @@ namespace BravaRex {
 		{
 			// Compares the value with float.Equals, so two NaN values count as equal here, unlike
 			// the == operator on raw floats.
-			return (((this.m_point.Equals(other.m_point) && (this.m_value).Equals(other.m_value)) && ((Polarity)this.m_polarity).Equals(other.m_polarity)));
+			return (((this.m_point.Equals(other.m_point) && this.m_value.Equals(other.m_value)) && this.m_polarity.Equals(other.m_polarity)));
 		}
 		
 		[return: MarshalAs(UnmanagedType.U1)] 
@@ -61,7 +61,7 @@ namespace BravaRex {
 			hashLocal = this.m_value.GetHashCode();
 			// XOR combines the field hashes, so this hash does not depend on field order; equal
 			// instances always give equal hashes.
-			hashAccumulated = (((Polarity)this.m_polarity).GetHashCode() ^ this.m_point.GetHashCode());
+			hashAccumulated = (this.m_polarity.GetHashCode() ^ this.m_point.GetHashCode());
 			return (hashLocal ^ hashAccumulated);
 		}
 		
@@ -131,7 +131,7 @@ namespace BravaRex {
 			if (!lhs.m_value.Equals(rhs.m_value)) {
 				return false;
 			}
-			if (!((Polarity)lhs.m_polarity).Equals(rhs.m_polarity)) {
+			if (!lhs.m_polarity.Equals(rhs.m_polarity)) {
 				return false;
 			}
 			return true;

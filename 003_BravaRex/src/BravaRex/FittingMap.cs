@@ -19,7 +19,7 @@ using System.Runtime.InteropServices;
                 // The destructor must run before delete so the map's internal resources are
                 // released; delete alone would only free the block.
                 selriren.global_.DestructFittingMap(current);
-                selriren.global_.delete((void*)current, 8UL);
+                selriren.global_.delete(current, 8UL);
             }
             ptr = null;
         }
@@ -38,7 +38,7 @@ using System.Runtime.InteropServices;
             // Destroys the old map only when owned, non-null and different from the new pointer.
             if (isDataOwner && previous != new_ptr && previous != null) {
                 selriren.global_.DestructFittingMap(previous);
-                selriren.global_.delete((void*)previous, 8UL);
+                selriren.global_.delete(previous, 8UL);
             }
             // The flag is updated after cleanup, so the previous ownership decides the release.
             isDataOwner = owner;
@@ -86,7 +86,7 @@ using System.Runtime.InteropServices;
                 IntPtr handle;
                 unsafe {
                     // A non-owning raw view; it is invalid once this handle is disposed.
-                    handle = new IntPtr((void*)ptr);
+                    handle = new IntPtr(ptr);
                 }
                 GC.KeepAlive(this);
                 return handle;

@@ -44,7 +44,7 @@ public abstract class FittingMapBase : FittingMapHandleBase
         // equal data compare equal.
         if (((this.GetNativePtr() != null) && (otherAsBase.GetNativePtr() != null)))
         {
-            bool __local_return__ = ((bool)(NativeModule.TestFittingMapEqual(this.GetNativeRef(), otherAsBase.GetNativeRef())));
+            bool __local_return__ = (NativeModule.TestFittingMapEqual(this.GetNativeRef(), otherAsBase.GetNativeRef()));
             GC.KeepAlive(this);
             return __local_return__;
         }
@@ -66,7 +66,7 @@ public abstract class FittingMapBase : FittingMapHandleBase
         // hashed lookups degrade to linear scans.
         AssertDisposed();
         int retval;
-        retval = ((int)(GetType().GetHashCode()));
+        retval = (GetType().GetHashCode());
         GC.KeepAlive(this);
         return retval;
     }
@@ -110,7 +110,7 @@ public partial class FittingMap : FittingMapBase
         }
         // Both wrappers are kept alive past the native call so the finalizer cannot release either
         // pointer while native code still reads it.
-        bool __local_return__ = ((this.GetNativePtr() == null) || (other.GetNativePtr() == null)) ? (this.GetNativePtr() == other.GetNativePtr()) : ((bool)(NativeModule.TestFittingMapEqual(this.GetNativeRef(), other.GetNativeRef())));
+        bool __local_return__ = ((this.GetNativePtr() == null) || (other.GetNativePtr() == null)) ? (this.GetNativePtr() == other.GetNativePtr()) : (NativeModule.TestFittingMapEqual(this.GetNativeRef(), other.GetNativeRef()));
         GC.KeepAlive(this);
         GC.KeepAlive(other);
         GC.KeepAlive(this);
@@ -189,7 +189,7 @@ public abstract class NativeObject : IDisposable
                 // The destructor runs before the memory is freed, mirroring a C++ delete. The size
                 // passed to the deallocator must match the native object size.
                 NativeModule.DestructFittingMap(((selriren.FittingMap*)(__local_ptr__)));
-                NativeModule.delete(((void*)(__local_ptr__)), 32ul);
+                NativeModule.delete(__local_ptr__, 32ul);
             }
         }
         ptr = null;
@@ -237,7 +237,7 @@ public abstract class NativeObject : IDisposable
             if ((__local_ptr__ != null))
             {
                 NativeModule.DestructFittingMap(((selriren.FittingMap*)(__local_ptr__)));
-                NativeModule.delete(((void*)(__local_ptr__)), 32ul);
+                NativeModule.delete(__local_ptr__, 32ul);
             }
         }
         // Ownership is updated after any old object has been released, so the old object's fate
@@ -314,7 +314,7 @@ public abstract class NativeObject : IDisposable
             AssertDisposed();
             // The returned handle is not tracked, so it dangles once this wrapper is disposed or
             // finalized if the wrapper owned the object.
-            IntPtr __local_return__ = new IntPtr(((void*)(ptr)));
+            IntPtr __local_return__ = new IntPtr(ptr);
             GC.KeepAlive(this);
             return __local_return__;
         }

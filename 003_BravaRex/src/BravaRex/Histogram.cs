@@ -282,7 +282,7 @@ native = otmp_native;
 // Native cleanup must run before the 24-byte block itself is released, because it works on the
 // record's contents.
 NativeApi.cleanAfterTS((NativeInterop.NativeRecord16H*)native);
-NativeApi.MemFreeTS( (void*)native, 24UL);
+NativeApi.MemFreeTS( native, 24UL);
 }
 }
 // Clearing the pointer makes later Destroy calls a no-op and makes Handle read as zero afterwards.
@@ -317,7 +317,7 @@ if (otmp_native != null)
 {
 native = otmp_native;
 NativeApi.cleanAfterTS((NativeInterop.NativeRecord16H*)native);
-NativeApi.MemFreeTS( (void*)native, 24UL);
+NativeApi.MemFreeTS( native, 24UL);
 }
 }
 // Ownership is updated last, because the release test above must use the ownership of the old

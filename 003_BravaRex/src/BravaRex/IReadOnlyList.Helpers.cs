@@ -76,7 +76,7 @@ namespace BravaRex
                 if (ptr != null)
                 {
                     PathApi.DestroyPointArray(ptr);
-                    NativeAllocator.Delete((void *) (ptr), 16UL);
+                    NativeAllocator.Delete(ptr, 16UL);
                 }
             }
             nativeArray = null;

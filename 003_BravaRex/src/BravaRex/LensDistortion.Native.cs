@@ -20,7 +20,7 @@ namespace BravaRex
             selriren.LensDistortion* current = ptr;
             if (current != null && isDataOwner)
             {
-                Module1.delete(current, (ulong)48);
+                Module1.delete(current, 48);
             }
             ptr = null;
         }
@@ -50,7 +50,7 @@ namespace BravaRex
 			this.ptr = new_ptr;
             if (isDataOwner && (IntPtr)old_ptr != (IntPtr)new_ptr)
             {
-				Module1.delete(old_ptr, (ulong)48);
+				Module1.delete(old_ptr, 48);
 			}
 			isDataOwner = owner;
 		}

@@ -62,7 +62,7 @@ namespace BravaRex
          var runtimeType = obj.GetType();
          // Requires the exact runtime type, so any other boxed value returns false before the
          // cast.
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
             return false;
          }
@@ -136,7 +136,7 @@ namespace BravaRex
          int equal;
          // Widening to double keeps the comparison exact. Any NaN component makes the result
          // false.
-         if ((double)lhs.m_a == (double)rhs.m_a && (double)lhs.m_b == (double)rhs.m_b && (double)lhs.m_c == (double)rhs.m_c)
+         if ((double)lhs.m_a == rhs.m_a && (double)lhs.m_b == rhs.m_b && (double)lhs.m_c == rhs.m_c)
          {
             equal = 1;
          }

@@ -85,7 +85,7 @@ namespace BravaRex
          var runtimeType = obj.GetType();
          // Through this overload a derived instance never equals a base one, while Equals(Line3D)
          // compares fields only.
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
 
             return false;

@@ -18,7 +18,7 @@ using System.Windows;
             selriren.LineScanCameraModel* current = ptr;
             if (current != null && isDataOwner) {
                 // The size given must match the native allocation for this type.
-                selriren.global_.delete((void*)current, 104UL);
+                selriren.global_.delete(current, 104UL);
             }
             ptr = null;
         }
@@ -38,7 +38,7 @@ using System.Windows;
             // Frees the previous block whenever this object owned it and the pointer changed. This
             // condition does not test for null.
             if (isDataOwner && previous != new_ptr) {
-                selriren.global_.delete((void*)previous, 104UL);
+                selriren.global_.delete(previous, 104UL);
             }
             // Updated after the release, so the old flag controls freeing the old block.
             isDataOwner = owner;
@@ -89,7 +89,7 @@ using System.Windows;
                 IntPtr handle;
                 unsafe {
                     // Exposes the address without ownership; it becomes dangling after disposal.
-                    handle = new IntPtr((void*)ptr);
+                    handle = new IntPtr(ptr);
                 }
                 GC.KeepAlive(this);
                 return handle;

@@ -63,7 +63,7 @@ namespace BravaRex
 
 
          var runtimeType = obj.GetType();
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
             return false;
          }
@@ -135,7 +135,7 @@ namespace BravaRex
       {
          int equal;
          // Exact comparison. Any NaN field makes the functions unequal here.
-         if ((double)lhs.m_a == (double)rhs.m_a && (double)lhs.m_b == (double)rhs.m_b)
+         if ((double)lhs.m_a == rhs.m_a && (double)lhs.m_b == rhs.m_b)
          {
             equal = 1;
          }

@@ -68,7 +68,7 @@ namespace BravaRex
 
 
          var runtimeType = obj.GetType();
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
             return false;
          }
@@ -156,7 +156,7 @@ namespace BravaRex
          int equal;
          // The radius uses Nullable.Equals, so a NaN radius matches here. A NaN threshold or
          // fuzziness still makes == false.
-         if (lhs.m_radius.Equals(rhs.m_radius) && (double)lhs.m_threshold == (double)rhs.m_threshold && (double)lhs.m_fuzziness == (double)rhs.m_fuzziness)
+         if (lhs.m_radius.Equals(rhs.m_radius) && (double)lhs.m_threshold == rhs.m_threshold && (double)lhs.m_fuzziness == rhs.m_fuzziness)
          {
             equal = 1;
          }

@@ -81,7 +81,7 @@ namespace BravaRex
          var runtimeType = obj.GetType();
          // Requires the exact runtime type, so a derived instance never equals a base one through
          // this overload.
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
 
             GC.KeepAlive(this);

@@ -81,7 +81,7 @@ namespace BravaRex
          var runtimeType = obj.GetType();
          // An exact type match is needed, so derived instances never equal base ones through this
          // overload.
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
 
             GC.KeepAlive(this);

@@ -71,7 +71,7 @@ namespace BravaRex
 
 
          var runtimeType = obj.GetType();
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
             return false;
          }
@@ -156,7 +156,7 @@ namespace BravaRex
          int equal;
          // Size and int use their own ==, and the float is compared exactly. A NaN width scale
          // therefore makes this false.
-         if (lhs.m_inputSize == rhs.m_inputSize && lhs.m_charHeight == rhs.m_charHeight && (double)lhs.m_widthScale == (double)rhs.m_widthScale)
+         if (lhs.m_inputSize == rhs.m_inputSize && lhs.m_charHeight == rhs.m_charHeight && (double)lhs.m_widthScale == rhs.m_widthScale)
          {
             equal = 1;
          }

@@ -94,7 +94,7 @@ namespace BravaRex
 
 
          var runtimeType = obj.GetType();
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
 
             GC.KeepAlive(this);

@@ -62,7 +62,7 @@ namespace BravaRex
 
 
          var runtimeType = obj.GetType();
-         if (((object)this).GetType() != runtimeType)
+         if (this.GetType() != runtimeType)
          {
             return false;
          }

@@ -30,7 +30,7 @@ namespace BravaRex
                 if (local_0 != null) {
                     if (this.isDataOwner) {
                         Module1.DestructMlpModel(local_0);
-                        Module1.delete((void*)local_0, 8UL);
+                        Module1.delete(local_0, 8UL);
                     }
                 }
             }
@@ -59,7 +59,7 @@ namespace BravaRex
             if (this.isDataOwner && old_ptr != new_ptr) {
                 if (old_ptr != null) {
                     Module1.DestructMlpModel(old_ptr);
-                    Module1.delete((void*)old_ptr, 8UL);
+                    Module1.delete(old_ptr, 8UL);
                 }
             }
 

@@ -28,7 +28,7 @@ namespace BravaRex
             {
                 selriren.DataCode * preferred_ptr = current_ptr;
                 NativeDataCode.Destroy(preferred_ptr);
-                NativeAllocator.Delete((void *) (preferred_ptr), 128UL);
+                NativeAllocator.Delete(preferred_ptr, 128UL);
             }
             // Clearing the pointer makes later cleanup calls harmless, whether from Dispose or the
             // finalizer.
@@ -54,7 +54,7 @@ namespace BravaRex
             if (this.isDataOwner && preferred_ptr != new_ptr && preferred_ptr != null)
             {
                 NativeDataCode.Destroy(preferred_ptr);
-                NativeAllocator.Delete((void *) (preferred_ptr), 128UL);
+                NativeAllocator.Delete(preferred_ptr, 128UL);
             }
             // Ownership changes only after the old pointer is handled under the previous flag.
             this.isDataOwner = owner;
@@ -110,7 +110,7 @@ namespace BravaRex
             get
             {
                 this.AssertDisposed();
-                IntPtr handle = new IntPtr((void *) (this.ptr));
+                IntPtr handle = new IntPtr(this.ptr);
                 GC.KeepAlive(this);
                 return handle;
             }

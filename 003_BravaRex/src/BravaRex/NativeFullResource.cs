@@ -50,7 +50,7 @@ namespace BravaRex
 				{
 					selriren.COMModelFull* toFree = ptr;
 					Module1.DestructCOMModelFull(toFree);
-					Module1.delete((void*)toFree, 8UL);
+					Module1.delete(toFree, 8UL);
 				}
 				this.ptr = null;
 			}
@@ -81,7 +81,7 @@ namespace BravaRex
 					if (ptr != null)
 					{
 						Module1.DestructCOMModelFull(ptr);
-						Module1.delete((void*)ptr, 8UL);
+						Module1.delete(ptr, 8UL);
 					}
 				}
 			}
@@ -134,7 +134,7 @@ namespace BravaRex
 			get
 			{
 				this.AssertDisposed();
-				IntPtr intPtr = new IntPtr((void*)this.ptr);
+				IntPtr intPtr = new IntPtr(this.ptr);
 				IntPtr result = intPtr;
 				GC.KeepAlive(this);
 				return result;

@@ -50,7 +50,7 @@ public abstract class NativeHandleOwner : IDisposable
         if (current != null && isDataOwner)
         {
             Module1.DestructFittingMap((selriren.FittingMap*) current);
-            Module1.delete((void*) current, 24UL);
+            Module1.delete(current, 24UL);
         }
         ptr = null;
     }
@@ -74,7 +74,7 @@ public abstract class NativeHandleOwner : IDisposable
         if (isDataOwner && old != new_ptr && old != null)
         {
             Module1.DestructFittingMap((selriren.FittingMap*) old);
-            Module1.delete((void*) old, 24UL);
+            Module1.delete(old, 24UL);
         }
         // Ownership is updated after the old pointer has been released under the previous
         // ownership.
@@ -106,7 +106,7 @@ public abstract class NativeHandleOwner : IDisposable
         get
         {
             AssertDisposed();
-            IntPtr __result0 = new IntPtr((void*) ptr);
+            IntPtr __result0 = new IntPtr(ptr);
             GC.KeepAlive(this);
             return __result0;
         }

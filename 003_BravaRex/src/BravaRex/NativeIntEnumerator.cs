@@ -69,7 +69,7 @@ internal class NativeIntEnumerator : System.Collections.Generic.IEnumerator<int>
 				NativeInterop.NativeMoObject* toFree = nativeArray;
 				Module1.ati(toFree);
 				// Runs the destructor first, then releases the 16 bytes.
-				Module1.delete(toFree, (ulong)16);
+				Module1.delete(toFree, 16);
 			}
 		}
 		// Cleared even when not owned, so a second dispose cannot free twice.

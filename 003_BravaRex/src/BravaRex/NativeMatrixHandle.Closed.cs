@@ -23,7 +23,7 @@ namespace BravaRex
             {
                 if (preferred_ptr != null)
                 {
-                    NativeAllocator.Delete((void *) (preferred_ptr), 112UL);
+                    NativeAllocator.Delete(preferred_ptr, 112UL);
                 }
             }
             isDataOwner = owner;

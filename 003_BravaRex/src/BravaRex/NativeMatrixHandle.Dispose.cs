@@ -20,7 +20,7 @@ namespace BravaRex
             if (ptr != null && isDataOwner)
             {
                 selriren.DataMatrixCodeParams * preferred_ptr = ptr;
-                NativeAllocator.Delete((void *) (preferred_ptr), 112UL);
+                NativeAllocator.Delete(preferred_ptr, 112UL);
             }
             this.ptr = null;
         }
@@ -38,7 +38,7 @@ namespace BravaRex
             get
             {
                 AssertDisposed();
-                IntPtr handle = new IntPtr((void *) (this.ptr));
+                IntPtr handle = new IntPtr(this.ptr);
                 GC.KeepAlive(this);
                 return handle;
             }

@@ -93,7 +93,7 @@ public abstract partial class NativeObject2 : IDisposable
 		get
 		{
 			this.AssertDisposed();
-			IntPtr result = new IntPtr((void*)this.ptr);
+			IntPtr result = new IntPtr(this.ptr);
 			GC.KeepAlive(this);
 			return result;
 		}

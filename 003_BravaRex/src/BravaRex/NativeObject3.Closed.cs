@@ -19,15 +19,15 @@ namespace BravaRex
         internal unsafe void SetPtr(selriren.Path * new_ptr, bool owner)
         {
             this.AssertDisposed();
-            selriren.Path * preferred_ptr = (selriren.Path *) (this.ptr);
-            this.ptr = (selriren.Path *) (new_ptr);
+            selriren.Path * preferred_ptr = this.ptr;
+            this.ptr = new_ptr;
             if (this.isDataOwner && preferred_ptr != new_ptr)
             {
                 selriren.Path * resource_ptr = preferred_ptr;
                 if (resource_ptr != null)
                 {
                     PathApi.DestroyPointArray((NativeInterop.NativeRecord16D *) (resource_ptr));
-                    NativeAllocator.Delete((void *) (resource_ptr), 24UL);
+                    NativeAllocator.Delete(resource_ptr, 24UL);
                 }
             }
             // Ownership is set after the old pointer is released, so the old flag decides that

@@ -16,12 +16,12 @@ namespace BravaRex
         private unsafe void CleanupIfNeeded()
         {
             selriren.Path * preferred_ptr;
-            selriren.Path * ptr = (selriren.Path *) (this.ptr);
+            selriren.Path * ptr = this.ptr;
             if (ptr != null && this.isDataOwner)
             {
-                preferred_ptr = (selriren.Path *) (ptr);
+                preferred_ptr = ptr;
                 PathApi.DestroyPointArray((NativeInterop.NativeRecord16D *) (preferred_ptr));
-                NativeAllocator.Delete((void *) (preferred_ptr), 24UL);
+                NativeAllocator.Delete(preferred_ptr, 24UL);
             }
             // Clearing the pointer makes a second cleanup a no-op.
             this.ptr = (selriren.Path *) (null);
@@ -38,7 +38,7 @@ namespace BravaRex
             get
             {
                 this.AssertDisposed();
-                IntPtr handle = new IntPtr((void *) (this.ptr));
+                IntPtr handle = new IntPtr(this.ptr);
                 GC.KeepAlive(this);
                 return handle;
             }

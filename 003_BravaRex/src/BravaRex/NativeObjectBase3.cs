@@ -27,7 +27,7 @@ namespace BravaRex {
 			if (non_null_ptr != default(selriren.GoldenTemplate2Model*) && (this.isDataOwner)) {
 				var non_null_local_ptr = non_null_ptr;
 				Module1.GoldenTemplate2Model_Destroy(non_null_local_ptr);
-				Module1.delete((void*)non_null_local_ptr, 8ul);
+				Module1.delete(non_null_local_ptr, 8ul);
 			}
 			this.ptr = default(selriren.GoldenTemplate2Model*);
 		}
@@ -51,7 +51,7 @@ namespace BravaRex {
 			this.ptr = new_ptr;
 			if (this.isDataOwner && ptr_local != new_ptr && ptr_local != default(selriren.GoldenTemplate2Model*)) {
 				Module1.GoldenTemplate2Model_Destroy(ptr_local);
-				Module1.delete((void*)ptr_local, 8ul);
+				Module1.delete(ptr_local, 8ul);
 			}
 			// Ownership is updated after the old pointer is released, so the release uses the
 			// previous owner flag.

@@ -79,7 +79,7 @@ namespace BravaRex
             {
                 AssertDisposed();
                 // The raw address is valid only while this instance is alive and not disposed.
-                IntPtr handle = new IntPtr( (void*)ptr );
+                IntPtr handle = new IntPtr( ptr );
                 GC.KeepAlive(this);
                 return handle;
             }

@@ -26,7 +26,7 @@ namespace BravaRex
 				{
 					selriren.COMModel* toFree = ptr;
 					Module1.DestructCOMModel(toFree);
-					Module1.delete((void*)toFree, 8UL);
+					Module1.delete(toFree, 8UL);
 				}
 				this.ptr = null;
 			}
@@ -58,7 +58,7 @@ namespace BravaRex
 					if (ptr != null)
 					{
 						Module1.DestructCOMModel(ptr);
-						Module1.delete((void*)ptr, 8UL);
+						Module1.delete(ptr, 8UL);
 					}
 				}
 			}
@@ -111,7 +111,7 @@ namespace BravaRex
 			get
 			{
 				this.AssertDisposed();
-				IntPtr intPtr = new IntPtr((void*)this.ptr);
+				IntPtr intPtr = new IntPtr(this.ptr);
 				IntPtr result = intPtr;
 				GC.KeepAlive(this);
 				return result;

@@ -24,7 +24,7 @@ public abstract class NativeSegmentationHandle : IDisposable {
 		if(pointer != null && isDataOwner) {
 			selriren.TextSegmentationMethod* ptr = pointer;
 			// Memory is released without a destructor call.
-			Module1.delete(ptr, (ulong)96);
+			Module1.delete(ptr, 96);
 		}
 		ptr = null;
 	}
@@ -45,7 +45,7 @@ public abstract class NativeSegmentationHandle : IDisposable {
 		ptr = new_ptr;
 		if(isDataOwner && textSegmentationMethodPtr != new_ptr) {
 			selriren.TextSegmentationMethod* ptr = textSegmentationMethodPtr;
-			Module1.delete(ptr, (ulong)96);
+			Module1.delete(ptr, 96);
 		}
 		// Ownership is set after the old pointer is handled under the old flag.
 		isDataOwner = owner;
@@ -97,7 +97,7 @@ public abstract class NativeSegmentationHandle : IDisposable {
 	public unsafe System.IntPtr Handle {
 		get {
 			AssertDisposed();
-			System.IntPtr tmp = new System.IntPtr((void*)ptr);
+			System.IntPtr tmp = new System.IntPtr(ptr);
 			System.IntPtr handle = tmp;
 			GC.KeepAlive(this);
 			return handle;

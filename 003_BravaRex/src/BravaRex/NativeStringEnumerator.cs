@@ -52,7 +52,7 @@ namespace BravaRex
             if (nativeArray != null)
             {
                Module1.alt(nativeArray);
-               Module1.@delete((void*)nativeArray, 16ul);
+               Module1.@delete(nativeArray, 16ul);
             }
          }
          // Cleared in every case, so a second call frees nothing twice.

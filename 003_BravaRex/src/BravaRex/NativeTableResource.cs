@@ -24,7 +24,7 @@ namespace BravaRex
 				selriren.ConfusionTable* ptr = this.ptr;
 				if (ptr != null && this.isDataOwner)
 				{
-					Module1.delete((void*)ptr, 328UL);
+					Module1.delete(ptr, 328UL);
 				}
 				this.ptr = null;
 			}
@@ -52,7 +52,7 @@ namespace BravaRex
 			{
 				if (ptr != new_ptr)
 				{
-					Module1.delete((void*)ptr, 328UL);
+					Module1.delete(ptr, 328UL);
 				}
 			}
 			this.isDataOwner = owner;
@@ -104,7 +104,7 @@ namespace BravaRex
 			get
 			{
 				this.AssertDisposed();
-				IntPtr intPtr = new IntPtr((void*)this.ptr);
+				IntPtr intPtr = new IntPtr(this.ptr);
 				IntPtr result = intPtr;
 				GC.KeepAlive(this);
 				return result;

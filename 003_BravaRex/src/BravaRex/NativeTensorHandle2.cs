@@ -26,7 +26,7 @@ public abstract class NativeTensorHandle2 : IDisposable {
 		if(pointer != null && isDataOwner) {
 			selriren.Tensor* toFree = ptr;
 			Module1.asq(toFree);
-			Module1.delete(toFree, (ulong)64);
+			Module1.delete(toFree, 64);
 		}
 		ptr = null;
 	}
@@ -51,7 +51,7 @@ public abstract class NativeTensorHandle2 : IDisposable {
 		ptr = new_ptr;
 		if(isDataOwner && tensorPtr != new_ptr && tensorPtr != null) {
 			Module1.asq(tensorPtr);
-			Module1.delete(tensorPtr, (ulong)64);
+			Module1.delete(tensorPtr, 64);
 		}
 		// Ownership is updated after the free, so the old pointer is judged by the old flag.
 		isDataOwner = owner;
@@ -103,7 +103,7 @@ public abstract class NativeTensorHandle2 : IDisposable {
 	public unsafe System.IntPtr Handle {
 		get {
 			AssertDisposed();
-			System.IntPtr tmp = new System.IntPtr((void*)ptr);
+			System.IntPtr tmp = new System.IntPtr(ptr);
 			System.IntPtr handle = tmp;
 			GC.KeepAlive(this);
 			return handle;

@@ -27,7 +27,7 @@ public abstract class NativeTexemModelHandle : IDisposable {
 			Module1.DestructTexemModel(toFree);
 			// The native destructor runs before its 8 bytes are released; reversing the order
 			// would destroy freed memory.
-			Module1.delete(toFree, (ulong)8);
+			Module1.delete(toFree, 8);
 		}
 		ptr = null;
 	}
@@ -53,7 +53,7 @@ public abstract class NativeTexemModelHandle : IDisposable {
 		if(isDataOwner && m_texemModelPtr != new_ptr && m_texemModelPtr != null) {
 			selriren.TexemModel* ptr = m_texemModelPtr;
 			Module1.DestructTexemModel(ptr);
-			Module1.delete(ptr, (ulong)8);
+			Module1.delete(ptr, 8);
 		}
 		// Ownership changes only after the old pointer has been handled under the old flag.
 		isDataOwner = owner;
@@ -105,7 +105,7 @@ public abstract class NativeTexemModelHandle : IDisposable {
 	public unsafe System.IntPtr Handle {
 		get {
 			AssertDisposed();
-			System.IntPtr tmp = new System.IntPtr((void*)ptr);
+			System.IntPtr tmp = new System.IntPtr(ptr);
 			System.IntPtr handle = tmp;
 			GC.KeepAlive(this);
 			return handle;

@@ -23,7 +23,7 @@ public abstract class NativeThresholdingHandle : IDisposable {
 		// Frees memory without a destructor call, so the native type needs no cleanup of its own.
 		if(pointer != null && isDataOwner) {
 			selriren.TextThresholdingMethod* ptr = pointer;
-			Module1.delete(ptr, (ulong)112);
+			Module1.delete(ptr, 112);
 		}
 		ptr = null;
 	}
@@ -45,7 +45,7 @@ public abstract class NativeThresholdingHandle : IDisposable {
 		ptr = new_ptr;
 		if(isDataOwner && textThresholdingMethodPtr != new_ptr) {
 			selriren.TextThresholdingMethod* ptr = textThresholdingMethodPtr;
-			Module1.delete(ptr, (ulong)112);
+			Module1.delete(ptr, 112);
 		}
 		// Ownership is set after the old pointer is handled under the old flag.
 		isDataOwner = owner;
@@ -97,7 +97,7 @@ public abstract class NativeThresholdingHandle : IDisposable {
 	public unsafe System.IntPtr Handle {
 		get {
 			AssertDisposed();
-			System.IntPtr tmp = new System.IntPtr((void*)ptr);
+			System.IntPtr tmp = new System.IntPtr(ptr);
 			System.IntPtr handle = tmp;
 			GC.KeepAlive(this);
 			return handle;

@@ -94,7 +94,7 @@ namespace BravaRex {
                 // The destructor runs before the memory is returned, and the block is released
                 // with the same size it was allocated with.
                 Module1.DestructOcrModel(ptr);
-                Module1.delete((void*)ptr, 8ul);
+                Module1.delete(ptr, 8ul);
             }
             // Clearing the pointer makes a second Release a no-op, so repeated disposal never
             // frees twice.
@@ -121,7 +121,7 @@ namespace BravaRex {
             // pointer. Reassigning the same pointer therefore never frees live data.
             if (isDataOwner && old_ptr!= new_ptr && old_ptr!=null) {
                 Module1.DestructOcrModel(old_ptr);
-                Module1.delete((void*)old_ptr, 8ul);
+                Module1.delete(old_ptr, 8ul);
             }
             // Ownership is set after the old pointer is freed, because the free must use the old
             // ownership flag.

@@ -85,7 +85,7 @@ namespace BravaRex {
             if (ptr!=null && isDataOwner)
             {
                 Module1.DestructOcrSvmModel(ptr);
-                Module1.delete((void*)ptr, 8ul);
+                Module1.delete(ptr, 8ul);
             }
             ptr = null;
         }
@@ -110,7 +110,7 @@ namespace BravaRex {
             // Ownership is updated afterwards.
             if (isDataOwner && old_ptr!= new_ptr && old_ptr!=null) {
                 Module1.DestructOcrSvmModel(old_ptr);
-                Module1.delete((void*)old_ptr, 8ul);
+                Module1.delete(old_ptr, 8ul);
             }
             isDataOwner = owner;
         }

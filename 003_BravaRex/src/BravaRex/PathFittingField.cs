@@ -23,7 +23,7 @@ namespace BravaRex {
             if (ptr!=null && isDataOwner)
             {
                 Module1.afs((NativeInterop.NativeRecord16D*)ptr);
-                Module1.delete((void*)ptr, 32ul);
+                Module1.delete(ptr, 32ul);
             }
             // With the pointer cleared, a second release does nothing.
             ptr = null;
@@ -49,7 +49,7 @@ namespace BravaRex {
             // Ownership is updated after the free.
             if (isDataOwner && old_ptr!= new_ptr && old_ptr!=null) {
                 Module1.afs((NativeInterop.NativeRecord16D*)old_ptr);
-                Module1.delete((void*)old_ptr, 32ul);
+                Module1.delete(old_ptr, 32ul);
             }
             isDataOwner = owner;
         }

@@ -19,7 +19,7 @@ namespace BravaRex
             selriren.PinholeCameraModel* current = ptr;
             if (current != null && isDataOwner)
             {
-                Module1.delete(current, (ulong)80);
+                Module1.delete(current, 80);
             }
             ptr = null;
         }
@@ -44,7 +44,7 @@ namespace BravaRex
 			this.ptr = new_ptr;
             if (isDataOwner && (IntPtr)old_ptr != (IntPtr)new_ptr)
             {
-				Module1.delete(old_ptr, (ulong)80);
+				Module1.delete(old_ptr, 80);
 			}
 			isDataOwner = owner;
 		}

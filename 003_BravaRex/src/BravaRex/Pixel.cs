@@ -57,10 +57,10 @@ public struct Pixel
 	/// </summary>
 	public Pixel(Color color)
 	{
-		this.x = (float)color.R;
-		this.y = (float)color.G;
-		this.z = (float)color.B;
-		this.w = (float)color.A;
+		this.x = color.R;
+		this.y = color.G;
+		this.z = color.B;
+		this.w = color.A;
 	}
 
 	public Pixel(float x, float y, float z, float w)

@@ -85,7 +85,7 @@ namespace BravaRex
             // non-owner.
             if( rhs.IsDataOwner )
             {
-                selriren.Point3DGrid* srhs = ((Point3DGrid)rhs).GetNativeRef();
+                selriren.Point3DGrid* srhs = rhs.GetNativeRef();
 
                 Module1.cyr( this.GetNativeRef(), srhs );
             }

@@ -97,7 +97,7 @@ namespace BravaRex
             // borrowing source is shared by pointer, and this instance stops owning.
             if( rhs.IsDataOwner )
             {
-                selriren.PointCloudCoordinateTransform* srhs = ((PointCloudCoordinateTransform)rhs).GetNativeRef();
+                selriren.PointCloudCoordinateTransform* srhs = rhs.GetNativeRef();
 
                 Module1.aoc( this.GetNativeRef(), srhs );
             }

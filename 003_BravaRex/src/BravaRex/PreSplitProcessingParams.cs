@@ -108,7 +108,7 @@ namespace BravaRex
             // All five fields must match. A null HoleThreshold equals only another null, so null
             // and 0 differ.
             bool retval =   m_removeBoundaryBlobs.Equals( other.m_removeBoundaryBlobs) &&
-            ((KernelShape)m_kernel).Equals((KernelShape)(other.m_kernel)) &&
+            m_kernel.Equals(other.m_kernel) &&
             m_openingRadius.Equals( other.m_openingRadius) &&
             m_closingRadius.Equals( other.m_closingRadius) &&
             m_holeThreshold.Equals( other.m_holeThreshold) ;
@@ -143,7 +143,7 @@ namespace BravaRex
             // The XOR makes equal opening and closing radii cancel each other, so for example 3
             // and 3 contribute nothing. Equal instances still hash alike.
             int retval = m_removeBoundaryBlobs.GetHashCode() ^
-                    ((KernelShape)m_kernel).GetHashCode() ^
+                    m_kernel.GetHashCode() ^
                     m_openingRadius.GetHashCode() ^
                     m_closingRadius.GetHashCode() ^
                     m_holeThreshold.GetHashCode() ;

@@ -241,7 +241,7 @@ namespace BravaRex
 		private void OnBeforeRemove(int index)
 		{
 			// A null slot is skipped, so null entries may be removed or cleared safely.
-			IDisposable disposable = (IDisposable)this[index];
+			IDisposable disposable = this[index];
 			if (disposable != null)
 			{
 				disposable.Dispose();

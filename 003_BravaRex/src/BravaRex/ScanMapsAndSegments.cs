@@ -667,7 +667,7 @@ public abstract class NativeSegmentFittingMapBase : System.IDisposable
         // DestructFittingMap takes a FittingMap pointer, so the same address is reinterpreted for
         // that call and delete then receives the original pointer. Keep the value passed to delete
         // equal to the one in SetPtr.
-        owned = ((NativeApi.SegmentFittingMap *) (ptr_local));
+        owned = ptr_local;
         Module1.DestructFittingMap(((NativeApi.FittingMap *) owned));
         Module1.delete(owned, 24);
       }

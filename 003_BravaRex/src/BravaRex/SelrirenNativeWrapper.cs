@@ -33,7 +33,7 @@ namespace BravaRex {
                         // The 16 passed to delete matches the Size = 16 declared on
                         // selriren.Matrix. The record's data is released first, then the block
                         // itself; the two sizes must change together.
-                        Module1.delete((void*)local_0, 16UL);
+                        Module1.delete(local_0, 16UL);
                     }
                 }
             }
@@ -62,7 +62,7 @@ namespace BravaRex {
             if (this.isDataOwner && old_ptr != new_ptr) {
                 if (old_ptr != null) {
                     Module1.amr((NativeInterop.NativeRecord16A*)old_ptr);
-                    Module1.delete((void*)old_ptr, 16UL);
+                    Module1.delete(old_ptr, 16UL);
                 }
             }
 

@@ -356,16 +356,16 @@ namespace BravaRex
                 return (T)(object)int.MinValue;
                 
             if (typeof(long).Equals(typeof(T)))
-                return (T)(object)(long)9223372036854775807;
+                return (T)(object)9223372036854775807;
                 
             if (typeof(ushort).Equals(typeof(T)))
                 return (T)(object)(ushort)65535;
                 
             if (typeof(uint).Equals(typeof(T)))
-                return (T)(object)(uint)4294967295;
+                return (T)(object)4294967295;
                 
             if (typeof(ulong).Equals(typeof(T)))
-                return (T)(object)(ulong)18446744073709551615;
+                return (T)(object)18446744073709551615;
                 
             // Any type not listed above, such as decimal, throws here.
             throw new NotSupportedException("Type does not expose infinity value or is not supported by the Surface type.");

@@ -133,7 +133,7 @@ public abstract class NativeModelHandle2 : IDisposable
 
 		AssertDisposed();
 
-		return (selriren.SvmModel*)ptr;
+		return ptr;
 
 	}
 	[EditorBrowsable(EditorBrowsableState.Never)]
@@ -144,7 +144,7 @@ public abstract class NativeModelHandle2 : IDisposable
 
 	    AssertDisposed();
 
-		return (selriren.SvmModel*)ptr;
+		return ptr;
 
 	}
 
@@ -156,7 +156,7 @@ public abstract class NativeModelHandle2 : IDisposable
 		get
 		{
 			AssertDisposed();
-			IntPtr intptr = new IntPtr((void*)ptr);
+			IntPtr intptr = new IntPtr(ptr);
 			IntPtr result = intptr;
 			GC.KeepAlive(this);
 			return result;

@@ -84,7 +84,7 @@ namespace BravaRex
             var point = Point;
             // The casts box each Point2D so that string.Format receives them as objects and uses
             // their own ToString.
-            return string.Format("{0}, {1}", (ValueType)point, (ValueType)annotation);
+            return string.Format("{0}, {1}", point, annotation);
         }
 
         /// <summary>

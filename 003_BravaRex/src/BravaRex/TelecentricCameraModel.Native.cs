@@ -19,7 +19,7 @@ namespace BravaRex
             selriren.TelecentricCameraModel* current = ptr;
             if (current != null && isDataOwner)
             {
-                Module1.delete(current, (ulong)72);
+                Module1.delete(current, 72);
             }
             ptr = null;
         }
@@ -44,7 +44,7 @@ namespace BravaRex
 			this.ptr = new_ptr;
             if (isDataOwner && (IntPtr)old_ptr != (IntPtr)new_ptr)
             {
-				Module1.delete(old_ptr, (ulong)72);
+				Module1.delete(old_ptr, 72);
 			}
 			isDataOwner = owner;
 		}

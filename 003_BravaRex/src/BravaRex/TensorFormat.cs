@@ -85,7 +85,7 @@ namespace BravaRex
 			get
 			{
 				AssertDisposed();
-				IntPtr intptr = new IntPtr((void*)ptr);
+				IntPtr intptr = new IntPtr(ptr);
 				IntPtr result = intptr;
 				GC.KeepAlive(this);
 				return result;
