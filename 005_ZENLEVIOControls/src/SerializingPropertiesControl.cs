@@ -259,12 +259,12 @@ namespace ZENLEVIO.Controls
                     amrValue = PrepareIntType(value, _default, out defaultValue);
                     break;
                 case "Integer?":
-                    defaultValue = (_default == null) ? (Amr.Data)new Amr.Null() : new Amr.Int((int)_default);
+                    defaultValue = (_default == null) ? new Amr.Null() : new Amr.Int((int)_default);
 
                     amrValue = PrepareConditionalType(value == null ? null : new Amr.Int((int)value));
                     break;
                 case "Real?":
-                    defaultValue = (_default == null) ? (Amr.Data)new Amr.Null() : new Amr.Float((float)_default);
+                    defaultValue = (_default == null) ? new Amr.Null() : new Amr.Float((float)_default);
 
                     amrValue = PrepareConditionalType(value == null ? null : new Amr.Float((float)value));
                     break;
@@ -276,7 +276,7 @@ namespace ZENLEVIO.Controls
                     amrValue = PrepareFloatType(value, _default, out defaultValue);
                     break;
                 case "Bool?":
-                    defaultValue = (_default == null) ? (Amr.Data)new Amr.Null() : new Amr.Bool((bool)_default);
+                    defaultValue = (_default == null) ? new Amr.Null() : new Amr.Bool((bool)_default);
 
                     amrValue = PrepareConditionalType(value == null ? null : new Amr.Bool((bool)value));
                     break;
@@ -287,7 +287,7 @@ namespace ZENLEVIO.Controls
                     amrValue = PrepareStringType(value, _default, out defaultValue);
                     break;
                 case "String?":
-                    defaultValue = (_default == null) ? (Amr.Data)new Amr.Null() : new Amr.String((string)_default);
+                    defaultValue = (_default == null) ? new Amr.Null() : new Amr.String((string)_default);
 
                     amrValue = PrepareConditionalType(value == null ? null : new Amr.String((string)value));
                     break;
