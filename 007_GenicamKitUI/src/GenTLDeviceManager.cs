@@ -1364,7 +1364,7 @@ namespace GenicamKit.UI
 			this.groupDetails.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
 			this.groupDetails.Controls.Add(this.txSelectedDetails);
-			this.groupDetails.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+			this.groupDetails.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 238);
 			this.groupDetails.Location = new System.Drawing.Point(12, 252);
 			this.groupDetails.Name = "groupDetails";
 			this.groupDetails.Size = new System.Drawing.Size(490, 66);
@@ -1377,7 +1377,7 @@ namespace GenicamKit.UI
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
 			this.txSelectedDetails.BorderStyle = System.Windows.Forms.BorderStyle.None;
-			this.txSelectedDetails.Font = new System.Drawing.Font("Consolas", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+			this.txSelectedDetails.Font = new System.Drawing.Font("Consolas", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 238);
 			this.txSelectedDetails.Location = new System.Drawing.Point(5, 15);
 			this.txSelectedDetails.Multiline = true;
 			this.txSelectedDetails.Name = "txSelectedDetails";

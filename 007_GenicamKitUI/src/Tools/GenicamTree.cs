@@ -131,7 +131,7 @@ namespace GenicamKit.UI.Tools
             if (node == null || !node.IsImplemented())
                 return;
             if (node is IntegerNode integer)
-                editor = integer.GetRepresentation() >= Genicam.IntegerRepresentation.HexNumber ? (Control)new IntegerHexEdit() : new IntegerEdit();
+                editor = integer.GetRepresentation() >= Genicam.IntegerRepresentation.HexNumber ? new IntegerHexEdit() : new IntegerEdit();
             else if (node is FloatNode)
                 editor = new FloatEdit();
             else if (node is EnumerationNode)

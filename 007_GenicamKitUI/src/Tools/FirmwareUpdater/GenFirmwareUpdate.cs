@@ -424,11 +424,11 @@ namespace GenicamKit.UI.Tools.FirmwareUpdater
         static int ParseHex(char c)
         {
             if (c >= '0' && c <= '9')
-                return (int)(c - '0');
+                return c - '0';
             if (c >= 'a' && c <= 'f')
-                return 10 + (int)(c - 'a');
+                return 10 + (c - 'a');
             if (c >= 'A' && c <= 'F')
-                return 10 + (int)(c - 'A');
+                return 10 + (c - 'A');
             throw new FormatException();
         }
         /// <summary>

@@ -34,7 +34,7 @@ namespace GenicamKit.UI.Tools.GenApiEditors
             enumeration = (EnumerationNode)node;
             comboBox.Items.Clear();
             // An unreadable node leaves this null, so no entry matches and nothing is preselected.
-            originalValue = (enumeration.IsReadable()) ? (Int64?)enumeration.GetIntValue() : null;
+            originalValue = (enumeration.IsReadable()) ? enumeration.GetIntValue() : null;
             foreach (EnumerationNode.Entry entry in enumeration.GetAvailableEntries())
             {
                 // Setting SelectedIndex here raises SelectedIndexChanged during loading. The
