@@ -426,7 +426,7 @@ namespace DeepLearningEditor
                     }
                 }
 
-                ((IDisposable)dialogEditor).Dispose();
+                dialogEditor.Dispose();
 
 
                 // Opening a model from a path given on the command line is a one-shot run, so the
