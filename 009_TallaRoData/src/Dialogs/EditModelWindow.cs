@@ -65,7 +65,7 @@ namespace TemplateMatchingPlugin
 			modelManager.ModelCreated += () =>
 			{
 				if (!modelManager.IsClosing && IsHandleCreated)
-					BeginInvoke((Action)ShowResults);
+					BeginInvoke(ShowResults);
 			};
 		}
 
@@ -198,7 +198,7 @@ namespace TemplateMatchingPlugin
 				view.Edges = paths;
 			}
 			var center = modelManager.GetPoint2D;
-			view.Center = center.HasValue ? new PointF(center.Value.X, center.Value.Y) : (PointF?)null;
+			view.Center = center.HasValue ? new PointF(center.Value.X, center.Value.Y) : null;
 			statusLabel.Text = modelManager.WasErrorOccurred ? modelManager.ErrorMessage : string.Format(Translator.Tr("Model size: {0} B"), modelManager.ModelSize);
 			view.Invalidate();
 		}

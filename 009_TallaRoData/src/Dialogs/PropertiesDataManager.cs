@@ -167,7 +167,7 @@ namespace TallaRo.Data.Dialogs
         public void DataChanged(object sender, PropertyChangedArgs e)
         {
             ParametersManager amrModelParameters = _modelManager.Parameters;
-            Amr.Data valueToSet = ((Amr.Data)e.Value).asStruct()[1].asUnion().Value;
+            Amr.Data valueToSet = e.Value.asStruct()[1].asUnion().Value;
             switch (e.PortName)
             {
                 case MinPyramidLevelName:
@@ -178,7 +178,7 @@ namespace TallaRo.Data.Dialogs
                     // instead of from the unpacked union, so that an empty choice becomes null
                     // rather than an integer.
                     Amr.Data valueToSetOpt = Amr.Type.CreateDataFromRValue(Amr.Type.Env.GetType("Integer*"), e.Value);
-                    amrModelParameters.MaxPyramidLevel = valueToSetOpt.asOptional().IsNil ? (int?)null : valueToSetOpt.asOptional().Value.asInt().Value;
+                    amrModelParameters.MaxPyramidLevel = valueToSetOpt.asOptional().IsNil ? null : valueToSetOpt.asOptional().Value.asInt().Value;
                     break;
                 case EdgeMagnitudeThresholdName:
                     amrModelParameters.EdgeMagnitudeThreshold = valueToSet.asReal().Value;
@@ -276,14 +276,14 @@ namespace TallaRo.Data.Dialogs
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.MinPyramidLevel);
                     _minPyramidLevelProperty = PropertiesFactory.Produce(properties, MinPyramidLevelName, _propertiesData.MinPyramidLevel.Type, rValue, _propertiesDefauldData.MinPyramidLevel, MinPyramidLevelTip);
                     properties.AddProperty(_minPyramidLevelProperty);
-                    ((PropertyType.RowPresenter)(_minPyramidLevelProperty as PropertyType.RValue)).AlternativeName = Translate(MinPyramidLevelName);
+                    (_minPyramidLevelProperty as PropertyType.RValue).AlternativeName = Translate(MinPyramidLevelName);
 
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.MaxPyramidLevel);
                     // The optional maximum gets a null default in place of the default holder,
                     // unlike every other row.
                     _maxPyramidLevelProperty = PropertiesFactory.Produce(properties, MaxPyramidLevelName, _propertiesData.MaxPyramidLevel.Type, rValue, new Amr.Null(), MaxPyramidLevelTip);
                     properties.AddProperty(_maxPyramidLevelProperty);
-                    ((PropertyType.RowPresenter)(_maxPyramidLevelProperty as PropertyType.RValue)).AlternativeName = Translate(MaxPyramidLevelName);
+                    (_maxPyramidLevelProperty as PropertyType.RValue).AlternativeName = Translate(MaxPyramidLevelName);
                 }
 
                 if (_modelManager.Parameters.ModelType == TMModelType.SimpleEdgeModel ||
@@ -293,35 +293,35 @@ namespace TallaRo.Data.Dialogs
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.SmoothingStdDev);
                     _smoothingStdDevProperty = PropertiesFactory.Produce(properties, SmoothingStdDevName, _propertiesData.SmoothingStdDev.Type, rValue, _propertiesDefauldData.SmoothingStdDev, SmoothingStdDevTip);
                     properties.AddProperty(_smoothingStdDevProperty);
-                    ((PropertyType.RowPresenter)(_smoothingStdDevProperty as PropertyType.RValue)).AlternativeName = Translate(SmoothingStdDevName);
+                    (_smoothingStdDevProperty as PropertyType.RValue).AlternativeName = Translate(SmoothingStdDevName);
 
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.EdgeMagnitudeThreshold);
                     _edgeMagnitudeThresholdProperty = PropertiesFactory.Produce(properties, EdgeMagnitudeThresholdName, _propertiesData.EdgeMagnitudeThreshold.Type, rValue, _propertiesDefauldData.EdgeMagnitudeThreshold, EdgeMagnitudeThresholdTip);
                     properties.AddProperty(_edgeMagnitudeThresholdProperty);
-                    ((PropertyType.RowPresenter)(_edgeMagnitudeThresholdProperty as PropertyType.RValue)).AlternativeName = Translate(EdgeMagnitudeThresholdName);
+                    (_edgeMagnitudeThresholdProperty as PropertyType.RValue).AlternativeName = Translate(EdgeMagnitudeThresholdName);
 
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.EdgeHysteresis);
                     _edgeHysteresisProperty = PropertiesFactory.Produce(properties, EdgeHysteresisName, _propertiesData.EdgeHysteresis.Type, rValue, _propertiesDefauldData.EdgeHysteresis, EdgeHysteresisTip);
                     properties.AddProperty(_edgeHysteresisProperty);
-                    ((PropertyType.RowPresenter)(_edgeHysteresisProperty as PropertyType.RValue)).AlternativeName = Translate(EdgeHysteresisName);
+                    (_edgeHysteresisProperty as PropertyType.RValue).AlternativeName = Translate(EdgeHysteresisName);
                 }
 
                 rValue = Amr.Type.WriteDataToRValue(_propertiesData.MinAngle);
                 _minAngleProperty = PropertiesFactory.Produce(properties, MinAngleName, _propertiesData.MinAngle.Type, rValue, _propertiesDefauldData.MinAngle, MinAngleTip);
                 properties.AddProperty(_minAngleProperty);
-                ((PropertyType.RowPresenter)(_minAngleProperty as PropertyType.RValue)).AlternativeName = Translate(MinAngleName);
+                (_minAngleProperty as PropertyType.RValue).AlternativeName = Translate(MinAngleName);
 
                 rValue = Amr.Type.WriteDataToRValue(_propertiesData.MaxAngle);
                 _maxAngleProperty = PropertiesFactory.Produce(properties, MaxAngleName, _propertiesData.MaxAngle.Type, rValue, _propertiesDefauldData.MaxAngle, MaxAngleTip);
                 properties.AddProperty(_maxAngleProperty);
-                ((PropertyType.RowPresenter)(_maxAngleProperty as PropertyType.RValue)).AlternativeName = Translate(MaxAngleName);
+                (_maxAngleProperty as PropertyType.RValue).AlternativeName = Translate(MaxAngleName);
 
                 if (_modelManager.Parameters.ModelType != TMModelType.EdgeModel_Elastic)
                 {
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.AnglePrecision);
                     _anglePrecisionProperty = PropertiesFactory.Produce(properties, AnglePrecisionName, _propertiesData.AnglePrecision.Type, rValue, _propertiesDefauldData.AnglePrecision, AnglePrecisionTip);
                     properties.AddProperty(_anglePrecisionProperty);
-                    ((PropertyType.RowPresenter)(_anglePrecisionProperty as PropertyType.RValue)).AlternativeName = Translate(AnglePrecisionName);
+                    (_anglePrecisionProperty as PropertyType.RValue).AlternativeName = Translate(AnglePrecisionName);
                 }
 
                 // GrayModel2 builds its scale rows on the 0.2..5 typed holders but still uses the
@@ -332,24 +332,24 @@ namespace TallaRo.Data.Dialogs
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.MinScaleGBTM2);
                     _minScaleProperty = PropertiesFactory.Produce(properties, MinScaleName, _propertiesData.MinScaleGBTM2.Type, rValue, _propertiesDefauldData.MinScaleGBTM2, MinScaleTip);
                     properties.AddProperty(_minScaleProperty);
-                    ((PropertyType.RowPresenter)(_minScaleProperty as PropertyType.RValue)).AlternativeName = Translate(MinScaleName);
+                    (_minScaleProperty as PropertyType.RValue).AlternativeName = Translate(MinScaleName);
 
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.MaxScaleGBTM2);
                     _maxScaleProperty = PropertiesFactory.Produce(properties, MaxScaleName, _propertiesData.MaxScaleGBTM2.Type, rValue, _propertiesDefauldData.MaxScaleGBTM2, MaxScaleTip);
                     properties.AddProperty(_maxScaleProperty);
-                    ((PropertyType.RowPresenter)(_maxScaleProperty as PropertyType.RValue)).AlternativeName = Translate(MaxScaleName);
+                    (_maxScaleProperty as PropertyType.RValue).AlternativeName = Translate(MaxScaleName);
                 }
                 else
                 {
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.MinScale);
                     _minScaleProperty = PropertiesFactory.Produce(properties, MinScaleName, _propertiesData.MinScale.Type, rValue, _propertiesDefauldData.MinScale, MinScaleTip);
                     properties.AddProperty(_minScaleProperty);
-                    ((PropertyType.RowPresenter)(_minScaleProperty as PropertyType.RValue)).AlternativeName = Translate(MinScaleName);
+                    (_minScaleProperty as PropertyType.RValue).AlternativeName = Translate(MinScaleName);
 
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.MaxScale);
                     _maxScaleProperty = PropertiesFactory.Produce(properties, MaxScaleName, _propertiesData.MaxScale.Type, rValue, _propertiesDefauldData.MaxScale, MaxScaleTip);
                     properties.AddProperty(_maxScaleProperty);
-                    ((PropertyType.RowPresenter)(_maxScaleProperty as PropertyType.RValue)).AlternativeName = Translate(MaxScaleName);
+                    (_maxScaleProperty as PropertyType.RValue).AlternativeName = Translate(MaxScaleName);
                 }
 
                 if (_modelManager.Parameters.ModelType != TMModelType.EdgeModel_Elastic)
@@ -357,7 +357,7 @@ namespace TallaRo.Data.Dialogs
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.ScalePrecision);
                     _scalePrecisionProperty = PropertiesFactory.Produce(properties, ScalePrecisionName, _propertiesData.ScalePrecision.Type, rValue, _propertiesDefauldData.ScalePrecision, ScalePrecisionTip);
                     properties.AddProperty(_scalePrecisionProperty);
-                    ((PropertyType.RowPresenter)(_scalePrecisionProperty as PropertyType.RValue)).AlternativeName = Translate(ScalePrecisionName);
+                    (_scalePrecisionProperty as PropertyType.RValue).AlternativeName = Translate(ScalePrecisionName);
                 }
 
                 // Edge completeness is offered only for the two non-elastic edge kinds.
@@ -366,7 +366,7 @@ namespace TallaRo.Data.Dialogs
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.EdgeCompleteness);
                     _edgeCompletenessProperty = PropertiesFactory.Produce(properties, EdgeCompletenessName, _propertiesData.EdgeCompleteness.Type, rValue, _propertiesDefauldData.EdgeCompleteness, EdgeCompletenessTip);
                     properties.AddProperty(_edgeCompletenessProperty);
-                    ((PropertyType.RowPresenter)(_edgeCompletenessProperty as PropertyType.RValue)).AlternativeName = Translate(EdgeCompletenessName);
+                    (_edgeCompletenessProperty as PropertyType.RValue).AlternativeName = Translate(EdgeCompletenessName);
                 }
 
                 // Gradient difference tolerance is offered only for the elastic kind.
@@ -375,7 +375,7 @@ namespace TallaRo.Data.Dialogs
                     rValue = Amr.Type.WriteDataToRValue(_propertiesData.GradientDifferenceTolerance);
                     _gradientDifferenceToleranceProperty = PropertiesFactory.Produce(properties, GradientDifferenceToleranceName, _propertiesData.GradientDifferenceTolerance.Type, rValue, _propertiesDefauldData.GradientDifferenceTolerance, GradientDifferenceToleranceTip);
                     properties.AddProperty(_gradientDifferenceToleranceProperty);
-                    ((PropertyType.RowPresenter)(_gradientDifferenceToleranceProperty as PropertyType.RValue)).AlternativeName = Translate(GradientDifferenceToleranceName);
+                    (_gradientDifferenceToleranceProperty as PropertyType.RValue).AlternativeName = Translate(GradientDifferenceToleranceName);
                 }
             }
             finally
@@ -415,7 +415,7 @@ namespace TallaRo.Data.Dialogs
             properties.MinPyramidLevel.asInt().Value = parameters.MinPyramidLevel;
             // A missing maximum pyramid level is stored as Amr.Null so the optional row shows no
             // value.
-            properties.MaxPyramidLevel.asOptional().Value = parameters.MaxPyramidLevel.HasValue ? (Amr.Data)new Amr.Int(parameters.MaxPyramidLevel.Value) : new Amr.Null();
+            properties.MaxPyramidLevel.asOptional().Value = parameters.MaxPyramidLevel.HasValue ? new Amr.Int(parameters.MaxPyramidLevel.Value) : new Amr.Null();
             properties.EdgeMagnitudeThreshold.asFloat().Value = parameters.EdgeMagnitudeThreshold;
             properties.EdgeHysteresis.asFloat().Value = parameters.EdgeHysteresis;
             properties.MinAngle.asFloat().Value = parameters.MinAngle;

@@ -1033,7 +1033,7 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
 
                 worker.Dispose();
                 exceptionMessage = exceptionText;
-                return cancelEvent.IsSet ? (bool?)null : success;
+                return cancelEvent.IsSet ? null : success;
             }
         }
 
@@ -1121,8 +1121,8 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
 
                             // Output size is scaled by WorldScale and truncated to int. For
                             // example, width 100 with scale 0.55 gives 55.
-                            node.SetNodeValue("./OutputHeight", (int)((float)height * worldScale));
-                            node.SetNodeValue("./OutputWidth", (int)((float)width * worldScale));
+                            node.SetNodeValue("./OutputHeight", (int)(height * worldScale));
+                            node.SetNodeValue("./OutputWidth", (int)(width * worldScale));
                         }
                     }
 
@@ -1277,7 +1277,7 @@ namespace TallaRo.Data.Dialogs.CalibrationV2
                                     var recToChange = grid.BoundingRectangle ?? new Rectangle2D(0f, 0f, 0f, 400f, 400f);
                                     grid.BoundingRectangle = new Rectangle2D(recToChange.Origin, recToChange.Angle,
                                         element.ImageFormat.Width, element.ImageFormat.Height);
-                                    grid.ElementID = text == "LabeledGrid" ? (int?)index : null;
+                                    grid.ElementID = text == "LabeledGrid" ? index : null;
                                 }
                             }
                             else
