@@ -40,7 +40,7 @@ internal partial class Module1
 	{
 		// The cast to object makes this a reference check, so any == operator defined on Amr.Data
 		// cannot change its meaning.
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}
@@ -63,7 +63,7 @@ internal partial class Module1
 	/// </summary>
 	internal static void DataToPreSplitProcessingParamsList(Amr.Data data, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.PreSplitProcessingParams> value)
 	{
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}
@@ -164,7 +164,7 @@ internal partial class Module1
 	/// </summary>
 	internal static BravaRex.Profile DataToProfile(Amr.Data data, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deepCopy)
 	{
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}
@@ -185,7 +185,7 @@ internal partial class Module1
 	/// </summary>
 	internal static void DataToProfileList(Amr.Data data, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.Profile> value)
 	{
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}
@@ -268,7 +268,7 @@ internal partial class Module1
 	/// </summary>
 	internal static BravaRex.ProfileEdge DataToProfileEdge(Amr.Data data, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deepCopy)
 	{
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}
@@ -288,7 +288,7 @@ internal partial class Module1
 	/// </summary>
 	internal static void DataToProfileEdgeList(Amr.Data data, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ProfileEdge> value)
 	{
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}
@@ -368,7 +368,7 @@ internal partial class Module1
 	/// </summary>
 	internal static BravaRex.ProfileRidge DataToProfileRidge(Amr.Data data, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deepCopy)
 	{
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}
@@ -388,7 +388,7 @@ internal partial class Module1
 	/// </summary>
 	internal static void DataToProfileRidgeList(Amr.Data data, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool deepCopy, System.Collections.Generic.IList<BravaRex.ProfileRidge> value)
 	{
-		if ((object)data == null)
+		if (data == null)
 		{
 			throw new System.ArgumentNullException("data");
 		}

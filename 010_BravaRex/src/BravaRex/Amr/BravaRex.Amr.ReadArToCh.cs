@@ -21,8 +21,8 @@ public partial class Convert {
 		// A true deepCopy (DEEP_COPY) copies the bytes out, so the caller can free the source once
 		// this returns.
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		// Int32.MaxValue is passed as the size because a raw pointer carries no length; the reader
 		// cannot check reads against a real end, so the serialized data itself must stay within
 		// the memory behind the pointer.
@@ -54,8 +54,8 @@ public partial class Convert {
 	                                                bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			// The value is returned from inside the try, so the reader is disposed after the value
@@ -91,8 +91,8 @@ public partial class Convert {
 	                                         System.Collections.Generic.IList<ArcFittingField> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			// The list readers in Module1 use the plural name (ReadArcFittingFieldsFromData_). The
@@ -116,8 +116,8 @@ public partial class Convert {
 	                                bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBarcodeFromData_(reader_);
@@ -143,8 +143,8 @@ public partial class Convert {
 	                                 System.Collections.Generic.IList<Barcode> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			Module1.ReadBarcodesFromData_(reader_, collection);
@@ -165,8 +165,8 @@ public partial class Convert {
 	                                                              bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBarcodeDetectionParamsFromData_(reader_);
@@ -192,8 +192,8 @@ public partial class Convert {
 	                                                System.Collections.Generic.IList<BarcodeDetectionParams> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			// This is the overload of ReadBarcodeDetectionParamsFromData_ that takes a collection;
@@ -217,8 +217,8 @@ public partial class Convert {
 	                                            bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBarcodeGradesFromData_(reader_);
@@ -244,8 +244,8 @@ public partial class Convert {
 	                                       System.Collections.Generic.IList<BarcodeGrades> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			// This is the collection overload, so every serialized element is appended rather than
@@ -267,8 +267,8 @@ public partial class Convert {
 	                                                                  bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBarcodeGradingDiagnosticFromData_(reader_);
@@ -294,8 +294,8 @@ public partial class Convert {
 	                                                  System.Collections.Generic.IList<BarcodeGradingDiagnostic> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			Module1.ReadBarcodeGradingDiagnosticsFromData_(reader_, collection);
@@ -315,8 +315,8 @@ public partial class Convert {
 	                                            bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBarcodeLengthFromData_(reader_);
@@ -342,8 +342,8 @@ public partial class Convert {
 	                                       System.Collections.Generic.IList<BarcodeLength> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			Module1.ReadBarcodeLengthsFromData_(reader_, collection);
@@ -364,8 +364,8 @@ public partial class Convert {
 	                                            bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBarcodeParamsFromData_(reader_);
@@ -391,8 +391,8 @@ public partial class Convert {
 	                                       System.Collections.Generic.IList<BarcodeParams> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			Module1.ReadBarcodeParamsFromData_(reader_, collection);
@@ -413,8 +413,8 @@ public partial class Convert {
 	                                                        bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBlobSplittingParamsFromData_(reader_);
@@ -440,8 +440,8 @@ public partial class Convert {
 	                                             System.Collections.Generic.IList<BlobSplittingParams> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			Module1.ReadBlobSplittingParamsFromData_(reader_, collection);
@@ -461,8 +461,8 @@ public partial class Convert {
 	                        bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBoxFromData_(reader_);
@@ -488,8 +488,8 @@ public partial class Convert {
 	                             System.Collections.Generic.IList<Box> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			// The list reader is named ReadBoxesFromData_, spelled with "es", unlike the other
@@ -511,8 +511,8 @@ public partial class Convert {
 	                            bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadBox3DFromData_(reader_);
@@ -538,8 +538,8 @@ public partial class Convert {
 	                               System.Collections.Generic.IList<Box3D> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			Module1.ReadBox3DsFromData_(reader_, collection);
@@ -560,8 +560,8 @@ public partial class Convert {
 	                                      bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadByteBufferFromData_(reader_);
@@ -591,8 +591,8 @@ public partial class Convert {
 	                                    System.Collections.Generic.IList<ByteBuffer> collection) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			Module1.ReadByteBuffersFromData_(reader_, collection);
@@ -612,8 +612,8 @@ public partial class Convert {
 	                                                    bool  deepCopy      ) {
 		BinaryReader reader_ = null;
 		BinaryMode mode_ = (!deepCopy
-		                  ) ? (BinaryMode) BinaryMode.READ_ONLY : 
-		                   (BinaryMode) BinaryMode.DEEP_COPY;
+		                  ) ? BinaryMode.READ_ONLY : 
+		                   BinaryMode.DEEP_COPY;
 		reader_ = new BinaryReader(data, mode_, Int32.MaxValue);
 		try {
 			return Module1.ReadCharacterFeaturesFromData_(reader_);
