@@ -456,7 +456,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             if (!IsHandleCreated)
                 return;
             if (InvokeRequired)
-                BeginInvoke((Action)(() => ThumbnailUpdated(force)));
+                BeginInvoke(() => ThumbnailUpdated(force));
             else
                 RefreshElements();
         }

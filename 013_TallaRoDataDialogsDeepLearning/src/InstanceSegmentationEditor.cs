@@ -456,7 +456,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                     newInstance.Region = ExportPrimaryLayer();
                     // The mask data is disposed when the using block ends, so subscribers must
                     // copy whatever they need during the call.
-                    NewInstanceCreated?.Invoke((ObjectMaskData)newInstance);
+                    NewInstanceCreated?.Invoke(newInstance);
                 }
                 objectsListBox.Invalidate();
 

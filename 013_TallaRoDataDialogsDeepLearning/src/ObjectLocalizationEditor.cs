@@ -372,7 +372,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             // Template paths are refreshed on every selection change so the ghost follows the
             // selected rectangle.
             shapesManager.SelectionChanged += (sender, args) => UpdateTemplatePaths();
-            ((ShapeModifier)modifier).PropertyContextMenuValueChanged += (sender, args) => OnShapeModifierToolOnChangeCommitted();
+            modifier.PropertyContextMenuValueChanged += (sender, args) => OnShapeModifierToolOnChangeCommitted();
             // Deleting with the Delete key removes the shapes locally, then asks for each
             // rectangle to be removed from the data.
             shapeModifierTool.ShapesRemoved += (list) =>
@@ -403,7 +403,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             var modifier2 = new BoundingBoxModifierWithoutTools(canvas, shapesManager);
             rectangleCreatingEditingTool = new RectangleCreatingEditingTool(canvas, shapesManager, new[] { modifier2 });
             rectangleCreatingEditingTool.ContextMenuOpened += ShapeModifierTool_ContextMenuOpened;
-            ((ShapeModifier)modifier2).PropertyContextMenuValueChanged += (sender, args) => OnShapeModifierToolOnChangeCommitted();
+            modifier2.PropertyContextMenuValueChanged += (sender, args) => OnShapeModifierToolOnChangeCommitted();
             InitTool(rectangleCreatingEditingTool);
 
             // The creating tool has its own configurator, separate from configuratorTool, and both
@@ -949,7 +949,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                         // The score label goes at the top-left of the rotated rectangle's
                         // axis-aligned bounding box.
                         BravaRexKit.SELRIREN.RectangleBoundingBox(RectangleObject.Rectangle, out rr);
-                        var point = Display.ShapeSpaceToView(new System.Drawing.PointF((float)rr.X, (float)rr.Y));
+                        var point = Display.ShapeSpaceToView(new System.Drawing.PointF(rr.X, rr.Y));
                         // Invariant culture keeps the decimal point the same in every locale; a
                         // null score draws no label.
                         string score = Score?.ToString("F2", CultureInfo.InvariantCulture);

@@ -1388,7 +1388,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
       // 
       // resultsLabel
       // 
-      this.resultsLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+      this.resultsLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 238);
       this.resultsLabel.Name = "resultsTitle";
       this.resultsLabel.Size = new System.Drawing.Size(86, 37);
       this.resultsLabel.Text = "Results Analysis";

@@ -381,8 +381,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 {
                     // Scales box coordinates from the size of the sent image to the network size;
                     // for example 256 / 512 gives 0.5.
-                    float hScale = (float)ImageHeight / (float)solutionResult.SentImage.Height;
-                    float wScale = (float)ImageWidth / (float)solutionResult.SentImage.Width;
+                    float hScale = (float)ImageHeight / solutionResult.SentImage.Height;
+                    float wScale = (float)ImageWidth / solutionResult.SentImage.Width;
                     ObjectMask obj = new ObjectMask();
                     if (TrainedClasses.FindIndex(c => c.Name == instance.ClassName) == instance.ClassId)
                     {

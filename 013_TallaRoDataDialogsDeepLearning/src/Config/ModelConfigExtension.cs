@@ -303,11 +303,11 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                     return HandleEdgeCases(ConfusionTable, ConfusionTable.F1Score);
                 case ValueX.NFPR:
                     return ConfusionTable.NFPR != null
-                        ? (double?)ConfusionTable.NFPR
+                        ? ConfusionTable.NFPR
                         : null;
                 case ValueX.NPrecision:
                     return HandleEdgeCases(ConfusionTable, ConfusionTable.NPrecision != null
-                        ? (double?)ConfusionTable.NPrecision
+                        ? ConfusionTable.NPrecision
                         : null);
                 case ValueX.Precision:
                     return HandleEdgeCases(ConfusionTable, ConfusionTable.Precision);
@@ -341,7 +341,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                     var mcc = ConfusionTable.MCC;
                     return mcc != null
                         ? (mcc + 1) / 2 
-                        : (double?)null;
+                        : null;
             }
         }
 

@@ -81,7 +81,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             return new AveragePrecisionResults
             {
                 PerClassAveragePrecision = perClass,
-                MeanAveragePrecision = perClass.Count > 0 ? perClass.Average(p => p.Value) : (double?)null
+                MeanAveragePrecision = perClass.Count > 0 ? perClass.Average(p => p.Value) : null
             };
         }
 

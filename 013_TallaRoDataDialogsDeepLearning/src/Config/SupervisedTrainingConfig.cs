@@ -511,7 +511,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 return 1;
             }
 
-            return (float?)confusionTable.F1Score;
+            return confusionTable.F1Score;
         }
 
         private void ComputeConfusionTable(Histogram p, Histogram n, float threshold, ExtendedConfusionTable table)
@@ -555,8 +555,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 // Both sums are integer counts, so the division truncates before the cast. For
                 // example, 7 positives over 2 elements gives 3, not 3.5. An empty Elements list
                 // divides by zero.
-                c.AverageConditionalNegative = (float?)(sumOfNegatives / Elements.Count);
-                c.AverageConditionalPositive = (float?)(sumOfPositives / Elements.Count);
+                c.AverageConditionalNegative = sumOfNegatives / Elements.Count;
+                c.AverageConditionalPositive = sumOfPositives / Elements.Count;
             }
 
             this.UpdateGlobalStatistics();
@@ -733,8 +733,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 }
                 if (Elements.Any())
                 {
-                    avgTable.AverageConditionalNegative = (float?)(sumOfNegatives / Elements.Count);
-                    avgTable.AverageConditionalPositive = (float?)(sumOfPositives / Elements.Count);
+                    avgTable.AverageConditionalNegative = sumOfNegatives / Elements.Count;
+                    avgTable.AverageConditionalPositive = sumOfPositives / Elements.Count;
                 }
             }
             return pts;

@@ -1870,8 +1870,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config {
                 var serializationPreprocessingParameters = new SerializationPreprocessingParameters();
                 if (GetCurrentFlavor().ToGrayscale)
                     serializationPreprocessingParameters.ToGrayscale = GetCurrentFlavor().ToGrayscale;
-                var w = (double) img.Width / Math.Pow(2, GetCurrentFlavor().Downsample);
-                var h = (double) img.Height / Math.Pow(2, GetCurrentFlavor().Downsample);
+                var w = img.Width / Math.Pow(2, GetCurrentFlavor().Downsample);
+                var h = img.Height / Math.Pow(2, GetCurrentFlavor().Downsample);
                 serializationPreprocessingParameters.Size = new Size(Math.Max(1, (int) w), Math.Max(1, (int) h));
                 var preprocessingScript = serializationPreprocessingParameters.Serialize();
                 var r = ImageHelpers.PreprocessImage(img, null, preprocessingScript, new ModelVersion(3, 0));

@@ -514,8 +514,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
             // Points are moved into chart client pixels before reduction, so the tolerance below
             // is measured in pixels, not in iterations or score units. A zero-width axis range
             // here would give an infinite scale.
-            var xScale = (double)this.chart.ClientSize.Width / (maxAreaX.AxisX.Maximum - maxAreaX.AxisX.Minimum);
-            var yScale = (double)this.chart.ClientSize.Height / (maxAreaX.AxisY.Maximum - maxAreaX.AxisY.Minimum);
+            var xScale = this.chart.ClientSize.Width / (maxAreaX.AxisX.Maximum - maxAreaX.AxisX.Minimum);
+            var yScale = this.chart.ClientSize.Height / (maxAreaX.AxisY.Maximum - maxAreaX.AxisY.Minimum);
 
             foreach (var point in points)
             {

@@ -219,7 +219,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
                             // centred on the point.
                             float m = 1 * global::TallaRo.Controls.HighDPIHelper.Rescale(1f);
                             var size = new SizeF(2 * m + 1, 2 * m + 1);
-                            var point = new PointF((float)p.X - m, (float)p.Y - m);
+                            var point = new PointF(p.X - m, p.Y - m);
                             g.FillEllipse(brush, new RectangleF(point, size));
                         }
                         if (thresholdPoint != null)

@@ -50,7 +50,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls
         /// <summary>
         /// Tooltip area: the icon while hidden, otherwise the full tile.
         /// </summary>
-        protected virtual RectangleF Bounds => new RectangleF(Location.X, (float)Location.Y, hidden ? HighDPIHelper.Rescale(15) : TileSize, hidden ? HighDPIHelper.Rescale(15) : TileSize);
+        protected virtual RectangleF Bounds => new RectangleF(Location.X, Location.Y, hidden ? HighDPIHelper.Rescale(15) : TileSize, hidden ? HighDPIHelper.Rescale(15) : TileSize);
         protected readonly Pen forePen, hoveredForePen, shadowPen;
         protected bool hidden;
 

@@ -133,7 +133,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         {
             if (InvokeRequired)
             {
-                BeginInvoke((Action)(() => SetProgress(progressInfo)));
+                BeginInvoke(() => SetProgress(progressInfo));
                 return;
             }
 

@@ -253,7 +253,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             {
                 Score = element.Score,
                 Actual = TrainingClass.ToBoolConditional(element.ActualClass),
-                Predicted = element.Score.HasValue ? element.Score.Value > T2 ? false : element.Score.Value < T1 ? true : (bool?)null : null,
+                Predicted = element.Score.HasValue ? element.Score.Value > T2 ? false : element.Score.Value < T1 ? true : null : null,
                 Areas = unsupervised?.HeatmapAreas.Cast<IHeatmapAreaRegion>().ToList() ?? new List<IHeatmapAreaRegion>(),
                 HeatmapF1 = unsupervised?.HeatmapAreasF1,
                 HeatmapRecall = unsupervised?.HeatmapAreasRecall,
@@ -321,8 +321,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
                 }
             }
 
-            result.AvgGoodScore = goodScores.Count > 0 ? goodScores.Average() : (float?)null;
-            result.AvgBadScore = badScores.Count > 0 ? badScores.Average() : (float?)null;
+            result.AvgGoodScore = goodScores.Count > 0 ? goodScores.Average() : null;
+            result.AvgBadScore = badScores.Count > 0 ? badScores.Average() : null;
             return result;
         }
     }

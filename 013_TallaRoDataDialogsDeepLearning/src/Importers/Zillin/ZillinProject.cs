@@ -60,7 +60,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Importers.Zillin
 
         private static Color? TryParseColor(string html)
         {
-            try { return string.IsNullOrEmpty(html) ? (Color?)null : ColorTranslator.FromHtml(html); }
+            try { return string.IsNullOrEmpty(html) ? null : ColorTranslator.FromHtml(html); }
             catch (Exception) { return null; }
         }
     }

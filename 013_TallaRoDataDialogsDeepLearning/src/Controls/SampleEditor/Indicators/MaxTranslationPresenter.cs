@@ -36,7 +36,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Controls.SampleEditor.Indicators
 
                 // Tooltip area covers the larger of the two squares.
                 float size = Math.Max(TileSize, Rescale(maxTranslation));
-                return new RectangleF(Location.X, (float)Location.Y, size, size);
+                return new RectangleF(Location.X, Location.Y, size, size);
             }
         }
 

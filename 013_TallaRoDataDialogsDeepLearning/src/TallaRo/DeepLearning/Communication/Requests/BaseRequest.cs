@@ -289,9 +289,9 @@ namespace TallaRo.DeepLearning.Communication.Requests
                 var pt = region[el];
                 var ptLoc = new Locomotive.CommunicationProtocol.PointRun();
                 // Run fields are cast to int; values beyond int range would wrap.
-                ptLoc.X = (int)pt.X;
-                ptLoc.Y = (int)pt.Y;
-                ptLoc.Length = (int)pt.Length;
+                ptLoc.X = pt.X;
+                ptLoc.Y = pt.Y;
+                ptLoc.Length = pt.Length;
                 result.PointRuns.Add(ptLoc);
             }
 
