@@ -377,7 +377,7 @@ namespace WelreVio.Controls
         if( GetClientRect( hWnd, out RECT clientRect ) &&
           ( x >= clientRect.left && y >= clientRect.top && x <= clientRect.right && y <= clientRect.bottom ) )
         {
-          int firstVisibleItem = (int)SendMessage( ComboBox.Handle, CB_GETTOPINDEX, IntPtr.Zero, IntPtr.Zero ).ToInt32();
+          int firstVisibleItem = SendMessage( ComboBox.Handle, CB_GETTOPINDEX, IntPtr.Zero, IntPtr.Zero ).ToInt32();
           if( firstVisibleItem >= 0 )
           {
             // Row under the cursor, assuming fixed-height rows; with a height of 16 and a top

@@ -288,7 +288,7 @@ namespace WelreVio.Controls
         trackPadWidth = Math.Max( minimumPadWidth, (int)Math.Round( trackLength * largeChangeDouble / ( largeChangeDouble + rangeDouble ) ) );
         // Position is proportional to value; with a track of 200, thumb 30 and value 45 of 90,
         // that is 85.
-        trackPadPos = (int)Math.Round( ( trackLength - trackPadWidth ) * ( (double)pos / (double)range ) );
+        trackPadPos = (int)Math.Round( ( trackLength - trackPadWidth ) * ( (double)pos / range ) );
         if( trackPadPos < 0 )
           trackPadPos = 0;
         else if( trackPadPos > trackLength - trackPadWidth )
@@ -436,9 +436,9 @@ namespace WelreVio.Controls
       else if( pos > trackLength - trackPadWidth )
         pos = trackLength - trackPadWidth;
 
-      double posInRange = (double)pos / (double)( trackLength - trackPadWidth );
+      double posInRange = (double)pos / ( trackLength - trackPadWidth );
       // Computed in long so maximum minus minimum cannot overflow int.
-      long range = (long)maximum - (long)minimum - largeChange;
+      long range = (long)maximum - minimum - largeChange;
       Value = (int)( Math.Round( posInRange * range ) + minimum );
 
       if( Scroll != null )

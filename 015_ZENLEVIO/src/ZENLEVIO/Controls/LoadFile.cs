@@ -88,7 +88,7 @@ namespace ZENLEVIO.Controls
                         FileName = dialog.SelectedPath;
                 return;
             }
-            using (FileDialog dialog = LoaderMode == Mode.SaveFile ? new SaveFileDialog() : (FileDialog)new OpenFileDialog())
+            using (FileDialog dialog = LoaderMode == Mode.SaveFile ? new SaveFileDialog() : new OpenFileDialog())
             {
                 dialog.Filter = Filter ?? string.Empty;
                 dialog.Title = BrowseDialogDescription ?? string.Empty;
