@@ -898,7 +898,7 @@ namespace TallaRo.MRI.Generator
                              .Replace("{macronet_application}", ApplicationName)
                              .Replace("{macronet_application_namespace}", CodifyString(ApplicationName))
                              .Replace("{macronet_assemblyguid}", System.Guid.NewGuid().ToString())
-                             .Replace("{macronet_platform}", (int)OSProperties.Platform == 0 ? "x64" : "x86")
+                             .Replace("{macronet_platform}", OSProperties.Platform == 0 ? "x64" : "x86")
                              .Replace("{macronet_projectguid}", projectGUID)
                              .Replace("{macronet_dllname}", Path.GetFileNameWithoutExtension(AssemblyPath))
                              .Replace("{macronet_avproj_file}", Path.GetFileName(AVProjPath))
@@ -1614,7 +1614,7 @@ $@"			// Prepare this function unit for execution again
             // cpp file
             using (StreamWriter cppSw = new StreamWriter(cppFilePath, false)) cppSw.WriteLine(cppSource.ToString());
 
-            var platform = (int)OSProperties.Platform == 0 ? "x64" : "win32";
+            var platform = OSProperties.Platform == 0 ? "x64" : "win32";
 
             // vcxproj file
             StringBuilder project = GetResourceTemplate("vs2010vcxproj.tmpl");
