@@ -60,7 +60,7 @@ namespace WelreVio
 
         public DataTypePattern CoreModifierPattern => modifiers;
 
-        private DataTypePatternSegment? Outer => modifiers.Size > 0 ? modifiers.Segments[modifiers.Size - 1] : (DataTypePatternSegment?)null;
+        private DataTypePatternSegment? Outer => modifiers.Size > 0 ? modifiers.Segments[modifiers.Size - 1] : null;
 
         public bool IsOptional => Outer == DataTypePatternSegment.Optional;
 

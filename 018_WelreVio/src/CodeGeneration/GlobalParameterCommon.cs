@@ -19,7 +19,7 @@ namespace WelreVio.CodeGeneration
             bool pub = source.Access == Program.GlobalParameterAccess.Public;
             // Public parameters are linked at the parent of the module so other modules can reach
             // them; private ones stay in the module itself.
-            StructureNode linkTargetNode = pub ? parent.Parent : (StructureNode)parent;
+            StructureNode linkTargetNode = pub ? parent.Parent : parent;
             Name = name;
             BaseParameter = source;
             if (source is Program.LinkParameterPort externFile)

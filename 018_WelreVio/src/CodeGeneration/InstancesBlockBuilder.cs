@@ -807,7 +807,7 @@ namespace WelreVio.CodeGeneration
                     Program.OutputPort source = instancePaths[pathIndex].SourcePort;
                     // Extends a path whose last output is this pair's source, so data can flow
                     // through several instances in place.
-                    List<InplacePortsPair> existingPath = inplacePaths.Find(p => ((Program.OutputPort)p[p.Count - 1].Output) == source);
+                    List<InplacePortsPair> existingPath = inplacePaths.Find(p => (p[p.Count - 1].Output) == source);
                     if (existingPath == null)
                     {
                         existingPath = new List<InplacePortsPair>();

@@ -76,7 +76,7 @@ namespace WelreVio.CodeGeneration
                 throw new ArgumentNullException( "instance" );
             // Reference comparison checks that the instance was created from this exact
             // descriptor, so any user-defined equality is bypassed.
-            if( (object)instance.FilterType != (object)this )
+            if( instance.FilterType != this )
                 throw new InvalidOperationException( "Conversion filter instance and descriptor mismatch." );
 
             return new TypeConversionNode( instance, parent );

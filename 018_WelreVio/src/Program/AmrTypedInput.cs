@@ -326,7 +326,7 @@ namespace WelreVio.Program
 
             // An invalid type falls back to Amr.Null as a placeholder, so later reads of
             // LastNonNilDefaultData still return an object and not null.
-            lastNonNilDefaultData = dataType.IsValid ? dataType.ToAmrType().NewData() : (Data) new Amr.Null();
+            lastNonNilDefaultData = dataType.IsValid ? dataType.ToAmrType().NewData() : new Amr.Null();
             // The current default is copied into the newly created instance of the new type. A Nil
             // or null value follows the fallback rules of InternalSetDefaultData instead.
             InternalSetDefaultData(defaultData);

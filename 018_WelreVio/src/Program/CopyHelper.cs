@@ -56,7 +56,7 @@ namespace WelreVio.Program
             writer.WriteI32(CopyDataMagic);
             // A deep clone is written so the serialized form does not share state with the live
             // value.
-            var rValueData = (Struct)Type.WriteDataToRValue(amrData.CloneDepth());
+            var rValueData = Type.WriteDataToRValue(amrData.CloneDepth());
             // A nil value has no type name of its own, so the declared type's name is stored
             // instead.
             writer.WriteString(amrData.IsNil ? type.Name : amrData.TypeName);
@@ -76,7 +76,7 @@ namespace WelreVio.Program
                 reader.ReadString();
                 // The rvalue struct type comes from a fresh value of the destination type, so the
                 // payload is decoded as the destination's layout rather than the copied one.
-                var rValueData = (Struct)Type.WriteDataToRValue(destinationType.NewData());
+                var rValueData = Type.WriteDataToRValue(destinationType.NewData());
                 return Type.CreateDataFromRValue(destinationType, rValueData.Type.ReadDataFromBinary(reader).asStruct());
             }
         }
@@ -308,9 +308,9 @@ namespace WelreVio.Program
         static StructType GetSpecialStructType()
         {
             var result = new StructType();
-            result.AddField("Macrofilters", (Type)new ListType("Macrofilter"));
-            result.AddField("GlobalParameters", (Type)new ListType("GlobalParameter"));
-            result.AddField("Queues", (Type)new ListType("Queue"));
+            result.AddField("Macrofilters", new ListType("Macrofilter"));
+            result.AddField("GlobalParameters", new ListType("GlobalParameter"));
+            result.AddField("Queues", new ListType("Queue"));
             return result;
         }
 

@@ -1005,7 +1005,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			}
 			if (filterType.IsValid)
 			{
-				ConsoleSelectionObject context = new ConsoleSelectionObject((output == null) ? ((object)this) : output);
+				ConsoleSelectionObject context = new ConsoleSelectionObject((output == null) ? this : output);
 				Log.Instance.WriteMessage(LogLevel.Error, Translator.Tr("Output '{0}' not found in filter \"{1}\".", outputName, FullLocationDescription), context);
 			}
 		}

@@ -336,7 +336,7 @@ namespace WelreVio.Program
                 if (IsConnected || IsExpanded || String.IsNullOrEmpty(CoordinateSystem))
                     return false;
 
-                string alignmentPort = (string)DefaultAlignmentPortName;
+                string alignmentPort = DefaultAlignmentPortName;
                 return ParentFilter.Inputs.Any(input => input.Name == alignmentPort) &&
                     defaultData != null && !defaultData.Equals(defaultData.Type.NewData());
             }
@@ -1051,7 +1051,7 @@ namespace WelreVio.Program
                 if (explicitInputEditorAlignments != null && explicitInputEditorAlignments.ContainsKey(input.name))
                 {
                     if ((newAlignment == null && explicitInputEditorAlignments[input.name] == null) ||
-                        (newAlignment != null && newAlignment.Equals((Data)explicitInputEditorAlignments[input.name])))
+                        (newAlignment != null && newAlignment.Equals(explicitInputEditorAlignments[input.name])))
                     {
                         // alignment provider changed its value back to already outdated alignment value
                         input.outdatedInputDataDetails = null;

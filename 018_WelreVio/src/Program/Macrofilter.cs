@@ -1617,15 +1617,15 @@ namespace WelreVio.Program
         {
             var linkers = new Dictionary<string, OutputPort>();
             foreach (var input in Inputs)
-                linkers.Add(input.Identifier, (OutputPort)input.Port);
+                linkers.Add(input.Identifier, input.Port);
             foreach (var reg in Registers)
-                linkers.Add(reg.StartPort.Identifier, (OutputPort)reg.StartPort.Port);
+                linkers.Add(reg.StartPort.Identifier, reg.StartPort.Port);
             foreach (var startPortProperty in StartPortProperties)
-                linkers.Add(startPortProperty.Identifier, (OutputPort)startPortProperty.Port);
+                linkers.Add(startPortProperty.Identifier, startPortProperty.Port);
             foreach (var glob in ParentProgram.Externals)
             {
                 if (!linkers.ContainsKey(glob.Identifier))
-                    linkers.Add(glob.Identifier, (OutputPort)glob);
+                    linkers.Add(glob.Identifier, glob);
             }
             return linkers;
         }

@@ -230,7 +230,7 @@ namespace WelreVio.Program
             for (int i = 0; i < portsOfInstances.Count;)
             {
                 var originalPort = portsOfInstances[i].OriginalPort;
-                if (filterInstance.Inputs.Any(p => (object)p == (object)originalPort) || filterInstance.Outputs.Any(p => (object)p == (object)originalPort))
+                if (filterInstance.Inputs.Any(p => p == originalPort) || filterInstance.Outputs.Any(p => p == originalPort))
                 {
                     InstancedPort port = portsOfInstances[i];
                     portsOfInstances.RemoveAt(i);

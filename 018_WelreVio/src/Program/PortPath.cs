@@ -137,7 +137,7 @@ namespace WelreVio.Program
             var macrofilterName = port.ParentFilter.ParentMacro.Name;
             // The variant index is recorded only when the filter's section has a parent variant;
             // otherwise the path points at the initialization section.
-            int? variant = port.ParentFilter.ParentSection.HasParentVariant ? (int?)port.ParentFilter.ParentVariant.FindVariantIndex() : null;
+            int? variant = port.ParentFilter.ParentSection.HasParentVariant ? port.ParentFilter.ParentVariant.FindVariantIndex() : null;
             // Outputs of expression filters are marked as formula outputs; the kind is not part of
             // equality.
             var kind = port.ParentFilter.FilterType.FilterKind == FilterKind.ExpressionsFilter ? PortKind.FormulaOutput : PortKind.FilterOutput;
@@ -161,7 +161,7 @@ namespace WelreVio.Program
 
             var moduleName = port.ParentFilter.ParentModule.Name;
             var macrofilterName = port.ParentFilter.ParentMacro.Name;
-            int? variant = port.ParentFilter.ParentSection.HasParentVariant ? (int?)port.ParentFilter.ParentVariant.FindVariantIndex() : null;
+            int? variant = port.ParentFilter.ParentSection.HasParentVariant ? port.ParentFilter.ParentVariant.FindVariantIndex() : null;
             var kind = port.ParentFilter.FilterType.FilterKind == FilterKind.ExpressionsFilter ? PortKind.FormulaOutput : PortKind.FilterOutput;
             var instanceIdx = port.ParentFilter.FindInstanceIndex();
 
@@ -172,7 +172,7 @@ namespace WelreVio.Program
         {
             var moduleName = port.ParentFilter.ParentModule.Name;
             var macrofilterName = port.ParentFilter.ParentMacro.Name;
-            int? variant = port.ParentFilter.ParentSection.HasParentVariant ? (int?)port.ParentFilter.ParentVariant.FindVariantIndex() : null;
+            int? variant = port.ParentFilter.ParentSection.HasParentVariant ? port.ParentFilter.ParentVariant.FindVariantIndex() : null;
             var instanceIndex = port.ParentFilter.FindInstanceIndex();
 
             return new PortPath(moduleName, macrofilterName, variant, instanceIndex, port.PropertyBaseName, port.Property, PortKind.FilterInstanceInput);
@@ -330,7 +330,7 @@ namespace WelreVio.Program
             {
                 // Start ports are searched before end ports, so on a name clash the start port
                 // wins.
-                port = variant.VariantStartPorts.OfType<Port>().FirstOrDefault(p => p.Name == fullName) ?? (Port)variant.VariantEndPorts.FirstOrDefault(p => p.Name == fullName);
+                port = variant.VariantStartPorts.OfType<Port>().FirstOrDefault(p => p.Name == fullName) ?? variant.VariantEndPorts.FirstOrDefault(p => p.Name == fullName);
             }
             else
             {

@@ -292,7 +292,7 @@ namespace WelreVio.ProgramAnalysis
             if (type.IsNillable == false)
                 throw new ArgumentException("Type must be either Conditional or Optional.", "type");
 
-            return type.IsConditional ? MakeConditional(data) : (Amr.Data)MakeOptional(data);
+            return type.IsConditional ? MakeConditional(data) : MakeOptional(data);
         }
 
         public static Amr.Conditional MakeConditional(this Amr.Data data)
