@@ -65,7 +65,7 @@ namespace TallaRo.Shapes
 
         public virtual void Paint(PaintEventArgs e)
         {
-            Paint(e, (CoordinateSystemResource)null);
+            Paint(e, null);
         }
 
         public virtual void Paint(PaintEventArgs e, CoordinateSystemResource system)

@@ -74,9 +74,9 @@ namespace WelreVio.Program
             {
                 // Generic or invalid port types have no concrete target type to convert into, so
                 // pasting into them is refused.
-                return ((Port)input).DataType.IsValid
-                    && !((Port)input).DataType.IsGeneric
-                    && CanPasteValue(Clipboard.GetDataObject(), ((Port)input).DataType.ToAmrType());
+                return input.DataType.IsValid
+                    && !input.DataType.IsGeneric
+                    && CanPasteValue(Clipboard.GetDataObject(), input.DataType.ToAmrType());
             }
             catch
             {
