@@ -410,8 +410,8 @@ namespace TallaRo.Runtime
             }
             // Close is greyed when PreventWindowClose is set and a program is executing, or when
             // the form has no control box. Otherwise it is re-enabled.
-            uint disableVal = (uint)(hmiOptions.PreventWindowClose && isExecuting || !ControlBox ? MF_GRAYED | MF_DISABLED : MF_ENABLED);
-            EnableMenuItem(hmenu, SC_CLOSE, (uint)(MF_BYCOMMAND | disableVal));
+            uint disableVal = hmiOptions.PreventWindowClose && isExecuting || !ControlBox ? MF_GRAYED | MF_DISABLED : MF_ENABLED;
+            EnableMenuItem(hmenu, SC_CLOSE, MF_BYCOMMAND | disableVal);
         }
 
         public async Task RunStartupServices()
@@ -2390,7 +2390,7 @@ namespace TallaRo.Runtime
             this.console.Cursor = Cursors.Arrow;
             this.console.DateColumnWidth = 100;
             this.console.Dock = DockStyle.Fill;
-            this.console.Font = new Font("Consolas", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(238)));
+            this.console.Font = new Font("Consolas", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 238);
             this.console.ForeColor = SystemColors.WindowText;
             this.console.LevelColumnWidth = 100;
             this.console.Location = new Point(0, 0);

@@ -60,11 +60,11 @@ namespace TallaRo.Runtime.Settings
             this.ifShowErrorCheckBox.Checked = item.ShouldReportError;
             // Waiting is considered enabled exactly when the timeout is at least 1 second,
             // matching the 0 saved on OK when the box is unchecked.
-            this.ifWaitForStartCheckBox.Checked = item.Timeout >= (decimal)this.timeoutUpDown.Minimum;
+            this.ifWaitForStartCheckBox.Checked = item.Timeout >= this.timeoutUpDown.Minimum;
             // A stored timeout below the spinner minimum (e.g. 0) means no wait; the spinner then
             // shows 10. Larger values are clamped, so 90 is shown as 60, which is what is saved on
             // OK.
-            this.timeoutUpDown.Value = item.Timeout >= (decimal)this.timeoutUpDown.Minimum ? Math.Min((decimal)item.Timeout, this.timeoutUpDown.Maximum) : new decimal(10);
+            this.timeoutUpDown.Value = item.Timeout >= this.timeoutUpDown.Minimum ? Math.Min(item.Timeout, this.timeoutUpDown.Maximum) : new decimal(10);
         }
 
         private string ValidateFields()
@@ -107,7 +107,7 @@ namespace TallaRo.Runtime.Settings
 
         private void FileOpenBtn_Click(object sender, EventArgs e)
         {
-            if (this.fileopenDialog.ShowDialog((IWin32Window)this) != DialogResult.OK)
+            if (this.fileopenDialog.ShowDialog(this) != DialogResult.OK)
                 return;
             this.appPathTextBox.Text = this.fileopenDialog.FileName;
         }
@@ -124,14 +124,14 @@ namespace TallaRo.Runtime.Settings
             string str = this.ValidateFields();
             if (!string.IsNullOrEmpty(str))
             {
-                ZENLEVIO.Forms.MessageBox.Show((IWin32Window)this, this.ProductName, ZENLEVIO.Common.Translator.Tr("Invalid data"), str, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                ZENLEVIO.Forms.MessageBox.Show(this, this.ProductName, ZENLEVIO.Common.Translator.Tr("Invalid data"), str, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             else
             {
                 // Timeout is saved as 0 and error reporting as false whenever waiting is off,
                 // whatever the disabled controls still show.
                 if (!this.isInEditMode)
-                    this.parentControl.AdditionalServices.Add((IStartupService)new StartupService(this.appPathTextBox.Text, this.argumentsTextBox.Text, this.ifWaitForStartCheckBox.Checked ? (long)this.timeoutUpDown.Value : 0L, this.ifWaitForStartCheckBox.Checked && this.ifShowErrorCheckBox.Checked));
+                    this.parentControl.AdditionalServices.Add(new StartupService(this.appPathTextBox.Text, this.argumentsTextBox.Text, this.ifWaitForStartCheckBox.Checked ? (long)this.timeoutUpDown.Value : 0L, this.ifWaitForStartCheckBox.Checked && this.ifShowErrorCheckBox.Checked));
                 else
                 {
                     // Edit mode changes the existing item in place, so the caller sees the changes
@@ -206,14 +206,14 @@ namespace TallaRo.Runtime.Settings
             this.SuspendLayout();
             this.contentLayoutPanel.ColumnCount = 1;
             this.contentLayoutPanel.ColumnStyles.Add(new ColumnStyle());
-            this.contentLayoutPanel.Controls.Add((Control)this.appPathLabel, 0, 0);
-            this.contentLayoutPanel.Controls.Add((Control)this.argumentsLabel, 0, 2);
-            this.contentLayoutPanel.Controls.Add((Control)this.appPathLayoutPanel, 0, 1);
-            this.contentLayoutPanel.Controls.Add((Control)this.argumentsTextBox, 0, 3);
-            this.contentLayoutPanel.Controls.Add((Control)this.ifWaitForStartCheckBox, 0, 4);
-            this.contentLayoutPanel.Controls.Add((Control)this.buttonsLayoutPanel, 0, 7);
-            this.contentLayoutPanel.Controls.Add((Control)this.ifShowErrorCheckBox, 0, 6);
-            this.contentLayoutPanel.Controls.Add((Control)this.timeoutLayoutPanel, 0, 5);
+            this.contentLayoutPanel.Controls.Add(this.appPathLabel, 0, 0);
+            this.contentLayoutPanel.Controls.Add(this.argumentsLabel, 0, 2);
+            this.contentLayoutPanel.Controls.Add(this.appPathLayoutPanel, 0, 1);
+            this.contentLayoutPanel.Controls.Add(this.argumentsTextBox, 0, 3);
+            this.contentLayoutPanel.Controls.Add(this.ifWaitForStartCheckBox, 0, 4);
+            this.contentLayoutPanel.Controls.Add(this.buttonsLayoutPanel, 0, 7);
+            this.contentLayoutPanel.Controls.Add(this.ifShowErrorCheckBox, 0, 6);
+            this.contentLayoutPanel.Controls.Add(this.timeoutLayoutPanel, 0, 5);
             this.contentLayoutPanel.Dock = DockStyle.Fill;
             this.contentLayoutPanel.Location = new System.Drawing.Point(8, 16);
             this.contentLayoutPanel.Margin = new Padding(0);
@@ -247,8 +247,8 @@ namespace TallaRo.Runtime.Settings
             this.appPathLayoutPanel.ColumnCount = 2;
             this.appPathLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
             this.appPathLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 32f));
-            this.appPathLayoutPanel.Controls.Add((Control)this.appPathTextBox, 0, 0);
-            this.appPathLayoutPanel.Controls.Add((Control)this.fileOpenBtn, 1, 0);
+            this.appPathLayoutPanel.Controls.Add(this.appPathTextBox, 0, 0);
+            this.appPathLayoutPanel.Controls.Add(this.fileOpenBtn, 1, 0);
             this.appPathLayoutPanel.Dock = DockStyle.Fill;
             this.appPathLayoutPanel.Location = new System.Drawing.Point(0, 13);
             this.appPathLayoutPanel.Margin = new Padding(0);
@@ -293,8 +293,8 @@ namespace TallaRo.Runtime.Settings
             this.buttonsLayoutPanel.ColumnCount = 2;
             this.buttonsLayoutPanel.ColumnStyles.Add(new ColumnStyle());
             this.buttonsLayoutPanel.ColumnStyles.Add(new ColumnStyle());
-            this.buttonsLayoutPanel.Controls.Add((Control)this.cancelBtn, 1, 0);
-            this.buttonsLayoutPanel.Controls.Add((Control)this.okBtn, 0, 0);
+            this.buttonsLayoutPanel.Controls.Add(this.cancelBtn, 1, 0);
+            this.buttonsLayoutPanel.Controls.Add(this.okBtn, 0, 0);
             this.buttonsLayoutPanel.Dock = DockStyle.Right;
             this.buttonsLayoutPanel.Location = new System.Drawing.Point(206, 177);
             this.buttonsLayoutPanel.Margin = new Padding(0);
@@ -337,9 +337,9 @@ namespace TallaRo.Runtime.Settings
             this.timeoutLayoutPanel.ColumnStyles.Add(new ColumnStyle());
             this.timeoutLayoutPanel.ColumnStyles.Add(new ColumnStyle());
             this.timeoutLayoutPanel.ColumnStyles.Add(new ColumnStyle());
-            this.timeoutLayoutPanel.Controls.Add((Control)this.waitForLabel, 0, 0);
-            this.timeoutLayoutPanel.Controls.Add((Control)this.timeoutUpDown, 1, 0);
-            this.timeoutLayoutPanel.Controls.Add((Control)this.secondsLabel, 2, 0);
+            this.timeoutLayoutPanel.Controls.Add(this.waitForLabel, 0, 0);
+            this.timeoutLayoutPanel.Controls.Add(this.timeoutUpDown, 1, 0);
+            this.timeoutLayoutPanel.Controls.Add(this.secondsLabel, 2, 0);
             this.timeoutLayoutPanel.Dock = DockStyle.Fill;
             this.timeoutLayoutPanel.Location = new System.Drawing.Point(0, 119);
             this.timeoutLayoutPanel.Margin = new Padding(0);
@@ -392,13 +392,13 @@ namespace TallaRo.Runtime.Settings
             this.secondsLabel.TabIndex = 2;
             this.secondsLabel.Text = "seconds";
             this.fileopenDialog.Filter = "Executive files (*.exe; *.bat)|*.exe; *.bat";
-            this.AcceptButton = (IButtonControl)this.okBtn;
+            this.AcceptButton = this.okBtn;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.AutoSize = true;
-            this.CancelButton = (IButtonControl)this.cancelBtn;
+            this.CancelButton = this.cancelBtn;
             this.ClientSize = new System.Drawing.Size(384, 261);
-            this.Controls.Add((Control)this.contentLayoutPanel);
+            this.Controls.Add(this.contentLayoutPanel);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             this.MaximizeBox = false;
             this.MaximumSize = new System.Drawing.Size(530, 350);
