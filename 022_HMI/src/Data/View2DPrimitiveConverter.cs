@@ -266,8 +266,8 @@ namespace HMI.Data
 				// the point primitive with Point2D.
 				case "Location":
 					primitive.SetPoint(
-						(float)str[0].asInt().Value,
-						(float)str[1].asInt().Value
+						str[0].asInt().Value,
+						str[1].asInt().Value
 						);
 					break;
 				case "Edge1D":
@@ -605,8 +605,8 @@ namespace HMI.Data
 					// Location, Edge1D and Ridge1D lists all become point arrays, like Point2D.
 					LoadArrayData(primitive, list, VideoBoxPrimitiveType.PointArray,
 						(i, str) => primitive.SetPointArrayItem(i,
-							(float)str[0].asInt().Value,
-							(float)str[1].asInt().Value
+							str[0].asInt().Value,
+							str[1].asInt().Value
 							));
 					break;
 				case "Edge1D":
