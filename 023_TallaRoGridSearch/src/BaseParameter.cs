@@ -642,7 +642,7 @@ namespace TallaRo.GridSearch
             {
                 Type t = GetType();
                 PropertyInfo p = t.GetProperty(property.Name);
-                p.SetValue(this, (object)value, null);
+                p.SetValue(this, value, null);
             }
             else
             {

@@ -819,7 +819,7 @@ namespace TallaRo.GridSearch
 
             if (count > 0 && statusNoneCount > 0 && estimatedMaxSum > 0)
             {
-                float avg = (float) estimatedMaxSum / (float) count;
+                float avg = (float) estimatedMaxSum / count;
                 int estimatedMax = (int) (statusNoneCount * avg);
                 TimeSpan delta = DateTime.Now - iterationStart;
                 // Once the current row has taken longer than the whole estimate, "-" is shown
@@ -1763,7 +1763,7 @@ namespace TallaRo.GridSearch
                         maxIterationsSelectorCheck.Checked = true;
                         // A stored value outside the selector's Minimum and Maximum throws, and
                         // the remaining settings are then skipped.
-                        maxIterationsSelector.Value = (decimal) serialization.MaxTrainingIterations.Value;
+                        maxIterationsSelector.Value = serialization.MaxTrainingIterations.Value;
                     }
 
                     if (!serialization.MaxTrainingTime.HasValue)
@@ -1773,7 +1773,7 @@ namespace TallaRo.GridSearch
                     else
                     {
                         maxTimerSelectorCheck.Checked = true;
-                        maxTimerSelector.Value = (decimal) serialization.MaxTrainingTime.Value;
+                        maxTimerSelector.Value = serialization.MaxTrainingTime.Value;
                     }
 
                     if (!serialization.NoImprovementLimit.HasValue)
@@ -1783,7 +1783,7 @@ namespace TallaRo.GridSearch
                     else
                     {
                         noIterWithProgressCheck.Checked = true;
-                        noIterWithProgressSelector.Value = (decimal) serialization.NoImprovementLimit.Value;
+                        noIterWithProgressSelector.Value = serialization.NoImprovementLimit.Value;
                     }
 
                     if (!serialization.ValidationScore.HasValue)
