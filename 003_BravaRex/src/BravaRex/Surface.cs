@@ -344,28 +344,28 @@ namespace BravaRex
                 return (T)(object)double.NegativeInfinity;
                 
             if (typeof(byte).Equals(typeof(T)))
-                return (T)(object)(byte)255;
+                return (T)(object)byte.MaxValue;
                 
             if (typeof(sbyte).Equals(typeof(T)))
-                return (T)(object)(sbyte)-128;
+                return (T)(object)sbyte.MinValue;
                 
             if (typeof(short).Equals(typeof(T)))
-                return (T)(object)(short)-32768;
+                return (T)(object)short.MinValue;
                 
             if (typeof(int).Equals(typeof(T)))
                 return (T)(object)int.MinValue;
                 
             if (typeof(long).Equals(typeof(T)))
-                return (T)(object)9223372036854775807;
+                return (T)(object)long.MaxValue;
                 
             if (typeof(ushort).Equals(typeof(T)))
-                return (T)(object)(ushort)65535;
+                return (T)(object)ushort.MaxValue;
                 
             if (typeof(uint).Equals(typeof(T)))
-                return (T)(object)4294967295;
+                return (T)(object)uint.MaxValue;
                 
             if (typeof(ulong).Equals(typeof(T)))
-                return (T)(object)18446744073709551615;
+                return (T)(object)ulong.MaxValue;
                 
             // Any type not listed above, such as decimal, throws here.
             throw new NotSupportedException("Type does not expose infinity value or is not supported by the Surface type.");
