@@ -184,6 +184,8 @@ namespace WelreVio
         private sealed class TcpCommunication : IDisposable
         {
             private const int TcpIpPort = 6342;
+            // a message holds at most one whole file (deployed program or uploaded file): 1 GB is above any of them, and below what one array can hold
+            private const int MaxMessageSize = 1 << 30;
             private Thread _serverThread;
             private TcpListener _listener;
             private TcpClient _client;
@@ -402,6 +404,12 @@ namespace WelreVio
                                         if (ReadData(_stream, 4, out buffer))
                                         {
                                             int dataSize = BitConverter.ToInt32(buffer, 0);       // get the response's size
+                                            if (dataSize < 0 || dataSize > MaxMessageSize)
+                                            {
+                                                // no message is this long: the rest of the stream cannot be read, so the client is dropped
+                                                CloseCurrentConnection();
+                                                break;
+                                            }
 
                                             if (ReadData(_stream, dataSize, out buffer))
                                             {
