@@ -178,8 +178,8 @@ namespace TallaRo.Data
 			}
 		}
 		/// <summary>
-		/// Worker-thread body. Settings are copied under MSyncObject, then the build runs outside
-		/// it so readers are not blocked for its whole duration.
+		/// Worker-thread body. Settings are copied under MSyncObject, then the build runs under it
+		/// as well, so readers wait for its end.
 		/// </summary>
 		private void GenerateNewModelDataThread(InternalModelParameters parameters, bool previewOnly)
 		{
@@ -249,7 +249,10 @@ namespace TallaRo.Data
 
 			bool diagnosticModeValue = Settings.IsDiagnosticModeEnabled;
 			
+			// The models are created and filled under MSyncObject too, so readers never see one half built
+			// or dispose it under the build.
 			lock (MExecutionObject)
+			lock (MSyncObject)
 			{
 				using (SafeNullableRef<SafeList<Image>> cannyOutput = BravaRex.Nullable.CreateSafe<SafeList<Image>>())
 				{
