@@ -174,6 +174,28 @@ namespace ProgramTests
         }
 
         [Fact]
+        public void CodeGeneratorRefusesAUserTypeThatNoModuleDefines()
+        {
+            var program = BuildDoublers().ParentProgram;
+            var marker = new Amr.StructType();
+            marker.AddField("Width", Amr.Type.Env.GetType("Integer"));
+            UserTypeRepository.Add(new LibraryUserType("Marker", Amr.Type.WriteTypeToData(marker), "MarkerFilters.dll"));
+            try
+            {
+                var width = new ExpressionRepoItem();
+                width.AddInput("inMarker", new PinDataType("Marker"), false, null);
+                width.AddOutput("outWidth", new PinDataType("Integer"), "inMarker.Width", null, true);
+                program.Main.Variants[0].SectionProcessing.AddInstanceAt(width, null, -1, false, PortVisibilityLevel.Any);
+                var error = Assert.ThrowsAny<Exception>(() => CodeGenerator.Generate(program, new CodeGenSettings { ProgramName = "Marker", EnableExpressionsOptimization = false, OutputPath = Path.GetTempPath() }));
+                Assert.Contains("unknown user type \"Marker\"", error.Message);
+            }
+            finally
+            {
+                UserTypeRepository.RemoveUserTypes();
+            }
+        }
+
+        [Fact]
         public void AValueExportedToAnAvdataFileLoadsBackWithItsType()
         {
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(RuntimeTests).TypeHandle); // loads the engine

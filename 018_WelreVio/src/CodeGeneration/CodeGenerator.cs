@@ -76,16 +76,16 @@ namespace WelreVio.CodeGeneration
             model.ProcessGlobalParameters();
             model.GenerateAllPublicFunctions();
 
-            // process user-defined types (generate structs)
+            // process user-defined types (generate structs); a user type the program uses must be
+            // one of them, also when there are none
+            UserTypes userTypes = new UserTypes();
+            userTypes.ValidateProgramTypes(processedModel);
             if (Repository.UserTypeRepository.HasModuleUserTypes())
             {
-                UserTypes userTypes = new UserTypes();
                 // The repository reporting user types does not guarantee this collection has any,
                 // so nothing is generated when it is empty.
                 if (!userTypes.IsEmpty)
                 {
-                    userTypes.ValidateProgramTypes(processedModel);
-
                     // UserTypes can change the pull of included modules
                     // - if there is exactly one module - no changes in the module pull
                     // - if there is more than one module, create new module for program types and inherit it into all existing modules

@@ -126,12 +126,8 @@ namespace WelreVio.CodeGeneration
         /// <param name="program">A program that should be validated for external and user types dependencies.</param>
         public void ValidateProgramTypes( WelreVio.Program.ProgramModel program )
         {
-            // With no user types there is nothing to check against, so validation is skipped
-            // entirely, including any use of a user type the repository no longer lists.
-            if( IsEmpty )
-                return;
-
-            foreach( ProgramModule module in program.Modules )
+            // With no user types every user type the program uses is unknown.
+            foreach( ProgramModule module in program.ModulesWithMain )
             {
                 // Modules excluded from generated code are not checked, since their types never
                 // reach the output.
