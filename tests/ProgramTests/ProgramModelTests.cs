@@ -217,6 +217,34 @@ namespace ProgramTests
             }
         }
 
+        /// <summary>The filters of a program: its own macrofilters.</summary>
+        private class MacrofiltersRepository : IRepository
+        {
+            public ProgramModel Program;
+            public System.Collections.Generic.IEnumerable<IRepoItem> Items => Program?.AllMacrofilters ?? Enumerable.Empty<IRepoItem>();
+            public IRepoItem FindItem(string name) => Program?.FindMacrofilter(name);
+        }
+
+        [Fact]
+        public void AMacrofilterPastedWhereAnotherHasItsNameGetsAnUnusedPlaceholderName()
+        {
+            ProgramModel WithMacrofilters(params string[] names)
+            {
+                var repository = new MacrofiltersRepository();
+                var program = repository.Program = new ProgramModel(repository);
+                foreach (var name in names)
+                    program.AddMacrofilter(new TempMacrofilter(name, program.MainModule, MacroStructure.Task, MacroAccess.Public));
+                return program;
+            }
+            var source = WithMacrofilters("Check");
+            var section = source.Main.Variants[0].SectionProcessing;
+            section.AddInstanceAt(source.FindMacrofilter("Check"), null, -1, false, PortVisibilityLevel.Any);
+            var target = WithMacrofilters("Check", "Check001");
+            var main = target.Main.Variants[0].SectionProcessing;
+            var pasted = CopyHelper.InsertCopiedFiltersFromBuffer(CopyHelper.CopyFiltersToBuffer(section.Instances), main, 0);
+            Assert.Equal("Check002", pasted.Single().FilterType.Name);
+        }
+
         [Fact]
         public void CopiedInstancesPasteBackWithTheirConnection()
         {

@@ -664,7 +664,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 			if (filterType != null && hashCode != -1 && hashCode != filterType.GetHashCode() && filterType.FilterKind == FilterKind.MacroFilter)
 			{
 				filterType = null;
-				filterName = DataHelper.MakeUniqueIdentifier(filterName, (string str) => parentSection.ParentProgram.Repository.FindItem(filterName) == null);
+				filterName = DataHelper.MakeUniqueIdentifier(filterName, (string str) => parentSection.ParentProgram.Repository.FindItem(str) != null);
 			}
 			if (filterType == null)
 			{
@@ -676,7 +676,7 @@ public class FilterInstance : IAmrInputsContainer, IDescribedItem, ISiblingFinde
 				string repoName = filterType.Name + "_NonGeneric";
 				if (parentSection.ParentProgram.Repository.FindItem(repoName) != null)
 				{
-					repoName = DataHelper.MakeUniqueIdentifier(repoName, (string str) => parentSection.ParentProgram.Repository.FindItem(repoName) == null);
+					repoName = DataHelper.MakeUniqueIdentifier(repoName, (string str) => parentSection.ParentProgram.Repository.FindItem(str) != null);
 				}
 				filterType = new UnknownRepoItem(repoName);
 				errorMessage = Translator.Tr("Unable to create non-generic instance of the generic filter \"{0}\".", filterType.Name);
