@@ -119,5 +119,19 @@ namespace ProgramTests
                 Assert.Equal(image, BravaRex.Amr.Convert.ToImage(BravaRex.Amr.Convert.ToBytes(image, true), true));
             }
         }
+
+        /// <summary>Models and maps whose inner wrappers are not set dispose without throwing.</summary>
+        [Fact]
+        public void ModelsAndMapsDispose()
+        {
+            var objects = new System.IDisposable[]
+            {
+                new PinholeCameraModel(), new LineScanCameraModel(), new TelecentricCameraModel(), new AnyCameraModel(),
+                new DataCode(), new TextSegmentation(), new GrayGoldenTemplate(), new EdgeGoldenTemplate(),
+                new CircleFittingMap(), new ArcFittingMap(), new SegmentFittingMap(), new CharacterSample()
+            };
+            foreach (var disposable in objects)
+                disposable.Dispose();
+        }
     }
 }

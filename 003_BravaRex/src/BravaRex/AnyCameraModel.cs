@@ -317,14 +317,14 @@ using System.Runtime.Versioning;
                 }
                 finally {
                     try {
-                        ((IDisposable)m_lineScanCameraModel).Dispose();
+                        ((IDisposable)m_lineScanCameraModel)?.Dispose();
                     }
                     finally {
                         try {
-                            ((IDisposable)m_telecentricCameraModel).Dispose();
+                            ((IDisposable)m_telecentricCameraModel)?.Dispose();
                         }
                         finally {
-                            ((IDisposable)m_pinholeCameraModel).Dispose();
+                            ((IDisposable)m_pinholeCameraModel)?.Dispose();
                         }
                     }
                 }

@@ -105,7 +105,7 @@ public partial class CharacterSample : SampleBase
                 }
                 finally
                 {
-                    m_sample.Dispose();
+                    m_sample?.Dispose();
                 }
             }
         }

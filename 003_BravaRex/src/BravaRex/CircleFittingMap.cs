@@ -31,7 +31,7 @@ public partial class CircleFittingMap : NativeHandleOwnerBase
                 {
                     // The managed fitting map is disposed only on explicit Dispose, never from the
                     // finalizer.
-                    m_fittingMap.Dispose();
+                    m_fittingMap?.Dispose();
                 }
             }
         }

@@ -87,7 +87,7 @@ namespace BravaRex
                 }
                 finally
                 {
-                    m_outline.Dispose();
+                    m_outline?.Dispose();
                 }
             }
             else

@@ -335,11 +335,11 @@ namespace BravaRex
             {
                try
                {
-                  ((IDisposable)m_goldenEdges).Dispose();
+                  ((IDisposable)m_goldenEdges)?.Dispose();
                }
                finally
                {
-                  ((IDisposable)m_goldenImageMask).Dispose();
+                  ((IDisposable)m_goldenImageMask)?.Dispose();
                }
             }
          }

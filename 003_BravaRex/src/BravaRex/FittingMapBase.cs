@@ -427,7 +427,7 @@ public partial class ArcFittingMap : NativeArcBase
             }
             finally
             {
-                ((IDisposable)m_fittingMap).Dispose();
+                ((IDisposable)m_fittingMap)?.Dispose();
             }
             return;
         }

@@ -109,17 +109,17 @@ namespace BravaRex
 				{
 					try
 					{
-						this.m_goldenImageEdgeRegion.Dispose();
+						this.m_goldenImageEdgeRegion?.Dispose();
 					}
 					finally
 					{
 						try
 						{
-							this.m_goldenImageMask.Dispose();
+							this.m_goldenImageMask?.Dispose();
 						}
 						finally
 						{
-							this.m_goldenImage.Dispose();
+							this.m_goldenImage?.Dispose();
 						}
 					}
 				}

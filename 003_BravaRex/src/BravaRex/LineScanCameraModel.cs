@@ -263,7 +263,7 @@ using System.Windows;
                     base.Dispose(true);
                 }
                 finally {
-                    ((IDisposable)m_distortion).Dispose();
+                    ((IDisposable)m_distortion)?.Dispose();
                 }
             }
             else {

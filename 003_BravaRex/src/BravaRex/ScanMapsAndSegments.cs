@@ -782,7 +782,7 @@ public partial class SegmentFittingMap : BravaRex.SegmentFittingMapBase
       }
       finally
       {
-        ((System.IDisposable)m_fittingMap).Dispose();
+        ((System.IDisposable)m_fittingMap)?.Dispose();
       }
 
     }

@@ -297,7 +297,7 @@ namespace BravaRex
                     }
                     finally
                     {
-                        m_distortion.Dispose();
+                        m_distortion?.Dispose();
                     }
                 }
                 return;

@@ -250,13 +250,13 @@ namespace BravaRex
                     {
                         try
                         {
-                            ((IDisposable)m_extraction).Dispose();
+                            ((IDisposable)m_extraction)?.Dispose();
                         }
                         finally
                         {
                             try
                             {
-                                ((IDisposable)m_segmentation).Dispose();
+                                ((IDisposable)m_segmentation)?.Dispose();
                             }
                             finally
                             {
