@@ -169,6 +169,12 @@ namespace ZENLEVIO.Controls
                 return value.asBool().Value;
             if (type == typeof(string))
                 return value.asString().Value;
+            if (type == typeof(Color))
+            {
+                // A Pixel field beyond 0..255 is clamped, as a Color channel holds no more.
+                var channels = value.asStruct().Select(c => Math.Max(0, Math.Min(255, (int)c.asFloat().Value))).ToArray();
+                return Color.FromArgb(channels[3], channels[0], channels[1], channels[2]);
+            }
             if (type.Name == "Nullable`1")
             {
                 var underlyingType = type.GetGenericArguments()[0];
@@ -291,6 +297,9 @@ namespace ZENLEVIO.Controls
 
                     amrValue = PrepareConditionalType(value == null ? null : new Amr.String((string)value));
                     break;
+                case "Pixel":
+                    amrValue = PreparePixelType(value, _default, out defaultValue);
+                    break;
                 default:
                     throw new Exception("Invalid property type. " + type);
             }
@@ -372,6 +381,35 @@ namespace ZENLEVIO.Controls
             }
 
             return amrValue;
+        }
+
+        /// <summary>
+        /// A Color is shown as a Pixel whose X, Y, Z and W hold its red, green, blue and alpha.
+        /// </summary>
+        private static Amr.Struct PreparePixelType(object value, object _default, out Amr.Data defaultValue)
+        {
+            Amr.Struct amrValue = Amr.Type.WriteDataToRValue(ColorToPixel((Color)value));
+
+            if (_default != null)
+            {
+                defaultValue = ColorToPixel((Color)_default);
+            }
+            else
+            {
+                defaultValue = Amr.Type.Env.GetType("Pixel").NewData();
+            }
+
+            return amrValue;
+        }
+
+        private static Amr.Struct ColorToPixel(Color color)
+        {
+            var pixel = new Amr.Struct(Amr.Type.Env.GetType("Pixel"));
+            pixel["X"] = new Amr.Float(color.R);
+            pixel["Y"] = new Amr.Float(color.G);
+            pixel["Z"] = new Amr.Float(color.B);
+            pixel["W"] = new Amr.Float(color.A);
+            return pixel;
         }
 
         /// <summary>

@@ -210,6 +210,23 @@ namespace ProgramTests
             Assert.Equal("0.75", parameters.InputText);
         }
 
+        public class Shade
+        {
+            [ZENLEVIO.Controls.AmrType("Pixel")]
+            public System.Drawing.Color Tint { get; set; } = System.Drawing.Color.FromArgb(255, 10, 20, 30);
+        }
+
+        /// <summary>A colour given the Pixel type shows as a structure row whose edit reaches the object.</summary>
+        [Fact]
+        public void SerializingGridEditsAColorAsAPixel()
+        {
+            var shade = new Shade();
+            var grid = new ZENLEVIO.Controls.SerializingPropertiesControl { DataSource = shade };
+            var tint = grid.Properties.OfType<ZENLEVIO.Controls.PropertyType.Structure>().Single();
+            ((ZENLEVIO.Controls.PropertyType.RValue)tint.Children.First()).SetValueFromText("40");
+            Assert.Equal(System.Drawing.Color.FromArgb(255, 40, 20, 30), shade.Tint);
+        }
+
         private static System.Collections.Generic.IEnumerable<T> FindAll<T>(System.Windows.Forms.Control control)
         {
             foreach (System.Windows.Forms.Control child in control.Controls)
