@@ -15,7 +15,7 @@ namespace ZENLEVIO.Controls
         /// <summary>
         /// Darkens colours whose mean channel value is above limit, by the difference, on every
         /// channel. For example, with limit 100, (200,150,100) has a mean of 150, so each channel
-        /// drops by 50. Results below 0 make FromArgb throw.
+        /// drops by 50. A channel darker than the drop stops at 0.
         /// </summary>
         public static Color ReduceColor(Color knownColor, int limit)
         {
@@ -27,7 +27,7 @@ namespace ZENLEVIO.Controls
             int totalColorValue = knownColor.R + knownColor.G + knownColor.B;
             totalColorValue = Math.Min(0, limit - totalColorValue / 3);
 
-            Color reduced = Color.FromArgb(knownColor.A, knownColor.R + totalColorValue, knownColor.G + totalColorValue, knownColor.B + totalColorValue);
+            Color reduced = Color.FromArgb(knownColor.A, Math.Max(0, knownColor.R + totalColorValue), Math.Max(0, knownColor.G + totalColorValue), Math.Max(0, knownColor.B + totalColorValue));
             return reduced;
         }
 

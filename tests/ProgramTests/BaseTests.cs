@@ -227,6 +227,14 @@ namespace ProgramTests
             Assert.Equal(System.Drawing.Color.FromArgb(255, 40, 20, 30), shade.Tint);
         }
 
+        [Fact]
+        public void ReduceColorDarkensBrightColorsDownToBlack()
+        {
+            var reduce = typeof(ZENLEVIO.Controls.SearchBox).Assembly.GetType("ZENLEVIO.Controls.Utilities").GetMethod("ReduceColor");
+            Assert.Equal(System.Drawing.Color.FromArgb(150, 100, 50), reduce.Invoke(null, new object[] { System.Drawing.Color.FromArgb(200, 150, 100), 100 }));
+            Assert.Equal(System.Drawing.Color.FromArgb(175, 175, 0), reduce.Invoke(null, new object[] { System.Drawing.Color.FromArgb(255, 255, 30), 100 }));
+        }
+
         private static System.Collections.Generic.IEnumerable<T> FindAll<T>(System.Windows.Forms.Control control)
         {
             foreach (System.Windows.Forms.Control child in control.Controls)
