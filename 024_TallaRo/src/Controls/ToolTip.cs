@@ -129,7 +129,7 @@ namespace TallaRo.Controls
         
         /// <summary>
         /// Text-only mode. No measurer is set here, so placements that need the tip size can't be
-        /// used with this constructor.
+        /// used with this constructor, and its tips are not mirrored.
         /// </summary>
         public ToolTip(Func<T, string> stringifier) => this.stringifier = stringifier ?? throw new ArgumentNullException(nameof(stringifier));
 
@@ -185,7 +185,7 @@ namespace TallaRo.Controls
                 Publish(details);
             else
             {
-                if (allowMirroring)
+                if (allowMirroring && measurer != null)
                 {
                     var tipSize = new Lazy<Size>(() => measurer(details.Tip));
 
