@@ -477,13 +477,13 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             }
             else if (keyData == Keys.G)
             {
-                LabelAsBadAndGoNextRequested?.Invoke();
+                LabelAsGoodAndGoNextRequested?.Invoke();
                 return true;
             }
 
             else if (keyData == Keys.B)
             {
-                LabelAsGoodAndGoNextRequested?.Invoke();
+                LabelAsBadAndGoNextRequested?.Invoke();
                 return true;
             }
 
