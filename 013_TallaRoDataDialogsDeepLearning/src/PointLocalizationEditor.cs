@@ -188,7 +188,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 					{
 						return;
 					}
-					OnExportButtonClicked(ExportSelectionType.All);
+					OnExportButtonClicked(ExportSelectionType.SelectedOnly);
 				};
 			exportAllClassesButton = this.pointsExportButton.DropDownItems.Add(Translator.Tr("All Classes"));
 			exportAllClassesButton.Image = Properties.Resources.export;
@@ -198,7 +198,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 					{
 						return;
 					}
-					OnExportButtonClicked(ExportSelectionType.SelectedOnly);
+					OnExportButtonClicked(ExportSelectionType.AllClasses);
 				};
 
 			toolStrip.Items.Add(pointsExportButton);
