@@ -542,7 +542,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 			UpdateResultPointsList(statistics.Results, results);
 
 			this.shapesManager.ResumeUndoChanges(false);
-			this.shapesManager.ResumeSelectionEvents(true);
+			this.shapesManager.ResumeShapeSetEvents(true);
 
 			this.canvas.Invalidate();
 		}
