@@ -168,12 +168,8 @@ public class ModelSelectorWindow : Form, IModelSelectorWindow
         var selected = SelectedItems.Select(m => m.Model).ToList();
         if (!selected.Any()) return;
 
-        // Pobierz dla wszystkich zaznaczonych nazwy, a następnie zapisz listę wszystkich pozostałych modeli.
+        // Pobierz dla wszystkich zaznaczonych nazwy.
         var names = selected.Select(m => m.Name).ToList();
-        // The models field is narrowed before the host is asked, so it stays narrowed even when
-        // the host refuses or fails; the items still show until the next UpdateList rebuilds the
-        // list from the field.
-        models = models.Except(selected).ToList();
 
         // poproś o zgodę
         var ok = false;
