@@ -372,15 +372,15 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             resultTable.UpdateResults(stats);
 
             StringBuilder confusionMatrixText = new StringBuilder();
-            if (confusionMatrix.ConfusionTable != null)
+            if (confusionMatrix?.ConfusionTable != null)
             {
                 confusionMatrixText.AppendLine($"Recall {confusionMatrix.ConfusionTable.Recall}");
                 confusionMatrixText.AppendLine($"Precision {confusionMatrix.ConfusionTable.Precision}");
             }
 
-            // The view is reset only when both training histograms are empty. If just one holds
-            // data, it is still plotted.
-            if (confusionMatrix.NegativeHistogram.Empty && confusionMatrix.PositiveHistogram.Empty)
+            // The view is reset when there are no all-images statistics or both training
+            // histograms are empty. If just one holds data, it is still plotted.
+            if (confusionMatrix == null || confusionMatrix.NegativeHistogram.Empty && confusionMatrix.PositiveHistogram.Empty)
                 ResetHistograms(false);
             else
                 SetHistograms(confusionMatrix.PositiveHistogram, confusionMatrix.NegativeHistogram, confusionMatrix.TestPositiveHistogram, confusionMatrix.TestNegativeHistogram, stats.T1, stats.T2);
@@ -388,10 +388,10 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             // These histograms are disposed only after SetHistograms has copied their bins into
             // int lists. Moving this block above that call would make the copy read disposed
             // objects.
-            confusionMatrix.NegativeHistogram?.Dispose();
-            confusionMatrix.PositiveHistogram?.Dispose();
-            confusionMatrix.TestPositiveHistogram?.Dispose();
-            confusionMatrix.TestNegativeHistogram?.Dispose();
+            confusionMatrix?.NegativeHistogram?.Dispose();
+            confusionMatrix?.PositiveHistogram?.Dispose();
+            confusionMatrix?.TestPositiveHistogram?.Dispose();
+            confusionMatrix?.TestNegativeHistogram?.Dispose();
 
             if (stats.AllImagesStatistics != null)
             {
