@@ -290,8 +290,9 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             paintEventArgs.Graphics.ResetTransform();
 
             // The frame is drawn only when a prediction exists. It is green for a true prediction
-            // and red for a false one. A null prediction leaves the canvas without a frame.
-            if (currentElementStats.Predicted != null)
+            // and red for a false one. A null prediction, or no statistics shown yet, leaves the
+            // canvas without a frame.
+            if (currentElementStats?.Predicted != null)
             {
                 Color frameColor = Color.Green;
                 if (currentElementStats.Predicted == false)
