@@ -45,5 +45,36 @@ namespace ProgramTests
                 Assert.Equal(new Rectangle2D(a.X, a.Y, 0, b.X - a.X, b.Y - a.Y), requested);
             }
         }
+
+        /// <summary>
+        /// An anomaly model's editor paints an image handed to it before any image statistics
+        /// came, and the point location editor keeps telling of its shape set after it showed an
+        /// image's statistics.
+        /// </summary>
+        [Fact]
+        public void EditorsPaintAndReportShapesAroundElementStatistics()
+        {
+            var assembly = typeof(TrainingObjectData).Assembly;
+            var type = assembly.GetType("TallaRo.Data.Dialogs.DeepLearning.AnomalyDetectionEditor");
+            using (var editor = (Control)Activator.CreateInstance(type, true))
+            using (var bitmap = new Bitmap(100, 100))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                type.GetMethod("SetBackground", new[] { typeof(BravaRex.Image) }).Invoke(editor, new object[] { new BravaRex.Image(400, 300, PlainType.UInt8, 1) });
+                var canvas = All(editor).OfType<ViewPanel>().Single();
+                type.GetMethod("CanvasOnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { canvas, new PaintEventArgs(graphics, new Rectangle(0, 0, 100, 100)) });
+            }
+
+            type = assembly.GetType("TallaRo.Data.Dialogs.DeepLearning.PointLocalizationEditor");
+            using (var editor = (Control)Activator.CreateInstance(type, true))
+            {
+                type.GetMethod("ShowElementStatistics").Invoke(editor, new object[] { new ObjectDetectionElementStatistics { Masks = new System.Collections.Generic.List<TrainingObject>(), Results = new System.Collections.Generic.List<TrainingObject>(), Classes = new System.Collections.Generic.List<TrainingClass>() } });
+                var shapes = (TallaRo.Shapes.ShapesManager)assembly.GetType("TallaRo.Data.Dialogs.DeepLearning.SampleEditorBase").GetField("shapesManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+                var changed = false;
+                shapes.ShapeSetChanged += (s, e) => changed = true;
+                shapes.AddShape(new TallaRo.Shapes.Rectangle(All(editor).OfType<ViewPanel>().Single()));
+                Assert.True(changed);
+            }
+        }
     }
 }

@@ -146,5 +146,84 @@ namespace ProgramTests
                 }
             }
         }
+
+        private class OneSelected : ISelectionManagerReadOnly, IElement
+        {
+            public IElement CurrentElement => this;
+            public System.Collections.Generic.IEnumerable<IElement> SelectedElements => new[] { this };
+            public System.Collections.Generic.IEnumerable<IElement> FilteredElements => new[] { this };
+            public int AllElementsCount => 1;
+        }
+
+        private static IDeepLearningPluginView ViewOf(TrainingMode mode, ISelectionManagerReadOnly selection)
+        {
+            var view = (IDeepLearningPluginView)new DeepLearningPluginCreator().CreateView();
+            var model = ConfigurationFactory.CreateEmptyObject(mode);
+            model.LocationDir = "model";
+            model.Mode = mode;
+            view.SelectionManager = selection;
+            view.SetConfig(model);
+            return view;
+        }
+
+        /// <summary>
+        /// In an anomaly model, G labels the image good and B labels it bad, each then moving on to
+        /// the next image; the point location editor's export of the current class asks for the
+        /// selected class only and that of all classes for all of them.
+        /// </summary>
+        [Fact]
+        public void LabelKeysAndPointExportItemsAskForWhatTheyName()
+        {
+            using (var form = (Form)ViewOf(TrainingMode.Unsupervised, new OneSelected()))
+            {
+                var view = (IDeepLearningPluginView)form;
+                var labels = new System.Collections.Generic.List<TrainingClass>();
+                view.ElementClassChangeRequested += (elements, c) => labels.Add(c);
+                var editor = All(form).Single(c => c.GetType().Name == "AnomalyDetectionEditor");
+                var key = editor.GetType().GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);
+                key.Invoke(editor, new object[] { new Message(), Keys.G });
+                key.Invoke(editor, new object[] { new Message(), Keys.B });
+                Assert.Equal(new[] { TrainingClass.TrueClass, TrainingClass.FalseClass }, labels);
+            }
+
+            using (var form = (Form)ViewOf(TrainingMode.PointLocalization, new OneSelected()))
+            {
+                var view = (IDeepLearningPluginView)form;
+                var asked = new System.Collections.Generic.List<ExportSelectionType>();
+                view.ExportPointsRequested += selection => asked.Add(selection);
+                var editor = All(form).Single(c => c.GetType().Name == "PointLocalizationEditor");
+                var export = All(editor).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripDropDownButton>()).Single(b => b.Text == "Export");
+                foreach (var item in export.DropDownItems.Cast<ToolStripItem>())
+                    item.PerformClick();
+                Assert.Equal(new[] { "Current Class", "All Classes" }, export.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(new[] { ExportSelectionType.SelectedOnly, ExportSelectionType.AllClasses }, asked.ToArray());
+            }
+        }
+
+        /// <summary>
+        /// An anomaly model's general statistics without those of all images show as no data; a
+        /// removal of models that the host refuses leaves them in the models history, also after
+        /// the list is sorted again.
+        /// </summary>
+        [Fact]
+        public void MissingStatisticsAndRefusedRemovalLeaveTheViewsWhole()
+        {
+            using (var form = (Form)ViewOf(TrainingMode.Unsupervised, null))
+                ((IDeepLearningPluginView)form).ShowGeneralStatistics(new TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised.UnsupervisedGeneralStatistics { AllHeatmapStatistics = new TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised.HeatmapGeneralStatistics(), TestSetHeatmapStatistics = new TallaRo.Data.Dialogs.DeepLearning.Config.Unsupervised.HeatmapGeneralStatistics() });
+
+            using (var window = new TallaRo.Data.Dialogs.DeepLearning.Windows.ModelSelectorWindow())
+            {
+                window.SetModels(new System.Collections.Generic.List<ModelDescription> { new ModelDescription { Name = "v1", Version = 1 }, new ModelDescription { Name = "v2", Version = 2 } });
+                var askedRemove = false;
+                window.ModelRemoveRequested += (System.Collections.Generic.List<string> names, ref bool ok) => { askedRemove = true; ok = false; };
+                window.Show();
+                var list = All(window).OfType<ListView>().Single();
+                list.Items[0].Selected = true;
+                All(window).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Name == "removeModelButton").PerformClick();
+                typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new ColumnClickEventArgs(0) });
+                Assert.True(askedRemove);
+                Assert.Equal(2, list.Items.Count);
+            }
+        }
     }
 }
