@@ -145,6 +145,8 @@ namespace ProgramTests
                 while (LastIteration(progress) < 3 && watch.Elapsed.TotalSeconds < 60)
                     Thread.Sleep(10);
                 int stoppedAt = LastIteration(progress);
+                // While it runs, a second training is refused.
+                Assert.Throws<Exception>(() => manager.StartTraining(config));
                 manager.StopTraining(StopReason.UserCancelled);
                 Assert.True(finished.Wait(TimeSpan.FromSeconds(60)));
                 Assert.InRange(LastIteration(progress), 3, stoppedAt + 5);

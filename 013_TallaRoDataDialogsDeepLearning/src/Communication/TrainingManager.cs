@@ -53,6 +53,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
         private bool stopRequested;
         private StopReason cancelReason;
         private bool trainingFinished;
+        // The thread of a training ends at its first await, so this tells that a training runs.
+        private bool trainingRunning;
 
         public Action DeployModel;
         public Action InitModel;
@@ -262,6 +264,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
             }                        
             finally
             {
+                trainingRunning = false;
                 // Each sample's Roi is disposed here whether training succeeded or not.
                 foreach (var sample in samples)
                 {
@@ -299,15 +302,16 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
 
         /// <summary>
         /// Only one worker thread runs at a time. Training, solving, information and auto-assign
-        /// all share the single thread field.
+        /// all share the single thread field; a training does not start while another runs.
         /// </summary>
         private void StartTrainingBase(TrainingParameters parameters)
         {
-            if (thread != null && thread.IsAlive)
+            if (trainingRunning || (thread != null && thread.IsAlive))
             {
                 throw new Exception("Unable to start next training if previous is not finished.");
             }
 
+            trainingRunning = true;
             thread = new Thread(PerformTraining);
             thread.Start(parameters);
         }
