@@ -172,6 +172,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
                 {
                     if (request != null && sw.Elapsed.TotalSeconds > NoRequestAnswerTimeout)
                     {
+                        (request as BaseProtoRequest)?.Drop();
                         DisconnectClient(DisconnectionReason.NoAnswerTimeout);
                         return;
                     }
@@ -389,8 +390,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         /// <summary>
         /// Ends the session: notifies the UI once if the status was Online, drops all queued
-        /// requests, then tears down the monitor and socket. Requests already dropped are never
-        /// answered, so their awaiting callers wait until their own cancellation token fires.
+        /// requests, whose waits end as cancelled, then tears down the monitor and socket.
         /// </summary>
         private void DisconnectClient(DisconnectionReason reason)
         {
@@ -602,7 +602,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning
 
         /// <summary>
         /// Requests are sent in the order they were added, one at a time; a request added while
-        /// disconnected is dropped by the next ClearRequests.
+        /// disconnected is dropped by the next ClearRequests, which ends its wait as cancelled.
         /// </summary>
         public void AddRequest(IRequest request)
         {
@@ -616,6 +616,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         {
             lock (locker)
             {
+                foreach (var command in commands)
+                    (command as BaseProtoRequest)?.Drop();
                 commands.Clear();
             }
         }

@@ -60,6 +60,28 @@ namespace ProgramTests
             }
         }
 
+        /// <summary>
+        /// A request made while the service is offline is dropped by the client, and the wait of
+        /// its caller, who has no token to cancel it, ends then and not at the long timeout.
+        /// </summary>
+        [Fact]
+        public void RequestMadeWhileOfflineEndsWhenTheClientDropsIt()
+        {
+            var server = new ServerCommunication { SuppressConnecting = true };
+            server.Start(new System.Threading.SynchronizationContext());
+            try
+            {
+                var request = server.RemoveSamples(System.Threading.CancellationToken.None);
+                Assert.True(request.ContinueWith(t => { }).Wait(10000));
+                Assert.True(request.IsCanceled);
+            }
+            finally
+            {
+                server.Stop();
+                server.Dispose();
+            }
+        }
+
         [Fact]
         public void ServiceHelperStartsTheServiceOfTheRegisteredInstallFolder()
         {

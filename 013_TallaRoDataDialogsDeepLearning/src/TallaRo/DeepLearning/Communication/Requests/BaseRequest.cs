@@ -634,10 +634,12 @@ namespace TallaRo.DeepLearning.Communication.Requests
     class BaseProtoRequest : TallaRo.Data.Dialogs.DeepLearning.IRequest, IDisposable
     {
         /// <summary>
-        /// Starts at 0 with a maximum of 1: a waiter blocks until an answer arrives, and a second
-        /// Release before a wait throws SemaphoreFullException.
+        /// Starts at 0 with a maximum of 1: a waiter blocks until an answer arrives or the request
+        /// is dropped, and a second Release before a wait throws SemaphoreFullException.
         /// </summary>
         private readonly SemaphoreSlim semaphore = new SemaphoreSlim(0, 1);
+
+        private bool dropped;
 
         /// <summary>
         /// Always null; errors are not reported through this property.
@@ -674,13 +676,31 @@ namespace TallaRo.DeepLearning.Communication.Requests
                 // TimeoutException.
                 if (!await semaphore.WaitAsync(TallaRo.Data.Dialogs.DeepLearning.ServerCommunication.AsyncExecutionWaitTimeout, cancellation))
                     throw new System.TimeoutException();
-
+                // A dropped request gets no answer; its wait ends as a cancelled one.
+                if (dropped)
+                    throw new OperationCanceledException();
             }
             catch(OperationCanceledException)
             {
                 // Only cancellation marks the request cancelled; timeouts leave IsCancelled false.
                 IsCancelled = true;
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// Ends the wait of a request that the communication drops without an answer. A request
+        /// whose waiter has already ended, and disposed it, needs no release.
+        /// </summary>
+        public void Drop()
+        {
+            dropped = true;
+            try
+            {
+                semaphore.Release();
+            }
+            catch (ObjectDisposedException)
+            {
             }
         }
 
