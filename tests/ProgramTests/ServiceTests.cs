@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Locomotive.CommunicationProtocol;
 using Locomotive.CommunicationProtocol.Extensions;
 using Microsoft.Win32;
@@ -58,6 +59,23 @@ namespace ProgramTests
             {
                 listener.Stop();
             }
+        }
+
+        /// <summary>
+        /// The welcome message is written and read by the XML serializer, its GPUs with it.
+        /// </summary>
+        [Fact]
+        public void WelcomeMessageIsWrittenAndReadAsXml()
+        {
+            var welcome = new TallaRo.Data.Dialogs.DeepLearning.Communication.WelcomeMessage { Major = 5 };
+            welcome.Devices.Add(new TallaRo.Data.Dialogs.DeepLearning.Communication.Cpu { Name = "cpu" });
+            welcome.Devices.Add(new TallaRo.Data.Dialogs.DeepLearning.Communication.Gpu { Name = "gpu", Id = 0 });
+            var serializer = new System.Xml.Serialization.XmlSerializer(welcome.GetType());
+            var writer = new StringWriter();
+            serializer.Serialize(writer, welcome);
+            var read = (TallaRo.Data.Dialogs.DeepLearning.Communication.WelcomeMessage)serializer.Deserialize(new StringReader(writer.ToString()));
+            Assert.Equal(5, read.Major);
+            Assert.Equal("gpu", ((TallaRo.Data.Dialogs.DeepLearning.Communication.Gpu)read.Devices.Single()).Name);
         }
 
         /// <summary>

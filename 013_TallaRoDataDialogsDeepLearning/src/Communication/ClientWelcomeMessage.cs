@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 
 namespace TallaRo.Data.Dialogs.DeepLearning.Communication
@@ -43,9 +44,17 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Communication
         public string UsedGpuIndex { get; set; }
         [XmlElement("GPUDriver")]
         public string GpuDriver { get; set; }
+        [XmlIgnore]
+        public List<IDevice> Devices { get; set; } = new List<IDevice>();
+        // The serializer takes no interface-typed list, so the GPUs of Devices are written and read
+        // through this array.
         [XmlArray("GPUS")]
         [XmlArrayItem("Gpu")]
-        public List<IDevice> Devices { get; set; } = new List<IDevice>();
+        public Gpu[] Gpus
+        {
+            get => Devices.OfType<Gpu>().ToArray();
+            set => Devices.AddRange(value);
+        }
         public string Mode { get; set; }
         public string Beta { get; set; }
     }
