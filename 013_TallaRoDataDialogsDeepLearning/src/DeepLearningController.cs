@@ -492,8 +492,8 @@ namespace TallaRo.Data.Dialogs.DeepLearning
         }
 
         /// <summary>
-        /// Comparison ignores case; "notset" maps to Training, while empty or unknown values map to
-        /// NotSet.
+        /// Comparison ignores case; the names MapTypeOfSet writes map back to their sets, while
+        /// empty or unknown values map to NotSet.
         /// </summary>
         private static TypeOfSet? MapTypeOfSet(String type)
         {
@@ -505,20 +505,23 @@ namespace TallaRo.Data.Dialogs.DeepLearning
             {
                 return TypeOfSet.Training;
             }
+            if (type.Equals("validation", StringComparison.InvariantCultureIgnoreCase))
+            {
+                return TypeOfSet.Validation;
+            }
             if (type.Equals("test", StringComparison.InvariantCultureIgnoreCase))
             {
                 return TypeOfSet.Test;
             }
             if (type.Equals("notset", StringComparison.InvariantCultureIgnoreCase))
             {
-                return TypeOfSet.Training;
+                return TypeOfSet.NotSet;
             }
             return TypeOfSet.NotSet;
         }
 
         /// <summary>
-        /// Reverse mapping; null and NotSet both give "NotSet", so "notset" read back becomes
-        /// Training and does not round-trip.
+        /// Reverse mapping; null and NotSet both give "NotSet", which is read back as NotSet.
         /// </summary>
         private static String MapTypeOfSet(TypeOfSet? typeOfSet)
         {

@@ -111,6 +111,20 @@ namespace ProgramTests
             File.Delete(path);
         }
 
+        /// <summary>
+        /// The set an image has is the set it has again when the Zillin export's name for it is
+        /// imported.
+        /// </summary>
+        [Fact]
+        public void ZillinSetNamesAreReadBackAsTheSetsTheyWereWrittenFor()
+        {
+            var map = typeof(DeepLearningController).GetMethods(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Where(m => m.Name == "MapTypeOfSet").ToList();
+            var write = map.Single(m => m.ReturnType == typeof(string));
+            var read = map.Single(m => m.ReturnType == typeof(TypeOfSet?));
+            foreach (var set in new[] { TypeOfSet.NotSet, TypeOfSet.Training, TypeOfSet.Validation, TypeOfSet.Test })
+                Assert.Equal(set, (TypeOfSet?)read.Invoke(null, new[] { write.Invoke(null, new object[] { set }) }));
+        }
+
         class FailingCreator : IDeepLearningPluginCreator
         {
             public IDeepLearningPluginView CreateView() => throw new InvalidOperationException("no view");
