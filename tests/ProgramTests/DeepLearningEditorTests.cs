@@ -125,6 +125,19 @@ namespace ProgramTests
                 Assert.Equal(set, (TypeOfSet?)read.Invoke(null, new[] { write.Invoke(null, new object[] { set }) }));
         }
 
+        /// <summary>
+        /// A model's Detail Level of 3, imported into an object localization row of the grid
+        /// search, stays in the row and in the row's XML.
+        /// </summary>
+        [Fact]
+        public void ObjectLocalizationDetailLevelIsImportedIntoAGridRowAndWritten()
+        {
+            var row = new TallaRo.Data.Dialogs.DeepLearning.Windows.Parameters.LRParameters();
+            row.ImportFromFacade(new ObjectLocalizationFlavor1Facade { DetailLevel = 3 }, true);
+            Assert.Equal(3, row.GetParameter("DetailLevel").Value);
+            Assert.Contains("<DetailLevel>3</DetailLevel>", row.SerializeToString());
+        }
+
         class FailingCreator : IDeepLearningPluginCreator
         {
             public IDeepLearningPluginView CreateView() => throw new InvalidOperationException("no view");

@@ -34,7 +34,7 @@ namespace TallaRo.Data.Dialogs.DeepLearning.Config
             this.flavor = flavor;
         }
 
-        [DefaultValue(3)]
+        [DefaultValue(2)]
         [AmrType("Integer<1,5>")]
         [IsParameter]
         [Description("Increase to improve results for classes which are distinguishable only by small features.")]
