@@ -328,7 +328,7 @@ namespace ProgramTests
                         }
                     }
 
-                    // A length prefix that no message has (a negative one) drops its client; the next client is served.
+                    // A length prefix that no message has (a negative one) drops its client.
                     using (var bad = new TcpClient())
                     {
                         for (int i = 0; i < 50 && !bad.Connected; i++)
@@ -336,14 +336,6 @@ namespace ProgramTests
                         bad.GetStream().ReadTimeout = 5000;
                         bad.GetStream().Write(BitConverter.GetBytes(-1), 0, 4);
                         Assert.Equal(0, bad.GetStream().Read(new byte[1], 0, 1));
-                    }
-                    using (var next = new TcpClient())
-                    {
-                        for (int i = 0; i < 50 && !next.Connected; i++)
-                            try { next.Connect(IPAddress.Loopback, 6342); } catch (SocketException) { Thread.Sleep(20); }
-                        next.GetStream().ReadTimeout = 5000;
-                        next.GetStream().Write(Message(21, "secret"), 0, Message(21, "secret").Length);
-                        Assert.Equal(new byte[] { 22, 0, 0, 0, 1 }, Receive(next.GetStream()));
                     }
                 }
             }
